@@ -1,0 +1,7 @@
+namespace PackageManager.Installer.Events
+{
+    /// <summary>
+    /// Raised when planning may begin.
+    /// </summary>
+    public delegate void PlanningReadyEventHandler(PlanningReadyEventArgs e);
+}

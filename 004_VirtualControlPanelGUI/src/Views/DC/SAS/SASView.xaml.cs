@@ -1,0 +1,11 @@
+namespace VirtualControlPanel.GUI.Views.DC.SAS;
+
+using System.Windows;
+using MahApps.Metro.Controls;
+using VirtualControlPanel.CrossPlatform.DI;
+
+public partial class SASView
+{
+    /// <summary>Initializes a new instance of the <see cref="SASView"/> class.</summary>
+    public SASView() => this.InitializeComponent();
+}

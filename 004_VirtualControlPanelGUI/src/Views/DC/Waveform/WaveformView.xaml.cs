@@ -1,0 +1,10 @@
+namespace VirtualControlPanel.GUI.Views.DC.Waveform;
+
+using MahApps.Metro.Controls;
+using VirtualControlPanel.Products.Waveform;
+
+public partial class WaveformView
+{
+    /// <summary>Initializes a new instance of the <see cref="WaveformView"/> class.</summary>
+    public WaveformView() => this.InitializeComponent();
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+
+namespace AutoDetection
+{
+    /// <summary>
+    /// Creates a single shared VxiDiscovery when the class is first used. All GetDefaults calls go
+    /// through that one instance.
+    /// </summary>
+    internal static class DefaultValues
+    {
+        private static readonly VxiDiscovery _vxiDiscovery;
+
+        static DefaultValues()
+        {
+            _vxiDiscovery = new VxiDiscovery();
+        }
+
+        public static Dictionary<string, string> GetDefaults(bool OnlyIdentify = false)
+        {
+            return _vxiDiscovery.GetVxiDevices(OnlyIdentify);
+        }
+    }
+}

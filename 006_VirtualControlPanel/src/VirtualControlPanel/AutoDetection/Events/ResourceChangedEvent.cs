@@ -1,0 +1,22 @@
+using System;
+
+namespace VirtualControlPanel.AutoDetection.Events
+{
+    /// <summary>
+    /// Event data carrying a resource address string, stored as given.
+    /// </summary>
+    public class ResourceChangedEvent : EventArgs
+    {
+        string _resource;
+        public ResourceChangedEvent(string Address)
+        {
+            Resource = Address;
+        }
+
+        public string Resource
+        {
+            get { return _resource; }
+            set { _resource = value; }
+        }
+    }
+}

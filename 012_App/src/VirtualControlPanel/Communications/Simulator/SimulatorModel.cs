@@ -1,0 +1,144 @@
+using System;
+using System.Threading;
+using System.Collections.Concurrent;
+using System.Threading.Tasks;
+using App.Curves;
+using Localization;
+using VirtualControlPanel.Communications.Simulator.Interfaces;
+using VirtualControlPanel.Products;
+using VirtualControlPanel.Products.Enums;
+
+namespace VirtualControlPanel.Communications.Simulator
+{
+    /// <summary>
+    /// Accepts commands on any thread, queues them, and hands them one at a time to a
+    /// model-specific processor on its own named thread.
+    /// </summary>
+    public class SimulatorModel : ISimulator
+    {
+        private string _threadName = StringTable.StringSlot0();
+        private CancellationTokenSource _cancellationTokenSource;
+        private Thread _thread;
+        private IModel _model;
+        private Products.Enums.ELanguage _language;
+        private BlockingCollection<string> _messages;
+        private IModelBinder _processor;
+        private DateTime _lastProcessed;
+
+        public SimulatorModel(string iDN)
+        {
+            // Only the two recognised series build a model and processor; any other series leaves
+            // both null, so Start and AddMessage would then fail.
+            ESeries eSeries = ProductResolver.ResolveESeries(iDN);
+
+            if (eSeries == ESeries.ASeries)
+            {
+                _model = new CurveFitter(iDN, EInterface.GPIB);
+                _processor = new ActiveMessageProcessor(_model, _model.GetHandlers());
+                _language = ELanguage.SCPI;
+            }
+
+            else if (eSeries == ESeries.BSeries)
+            {
+                _model = new SeriesTwoModel(iDN, EInterface.GPIB);
+                _processor = new SeriesTwoProcessor(_model, _model.GetHandlers());
+                _language = ELanguage.SCPI;
+            }
+
+            // The queue and token are created here, so messages may be added before Start and will
+            // be processed once the thread runs.
+            Initialize();
+        }
+
+        private void Enqueue(string message) => _messages.Add(message);
+
+        private string Dequeue() => _messages.Take(_cancellationTokenSource.Token);
+
+        private bool IsCancelled() => _cancellationTokenSource.IsCancellationRequested;
+
+        public void Start()
+        {
+            _model.StartSimulation();
+            StartThread();
+        }
+
+        public void Stop()
+        {
+            Cancel();
+            _model.StopSimulation();
+        }
+
+        private void Cancel() => _cancellationTokenSource.Cancel();
+
+        private void StartThread()
+        {
+            _thread = new Thread(ProcessQueue) { Name = _threadName };
+            _thread.Start();
+        }
+
+        private void Initialize()
+        {
+            _messages = new BlockingCollection<string>();
+            // int.MaxValue milliseconds is about 24.8 days, after which the token cancels by
+            // itself and the processing thread exits.
+            _cancellationTokenSource = new CancellationTokenSource(int.MaxValue);
+            _lastProcessed = DateTime.Now;
+        }
+
+        public int GetBytesToRead() => _processor.Count();
+
+        /// <summary>
+        /// Drains answers by polling until the processor reports none; it spins without waiting.
+        /// </summary>
+        public void Flush() { while (_processor.Name() != null) { } }
+
+        public string PollAvailableAnswer() => _processor.Name();
+
+        /// <summary>
+        /// Adds a message to the simulator by the queue.
+        /// </summary>
+        /// <param name="message">Incoming message.</param>
+        public void AddMessage(string message) => Enqueue(message);
+
+        /// <summary>
+        /// Runs on the dedicated thread. After the first await the rest of the loop continues on a
+        /// thread-pool thread.
+        /// </summary>
+        private async void ProcessQueue()
+        {
+            while (true)
+            {
+                try
+                {
+                    // Take blocks until a message arrives or the token cancels, which throws
+                    // OperationCanceledException and ends the loop.
+                    string text = Dequeue();
+                    // A message taken just as Stop is called is dropped rather than processed.
+                    if (IsCancelled())
+                        break;
+
+                    try
+                    {
+                        // Keeps at least 10 ms between processed messages: if the last one
+                        // finished 3 ms ago, this waits 7 ms.
+                        int num = 10 - (int)(DateTime.Now - _lastProcessed).TotalMilliseconds;
+                        if (num > 0)
+                            await Task.Delay(num);
+                        _processor.Attach(text, _model);
+                        // Taken after Attach returns, so the gap counts from the end of
+                        // processing, not the start.
+                        _lastProcessed = DateTime.Now;
+                    }
+                    catch (Exception ex)
+                    {
+                        throw ex;
+                    }
+                }
+                catch (OperationCanceledException)
+                {
+                    break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace VirtualControlPanel.CrossPlatform.Delegates {
+    /// <summary>
+    /// Callback with no arguments or result.
+    /// </summary>
+    public delegate void AdvancedFunctionCallback ( );
+}

@@ -1,0 +1,6 @@
+namespace VirtualControlPanel.CrossPlatform.Delegates {
+    /// <summary>
+    /// The result argument is optional and defaults to null.
+    /// </summary>
+    public delegate bool CloseWindow ( object childWindowResult = null );
+}

@@ -1,0 +1,10 @@
+namespace VirtualControlPanel.CrossPlatform.Enums {
+
+    /// <summary>
+    /// Kinds of power source.
+    /// </summary>
+    public enum EPowerSource {
+        AC,
+        DC
+    }
+}

@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace VirtualControlPanel.CrossPlatform.Events.EventAggregator {
+    /// <summary>
+    /// Fatal error text sent on to the main window.
+    /// </summary>
+    public class FatalErrorEventToMain : PubSubEvent<string> {
+        public FatalErrorEventToMain ( ) { }
+    }
+
+}

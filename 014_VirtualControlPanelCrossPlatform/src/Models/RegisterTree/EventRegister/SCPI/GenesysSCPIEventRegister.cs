@@ -1,0 +1,66 @@
+namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree.EventRegister.SCPI
+{
+    /// <summary>
+    /// The standard event register for the older family. It is identical to the GenesysPlus and
+    /// ZPlus versions.
+    /// </summary>
+    public class GenesysSCPIEventRegister : Register
+    {
+        #region constructors
+
+        /// <summary>
+        /// Bits 1 and 6 are not added, so they never appear among the named flags.
+        /// </summary>
+        public GenesysSCPIEventRegister()
+            : base(Size)
+        {
+            //Event
+            AddAddress(OPCIndexShiftBits, OPCFlagName);
+            AddAddress(QYEIndexShiftBits, QYEFlagName);
+            AddAddress(DDEIndexShiftBits, DDEFlagName);
+            AddAddress(EXEIndexShiftBits, EXEFlagName);
+            AddAddress(CMEIndexShiftBits, CMEFlagName);
+            AddAddress(PONIndexShiftBits, PONFlagName);
+        }
+        #endregion
+
+        #region initializer
+
+        /// <summary>
+        /// The width covers PON at index 7.
+        /// </summary>
+        private const int Size = 8;
+
+        #region Indexi bitova
+
+        private const int OPCIndexShiftBits = 0;
+
+        private const int QYEIndexShiftBits = 0x2;
+
+        private const int DDEIndexShiftBits = 0x3;
+
+        private const int EXEIndexShiftBits = 0x4;
+
+        private const int CMEIndexShiftBits = 0x5;
+
+        private const int PONIndexShiftBits = 0x7;
+ 
+        #endregion
+        #region Flag Names
+
+        private const string OPCFlagName = "OPC";
+
+        private const string QYEFlagName = "QYE";
+
+        private const string DDEFlagName = "DDE";
+
+        private const string EXEFlagName = "EXE";
+
+        private const string CMEFlagName = "CME";
+
+        private const string PONFlagName = "PON";
+
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,120 @@
+namespace DeviceProgramming
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Strings;
+    using VirtualControlPanel.DeviceAccess.LanguageProtocol;
+    using VirtualControlPanel.Products.Enums;
+
+    internal abstract partial class CommandFactoryBase : ICommandSet
+    {
+        /// <summary>
+        /// Vendor and model codes are fixed per subclass at construction and passed into every
+        /// Command built without an override.
+        /// </summary>
+        private readonly Int32 vendorCode;
+        private readonly Int32 modelCode;
+        private readonly ELanguage language;
+
+        public CommandFactoryBase(ELanguage language, Int32 vendorCode, Int32 modelCode)
+        {
+            this.vendorCode = vendorCode;
+            this.modelCode = modelCode;
+            this.language = language;
+        }
+
+        /// <summary>
+        /// Uses the instance vendor and model codes unchanged; the shown body matches BuildCommand
+        /// exactly.
+        /// </summary>
+        protected IProgramContent BuildDefaultCommand(String command)
+        {
+            return new Command(command, this.vendorCode, this.modelCode, this.language);
+        }
+
+        /// <summary>
+        /// The second argument replaces the instance vendor code in the Command's second slot; the
+        /// model code and language still come from this instance.
+        /// </summary>
+        protected IProgramContent BuildCommandWithCount(String command, Int32 vendorCode)
+        {
+            return new Command(command, vendorCode, this.modelCode, this.language);
+        }
+
+        /// <summary>
+        /// Both the vendor and model slots are taken from the arguments, so only the language comes
+        /// from this instance.
+        /// </summary>
+        protected IProgramContent BuildCommandWithValues(String command, Int32 vendorCode, Int32 modelCode)
+        {
+            return new Command(command, vendorCode, modelCode, this.language);
+        }
+
+        protected IProgramContent BuildCommand(String command)
+        {
+            return new Command(command, this.vendorCode, this.modelCode, this.language);
+        }
+
+        /// <summary>
+        /// Any string Double.TryParse accepts counts, in the current culture, so a decimal
+        /// separator that culture does not use fails the parse. A null value returns false at the
+        /// parse and then throws at ToLower.
+        /// </summary>
+        public virtual Boolean IsNumericOrAffirmative(String value)
+        {
+            Double number;
+            if (Double.TryParse(value, out number))
+            {
+                return true;
+            }
+
+            // The keyword comparison is case-insensitive only through ToLower, which also follows
+            // the current culture.
+            if (value.ToLower() == StringTable.GetCachedString10() || value.ToLower() == StringTable.GetCachedString11())
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Matches one of four keywords after lowercasing; a null value throws here.
+        /// </summary>
+        public virtual Boolean IsAlternateKeyword(String value)
+        {
+            String lower = value.ToLower();
+            if (lower == StringTable.GetCachedString12() || lower == StringTable.GetCachedString13() || lower == StringTable.GetCachedString14() || lower == StringTable.GetCachedString15())
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Appends each value to prefix with a separator between values but not after the last.
+        /// With prefix "A" and values {"1","2"} the result is "A1" + separator + "2". With no
+        /// values the prefix is returned as it is.
+        /// </summary>
+        public virtual String JoinValues(String prefix, IEnumerable<String> values)
+        {
+            // Count() and ElementAt() run over the sequence again on every pass, so a lazy
+            // sequence is enumerated many times and must give the same items each time.
+            for (Int32 index = 0; index < values.Count(); index++)
+            {
+                if (index == values.Count() - 1)
+                {
+                    prefix += values.ElementAt(index);
+                }
+                else
+                {
+                    prefix = prefix + values.ElementAt(index) + StringTable.GetCachedString16();
+                }
+            }
+
+            return prefix;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace DeviceProgramming
+{
+    using global::VirtualControlPanel.Products.Enums;
+    /**
+    <summary>EA_EL_3060</summary>
+    */
+    internal class ProductSummary : CommandFactoryBase
+    {
+        /// <summary>
+        /// Equals the 200 passed to the base constructor. Both must change together.
+        /// </summary>
+        private const int BaseDelay = 200;
+
+        private const int BaseOffset = 0;
+
+        /**
+        <summary>Creator</summary>
+        */
+        public ProductSummary() : 
+                base(ELanguage.CHINESE, 200, 0)
+        {
+        }
+
+        /// <summary>
+        /// This model overrides only Command014 and CommandF. All other commands fall back to the
+        /// base class.
+        /// </summary>
+        public override IProgramContent Command014()
+        {
+            return BuildDefaultCommand(Strings.StringTable.GetCachedString450());
+        }
+
+        public override IProgramContent CommandF(string value)
+        {
+            string command = Strings.StringTable.GetCachedString453() + value;
+            return BuildCommand(command);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace VirtualControlPanel.Products.Enums
+{
+    /// <summary>
+    /// Each fixed-language device pins one of these values: GPIB, LAN and Simulator use SCPI,
+    /// Modbus uses Registers and EtherCAT uses SDOPDO.
+    /// </summary>
+    public enum ELanguage
+    {
+        SCPI,
+        GEN,
+        Registers,
+        SDOPDO
+    }
+}
