@@ -1,0 +1,19 @@
+using System.Linq;
+using VirtualControlPanel.Products.Products.DC;
+
+namespace VirtualControlPanel.Tests
+{
+    /// <summary>
+    /// Builds identity answers at run time from 016's own values: the maker from its string table,
+    /// the model from a product's model list.
+    /// </summary>
+    internal static class Identity
+    {
+        public static string Maker => Resources.StringTable.GetString6();
+
+        public static string GenesysPlusDC(string voltage = "20", string current = "10", string firmware = "1.2")
+        {
+            return $"{Maker},{GenesysPlusDCProduct.AllModels().First()}{voltage}-{current},SN1,{firmware}";
+        }
+    }
+}

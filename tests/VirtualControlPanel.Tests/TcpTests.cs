@@ -1,0 +1,59 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using VirtualControlPanel.Communications.TCP;
+using Xunit;
+
+namespace VirtualControlPanel.Tests
+{
+    public class TcpTests
+    {
+        [Fact]
+        public void ConnectsWritesReadsFlushesAndCloses()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 8003);
+            listener.Start();
+            try
+            {
+                var tcp = new Tcp("127.0.0.1");
+                Assert.True(tcp.GetConnection());
+                using var peer = listener.AcceptTcpClient();
+                var peerStream = peer.GetStream();
+
+                Assert.True(tcp.WriteData(Encoding.ASCII.GetBytes("IDN?\n")));
+                var got = new byte[5];
+                peerStream.ReadExactly(got);
+                Assert.Equal("IDN?\n", Encoding.ASCII.GetString(got));
+
+                peerStream.Write(Encoding.ASCII.GetBytes("OK\n"));
+                SpinWait.SpinUntil(() => tcp.GetByteToRead() == 3, 2000);
+                Assert.Equal(3, tcp.GetByteToRead());
+                var reply = new byte[3];
+                Assert.True(tcp.ReadData(ref reply));
+                Assert.Equal("OK\n", Encoding.ASCII.GetString(reply));
+
+                peerStream.Write(Encoding.ASCII.GetBytes("stale"));
+                SpinWait.SpinUntil(() => tcp.GetByteToRead() == 5, 2000);
+                tcp.FlushData();
+                Assert.Equal(0, tcp.GetByteToRead());
+
+                Assert.True(tcp.IsOpen());
+                Assert.True(tcp.CloseConnection());
+                Assert.False(tcp.IsOpen());
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void ConnectionToAClosedPortFailsAndCloseReportsNothingToClose()
+        {
+            var tcp = new Tcp("127.0.0.1");
+            Assert.False(tcp.GetConnection());
+            Assert.False(tcp.CloseConnection());
+        }
+    }
+}
