@@ -9,6 +9,10 @@ namespace VirtualControlPanel.Products.Enums
         SCPI,
         GEN,
         Registers,
-        SDOPDO
+        SDOPDO,
+        /// <summary>
+        /// The GEN language variant of custom devices, opened with its own start-up (015 PowerSupplyAccess).
+        /// </summary>
+        GENCustom
     }
 }
