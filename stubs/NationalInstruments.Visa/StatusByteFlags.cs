@@ -1,0 +1,13 @@
+// Stand-in for Ivi.Visa (part of the NI-VISA .NET driver): the IEEE 488.2 status byte bits.
+using System;
+
+namespace Ivi.Visa
+{
+    [Flags]
+    public enum StatusByteFlags : short
+    {
+        MessageAvailable = 0x10,
+        EventStatusRegister = 0x20,
+        RequestingService = 0x40
+    }
+}
