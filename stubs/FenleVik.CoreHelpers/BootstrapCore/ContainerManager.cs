@@ -70,7 +70,7 @@ namespace FenleVik.CoreHelpers.BootstrapCore
                 return Create(type, building);
             }
 
-            if (entry.Register.Register == ERegister.Instance)
+            if (entry.Register.IsInstance)
             {
                 return entry.Register.Instance;
             }

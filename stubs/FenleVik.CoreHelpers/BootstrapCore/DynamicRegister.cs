@@ -26,6 +26,7 @@ namespace FenleVik.CoreHelpers.BootstrapCore
         {
             Register = register;
             Instance = instance;
+            IsInstance = true;
             Type = instance?.GetType() ?? interfaceType;
             InterfaceType = interfaceType;
             IsFirstRegistration = isFirstRegistration;
@@ -38,6 +39,9 @@ namespace FenleVik.CoreHelpers.BootstrapCore
         public Type InterfaceType { get; }
 
         public object Instance { get; }
+
+        /// <summary>True when the caller handed in the object itself: it is handed out as it is.</summary>
+        public bool IsInstance { get; }
 
         public bool IsFirstRegistration { get; }
     }
