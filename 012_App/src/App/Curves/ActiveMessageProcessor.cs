@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using VirtualControlPanel.Communications.Simulator.Interfaces;
 using VirtualControlPanel.Communications.Simulator.Models;
 using VirtualControlPanel.Communications.Simulator.Models.MessageHandlers;
-using VirtualControlPanel.Communications.Simulator.Models.Responses;
 using VirtualControlPanel.Communications.Simulator.Sequencer;
 
 namespace App.Curves
@@ -22,10 +21,10 @@ namespace App.Curves
             errorMonitor.SubscribeClearErrors(new ClearErrorsEventHandler(this.OnClearErrors));
         }
 
-        protected override ProcessResult ExecuteHandler(string expression, MessageHandler mesasgeHandler, IModel model)
+        protected override ProcessResult ProcessCommand(string expression, MessageHandler mesasgeHandler, IModel model)
         {
             var subMessageHandler = mesasgeHandler as ParameterMessageHandler;
-            var validationResult = base.GetValidationResult(expression);
+            var validationResult = base.ExtractArgument(expression);
             validationResult = validationResult?.ToUpper();
             // The handler is expected to be a ParameterMessageHandler; any other type reaches
             // RunMessageCall as null.
@@ -46,9 +45,9 @@ namespace App.Curves
             return result;
         }
 
-        public override void ProcessMessage(string expression, IModel model)
+        public override void Attach(string expression, IModel model)
         {
-            base.ProcessMessage(expression, model);
+            base.Attach(expression, model);
         }
 
         private ProcessResult ExecuteQueryAction(string expression, ParameterMessageHandler messageHandler)

@@ -8,9 +8,9 @@ using RegionManager = VirtualControlPanel.Communications.Simulator.Models.AC.Reg
 
 namespace App.Curves
 {
-    internal class ChillerSimulator
+    internal partial class ChillerSimulator
     {
-        private K bitIndex;
+        private CodeBook bitIndex = new CodeBook();
 
         public uint StatusFlags;
 
@@ -148,7 +148,7 @@ namespace App.Curves
 
         public RegionManager Region;
 
-        public i Controls;
+        public PollingTimer Controls;
 
         public uint TickCount { get; private set; }
 
@@ -413,11 +413,11 @@ namespace App.Curves
                 Mode2 = value;
                 if ((value & ActiveMask) != 0u)
                 {
-                    Speed = SetBit(Speed, bitIndex.ahg.C);
+                    Speed = SetBit(Speed, bitIndex.Addresses.Code5);
                 }
                 else
                 {
-                    Speed = ClearBit(Speed, bitIndex.ahg.C);
+                    Speed = ClearBit(Speed, bitIndex.Addresses.Code5);
                 }
             }
         }
@@ -433,11 +433,11 @@ namespace App.Curves
             {
                 if (value)
                 {
-                    SetLowStage(true, bitIndex.A.D);
+                    SetLowStage(true, bitIndex.Channels.Code1);
                 }
                 else
                 {
-                    SetLowStage(false, bitIndex.A.D);
+                    SetLowStage(false, bitIndex.Channels.Code1);
                 }
                 IsActive = value;
             }
@@ -455,7 +455,7 @@ namespace App.Curves
                 SpeedBits = value;
                 if (SpeedBits != 0u)
                 {
-                    SpeedBits = SetBit(SpeedBits, bitIndex.ahg.c);
+                    SpeedBits = SetBit(SpeedBits, bitIndex.Addresses.Code6);
                 }
             }
         }
@@ -864,27 +864,27 @@ namespace App.Curves
             }
             if (PumpBits != 0u)
             {
-                Speed = SetBit(Speed, bitIndex.ahg.B);
+                Speed = SetBit(Speed, bitIndex.Addresses.Code7);
             }
             else
             {
-                Speed = ClearBit(Speed, bitIndex.ahg.B);
+                Speed = ClearBit(Speed, bitIndex.Addresses.Code7);
             }
             if (PumpBits != 0u)
             {
-                SetLowStage(false, bitIndex.A.B);
+                SetLowStage(false, bitIndex.Channels.Code2);
             }
             else
             {
-                SetLowStage(true, bitIndex.A.B);
+                SetLowStage(true, bitIndex.Channels.Code2);
             }
         }
 
         public void TurnOffStages()
         {
-            SetStageFlag(false, bitIndex.ahe.E);
-            SetStageFlag(false, bitIndex.ahe.b);
-            SetStageFlag(false, bitIndex.ahe.B);
+            SetStageFlag(false, bitIndex.Offsets.Code9);
+            SetStageFlag(false, bitIndex.Offsets.Code4);
+            SetStageFlag(false, bitIndex.Offsets.Code3);
         }
 
         /// <summary>
@@ -905,11 +905,11 @@ namespace App.Curves
             }
             if (HighStageBits != 0u)
             {
-                Speed = SetBit(Speed, bitIndex.ahg.D);
+                Speed = SetBit(Speed, bitIndex.Addresses.Code3);
             }
             else
             {
-                Speed = ClearBit(Speed, bitIndex.ahg.D);
+                Speed = ClearBit(Speed, bitIndex.Addresses.Code3);
             }
         }
 

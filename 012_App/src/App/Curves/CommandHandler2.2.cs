@@ -163,7 +163,7 @@ namespace App.Curves
             handlers.Add(CreateHandler(new GetAssociatedMessage(LabelError), ErrorAwareModel.CopyDelegate(new QueryHandler(QueryLabel))));
             handlers.Add(CreateHandler(new GetAssociatedMessage(LabelUsage), ErrorAwareModel.CopyDelegate(new QueryHandler(QueryChannel))));
             // ProcessResponseHandler is used for every entry from QueryTvEnabled to
-            // ApplyActiveMode, including the routines named Apply… and Read…. The wrapper on the
+            // QuerySelectedMode, including the routines named Apply… and Read…. The wrapper on the
             // line, not the routine's name, decides which delegate type the routine is bound as.
             handlers.Add(CreateHandler(new GetAssociatedMessage(TvHelp), ErrorAwareModel.CopyDelegate(new ProcessResponseHandler(QueryTvEnabled))));
             handlers.Add(CreateHandler(new GetAssociatedMessage(TriggerHelp), ErrorAwareModel.CopyDelegate(new ProcessResponseHandler(QueryTrigger))));
@@ -270,10 +270,10 @@ namespace App.Curves
             handlers.Add(CreateHandler(new GetAssociatedMessage(PowerOfTwoUbText), ErrorAwareModel.CopyDelegate(new ProcessResponseHandler(ValueUa))));
             handlers.Add(CreateHandler(new GetAssociatedMessage(RangeUdText), ErrorAwareModel.CopyDelegate(new ProcessResponseHandler(ValueUb))));
             handlers.Add(CreateHandler(new GetAssociatedMessage(TeSettingText), ErrorAwareModel.CopyDelegate(new ProcessResponseHandler(ValueSw))));
-            handlers.Add(CreateHandler(new GetAssociatedMessage(ValueSwText), ErrorAwareModel.CopyDelegate(new ProcessResponseHandler(ApplyActiveMode))));
+            handlers.Add(CreateHandler(new GetAssociatedMessage(ValueSwText), ErrorAwareModel.CopyDelegate(new ProcessResponseHandler(QuerySelectedMode))));
             // From here QueryHandler and ProcessResponseHandler alternate in short runs. Check the
             // wrapper on each line instead of assuming it from its neighbours.
-            handlers.Add(CreateHandler(new GetAssociatedMessage(ActiveModeQueryText), ErrorAwareModel.CopyDelegate(new QueryHandler(ActiveMode))));
+            handlers.Add(CreateHandler(new GetAssociatedMessage(SelectedModeText), ErrorAwareModel.CopyDelegate(new QueryHandler(ActiveMode))));
             handlers.Add(CreateHandler(new GetAssociatedMessage(ActiveModeText), ErrorAwareModel.CopyDelegate(new QueryHandler(QueryLocalAddress))));
             // InterfaceUpperMatch is also bound as a CommandHandler further up. One method group
             // can become both delegate types only if the method fits both signatures or has an

@@ -60,12 +60,12 @@ namespace App.Curves
                 data = data.ToUpper();
                 if (data == StringTable.StringSlot14() || data == StringTable.StringSlot12())
                 {
-                    age = false;
+                    isLatched = false;
                     return CreateResult(null, null);
                 }
                 else if (data == StringTable.StringSlot13() || data == StringTable.StringSlot11())
                 {
-                    age = true;
+                    isLatched = true;
                     return CreateResult(null, null);
                 }
             }
@@ -364,7 +364,7 @@ namespace App.Curves
         {
             if (IsEmpty(data))
             {
-                return CreateResult(SelectModeToken(age), null);
+                return CreateResult(SelectModeToken(isLatched), null);
             }
             else
             {
@@ -732,7 +732,7 @@ namespace App.Curves
         {
             if (IsEmpty(data))
             {
-                IEnumerable<string> names = settings.Region.CurrentRegion.Select(DelegateCache.SelectWaveName);
+                IEnumerable<string> names = settings.Region.CurrentRegion.Select(DelegateCache.Instance.SelectWaveName);
                 // An empty region gives an empty reply, since string.Join over no items returns
                 // "".
                 return CreateResult(string.Join(StringTable.StringSlot15(), names), null);
@@ -756,7 +756,7 @@ namespace App.Curves
                 Wave wave = settings.Region.CurrentRegion.Where(filter.MatchesName).SingleOrDefault();
                 if (wave != null)
                 {
-                    List<string> values = wave.Points.Select(DelegateCache.FormatRounded).ToList();
+                    List<string> values = wave.Points.Select(DelegateCache.Instance.FormatRounded).ToList();
                     string name = wave.Name;
                     // The name goes first, so the reply reads name, point, point, ... joined by
                     // the StringSlot15 separator.

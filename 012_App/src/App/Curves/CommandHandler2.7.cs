@@ -518,7 +518,7 @@ namespace App.Curves
                     // one it runs on, and every other interface goes silent. One keyword pair
                     // covers all three ASCII serial variants. Success is returned either way, so a
                     // handler that has just been silenced still reports no error.
-                    ShouldRespond = (InterfaceKind == EInterface.ASCII_RS485) || (InterfaceKind == EInterface.ASCII_RS232) || (InterfaceKind == EInterface.ASCII);
+                    ShouldRespond = (InterfaceKind == EInterface.Modbus) || (InterfaceKind == EInterface.RS) || (InterfaceKind == EInterface.EtherCAT);
                 }
                 else if (argument == StringTable.StringSlot9() || argument == StringTable.StringSlot198())
                 {
@@ -526,11 +526,11 @@ namespace App.Curves
                 }
                 else if (argument == StringTable.StringSlot7())
                 {
-                    ShouldRespond = (InterfaceKind == EInterface.Ethernet);
+                    ShouldRespond = (InterfaceKind == EInterface.LAN);
                 }
                 else if (argument == StringTable.StringSlot8())
                 {
-                    ShouldRespond = (InterfaceKind == EInterface.SerialOverLan);
+                    ShouldRespond = (InterfaceKind == EInterface.GPIB);
                 }
                 else                                                                                     return CreateResult(null, StringTable.StringSlot41());
                 return                                                                                   CreateResult(null, null);
@@ -549,7 +549,7 @@ namespace App.Curves
             {
                 // This command is accepted only on the Ethernet interface. Elsewhere it fails with
                 // StringSlot200 before the argument is examined.
-                if (InterfaceKind == EInterface.Ethernet)
+                if (InterfaceKind == EInterface.LAN)
                 {
                     argument = argument.ToUpper();
                     if (argument == StringTable.StringSlot14() || argument == StringTable.StringSlot12()) return CreateResult(null, null);
@@ -571,7 +571,7 @@ namespace App.Curves
         {
             if (!BaseModel.IsEmpty(argument))
             {
-                if (InterfaceKind == EInterface.Ethernet)
+                if (InterfaceKind == EInterface.LAN)
                 {
                     if (IPAddress.TryParse(argument, out IPAddress address))
                     {
@@ -601,7 +601,7 @@ namespace App.Curves
             {
                 // This command takes no argument and works only on Ethernet. Within this file,
                 // InterfaceRespond is the command that can set ShouldRespond back to true.
-                if (InterfaceKind == EInterface.Ethernet)
+                if (InterfaceKind == EInterface.LAN)
                 {
                     ShouldRespond = false;
                     return                                                                               CreateResult(null, null);
@@ -733,8 +733,8 @@ namespace App.Curves
                 // This is a plain string comparison against the decimal count, so leading zeros, a
                 // sign or spaces never match. With seven handlers, "7" matches and "07" does not.
                 // A mismatch is not reported as an error: StringSlot483 goes back as the reply
-                // text. Handlers() is counted afresh on every call.
-                if (argument != Handlers().Count().ToString())
+                // text. Handlers is counted afresh on every call.
+                if (argument != Handlers.Count().ToString())
                     return                                                                               CreateResult(StringTable.StringSlot483(), null);
                 else
                     return                                                                               CreateResult(null, null);
@@ -861,19 +861,19 @@ namespace App.Curves
                     // DisplayLabel receives the upper-cased keyword, so either spelling of a pair
                     // may end up stored. Only the StringSlot30/StringSlot12 pair turns the low
                     // stage on. Both other pairs turn it off. In every case, the stage is the one
-                    // chosen by _context.Channels.StageIndex.
+                    // chosen by _context.Channels.Code7.
                     device.DisplayLabel = argument;
-                    device.SetLowStage(true, _context.Channels.StageIndex);
+                    device.SetLowStage(true, _context.Channels.Code7);
                 }
                 else if (argument == StringTable.StringSlot28() || argument == StringTable.StringSlot11())
                 {
                     device.DisplayLabel = argument;
-                    device.SetLowStage(false, _context.Channels.StageIndex);
+                    device.SetLowStage(false, _context.Channels.Code7);
                 }
                 else if (argument == StringTable.StringSlot216() || argument == StringTable.StringSlot20())
                 {
                     device.DisplayLabel = argument;
-                    device.SetLowStage(false, _context.Channels.StageIndex);
+                    device.SetLowStage(false, _context.Channels.Code7);
                 }
                 else                                                                                     return CreateResult(null, StringTable.StringSlot41());
                 return                                                                                   CreateResult(null, null);

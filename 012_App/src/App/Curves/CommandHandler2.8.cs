@@ -26,7 +26,7 @@ namespace App.Curves
 			{
 				// Network values are answered only when the interface kind is COMMUNICATION. Any
 				// other kind gets the StringSlot200 error instead.
-				if (this.InterfaceKind == VirtualControlPanel.Products.Enums.EInterface.COMMUNICATION)
+				if (this.InterfaceKind == VirtualControlPanel.Products.Enums.EInterface.LAN)
 				{
 					return this.CreateResult(this.IpAddressText, null);
 				}
@@ -49,7 +49,7 @@ namespace App.Curves
 		{
 			if (VirtualControlPanel.Communications.Simulator.Models.BaseModel.IsEmpty(argument))
 			{
-				if (this.InterfaceKind == VirtualControlPanel.Products.Enums.EInterface.COMMUNICATION)
+				if (this.InterfaceKind == VirtualControlPanel.Products.Enums.EInterface.LAN)
 				{
 					return this.CreateResult(this.BoundAddress.ToString(), null);
 				}
@@ -67,7 +67,7 @@ namespace App.Curves
 		{
 			if (VirtualControlPanel.Communications.Simulator.Models.BaseModel.IsEmpty(argument))
 			{
-				if (this.InterfaceKind == VirtualControlPanel.Products.Enums.EInterface.COMMUNICATION)
+				if (this.InterfaceKind == VirtualControlPanel.Products.Enums.EInterface.LAN)
 				{
 					return this.CreateResult(this.RemoteName, null);
 				}
@@ -218,9 +218,9 @@ namespace App.Curves
 		{
 			if (VirtualControlPanel.Communications.Simulator.Models.BaseModel.IsEmpty(argument))
 			{
-				// Handlers() is enumerated again on every call, so the count follows the current
+				// Handlers is enumerated again on every call, so the count follows the current
 				// handler set.
-				return this.CreateResult(System.Linq.Enumerable.Count(this.Handlers()).ToString(), null);
+				return this.CreateResult(System.Linq.Enumerable.Count(this.Handlers).ToString(), null);
 			}
 			return this.CreateResult(null, Localization.StringTable.StringSlot52());
 		}

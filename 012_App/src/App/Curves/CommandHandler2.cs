@@ -330,34 +330,34 @@ namespace App.Curves
             // change after construction.
             InterfaceKind = Interface;
 
-            // BoundAddress is set only for EInterface.Null. IPAddress.Parse throws FormatException
+            // BoundAddress is set only for EInterface.LAN. IPAddress.Parse throws FormatException
             // if the table string is not a valid address.
-            if (InterfaceKind == EInterface.Null)
+            if (InterfaceKind == EInterface.LAN)
                 BoundAddress = IPAddress.Parse(StringTable.StringSlot258());
 
             switch (Interface)
             {
-                case EInterface.Null:
+                case EInterface.LAN:
                     LocalAddress = StringTable.StringSlot7();
                     break;
                 case EInterface.GPIB:
                     LocalAddress = StringTable.StringSlot8();
                     break;
-                case EInterface.RS232:
+                case EInterface.RS:
                     LocalAddress = StringTable.StringSlot9();
                     break;
-                case EInterface.RS485:
+                case EInterface.Modbus:
                     LocalAddress = StringTable.StringSlot10();
                     break;
                 // Option and USB share the RS485 table entry.
-                case EInterface.Option:
+                case EInterface.EtherCAT:
                     LocalAddress = StringTable.StringSlot10();
                     break;
                 case EInterface.USB:
                     LocalAddress = StringTable.StringSlot10();
                     break;
                 // HPIB and any value not listed leave LocalAddress null.
-                case EInterface.HPIB:
+                case EInterface.Simulator:
                     break;
             }
 

@@ -126,7 +126,7 @@ namespace App.Curves
         /// </summary>
         private double ScaledFloor() => System.Math.Max(this.TableVoltageLimit, this.ProgrammingVoltage / 1.05);
         private bool CanFit() => this.GetPowerState();
-        private bool IsComplete() => this.IsFinished();
+        private bool IsComplete() => this.GetStepEnabled();
         private bool IsLocked() => this.InternalResistanceState;
         private bool IsSmoothingMode() => this.displayMode == Localization.StringTable.StringSlot21() || this.displayMode == Localization.StringTable.StringSlot11() || this.displayMode == Localization.StringTable.StringSlot22() || this.displayMode == Localization.StringTable.StringSlot20();
 

@@ -29,7 +29,7 @@ namespace App.Curves
             // handler means adding one entry with its own tag, delegate type and flag.
             return new List<MessageHandler>()
             {
-                new ParameterMessageHandler(PrimaryCountTag, CopyDelegate(new CommandHandler(SetPrimaryCount)), language, false),
+                new ParameterMessageHandler(PrimaryCountTag, CopyDelegate(new CommandHandler(SetEventEnableMask)), language, false),
                 new ParameterMessageHandler(PowerStateTag, CopyDelegate(new CommandHandler(SetPowerState)), language, false),
                 new ParameterMessageHandler(OnOffModeTag, CopyDelegate(new CommandHandler(SetOnOffMode)), language, false),
                 new ParameterMessageHandler(PresetLevelTag, CopyDelegate(new CommandHandler(SetPresetLevel)), language, false),
@@ -189,10 +189,10 @@ namespace App.Curves
                 new ParameterMessageHandler(FirmwareLabel, CopyDelegate(new QueryHandler(GetDescription)), language, false),
                 new ParameterMessageHandler(DescriptionLabel, CopyDelegate(new QueryHandler(GetRunState)), language, false),
                 new ParameterMessageHandler(RunStateLabel, CopyDelegate(new QueryHandler(GetState)), language, false),
-                new ParameterMessageHandler(UptimeQueryLabel, CopyDelegate(new QueryHandler(GetUptime)), language, false),
+                new ParameterMessageHandler(StateQueryLabel, CopyDelegate(new QueryHandler(GetUptime)), language, false),
                 new ParameterMessageHandler(StateLabel, CopyDelegate(new QueryHandler(GetElapsed)), language, false),
                 new ParameterMessageHandler(UptimeLabel, CopyDelegate(new QueryHandler(GetHeater)), language, false),
-                new ParameterMessageHandler(ElapsedLabel, CopyDelegate(new QueryHandler(GetElapsedTime)), language, false),
+                new ParameterMessageHandler(ElapsedLabel, CopyDelegate(new QueryHandler(GetBrightness)), language, false),
                 new ParameterMessageHandler(HeaterLabel, CopyDelegate(new QueryHandler(GetLabel)), language, false),
                 new ParameterMessageHandler(LabelText, CopyDelegate(new QueryHandler(GetPump)), language, false),
                 new ParameterMessageHandler(PumpLabel, CopyDelegate(new QueryHandler(GetFlow)), language, false),

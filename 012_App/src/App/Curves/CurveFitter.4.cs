@@ -119,7 +119,7 @@ namespace App.Curves
         }
 
         /// <summary>
-        /// Stores a list of sequence points. IsFailed is checked before any parsing, so a failed
+        /// Stores a list of sequence points. GetAlarmActive is checked before any parsing, so a failed
         /// state returns its own error even when the text is malformed. Each point must lie between
         /// BaseValue() and OffsetValue(), and the list must hold 1 to 100 points.
         /// </summary>
@@ -127,7 +127,7 @@ namespace App.Curves
         {
             if (!M.BaseModel.IsEmpty(command))
             {
-                if (this.IsFailed())
+                if (this.GetAlarmActive())
                 {
                     return this.BuildProcessResult(null, StringTable.StringSlot125());
                 }
@@ -178,7 +178,7 @@ namespace App.Curves
         {
             if (!M.BaseModel.IsEmpty(command))
             {
-                if (this.IsFailed())
+                if (this.GetAlarmActive())
                 {
                     return this.BuildProcessResult(null, StringTable.StringSlot125());
                 }
@@ -225,7 +225,7 @@ namespace App.Curves
         {
             if (!M.BaseModel.IsEmpty(command))
             {
-                if (this.IsFailed())
+                if (this.GetAlarmActive())
                 {
                     return this.BuildProcessResult(null, StringTable.StringSlot125());
                 }
@@ -355,7 +355,7 @@ namespace App.Curves
         {
             if (!M.BaseModel.IsEmpty(command))
             {
-                if (this.IsFailed())
+                if (this.GetAlarmActive())
                 {
                     return this.BuildProcessResult(null, StringTable.StringSlot125());
                 }
@@ -398,7 +398,7 @@ namespace App.Curves
         {
             if (!M.BaseModel.IsEmpty(command))
             {
-                if (this.IsFailed())
+                if (this.GetAlarmActive())
                 {
                     return this.BuildProcessResult(null, StringTable.StringSlot125());
                 }
@@ -440,7 +440,7 @@ namespace App.Curves
         {
             if (!M.BaseModel.IsEmpty(command))
             {
-                if (this.IsFailed())
+                if (this.GetAlarmActive())
                 {
                     return this.BuildProcessResult(null, StringTable.StringSlot125());
                 }

@@ -35,7 +35,7 @@ namespace App.Curves
                         currentValue = val;
                         return new ProcessResult();
                     }
-                    return new ProcessResult(NackMessage: Localization.StringTable.StringSlot87());
+                    return new ProcessResult(error: Localization.StringTable.StringSlot87());
                 }
                 // Named keywords set the value straight to the upper or lower bound without a
                 // range check.
@@ -49,11 +49,11 @@ namespace App.Curves
                     currentValue = minLimit;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
             // An empty argument gets a different rejection message from text that is present but
             // not understood.
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string ValueToken()
@@ -68,9 +68,9 @@ namespace App.Curves
         {
             if (BaseModel.IsEmpty(requestData))
             {
-                return new ProcessResult(Data: GetModeText(enabledState));
+                return new ProcessResult(answer: GetModeText(enabledState));
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string QueryEnabledToken()
@@ -89,35 +89,35 @@ namespace App.Curves
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot12());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot12());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot144());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot144());
                 }
 
                 if (fallbackMode == Localization.StringTable.StringSlot38() || fallbackMode == Localization.StringTable.StringSlot11())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot11());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot11());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot38());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot38());
                 }
 
                 if (fallbackMode == Localization.StringTable.StringSlot39() || fallbackMode == Localization.StringTable.StringSlot20())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot20());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot20());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot39());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot39());
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot163());
+                return new ProcessResult(error: Localization.StringTable.StringSlot163());
             }
             // Any argument is rejected, so this handler only reports state and never changes it.
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string TriggerModeToken()
@@ -141,7 +141,7 @@ namespace App.Curves
             {
                 return new ProcessResult(BaseModel.Round(this.BaseValue(), 3).ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string ResolutionToken()
@@ -166,7 +166,7 @@ namespace App.Curves
             {
                 return new ProcessResult(this.CurrentFallRateStep.ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string OffsetToken()
@@ -188,7 +188,7 @@ namespace App.Curves
             {
                 return new ProcessResult(this.CurrentRiseRateStep.ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string ScaleToken()
@@ -206,34 +206,34 @@ namespace App.Curves
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot11());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot11());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot18());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot18());
                 }
 
                 if (currentMode == Localization.StringTable.StringSlot19() || currentMode == Localization.StringTable.StringSlot20())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot20());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot20());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot19());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot19());
                 }
 
                 if (currentMode == Localization.StringTable.StringSlot37() || currentMode == Localization.StringTable.StringSlot12())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot12());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot12());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot37());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot37());
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot163());
+                return new ProcessResult(error: Localization.StringTable.StringSlot163());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string OutputModeToken()
@@ -250,34 +250,34 @@ namespace App.Curves
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot12());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot12());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot144());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot144());
                 }
 
                 if (currentTriggerMode == Localization.StringTable.StringSlot38() || currentTriggerMode == Localization.StringTable.StringSlot11())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot11());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot11());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot38());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot38());
                 }
 
                 if (currentTriggerMode == Localization.StringTable.StringSlot39() || currentTriggerMode == Localization.StringTable.StringSlot20())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot20());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot20());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot39());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot39());
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot163());
+                return new ProcessResult(error: Localization.StringTable.StringSlot163());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string InputModeToken()
@@ -299,7 +299,7 @@ namespace App.Curves
             {
                 return new ProcessResult(BaseModel.Round(this.MaximumLimit(), 3).ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string ThresholdToken()
@@ -323,7 +323,7 @@ namespace App.Curves
             {
                 return new ProcessResult(this.VoltageFallRateStep.ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string BalanceToken()
@@ -345,7 +345,7 @@ namespace App.Curves
             {
                 return new ProcessResult(this.VoltageRiseRateStep.ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string LevelToken()
@@ -362,34 +362,34 @@ namespace App.Curves
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot11());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot11());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot18());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot18());
                 }
 
                 if (primaryMode == Localization.StringTable.StringSlot19() || primaryMode == Localization.StringTable.StringSlot20())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot20());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot20());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot19());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot19());
                 }
 
                 if (primaryMode == Localization.StringTable.StringSlot37() || primaryMode == Localization.StringTable.StringSlot12())
                 {
                     if (InvertedFlag)
                     {
-                        return new ProcessResult(Data: Localization.StringTable.StringSlot12());
+                        return new ProcessResult(answer: Localization.StringTable.StringSlot12());
                     }
 
-                    return new ProcessResult(Data: Localization.StringTable.StringSlot37());
+                    return new ProcessResult(answer: Localization.StringTable.StringSlot37());
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot163());
+                return new ProcessResult(error: Localization.StringTable.StringSlot163());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string SignalModeToken()
@@ -411,7 +411,7 @@ namespace App.Curves
             {
                 return new ProcessResult(BaseModel.Round(this.ScaledCeiling(), 3).ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string DeadbandToken()
@@ -436,7 +436,7 @@ namespace App.Curves
             {
                 return new ProcessResult(0.1.ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string RangeToken()
@@ -449,10 +449,10 @@ namespace App.Curves
             if (BaseModel.IsEmpty(requestData))
             {
                 // Reports the state returned by GetUvpEnabled; arguments are rejected.
-                return new ProcessResult(Data: GetModeText(this.GetUvpEnabled()));
+                return new ProcessResult(answer: GetModeText(this.GetUvpEnabled()));
             }
 
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string RunStateToken()
@@ -474,7 +474,7 @@ namespace App.Curves
             {
                 return new ProcessResult(BaseModel.Round(this.StepValue(), 3).ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string PeakToken()
@@ -487,10 +487,10 @@ namespace App.Curves
             if (BaseModel.IsEmpty(requestData))
             {
                 // Reports the state returned by GetPowerState; arguments are rejected.
-                return new ProcessResult(Data: GetModeText(this.GetPowerState()));
+                return new ProcessResult(answer: GetModeText(this.GetPowerState()));
             }
 
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string HoldStateToken()
@@ -514,7 +514,7 @@ namespace App.Curves
             {
                 return new ProcessResult(BaseModel.Round(minLimit, 3).ToString());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string CurrentValueToken()
@@ -534,9 +534,9 @@ namespace App.Curves
                     bufferSize = val;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string BufferSizeToken()
@@ -555,9 +555,9 @@ namespace App.Curves
                     fifoDepth = val;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string FifoDepthToken()
@@ -570,7 +570,7 @@ namespace App.Curves
         /// </summary>
         private ProcessResult QueryHistoryDepth(string requestData)
         {
-            return new ProcessResult(Data: historyDepth.ToString());
+            return new ProcessResult(answer: historyDepth.ToString());
         }
 
         public string HistoryDepthToken()
@@ -583,7 +583,7 @@ namespace App.Curves
         /// </summary>
         private ProcessResult QueryPulseCount(string requestData)
         {
-            return new ProcessResult(Data: pulseCount.ToString());
+            return new ProcessResult(answer: pulseCount.ToString());
         }
 
         public string PulseCountToken()
@@ -598,10 +598,10 @@ namespace App.Curves
         {
             if (BaseModel.IsEmpty(requestData))
             {
-                return new ProcessResult(Data: bufferSize.ToString());
+                return new ProcessResult(answer: bufferSize.ToString());
             }
 
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string BufferSizeQueryToken()
@@ -613,10 +613,10 @@ namespace App.Curves
         {
             if (BaseModel.IsEmpty(requestData))
             {
-                return new ProcessResult(Data: frameSize.ToString());
+                return new ProcessResult(answer: frameSize.ToString());
             }
 
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string FrameSizeToken()
@@ -629,10 +629,10 @@ namespace App.Curves
             if (BaseModel.IsEmpty(requestData))
             {
                 // The reply is operationEventRegister in decimal form.
-                return new ProcessResult(Data: operationEventRegister.ToString());
+                return new ProcessResult(answer: operationEventRegister.ToString());
             }
 
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string WindowSizeToken()
@@ -644,10 +644,10 @@ namespace App.Curves
         {
             if (BaseModel.IsEmpty(requestData))
             {
-                return new ProcessResult(Data: fifoDepth.ToString());
+                return new ProcessResult(answer: fifoDepth.ToString());
             }
 
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string FifoDepthQueryToken()
@@ -666,9 +666,9 @@ namespace App.Curves
                     ActiveState = val;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot87());
+                return new ProcessResult(error: Localization.StringTable.StringSlot87());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+            return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
 
         public string BitPositionToken()
@@ -693,9 +693,9 @@ namespace App.Curves
                     InvertedFlag = true;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string InvertedPolarityToken()
@@ -735,9 +735,9 @@ namespace App.Curves
                     this.ioMode = Localization.StringTable.StringSlot31();
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string WaveformToken()
@@ -757,29 +757,29 @@ namespace App.Curves
                         // Responses stay on only when this keyword matches the active interface;
                         // for any other interface the command still succeeds but replies are
                         // switched off. The empty success at the end is returned either way.
-                        this.ShouldRespond = (this.Interface == EInterface.ECL || this.Interface == EInterface.MODBUS) ||
-                                             this.Interface == EInterface.RS232;
+                        this.ShouldRespond = (this.Interface == EInterface.EtherCAT || this.Interface == EInterface.Modbus) ||
+                                             this.Interface == EInterface.RS;
                         break;
 
                     case var expression when expression == Localization.StringTable.StringSlot9() || expression == Localization.StringTable.StringSlot198():
-                        this.ShouldRespond = this.Interface == EInterface.ARINC;
+                        this.ShouldRespond = this.Interface == EInterface.LAN;
                         break;
 
                     case var expression when expression == Localization.StringTable.StringSlot7():
-                        this.ShouldRespond = this.Interface == EInterface.SERIAL;
+                        this.ShouldRespond = this.Interface == EInterface.USB;
                         break;
 
                     case var expression when expression == Localization.StringTable.StringSlot8():
-                        this.ShouldRespond = this.Interface == EInterface.ETHERNET;
+                        this.ShouldRespond = this.Interface == EInterface.GPIB;
                         break;
 
                     default:
-                        return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                        return new ProcessResult(error: Localization.StringTable.StringSlot41());
                 }
 
                 return new ProcessResult();
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string ResponseModeToken()
@@ -794,7 +794,7 @@ namespace App.Curves
                 // Only the serial interface accepts this. Both accepted groups return success
                 // without changing any state, and other interfaces get a separate rejection
                 // message.
-                if (Interface == EInterface.SERIAL)
+                if (Interface == EInterface.USB)
                 {
                     requestData = requestData.ToUpper();
                     if (requestData == Localization.StringTable.StringSlot14() || requestData == Localization.StringTable.StringSlot12())
@@ -805,11 +805,11 @@ namespace App.Curves
                     {
                         return new ProcessResult();
                     }
-                    return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                    return new ProcessResult(error: Localization.StringTable.StringSlot41());
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot200());
+                return new ProcessResult(error: Localization.StringTable.StringSlot200());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string InterfaceToken()
@@ -823,14 +823,14 @@ namespace App.Curves
             {
                 // Only the serial interface can switch replies off this way; other interfaces are
                 // refused and ShouldRespond keeps its value.
-                if (Interface == EInterface.SERIAL)
+                if (Interface == EInterface.USB)
                 {
                     this.ShouldRespond = false;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot200());
+                return new ProcessResult(error: Localization.StringTable.StringSlot200());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string RespondToken()
@@ -843,14 +843,14 @@ namespace App.Curves
             if (BaseModel.IsEmpty(requestData))
             {
                 // Does the same as ClearResponse and is reached through a different token.
-                if (Interface == EInterface.SERIAL)
+                if (Interface == EInterface.USB)
                 {
                     this.ShouldRespond = false;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot200());
+                return new ProcessResult(error: Localization.StringTable.StringSlot200());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string ClearResponseToken()
@@ -870,7 +870,7 @@ namespace App.Curves
                 }
                 return new ProcessResult();
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string MatchToken()
@@ -887,7 +887,7 @@ namespace App.Curves
                                                      requestData == Localization.StringTable.StringSlot7() || requestData == Localization.StringTable.StringSlot8() ||
                                                      requestData == Localization.StringTable.StringSlot198() || requestData == Localization.StringTable.StringSlot9()))
             {
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+                return new ProcessResult(error: Localization.StringTable.StringSlot52());
             }
 
             this.ShouldRespond = false;
@@ -909,7 +909,7 @@ namespace App.Curves
                 base.SetErrorState(true);
                 return new ProcessResult();
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string ResetToken()
@@ -924,7 +924,7 @@ namespace App.Curves
                 // An empty success: the command is acknowledged with no data.
                 return new ProcessResult();
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string StatusToken()
@@ -948,9 +948,9 @@ namespace App.Curves
                     autoRange = false;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string AutoRangeToken()
@@ -973,7 +973,7 @@ namespace App.Curves
                         this.brightness = ((int) (val * 1000)) / 1000d;
                         return new ProcessResult();
                     }
-                    return new ProcessResult(NackMessage: Localization.StringTable.StringSlot87());
+                    return new ProcessResult(error: Localization.StringTable.StringSlot87());
                 }
                 if (requestData == Localization.StringTable.StringSlot24())
                 {
@@ -985,9 +985,9 @@ namespace App.Curves
                     this.brightness = 0;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string BrightnessToken()
@@ -1009,7 +1009,7 @@ namespace App.Curves
                 }
                 return new ProcessResult();
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot52());
+            return new ProcessResult(error: Localization.StringTable.StringSlot52());
         }
 
         public string FilterModeToken()
@@ -1033,9 +1033,9 @@ namespace App.Curves
                     holdEnabled = false;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string HoldEnabledToken()
@@ -1058,7 +1058,7 @@ namespace App.Curves
                         InternalResistance = ((int) (val * 1000)) / 1000d;
                         return new ProcessResult();
                     }
-                    return new ProcessResult(NackMessage: Localization.StringTable.StringSlot87());
+                    return new ProcessResult(error: Localization.StringTable.StringSlot87());
                 }
                 if (requestData == Localization.StringTable.StringSlot24())
                 {
@@ -1070,9 +1070,9 @@ namespace App.Curves
                     InternalResistance = 0.001;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string GateTimeToken()
@@ -1092,19 +1092,19 @@ namespace App.Curves
                     // the output off goes through no such checks.
                     if (CanFit())
                     {
-                        return new ProcessResult(NackMessage: Localization.StringTable.StringSlot75());
+                        return new ProcessResult(error: Localization.StringTable.StringSlot75());
                     }
                     if (IsSmoothingMode())
                     {
-                        return new ProcessResult(NackMessage: Localization.StringTable.StringSlot73());
+                        return new ProcessResult(error: Localization.StringTable.StringSlot73());
                     }
                     if (IsSecondaryMode())
                     {
-                        return new ProcessResult(NackMessage: Localization.StringTable.StringSlot74());
+                        return new ProcessResult(error: Localization.StringTable.StringSlot74());
                     }
                     if (IsComplete())
                     {
-                        return new ProcessResult(NackMessage: Localization.StringTable.StringSlot145());
+                        return new ProcessResult(error: Localization.StringTable.StringSlot145());
                     }
                     InternalResistanceState = true;
                     return new ProcessResult();
@@ -1116,9 +1116,9 @@ namespace App.Curves
                     InternalResistanceState = false;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string OutputEnabledToken()
@@ -1151,9 +1151,9 @@ namespace App.Curves
                     UpdateQuestionableRegister(false, 7);
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string RouteToken()
@@ -1179,9 +1179,9 @@ namespace App.Curves
                     directionSetting = requestData;
                     return new ProcessResult();
                 }
-                return new ProcessResult(NackMessage: Localization.StringTable.StringSlot41());
+                return new ProcessResult(error: Localization.StringTable.StringSlot41());
             }
-            return new ProcessResult(NackMessage: Localization.StringTable.StringSlot81());
+            return new ProcessResult(error: Localization.StringTable.StringSlot81());
         }
 
         public string LabelToken()

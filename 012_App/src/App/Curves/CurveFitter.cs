@@ -353,19 +353,19 @@ namespace App.Curves
                 case EInterface.GPIB:
                     ControlCode = StringTable.StringSlot8();
                     break;
-                case EInterface.Ethernet:
+                case EInterface.LAN:
                     ControlCode = StringTable.StringSlot9();
                     break;
-                case EInterface.RS232:
+                case EInterface.RS:
                     ControlCode = StringTable.StringSlot10();
                     break;
-                case EInterface.RS485:
+                case EInterface.Modbus:
                     ControlCode = StringTable.StringSlot10();
                     break;
-                case EInterface.RS2322:
+                case EInterface.EtherCAT:
                     ControlCode = StringTable.StringSlot10();
                     break;
-                case EInterface.RS4852:
+                case EInterface.Simulator:
                     break;
             }
             SavedText = model;
@@ -1113,7 +1113,7 @@ namespace App.Curves
             lastCommandTime = System.DateTime.Now;
             lastResponseTime = System.DateTime.Now;
 
-            languageName = Enum.GetName(typeof(ELanguage), ELanguage._English);
+            languageName = Enum.GetName(typeof(ELanguage), ELanguage.SCPI);
             DefaultLabel = StringTable.StringSlot23();
             // DeviceAddress starts equal to ActiveState, so a new instance is active and answers
             // at once.

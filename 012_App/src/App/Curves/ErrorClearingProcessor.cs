@@ -58,11 +58,20 @@ namespace App.Curves
 
 		private VirtualControlPanel.Communications.Simulator.Models.ProcessResult InvokeQuery(string argument, App.Curves.ParameterMessageHandler handler, App.Curves.ChillerSimulator device)
 		{
+			// A handler registered with a message-only delegate runs without the channel.
+			if ((handler.GetQueryMessage() == null))
+			{
+				return handler.GetQueryMessageWithArgs().Invoke(argument);
+			}
 			return handler.GetQueryMessage().Invoke(argument, device);
 		}
 
 		private VirtualControlPanel.Communications.Simulator.Models.ProcessResult InvokeSet(string argument, App.Curves.ParameterMessageHandler handler, App.Curves.ChillerSimulator device)
 		{
+			if ((handler.GetSetMessage() == null))
+			{
+				return handler.GetSetMessageWithArgs().Invoke(argument);
+			}
 			return handler.GetSetMessage().Invoke(argument, device);
 		}
 

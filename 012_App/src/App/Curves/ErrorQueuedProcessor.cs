@@ -13,7 +13,7 @@ namespace App.Curves
     /// Base for processors that answer command strings and keep a shared error queue of at most ten
     /// entries, read and written under one mutex.
     /// </summary>
-    internal abstract class ErrorQueuedProcessor : ResponseProcessorBase
+    internal abstract class ErrorQueuedProcessor : CommandHandlerBase
     {
         private const string _NO_ERROR = "0,\"No error\"";
         /// <summary>
@@ -68,7 +68,7 @@ namespace App.Curves
         /// </summary>
         protected uint? ParseErrorCode(string callValue)
         {
-            var callCommnads = callValue.Split(ValueSeparator);
+            var callCommnads = callValue.Split(separators);
             if(callCommnads.Length != 0)
             {
                 var firatCommand = callCommnads[0];
@@ -85,7 +85,7 @@ namespace App.Curves
 
         private MessageHandler FindMessageHandler(string expression)
         {
-            foreach (var messageHandler in this.MessageHandlers)
+            foreach (var messageHandler in this.Handlers)
             {
                 if (messageHandler.IsAssociatedMessage(expression))
                 {
@@ -99,7 +99,7 @@ namespace App.Curves
         /// Replies only when the model asks for it; status bits are refreshed before and after so
         /// they reflect the queue both on entry and after any new error.
         /// </summary>
-        public override void ProcessMessage(string expression, IModel model)
+        public override void Attach(string expression, IModel model)
         {
             if (!model.ShouldRespond)
             {
@@ -121,7 +121,7 @@ namespace App.Curves
                     break;
                 }
                 // The whole trimmed expression is passed, not just the current part.
-                var result = this.ExecuteHandler(expression, messageHandler, model);
+                var result = this.ProcessCommand(expression, messageHandler, model);
                 if (result != null)
                 {
                     if (result.Succeded)
@@ -157,7 +157,7 @@ namespace App.Curves
             // When nothing was collected, no answer is generated at all.
             if (answer.Count() > 0)
             {
-                base.GenerateAnswer(string.Join(StringValues.s_SUPER_MESSAGE_SEPARATOR, answer));
+                base.EnqueueResponse(string.Join(StringValues.s_SUPER_MESSAGE_SEPARATOR, answer));
             }
         }
         private void EnqueueError(string error)
@@ -219,7 +219,7 @@ namespace App.Curves
         private void VerifyErrorAndAlarmStatus(IModel model)
         {
             var errorMonitor = model as IErrorMonitor;
-            errorMonitor.SetVisible(base.GetPendingCount() > 0);
+            errorMonitor.SetVisible(base.CountResponses() > 0);
             errorMonitor.SetLevel(this.GetErrorQueueSize());
             errorMonitor.SetEnabled(false);
         }

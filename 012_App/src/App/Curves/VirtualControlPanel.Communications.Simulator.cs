@@ -291,7 +291,7 @@ namespace App.Curves
             {
                 // A read that also clears: the value is taken first and the status byte is zeroed
                 // after, so the reply holds the state from before the clear.
-                uint value = RaiseClearErrors();
+                uint value = GetStatusByte();
                 SetStatusByte(0);
                 return BuildProcessResult(value.ToString(), null);
             }
@@ -572,7 +572,7 @@ namespace App.Curves
                 {
                     // When busy, the command still succeeds but does nothing. The trigger is armed
                     // only when TryFit returns true.
-                    if (!IsBusy())
+                    if (!GetTriggerArmed())
                     {
                         bool fitted = TryFit();
                         if (fitted)
@@ -919,7 +919,7 @@ namespace App.Curves
             {
                 if (AutoMode)
                 {
-                    return BuildProcessResult(BaseModel.Round(AddZeroOffset(GetTargetValue()), 3).ToString(), null);
+                    return BuildProcessResult(BaseModel.Round(AddZeroOffset(GetActualOutputVoltage()), 3).ToString(), null);
                 }
                 else
                 {
@@ -943,7 +943,7 @@ namespace App.Curves
             {
                 if (AutoMode)
                 {
-                    return BuildProcessResult(BaseModel.Round(AddZeroOffset(GetDefaultValue()), 3).ToString(), null);
+                    return BuildProcessResult(BaseModel.Round(AddZeroOffset(GetOutput()), 3).ToString(), null);
                 }
                 else
                 {

@@ -31,17 +31,17 @@ namespace VirtualControlPanel.Communications.Simulator
             // both null, so Start and AddMessage would then fail.
             ESeries eSeries = ProductResolver.ResolveESeries(iDN);
 
-            if (eSeries == ESeries.ASeries)
+            if (eSeries == ESeries.GenesysPlusDC)
             {
                 _model = new CurveFitter(iDN, EInterface.GPIB);
                 _processor = new ActiveMessageProcessor(_model, _model.GetHandlers());
                 _language = ELanguage.SCPI;
             }
 
-            else if (eSeries == ESeries.BSeries)
+            else if (eSeries == ESeries.GenesysPlusAC)
             {
-                _model = new SeriesTwoModel(iDN, EInterface.GPIB);
-                _processor = new SeriesTwoProcessor(_model, _model.GetHandlers());
+                _model = new CommandHandler2(iDN, EInterface.GPIB);
+                _processor = new ErrorClearingProcessor(_model, _model.GetHandlers());
                 _language = ELanguage.SCPI;
             }
 

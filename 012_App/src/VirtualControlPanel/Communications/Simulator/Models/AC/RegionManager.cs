@@ -18,6 +18,11 @@ namespace VirtualControlPanel.Communications.Simulator.Models.AC
 
         public RegionManager()
         {
+            this.firstRegion = new List<Wave>();
+            this.secondRegion = new List<Wave>();
+            this.thirdRegion = new List<Wave>();
+            this.fourthRegion = new List<Wave>();
+            this.SelectRegion(1);
         }
 
         public Wave ActiveWave

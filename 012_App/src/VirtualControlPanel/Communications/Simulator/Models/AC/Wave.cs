@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace VirtualControlPanel.Communications.Simulator.Models.AC
 {
     /// <summary>
-    /// The constructor sets only Name. Points can be set only from inside this class.
+    /// Points can be set only from inside this class, through the constructor.
     /// </summary>
     public class Wave
     {
@@ -14,6 +14,11 @@ namespace VirtualControlPanel.Communications.Simulator.Models.AC
         public Wave(string name)
         {
             this.Name = name;
+        }
+
+        public Wave(string name, IEnumerable<double> points) : this(name)
+        {
+            this.Points = points;
         }
 
         public IEnumerable<double> Points
