@@ -1,8 +1,10 @@
-// Stand-in for MahApps.Metro.Controls.MetroWindow: a plain WPF window that can hide its title bar
-// and shows its Flyouts layer over the window content.
+// Stand-in for MahApps.Metro.Controls.MetroWindow: a plain WPF window in the application's theme
+// (the default theme is applied when none is in force) that can hide its title bar and shows its
+// Flyouts layer over the window content.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using ControlzEx.Theming;
 
 namespace MahApps.Metro.Controls
 {
@@ -21,6 +23,12 @@ namespace MahApps.Metro.Controls
         public MetroWindow()
         {
             Template = WindowTemplate;
+            if (Application.Current != null)
+            {
+                ThemeManager.Current.DetectTheme();
+            }
+            SetResourceReference(BackgroundProperty, "MahApps.Brushes.ThemeBackground");
+            SetResourceReference(ForegroundProperty, "MahApps.Brushes.ThemeForeground");
         }
 
         /// <summary>Without a title bar the window has no system frame (WindowStyle None).</summary>
