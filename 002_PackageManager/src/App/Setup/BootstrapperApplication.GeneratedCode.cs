@@ -680,7 +680,7 @@ namespace App.Setup.Packages
             EPackage package = this.ParsePackage(packageName);
             base.SetPackageId(package);
 
-            EFeature feature = PackageResolver.A(PackageType(), Key());
+            EFeature feature = PackageResolver.FeatureCommandAsEFeature(PackageType(), Key());
             base.SetFeature(feature);
 
             string offset = XPathHelper.SelectValue(navigator, StringTable.CachedText177());
@@ -806,7 +806,7 @@ namespace App.Setup
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
-        protected EPackage ParsePackage(string name) => PackageResolver.A(name);
+        protected EPackage ParsePackage(string name) => PackageResolver.PackageNameAsEPackage(name);
     }
 }
 namespace App.Setup.Packages
@@ -829,7 +829,7 @@ namespace App.Setup.Packages
         {
             this.SetName(name);
             // The name must be set before this call, because Key() feeds the feature lookup.
-            this.SetFeature(PackageResolver.A(package, Key()));
+            this.SetFeature(PackageResolver.FeatureCommandAsEFeature(package, Key()));
             this.SetPackageId(package);
             isRequired = required;
         }

@@ -316,7 +316,7 @@ namespace App.Setup
             SetPlannerProperty();
 
             //Calculate both available and compatible packages
-            PlannerHelper.CalculatePackages(Detector.AvailablePackagesDict.Values);
+            PlannerHelper.InitializeItems(Detector.AvailablePackagesDict.Values);
         }
 
         /// <summary>

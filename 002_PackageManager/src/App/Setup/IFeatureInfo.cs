@@ -8,14 +8,15 @@ namespace App.Setup
     /// </summary>
     internal interface IFeatureInfo
     {
-        EFeature Feature { get; set; }
-        IPackage PackageInfo { get; set; }
-        EPackage PackageType { get; set; }
-        string Key { get; set; }
+        EFeature Feature();
+        IPackage PackageInfo();
+        void SetPackage(IPackage value);
+        EPackage PackageType();
+        string Key();
         /// <summary>
         /// Inactive features are skipped during planning.
         /// </summary>
-        bool IsActive { get; }
-        EArchitector Architecture { get; }
+        bool IsActive();
+        EArchitector Architecture();
     }
 }

@@ -5,8 +5,8 @@ namespace App.Setup
     /// </summary>
     internal interface IFeatureInstallState : IFeatureInfo
     {
-        bool IsInstalled { get; }
-        int StepCount { get; set; }
+        bool IsInstalled();
+        int StepCount();
         void SetFlag(bool flag);
     }
 }

@@ -5,6 +5,6 @@ namespace App.Setup
     /// </summary>
     internal interface IFeatureSelection : IFeatureInfo
     {
-        bool IsRequired { get; }
+        bool IsRequired();
     }
 }

@@ -5,8 +5,8 @@ namespace App.Setup
     /// </summary>
     internal interface IPathSettings
     {
-        string Path { get; set; }
-        string Title { get; set; }
-        string ProductCode { get; set; }
+        string Path();
+        string Title();
+        void ProductCode(string value);
     }
 }

@@ -397,10 +397,10 @@ namespace App.Setup
         {
             // A feature counts as having a related feature when the related MSI lists it as
             // obsolete, or when any related EXE exists.
-            return new MsiSubItem(item.Key(), package.Id, RepairSupport.IsUserable(((IFeatureInfo)item).Feature()), package.IsSupported, item.IsInstalled(), this.HasRelatedFeature(package.ReleatedPackage, ((IFeatureInfo)item).Feature()), package.Type, ((IFeatureInfo)item).Feature());
+            return new MsiSubItem(item.Key(), package.Id, RepairSupport.IsApplicationFeature(((IFeatureInfo)item).Feature()), package.IsSupported, item.IsInstalled(), this.HasRelatedFeature(package.ReleatedPackage, ((IFeatureInfo)item).Feature()), package.Type, ((IFeatureInfo)item).Feature());
         }
 
-        private ExeSubItem CreateExeSubItem(Packages.IExePackageInfo package)
+        private ExeSubItem CreateExeSubItem(Packages.IExePackage package)
         {
             EPackageState state = package.State;
 
@@ -508,7 +508,7 @@ namespace App.Setup
                     {
                         // Only MSI sub-items declare dependencies. EXE sub-items get an empty
                         // list, and any other sub-item type throws.
-                        versusItems = RepairSupport.GetDependencies(( subItem as MsiSubItem ).FeatureType);
+                        versusItems = RepairSupport.GetDependantFeatures(( subItem as MsiSubItem ).FeatureType);
                     }
                     else if (!( subItem is ExeSubItem ))
                     {
@@ -533,14 +533,14 @@ namespace App.Setup
             {
                 foreach (var vi in versusItems)
                 {
-                    if (vi.ContainerType() == EContainerType.MSI)
+                    if (vi.ContainerType == EContainerType.MSI)
                     {
                         // The cast assumes every MSI reference is a Packages.MsiPackage2.
                         var msi = vi as Packages.MsiPackage2;
 
-                        foreach (var feature in msi.GetFeatures())
+                        foreach (var feature in msi.GetFeatures)
                         {
-                            var sub = FindMsiSubItem(uiItems, msi.Package(), feature);
+                            var sub = FindMsiSubItem(uiItems, msi.Package, feature);
 
                             if (sub != null)
                             {
@@ -552,9 +552,9 @@ namespace App.Setup
                             }
                         }
                     }
-                    else if (vi.ContainerType() == EContainerType.EXE)
+                    else if (vi.ContainerType == EContainerType.EXE)
                     {
-                        var sub = FindExeSubItem(uiItems, vi.Package());
+                        var sub = FindExeSubItem(uiItems, vi.Package);
 
                         if (sub != null)
                         {
@@ -733,26 +733,26 @@ namespace App.Setup
         {
             IList<ISubItem> subList = new List<ISubItem>();
 
-            if (item.ContainerType() == EContainerType.MSI)
+            if (item.ContainerType == EContainerType.MSI)
             {
                 var msiItem = item as Packages.MsiPackage;
 
                 if (msiItem != null)
                 {
-                    foreach (var feature in msiItem.Features())
+                    foreach (var feature in msiItem.Features)
                     {
                         // GetSubItems returns one entry per listed feature, in the order the
                         // features are listed.
-                        var sub = FindMsiSubItem(this.FullItems.Values, item.Package(), feature);
+                        var sub = FindMsiSubItem(this.FullItems.Values, item.Package, feature);
                         subList.Add(sub);
                     }
                 }
             }
-            else if (item.ContainerType() == EContainerType.EXE)
+            else if (item.ContainerType == EContainerType.EXE)
             {
                 if (item is ExePackage)
                 {
-                    var sub = FindExeSubItem(this.FullItems.Values, item.Package());
+                    var sub = FindExeSubItem(this.FullItems.Values, item.Package);
                     subList.Add(sub);
                 }
             }
@@ -1211,7 +1211,7 @@ namespace App.Setup
             {
                 // Packages that map to EItem.None get no UI item and no sub-item. No feature of
                 // theirs can be matched in OnPlanMsiFeature.
-                var uiItemType = RepairSupport.GetItemType(pkg.Type);
+                var uiItemType = RepairSupport.ToEItem(pkg.Type);
 
                 if (uiItemType == EItem.None)
                 {
@@ -1448,7 +1448,7 @@ namespace App.Setup
             }
 
             // A successful result carries the packages recorded by OnPlanPackageComplete.
-            this.OnPlanned(new PlannedEventArgs(true, this.stateResolver.ActionMode(), this.PlannedPackages));
+            this.OnPlanned(new PlannedEventArgs(true, this.stateResolver.ActionMode, this.PlannedPackages));
         }
 
         private bool IsNotStandard(ISubItem sub)
@@ -1504,7 +1504,7 @@ namespace App.Setup
                 e.Result = Result.Abort;
                 // When the policy refuses, listeners receive a failed result with no planned
                 // packages, and planning is aborted.
-                this.OnPlanned(new PlannedEventArgs(false, this.stateResolver.ActionMode(), null));
+                this.OnPlanned(new PlannedEventArgs(false, this.stateResolver.ActionMode, null));
             }
         }
     }

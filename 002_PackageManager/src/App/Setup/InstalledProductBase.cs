@@ -58,7 +58,7 @@ namespace App.Setup
                     // does not stop the scan.
                     try
                     {
-                        EFeature installedFeature = PackageResolver.Resolve(package, feature.FeatureName);
+                        EFeature installedFeature = PackageResolver.FeatureCommandAsEFeature(package, feature.FeatureName);
                         features.Add(installedFeature);
                     }
                     catch(Exception)

@@ -46,7 +46,7 @@ namespace App.Setup
 
         protected EPackage ToPackage(string packageId)
         {
-            return PackageResolver.Resolve(packageId);
+            return PackageResolver.PackageNameAsEPackage(packageId);
         }
 
         public void MarkComplete(CancelRequestedEventArgs args)

@@ -120,7 +120,7 @@ namespace App.Setup
 
         protected EPackage ResolvePackage(string id)
         {
-            return PackageResolver.GetType(id);
+            return PackageResolver.PackageNameAsEPackage(id);
         }
 
         /// <summary>

@@ -216,7 +216,7 @@ namespace App.Setup
             var state = GetFamilyState(EPackage.IviSharedComponentsExe);
             // Counts as installed when detection marked the package as needing no install or as
             // needing an upgrade.
-            if (state == EPackageState.ShouldNotInstall || state == EPackageState.ShouldUpgraded)
+            if (state == EPackageState.Installed || state == EPackageState.ShouldUpgraded)
             {
                 return true;
             }
@@ -227,7 +227,7 @@ namespace App.Setup
         {
             // Needs all three: the package is in the bundle, detected as needing no install, and
             // the registry key is absent.
-            return AvailablePackagesDict.ContainsKey(EPackage.WinPcapPackagesExe) && AvailablePackagesDict[EPackage.WinPcapPackagesExe].State == EPackageState.ShouldNotInstall && !RegistryHelper.LambdaKeyExists();
+            return AvailablePackagesDict.ContainsKey(EPackage.WinPcapPackagesExe) && AvailablePackagesDict[EPackage.WinPcapPackagesExe].State == EPackageState.Installed && !RegistryHelper.LambdaKeyExists();
         }
 
         public EPackageState GetPackageState(EPackage packageType)
@@ -301,7 +301,7 @@ namespace App.Setup
         {
             EPackage package = ToPackage(packageId);
             ExeRelatedPackage rPackage;
-            if (RepairSupport.ContainsRelatedFeature(package))
+            if (RepairSupport.IsRequiredHostPackage(package))
             {
                 rPackage = new ExeRelatedPackage(package);
 
@@ -444,7 +444,7 @@ namespace App.Setup
                 IAvailablePackage pInfo;
                 if (type == EContainerType.EXE)
                 {
-                    pInfo = new ExePackage(item);
+                    pInfo = new Packages.ExePackage(item);
                 }
                 else if (type == EContainerType.MSI)
                 {
@@ -691,7 +691,7 @@ namespace App.Setup
         private void DetectMsiFeatureHandler(object sender, BootStrapperApplication.DetectMsiFeatureEventArgs e)
         {
             EPackage localPackage = ToPackage(e.PackageId);
-            EFeature localEFeature = PackageResolver.ConvertFromEFeatureIdToEFeature(localPackage, e.FeatureId);
+            EFeature localEFeature = PackageResolver.FeatureCommandAsEFeature(localPackage, e.FeatureId);
 
             // A feature counts as installed only in the Local state; any other state clears its
             // flag.

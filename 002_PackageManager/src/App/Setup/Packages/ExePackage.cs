@@ -79,7 +79,7 @@ namespace App.Setup.Packages
                 throw new Exception(StringTable.CachedText193());
             }
             // Repair support depends only on the package type, not on the manifest.
-            IsRepairable = RepairSupport.IsRepairableResolve(Type);
+            IsRepairable = RepairSupport.IsCorePackage(Type);
         }
     }
 }

@@ -13,6 +13,6 @@ namespace App.Setup.Packages
         /// <summary>
         /// Keyed by feature; only features that the package holds appear.
         /// </summary>
-        IDictionary<EFeature, IFeatureInstallState> FeatureMap { get; }
+        IDictionary<EFeature, IFeatureInstallState> FeatureMap();
     }
 }

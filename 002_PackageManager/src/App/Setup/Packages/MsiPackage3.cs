@@ -80,7 +80,7 @@ namespace App.Setup.Packages
             // Throws if the version text is malformed; the value is compared against the installed
             // version in GetState.
             Version = new Version(valueAsString6);
-            IsRepairable = RepairSupport.IsRepairableResolve(Type);
+            IsRepairable = RepairSupport.IsCorePackage(Type);
         }
 
         public string Transforms()

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using PackageManager.Installer.Enums;
 using PackageManager.Installer.PackageContainers;
 
@@ -12,6 +14,25 @@ namespace App.Setup.Packages
         public RelatedPackageBase(EContainerType containerType)
             : base(containerType)
         {
+        }
+
+        private IAvailablePackage m_BundlePackage;
+
+        /// <summary>
+        /// The version read from the machine is this package's own Version.
+        /// </summary>
+        public Version InstalledVersion => Version;
+
+        public bool IsInstalled => Version != null;
+
+        public bool IsNewer => IsInstalled && m_BundlePackage?.Version != null && Version > m_BundlePackage.Version;
+
+        /// <summary>
+        /// Keeps the bundle's package of the same type, against which IsNewer compares.
+        /// </summary>
+        public void SetInitOBSOLETE_Packageslete(IDictionary<EPackage, IAvailablePackage> keyValuePairs)
+        {
+            keyValuePairs.TryGetValue(Type, out m_BundlePackage);
         }
     }
 }

@@ -8,5 +8,7 @@ namespace PackageManager.Installer.Enums
         Full,
         Standard,
         Custom,
+        None,
+        Default,
     }
 }

@@ -9,5 +9,6 @@ namespace PackageManager.Installer.Enums
         LowerInstalled,
         HigherInstalled,
         NotPresented,
+        None,
     }
 }

@@ -11,7 +11,7 @@ namespace PackageManager.Installer.Silent
             {
                 case EActionMode.Install:
                     {
-                        return null;
+                        return new InstallOperator(bundle);
                     }
                 case EActionMode.Uninstall:
                     {
@@ -19,7 +19,7 @@ namespace PackageManager.Installer.Silent
                     }
                 case EActionMode.Repair:
                     {
-                        return null;
+                        return new RepairOperator(bundle);
                     }
             }
 
