@@ -745,7 +745,7 @@ namespace App.Setup
             _applyRestart = e.Restart;
 
             //Set Install has been sucessfully completed
-            SetInstallationSucceeded(e.Status != 0 && !_canceled);
+            SetInstallationSucceeded(e.Status == 0 && !_canceled);
 
             OnInstallationComplete();
         }

@@ -756,12 +756,12 @@ namespace App.Setup
         {
             BootstrapperHost host = model as BootstrapperHost;
 
-            host.GetApplication().DetectRelatedMsiPackage += DetectRelatedMsiPackageHandler;
-            host.GetApplication().DetectMsiFeature += DetectMsiFeatureHandler;
-            host.GetApplication().DetectPackageComplete += DetectPackageCompleteHandler;
-            host.GetApplication().DetectBegin += DetectBeginHandler;
-            host.GetApplication().DetectComplete += DetectCompleteHandler;
-            host.GetApplication().DetectRelatedBundle += DetectRelatedBundleHandle;
+            host.GetApplication().DetectRelatedMsiPackage -= DetectRelatedMsiPackageHandler;
+            host.GetApplication().DetectMsiFeature -= DetectMsiFeatureHandler;
+            host.GetApplication().DetectPackageComplete -= DetectPackageCompleteHandler;
+            host.GetApplication().DetectBegin -= DetectBeginHandler;
+            host.GetApplication().DetectComplete -= DetectCompleteHandler;
+            host.GetApplication().DetectRelatedBundle -= DetectRelatedBundleHandle;
 
 
         }

@@ -244,9 +244,9 @@ namespace App.Setup
             }
 
             EPackage itemType = this.ToPackage(e.PackageId);
-            // Only Result.None from the engine counts as success; every other result, including
-            // Cancel, is recorded as Failed.
-            EResult result = e.Result == Result.None ? EResult.Succeeded : EResult.Failed;
+            // Only the package's status code SuccessCode counts as success; any other status is
+            // recorded as Failed.
+            EResult result = e.Status == SuccessCode ? EResult.Succeeded : EResult.Failed;
             // The result is recorded before the end event, so handlers of that event already find
             // this package in ExecutedPackages.
             this.executedPackages.Add(itemType, new ExecutedPackage(e.PackageId, itemType, result));
