@@ -346,9 +346,9 @@ namespace App.Connections
                 var comm = GetCommFromDictionary(clientKey);
                 // The `is` check also rejects null, so the comm != null test adds nothing beyond
                 // readability.
-                if (comm != null && comm is IBaudRateDevice)
+                if (comm != null && comm is IRSClient)
                 {
-                    var rsComm = comm as IBaudRateDevice;
+                    var rsComm = comm as IRSClient;
                     rsComm.SetBaudRate(baudRate);
                     LogHelper.LogInfo(PackMessage(clientKey, string.Format(Resources.MessageCatalog.SetBaudSuccessMsg(), baudRate)));
                     return true;
@@ -377,9 +377,9 @@ namespace App.Connections
             {
                 var comm = GetCommFromDictionary(clientKey);
 
-                if (comm != null && comm is IBaudRateDevice)
+                if (comm != null && comm is IRSClient)
                 {
-                    var rsComm = comm as IBaudRateDevice;
+                    var rsComm = comm as IRSClient;
                     int result = rsComm.GetBaudRate();
  
                     LogHelper.LogInfo(PackMessage(clientKey, string.Format(Resources.MessageCatalog.GetBaudSuccessMsg(), result)));

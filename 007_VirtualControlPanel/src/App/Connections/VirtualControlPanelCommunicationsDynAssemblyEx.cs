@@ -18,7 +18,7 @@ using VirtualControlPanel.Communications.TCP;
 namespace App.Connections
 {
     #region EtherCAT
-    internal class EtherCATClient : ClientSession, IClient, IEtherCatDevice, IEtherCATClient
+    internal class EtherCATClient : ClientSession, IClient, IEtherCATClient
     {
         private readonly string msSeparatorToStr = EtherCATHelper.SeparatorToStr;
         private readonly char[] msSeparatorToChar = EtherCATHelper.SeparatorToChar;
@@ -372,19 +372,19 @@ namespace App.Connections
         public string GetEtherCATSlaveDeviceName(uint EtherCATAddress)
         {
             var returnString = new StringBuilder(400);
-            wrapper.GetDeviceInformation(strDeviceName, EtherCATAddress, DeviceInfoParam.ParamDeviceName, returnString);
+            wrapper.GetDeviceInformation(strDeviceName, EtherCATAddress, DeviceInfoParam.Name, returnString);
             return returnString.ToString();
         }
         public string GetEtherCATSlaveManufacturerId(uint EtherCATAddress)
         {
             var returnString = new StringBuilder(400);
-            wrapper.GetDeviceInformation(strDeviceName, EtherCATAddress, DeviceInfoParam.ParamManufacturerId, returnString);
+            wrapper.GetDeviceInformation(strDeviceName, EtherCATAddress, DeviceInfoParam.ManufacturerId, returnString);
             return returnString.ToString();
         }
         public string GetEtherCATSlaveConfigAddress(uint EtherCATAddress)
         {
             var returnString = new StringBuilder(400);
-            wrapper.GetDeviceInformation(strDeviceName, EtherCATAddress, DeviceInfoParam.ParamConfigAddress, returnString);
+            wrapper.GetDeviceInformation(strDeviceName, EtherCATAddress, DeviceInfoParam.Config_Address, returnString);
             return returnString.ToString();
         }
 
@@ -1064,7 +1064,7 @@ namespace App.Connections
 
     #region ControlPanel Implementation
 
-    internal class RsSerialClient : ClientSession, IClient, IBaudRateDevice, IRSClient
+    internal class RsSerialClient : ClientSession, IClient, IRSClient
     {
         private const int CONNECTION_TIMEOUT = 500, RESPONSE_TIMEOUT = 500;
         private Serial mRS232;
