@@ -6,7 +6,7 @@ using Networking;
 namespace VirtualControlPanel.Tests
 {
     /// <summary>
-    /// Test helper: a small Modbus TCP server on 127.0.0.1 (port picked at run time) with a bank
+    /// Test helper: a small Modbus TCP server on 127.0.0.1 (port picked at run time unless the caller fixes it) with a bank
     /// of holding registers, carried by 010's TcpServer. It answers functions 3, 6 and 16, and
     /// replies with exception 2 for addresses outside the bank, 1 for other functions.
     /// </summary>
@@ -15,10 +15,10 @@ namespace VirtualControlPanel.Tests
         public readonly ushort[] Registers;
         private readonly TcpServer server;
 
-        public ModbusTestServer(int registerCount)
+        public ModbusTestServer(int registerCount, int port = 0)
         {
             Registers = new ushort[registerCount];
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+            var probe = new TcpListener(IPAddress.Loopback, port);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
