@@ -6,15 +6,10 @@ using MahApps.Metro.SimpleChildWindow;
 using VirtualControlPanel.GUI.Helpers;
 using VirtualControlPanel.Products.Enums;
 using VirtualControlPanel.GUI.ViewModels.Base;
-using VirtualControlPanel.GUI.Views.Base;
-using VirtualControlPanel.Products.Models;
-using VirtualControlPanel.GUI.UserControls;
-using VirtualControlPanel.CrossPlatform.BaseClasses;
 using VirtualControlPanel.CrossPlatform.Delegates;
 using System.Windows.Controls;
 using System.Security.Policy;
 using FenleVik.CoreHelpers.BootstrapCore;
-using VirtualControlPanel.GUI.Wrappers.CrossPlatform;
 
 namespace VirtualControlPanel.GUI.ViewModels
 {

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using FenleVik.WindowsHelpers.Attributes;
 using VirtualControlPanel.AccessManager;
-using VirtualControlPanel.CoreHelpers.Attributtes;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;

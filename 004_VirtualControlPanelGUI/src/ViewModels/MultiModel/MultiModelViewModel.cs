@@ -15,14 +15,12 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.ExtensionMethods;
 using VirtualControlPanel.CrossPlatform.Helpers;
 using VirtualControlPanel.CrossPlatform.Models.DeviceTable;
-using VirtualControlPanel.CrossPlatform.VisaAccess;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.GUI.Helpers;
 using VirtualControlPanel.GUI.Models.MultiModel;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.GUI.ViewModels.InitialSettings;
 using VirtualControlPanel.Products;
-using static VirtualControlPanel.CrossPlatform.SCPI.DCSource;
 
 namespace VirtualControlPanel.GUI.ViewModels.MultiModel
 {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using FenleVik.WindowsHelpers;
-using VirtualControlPanel.CrossPlatform.Delegates.GUI.ViewModel;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;

@@ -7,8 +7,6 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.DeviceAccess.ScpiProtocolStrategy;
-using VirtualControlPanel.GUI.HelpSentences;
 using VirtualControlPanel.GUI.ViewModels.Base;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus

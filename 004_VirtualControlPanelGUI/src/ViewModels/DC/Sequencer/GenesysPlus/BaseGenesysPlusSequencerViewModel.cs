@@ -15,7 +15,6 @@ using VirtualControlPanel.CrossPlatform.Services.WavefornTable;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.DeviceAccess.PublicProgramming.GenesysPlus;
 using VirtualControlPanel.GUI.Views.DC.Waveform;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using Point = VirtualControlPanel.CrossPlatform.Models.Sequencer.Point;
