@@ -153,7 +153,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         {
             SynchronizeDispatcher.InvokeDispatcher(() =>
             {
-                Units.ForEach(unit => unit.Status = EUnitStatus.UnInit);
+                Units.ForEach(unit => unit.Status = EUnitStatus.None);
                 Units.Clear();
             });
         }
@@ -498,10 +498,10 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
             {
                 GUILogger.LogToFile("Starting Multi-Model");
                 PublishMultiModelStateEvent(true);
-                ProgressBarState(EBackgroundStatus.LockForUserScanSettings);
+                ProgressBarState(EBackgroundStatus.InitializeMM);
                 BackgroundQueriesEnable(false);
                 await StartMultiModel();
-                ProgressBarState(EBackgroundStatus.UnLock);
+                ProgressBarState(EBackgroundStatus.None);
             }
             else
             {
@@ -510,7 +510,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                 // device is fully disconnected and the tab change is refused.
                 if (!IsMainConnectionExit)
                 {
-                    ProgressBarState(EBackgroundStatus.LockForUserScanSettings);
+                    ProgressBarState(EBackgroundStatus.InitializeMM);
                     StopMultiModel();
                     var mainConnection = AccessHelper.GetMainDeviceAccess();
                     if(mainConnection != null)
@@ -525,7 +525,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                             e.Refuse = true;
                         }
                     }
-                    ProgressBarState(EBackgroundStatus.UnLock);
+                    ProgressBarState(EBackgroundStatus.None);
                 }
                 else
                 {

@@ -187,7 +187,7 @@ namespace VirtualControlPanel.GUI.ViewModels.QuickBar
                     var powerSource = GetPowerSourceType();
                     // Replies from any other power source type leave the fields unchanged, so they
                     // keep whatever they showed before.
-                    if (powerSource == EPowerSource.FenleVikDCPower)
+                    if (powerSource == EPowerSource.DC)
                     {
                         string[] propeties = ProductResolver.ParsPropertiesFromSCPI(idnAnswer);
                         double num;

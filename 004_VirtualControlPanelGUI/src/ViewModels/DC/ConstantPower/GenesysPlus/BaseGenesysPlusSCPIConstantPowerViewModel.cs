@@ -379,7 +379,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
                     {
                         // On rejection, the check looks for the remote-inhibit function and passes
                         // SendConstantPowerState as the retry, which reuses the same snapshot.
-                        WhichAdvancedFunctionIsOn(SendConstantPowerState, EAdvancedFunction.RemoteInhibitReg);
+                        WhichAdvancedFunctionIsOn(SendConstantPowerState, EAdvancedFunction.ConstantPower);
                     }
                 }
             }

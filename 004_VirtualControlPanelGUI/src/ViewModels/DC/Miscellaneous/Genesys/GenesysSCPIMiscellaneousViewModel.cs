@@ -211,7 +211,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.Genesys
         protected override void InitialClass(Boolean ConnectionState)
         {
             base.InitialClass(ConnectionState);
-            if (BaseDCViewModel.Interface == EInterface.ETHERNET)
+            if (BaseDCViewModel.Interface == EInterface.LAN)
             {
                 this.LANResetVisibility = Visibility.Visible;
                 this.LEDIDVisibility = Visibility.Visible;

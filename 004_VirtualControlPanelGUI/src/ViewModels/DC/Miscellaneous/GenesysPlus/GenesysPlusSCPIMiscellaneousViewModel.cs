@@ -349,7 +349,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus
             base.InitialClass(ConnectionState);
 
             // LAN reset and the identification LED are offered only when connected over USB.
-            if (VirtualControlPanel.GUI.ViewModels.DC.Base.BaseDCViewModel.Interface == VirtualControlPanel.Products.Enums.EInterface.Usb)
+            if (VirtualControlPanel.GUI.ViewModels.DC.Base.BaseDCViewModel.Interface == VirtualControlPanel.Products.Enums.EInterface.USB)
             {
                 this.LANResetVisibility = Visibility.Visible;
                 this.LEDIDVisibility = Visibility.Visible;

@@ -463,7 +463,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.ZPlus
             this.DisplyTestEnabled = ConnectionState;
             this.DisplyFlashEnabled = ConnectionState;
             this.DisplySettingVisibility = Visibility.Visible;
-            if(BaseDCViewModel.Interface == EInterface.ETHERNET)
+            if(BaseDCViewModel.Interface == EInterface.LAN)
             {
                 this.LANResetVisibility = Visibility.Visible;
                 this.LEDIDVisibility = Visibility.Visible;

@@ -391,7 +391,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.GenesysPlus
                 {
                     if (!ReceivedSetMessage.IsCommandAccepted())
                     {
-                        WhichAdvancedFunctionIsOn(SendInitiate, EAdvancedFunction.Counter);
+                        WhichAdvancedFunctionIsOn(SendInitiate, EAdvancedFunction.Sequencer);
                     }
                 }
             }
