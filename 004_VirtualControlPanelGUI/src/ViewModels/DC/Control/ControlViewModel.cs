@@ -25,7 +25,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
         private IChartRepository chartRepository;
 
         #region Individual ViewModels
-        LineChartViewModel ChartViewModel;
+        public LineChartViewModel ChartViewModel { get; private set; }
         #endregion
 
         #region Private members

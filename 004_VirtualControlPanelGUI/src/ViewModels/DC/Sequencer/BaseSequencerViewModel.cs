@@ -538,12 +538,12 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         /// <summary>
         /// The sequencer chart
         /// </summary>
-        protected SequencerChartViewModel SequencerChart;
+        public SequencerChartViewModel SequencerChart { get; protected set; }
 
         /// <summary>
         /// The real time chart
         /// </summary>
-        protected SequencerRealTimeChartViewModel RealTimeChart;
+        public SequencerRealTimeChartViewModel RealTimeChart { get; protected set; }
 
         /// <summary>
         /// The waveform table service

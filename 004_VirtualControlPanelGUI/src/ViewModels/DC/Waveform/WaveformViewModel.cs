@@ -62,8 +62,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         private bool isSequenceStarted;
         WaveformManager WaveformSequence;
 
-        TotalWaveformChartViewModel WaveformChart;
-        protected WaveformRealTimeChartViewModel RealTimeChart;
+        public TotalWaveformChartViewModel WaveformChart { get; private set; }
+        public WaveformRealTimeChartViewModel RealTimeChart { get; protected set; }
         private bool backgroundQueries;
         private bool waveformSettingIsEnabled;
         private bool waveformStaticChartMode;

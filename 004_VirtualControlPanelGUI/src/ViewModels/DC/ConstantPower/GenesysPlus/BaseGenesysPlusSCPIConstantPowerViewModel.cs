@@ -41,7 +41,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
         /// </summary>
         private const int Interval = 300;
 
-        private ConstantPowerChartViewModel ChartViewModel;
+        public ConstantPowerChartViewModel ChartViewModel { get; private set; }
 
         /// <summary>
         /// Assistant variable for timer to work inside event subscription correctly

@@ -37,7 +37,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
         // Period in milliseconds
         private const int TimerPeriod = 500;
 
-        private readonly InternalResistanceChartViewModel ChartViewModel;
+        public InternalResistanceChartViewModel ChartViewModel { get; }
         /// <summary>
         /// Gate for the poll timer. A new poll round starts only after the previous one has set
         /// this back to true, so queries never pile up when the device answers slower than the
