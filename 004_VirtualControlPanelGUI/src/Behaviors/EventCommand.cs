@@ -6,9 +6,10 @@ using System.Windows.Input;
 namespace VirtualControlPanel.GUI.Behaviors;
 
 /// <summary>
-/// Runs a view model command when a control raises Loaded, SelectionChanged or DropDownOpened,
-/// for the view models' event commands (LoadedCommand, TabSelectionChangedCommand,
-/// InterfaceSelectionChanged, ...) that the views' XAML binds. The command gets the sender.
+/// Runs a view model command when a control raises Loaded, SelectionChanged, DropDownOpened or
+/// Expanded, for the view models' event commands (LoadedCommand, TabSelectionChangedCommand,
+/// InterfaceSelectionChanged, ExpandedCommand, ...) that the views' XAML binds. The command gets
+/// the sender.
 /// </summary>
 public static class EventCommand
 {
@@ -21,12 +22,18 @@ public static class EventCommand
     public static readonly DependencyProperty DropDownOpenedProperty =
         DependencyProperty.RegisterAttached("DropDownOpened", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnDropDownOpenedChanged));
 
+    public static readonly DependencyProperty ExpandedProperty =
+        DependencyProperty.RegisterAttached("Expanded", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnExpandedChanged));
+
     public static ICommand GetLoaded(DependencyObject d) => (ICommand)d.GetValue(LoadedProperty);
     public static void SetLoaded(DependencyObject d, ICommand value) => d.SetValue(LoadedProperty, value);
     public static ICommand GetSelectionChanged(DependencyObject d) => (ICommand)d.GetValue(SelectionChangedProperty);
     public static void SetSelectionChanged(DependencyObject d, ICommand value) => d.SetValue(SelectionChangedProperty, value);
     public static ICommand GetDropDownOpened(DependencyObject d) => (ICommand)d.GetValue(DropDownOpenedProperty);
     public static void SetDropDownOpened(DependencyObject d, ICommand value) => d.SetValue(DropDownOpenedProperty, value);
+
+    public static ICommand GetExpanded(DependencyObject d) => (ICommand)d.GetValue(ExpandedProperty);
+    public static void SetExpanded(DependencyObject d, ICommand value) => d.SetValue(ExpandedProperty, value);
 
     private static void Run(ICommand command, object sender)
     {
@@ -75,4 +82,21 @@ public static class EventCommand
     }
 
     private static void OnDropDownOpened(object sender, System.EventArgs e) => Run(GetDropDownOpened((DependencyObject)sender), sender);
+
+    private static void OnExpandedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is Expander expander)
+        {
+            expander.Expanded -= OnExpanded;
+            expander.Expanded += OnExpanded;
+        }
+    }
+
+    private static void OnExpanded(object sender, RoutedEventArgs e)
+    {
+        if (ReferenceEquals(e.OriginalSource, sender))
+        {
+            Run(GetExpanded((DependencyObject)sender), sender);
+        }
+    }
 }
