@@ -1,5 +1,4 @@
 using System.Linq;
-using VirtualControlPanel.Products.Products.AC;
 using VirtualControlPanel.Products.Products.DC;
 
 namespace VirtualControlPanel.Tests
@@ -15,11 +14,6 @@ namespace VirtualControlPanel.Tests
         public static string GenesysPlusDC(string voltage = "20", string current = "10", string firmware = "1.2")
         {
             return $"{Maker},{GenesysPlusDCProduct.AllModels().First()}{voltage}-{current},SN1,{firmware}";
-        }
-
-        public static string GenesysPlusAC(string voltage = "300", string current = "10", string firmware = "1.2")
-        {
-            return $"{Maker},{new GenesysPlusACProduct().AllModels().First()}{voltage}-{current},SN1,{firmware}";
         }
     }
 }

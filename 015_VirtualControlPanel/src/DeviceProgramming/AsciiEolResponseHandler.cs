@@ -26,11 +26,11 @@ internal sealed class AsciiEolResponseHandler : MessageProcessorBase
 
         if (sent)
         {
-            if (message.GetStatusReader().HasReadback())
+            if (message.GetStatusReader().IsReady())
             {
                 // The readback is sent with its own post-delay but with the set message's
                 // pre-delay.
-                if (this.SendData(message.GetStatusReader().GetReadbackCommand().GetContent(), message.GetStatusReader().GetReadbackCommand().GetPostDelay(), message.GetPreDelay()))
+                if (this.SendData(message.GetStatusReader().LoadDefaultContent().GetContent(), message.GetStatusReader().LoadDefaultContent().GetPostDelay(), message.GetPreDelay()))
                 {
                     // Starting from null means any response comes from the IO layer alone.
                     byte[] response = null;
@@ -57,7 +57,7 @@ internal sealed class AsciiEolResponseHandler : MessageProcessorBase
                 }
                 else
                 {
-                    // A failed readback send always fails the task. IsOptional only relaxes a
+                    // A failed readback send always fails the task. IsEnabled only relaxes a
                     // failure of the first send.
                     this.FailAndNotify(message.Route(), taskId);
                     DiagnosticLog.LogInfo(StringTable.GetCachedString28());
@@ -73,7 +73,7 @@ internal sealed class AsciiEolResponseHandler : MessageProcessorBase
         {
             // An optional command that fails to send is only logged, and still returns an empty
             // result.
-            if (message.GetStatusReader().IsOptional())
+            if (message.GetStatusReader().IsEnabled())
             {
                 DiagnosticLog.LogInfo(StringTable.GetCachedString21() + message.GetContent().Trim());
             }

@@ -26,11 +26,11 @@ internal sealed class AsciiResponseHandler : MessageProcessorBase
 
         if (sent)
         {
-            if (message.GetStatusReader().HasReadback())
+            if (message.GetStatusReader().IsReady())
             {
                 // The readback command is not sent. Its ASCII bytes only seed the buffer that
                 // ReadData may replace.
-                var response = Encoding.ASCII.GetBytes(message.GetStatusReader().GetReadbackCommand().GetContent());
+                var response = Encoding.ASCII.GetBytes(message.GetStatusReader().LoadDefaultContent().GetContent());
                 var received = this.ReadResponse(ref response, false);
                 var end = DateTime.Now;
 
@@ -62,7 +62,7 @@ internal sealed class AsciiResponseHandler : MessageProcessorBase
         {
             // An optional status reader turns a failed send into a log entry only; the task is not
             // failed.
-            if (message.GetStatusReader().IsOptional())
+            if (message.GetStatusReader().IsEnabled())
             {
                 DiagnosticLog.LogInfo(StringTable.GetCachedString21() + message.GetContent().Trim());
             }

@@ -2,7 +2,6 @@ namespace DeviceProgramming
 {
     using System.Collections;
     using System.Collections.Generic;
-    using VirtualControlPanel.Communications.Enums;
     using VirtualControlPanel.DeviceAccess;
     using VirtualControlPanel.DeviceAccess.PublicMessages;
     using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
@@ -20,7 +19,7 @@ namespace DeviceProgramming
         public DcProgrammingProtocol(CommandFactoryBase targetSerie, InsertMessageCallback insertMessage, InsertMultiMessageCallback insertMultiMessage)
             : base(targetSerie, insertMessage, insertMultiMessage)
         {
-            this.language = ELanguage.Standard;
+            this.language = ELanguage.SCPI;
             this.currentText = Strings.StringTable.GetCachedString645();
         }
         /// <summary>

@@ -19,9 +19,9 @@ namespace DeviceProgramming
         public DcProgrammingStrategy(CommandFactoryBase commandFactory, InsertMessageCallback insertMessage, InsertMultiMessageCallback insertMultiMessage)
             : base(commandFactory, insertMessage, insertMultiMessage)
         {
-            // Fixes the command language to Scpi for this strategy, so commands built through the
+            // Fixes the command language to GEN for this strategy, so commands built through the
             // base class use that dialect.
-            language = ELanguage.Scpi;
+            language = ELanguage.GEN;
             currentText = StringTable.GetCachedString17();
         }
 

@@ -96,7 +96,7 @@ internal class DefaultCommandSet : CommandFactoryBase
         var command = StringTable.GetCachedString45() + value;
         return this.BuildCommand(command);
     }
-    public override IProgramContent CommandF(string value)
+    public override IProgramContent Command030(string value)
     {
         var command = StringTable.GetCachedString46() + value;
         return this.BuildCommand(command);

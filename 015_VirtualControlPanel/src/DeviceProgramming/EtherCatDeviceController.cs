@@ -56,7 +56,7 @@ namespace DeviceProgramming
         /// instances differ in nothing.
         /// </summary>
         public EtherCatDeviceController()
-            : base(ELanguage.Eng, 5, 0)
+            : base(ELanguage.SDOPDO, 5, 0)
         {
         }
 
@@ -278,7 +278,7 @@ namespace DeviceProgramming
             return base.BuildDefaultCommand(message);
         }
 
-        public override IProgramContent CommandF()
+        public override IProgramContent Command016()
         {
             string parameter = Strings.StringTable.GetCachedString534();
             string message = CreateReadMessage(parameter);

@@ -43,7 +43,7 @@ namespace DeviceProgramming
         {
             // Language and current label are fixed here for every instance, whatever device is
             // later attached.
-            language = ELanguage.Ger;
+            language = ELanguage.SDOPDO;
             currentText = StringTable.GetCachedString645();
         }
 

@@ -1,7 +1,6 @@
 namespace DeviceProgramming
 {
     using System.Collections.Generic;
-    using VirtualControlPanel.Communications.Exceptions;
     using VirtualControlPanel.DeviceAccess;
     using VirtualControlPanel.DeviceAccess.Events;
     using VirtualControlPanel.Products.Enums;
@@ -102,16 +101,16 @@ namespace DeviceProgramming
             // a NullReferenceException.
             switch(language)
             {
-                case ELanguage.Standard:
+                case ELanguage.SCPI:
                 protocolEngine = this.asciiEolHandler;
                     break;
                 case ELanguage.GEN:
                 protocolEngine = this.carriageReturnProcessor;
                     break;
-                case ELanguage.Modbus:
+                case ELanguage.Registers:
                 protocolEngine = this.asciiResponseHandler;
                     break;
-                case ELanguage.EtherCAT:
+                case ELanguage.SDOPDO:
                 protocolEngine = this.asciiResponseHandler;
                     break;
             }
@@ -156,16 +155,16 @@ namespace DeviceProgramming
             VirtualControlPanel.Products.Enums.ELanguage language = message.Language;
             switch(language)
             {
-                case ELanguage.Standard:
+                case ELanguage.SCPI:
                     protocolEngine = this.asciiEolHandler;
                     break;
                 case ELanguage.GEN:
                     protocolEngine = this.carriageReturnProcessor;
                     break;
-                case ELanguage.Modbus:
+                case ELanguage.Registers:
                     protocolEngine = this.asciiResponseHandler;
                     break;
-                case ELanguage.EtherCAT:
+                case ELanguage.SDOPDO:
                     protocolEngine = this.asciiResponseHandler;
                     break;
             }

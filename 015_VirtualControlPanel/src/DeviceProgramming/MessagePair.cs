@@ -32,8 +32,8 @@ namespace DeviceProgramming
 
             this._validateCallback = validateCallback;
 
-            // Enabled state is fixed at construction because the setter is private.
-            this.IsEnabled = isEnabled;
+            // Enabled state is fixed at construction.
+            this._isEnabled = isEnabled;
         }
 
         public IProgramContent LoadContent()
@@ -56,10 +56,9 @@ namespace DeviceProgramming
             return this._validateCallback;
         }
 
-        public Boolean IsEnabled
+        public Boolean IsEnabled()
         {
-            get { return this._isEnabled; }
-            private set { this._isEnabled = value; }
+            return this._isEnabled;
         }
     }
 }

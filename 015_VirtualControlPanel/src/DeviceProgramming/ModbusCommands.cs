@@ -24,7 +24,7 @@ namespace DeviceProgramming
         private const string REGISTER_TEXT_SILENT_MODE_OFF  = "0";
 
         public ModbusCommands()
-            : base(ELanguage.English, 20, 0)
+            : base(ELanguage.Registers, 20, 0)
         {
         }
 
@@ -246,7 +246,7 @@ namespace DeviceProgramming
         /// <summary>
         /// This overload reads a register that no write in this class targets.
         /// </summary>
-        public override IProgramContent CommandF()
+        public override IProgramContent Command016()
         {
             string register = StringTable.GetCachedString310();
             string readMessage = Read(register);
@@ -406,10 +406,10 @@ namespace DeviceProgramming
         }
 
         /// <summary>
-        /// This overload writes a different register than CommandF() reads; Command031 reads this
+        /// This overload writes a different register than Command016() reads; Command031 reads this
         /// one back.
         /// </summary>
-        public override IProgramContent CommandF(string value)
+        public override IProgramContent Command030(string value)
         {
             string register = StringTable.GetCachedString321();
             string registerValue = NumConv(value);

@@ -77,7 +77,7 @@ namespace DeviceProgramming
             : base(commandFactory, sendMessageCallback, multiOrderCallback)
         {
             // Every instance starts in SCPI language mode.
-            this.language = ELanguage.LAN_SCPI; //Default language
+            this.language = ELanguage.SCPI; //Default language
             this.currentText = StringTable.GetCachedString645();
         }
 

@@ -14,7 +14,7 @@ namespace DeviceProgramming
         private const Int32 ModelCode = 0;
 
         public PrimaryCommandSet()
-            : base(ELanguage.English, PrimaryCommandSet.VendorCode, PrimaryCommandSet.ModelCode)
+            : base(ELanguage.GEN, PrimaryCommandSet.VendorCode, PrimaryCommandSet.ModelCode)
         {
         }
 
@@ -82,7 +82,7 @@ namespace DeviceProgramming
         /// The value is concatenated with no separator or check; validating it is left to the
         /// caller, for example with IsNumericOrAffirmative.
         /// </summary>
-        public override IProgramContent CommandF(String value)
+        public override IProgramContent Command030(String value)
         {
             String command = StringTable.GetCachedString453() + value;
             return this.BuildCommand(command);

@@ -38,7 +38,7 @@ namespace DeviceProgramming
         <summary>Creator</summary>
         */
         public ProductListing() : 
-                base(ELanguage.CHINESE, 5, 0)
+                base(ELanguage.GEN, 5, 0)
         {
         }
 
@@ -104,7 +104,7 @@ namespace DeviceProgramming
         /// The shared ProductSummary model sends this same keyword, so both models produce
         /// identical text for this command.
         /// </summary>
-        public override IProgramContent CommandF(string value)
+        public override IProgramContent Command030(string value)
         {
             string command = Strings.StringTable.GetCachedString453() + value;
             return BuildCommand(command);

@@ -17,12 +17,12 @@ namespace DeviceProgramming
         <summary>Creator</summary>
         */
         public ProductSummary() : 
-                base(ELanguage.CHINESE, 200, 0)
+                base(ELanguage.GEN, 200, 0)
         {
         }
 
         /// <summary>
-        /// This model overrides only Command014 and CommandF. All other commands fall back to the
+        /// This model overrides only Command014 and Command030. All other commands fall back to the
         /// base class.
         /// </summary>
         public override IProgramContent Command014()
@@ -30,7 +30,7 @@ namespace DeviceProgramming
             return BuildDefaultCommand(Strings.StringTable.GetCachedString450());
         }
 
-        public override IProgramContent CommandF(string value)
+        public override IProgramContent Command030(string value)
         {
             string command = Strings.StringTable.GetCachedString453() + value;
             return BuildCommand(command);

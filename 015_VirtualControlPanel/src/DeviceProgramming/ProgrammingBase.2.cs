@@ -131,9 +131,9 @@ namespace DeviceProgramming
         {
             try
             {
-                // OPT uses the parameterless CommandF overload. SetINSTrumentNSELect uses the one
-                // that takes a parameter, so keep the two overloads apart.
-                SendQueryMessage(Commands.CommandF(), new ValidateReceivedMessageCallback(ValidateOptResponse), options);
+                // OPT uses the parameterless Command016. SetINSTrumentNSELect uses Command030,
+                // which takes a parameter, so keep the two apart.
+                SendQueryMessage(Commands.Command016(), new ValidateReceivedMessageCallback(ValidateOptResponse), options);
                 return true;
             }
             catch (NotImplementedException)
@@ -148,7 +148,7 @@ namespace DeviceProgramming
             try
             {
                 // This must stay the same overload as in QueryOPT.
-                return BuildQueryMessage(Commands.CommandF(), new ValidateReceivedMessageCallback(ValidateOptResponse), options);
+                return BuildQueryMessage(Commands.Command016(), new ValidateReceivedMessageCallback(ValidateOptResponse), options);
             }
             catch (NotImplementedException)
             {
@@ -664,9 +664,9 @@ namespace DeviceProgramming
 
             try
             {
-                // This uses the CommandF overload that takes a parameter, which is distinct from
-                // the OPT query's CommandF().
-                SendSetMessage(Commands.CommandF(ParameterNR1), new ValidateReceivedMessageCallback(ValidateSetInstrumentSelectResponse), options);
+                // This uses Command030, which takes a parameter and is distinct from the OPT
+                // query's Command016().
+                SendSetMessage(Commands.Command030(ParameterNR1), new ValidateReceivedMessageCallback(ValidateSetInstrumentSelectResponse), options);
 
                 return true;
             }
@@ -682,7 +682,7 @@ namespace DeviceProgramming
         {
             try
             {
-                return BuildSetMessage(Commands.CommandF(ParameterNR1), new ValidateReceivedMessageCallback(ValidateSetInstrumentSelectResponse), options);
+                return BuildSetMessage(Commands.Command030(ParameterNR1), new ValidateReceivedMessageCallback(ValidateSetInstrumentSelectResponse), options);
 
             }
             catch (NotImplementedException)

@@ -176,7 +176,7 @@ namespace DeviceProgramming
             }
         }
         /// <summary>
-        /// Returns the raw original answer for Russian and Japanese, and the processed answer for
+        /// Returns the raw original answer for Registers and SDOPDO, and the processed answer for
         /// every other language.
         /// </summary>
         private String GetAnswerText(IValidateReceivedMessage rmsg)
@@ -184,7 +184,7 @@ namespace DeviceProgramming
             // Any other IValidateReceivedMessage type yields null rather than throwing.
             if (rmsg is ReceivedValidation dan)
             {
-                if (language == ELanguage.Russian || language == ELanguage.Japanese)
+                if (language == ELanguage.Registers || language == ELanguage.SDOPDO)
                 {
                     return dan.GetOriginalAnswer();
                 }

@@ -24,7 +24,7 @@ namespace DeviceProgramming
         private const Int32 Close_WaitTime = 10;
 
         public SecondaryCommandSet()
-            : base(ELanguage.English, SecondaryCommandSet.VendorCode, SecondaryCommandSet.ModelCode)
+            : base(ELanguage.GEN, SecondaryCommandSet.VendorCode, SecondaryCommandSet.ModelCode)
         {
         }
 
@@ -80,7 +80,7 @@ namespace DeviceProgramming
             return this.BuildDefaultCommand(StringTable.GetCachedString452());
         }
 
-        public override IProgramContent CommandF(String value)
+        public override IProgramContent Command030(String value)
         {
             String command = StringTable.GetCachedString453() + value;
             return this.BuildCommand(command);

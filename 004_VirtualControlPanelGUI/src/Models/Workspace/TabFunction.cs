@@ -127,42 +127,42 @@ namespace VirtualControlPanel.GUI.Models.Workspace
         }
 
         /// <summary>
-        /// Fixed position of each view in the strip, for example DeviceInterface 0 and SAS 14. Any
+        /// Fixed position of each view in the strip, for example Interface 0 and Options 14. Any
         /// view not listed goes to 15, after all of them.
         /// </summary>
         private int SetIndex(EView eView)
         {
             switch (eView)
             {
-                case EView.DeviceInterface:
+                case EView.InterfaceView:
                     return 0;
-                case EView.MultiModel:
+                case EView.AdvancedView:
                     return 1;
-                case EView.ActivityLog:
+                case EView.Log2View:
                     return 2;
-                case EView.Control:
+                case EView.ControlView:
                     return 3;
-                case EView.Waveform:
+                case EView.CalibrationView:
                     return 4;
-                case EView.Terminal:
+                case EView.OCPOVPView:
                     return 5;
-                case EView.Sequencer:
+                case EView.GeneralView:
                     return 6;
-                case EView.Protection:
+                case EView.FoldbackProtectionView:
                     return 7;
-                case EView.AnalogProgramming:
+                case EView.ProtectionView:
                     return 8;
-                case EView.Miscellaneous:
+                case EView.SourceEffectsView:
                     return 9;
-                case EView.GlobalCommands:
+                case EView.LoadEffectsView:
                     return 10;
-                case EView.SlewRate:
+                case EView.TransientResponseView:
                     return 11;
-                case EView.InternalResistance:
+                case EView.DynamicsView:
                     return 12;
-                case EView.ConstantPower:
+                case EView.ListView:
                     return 13;
-                case EView.SAS:
+                case EView.OptionsView:
                     return 14;
                 default:
                     return 15;

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.UI;
 using FenleVik.WindowsHelpers.Attributes;
+using VirtualControlPanel.CoreHelpers.Attributtes;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Events;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
@@ -9,7 +10,7 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
 using VirtualControlPanel.GUI.ViewModels.Base;
 
 
-namespace VirtualControlPanel.GUI.ViewModels.Base
+namespace VirtualControlPanel.GUI.ViewModels.Abstract
 {
     // Implements [Dynamic] interface
     abstract class DynamicBaseViewModel : BaseTabViewModel, IDynamic
@@ -21,6 +22,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Base
         protected int TimerInterval = 2000;
         private const int TimerDelay = 0;
 
+        protected new delegate void TimerCallBack(System.Object p0);
 
         public DynamicBaseViewModel()
         {

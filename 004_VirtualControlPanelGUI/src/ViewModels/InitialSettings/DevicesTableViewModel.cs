@@ -211,7 +211,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             if (AvailableDevices.Count() > 0)
             {
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.Test);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.DeviceTester);
 
                 //DeviceTester Instance
                 Tester = new DeviceTester(AvailableDevices, CurrentDevice);
@@ -249,9 +249,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private async void UpdateMultiModelExecute(object _)
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.UpdateMultiModel);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ToInteractive);
             await AddMultiModelDevices();
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
         }
 
         private Task AddMultiModelDevices()
@@ -287,7 +287,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private void StartMultiModelModeExecute(object a)
         {
-            BaseTabViewModel.SwitchTab(EView.MultiModel);
+            BaseTabViewModel.SwitchTab(EView.ToMultiModel);
         }
         #endregion //Commands
 
@@ -378,7 +378,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private async void SwitchMainConnectionTransition(IDevicePropModel currentDevice, IDevicePropModel newDevice)
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.Switch);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.SwitchingConnection);
 
             var oldGuid = Device.Key;
 
@@ -391,9 +391,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             {
                 AccessHelper.ActiveConnection(AccessHelper.GetMainDeviceAccess().Key);
 
-                SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.Control));
+                SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.ToManualCommands));
 
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
 
                 return;
             }
@@ -412,7 +412,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private void StartMainConnectionTransition(IDevicePropModel exDeviceProp)
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.Connect);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ConnectionTransition);
             StartConnectionAsync(exDeviceProp);
         }
 
@@ -442,7 +442,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 CurrentDevice = null;
                 await NotifyErrorMessageAsync(CommunicationAlerts.ConnectionFailedOopsMessage);
                 UpdateTableButtonEnabledState(true);
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
             }
         }
 
@@ -480,9 +480,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
             UpdateTableButtonEnabledState(false);
 
-            SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.Control));
+            SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.ToManualCommands));
 
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
         }
 
         /// <summary>
@@ -549,12 +549,12 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         }
 
         /// <summary>
-        /// Only the DC power source type is handled here. The message's own post delay is passed
+        /// Only the IDC power source type is handled here. The message's own post delay is passed
         /// on so the unit has time before the reply callback disconnects it.
         /// </summary>
         private void ChangeToPrimaryLanguage(IDeviceAccess device)
         {
-            if (GetPowerSourceType() == EPowerSource.DC)
+            if (GetPowerSourceType() == EPowerSource.IDC)
             {
                 var dcProgramming = device.Programming as VirtualControlPanel.DeviceAccess.ProtocolStrategy.IDCProgramming;
                 var msg = dcProgramming.GetSetSYSTemLANGuageMessage(null);
@@ -581,7 +581,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
             if (isInitializedSucceed == false)
             {
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
                 return;
             }
 
@@ -595,7 +595,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// </summary>
         private static async Task<bool> TryInitializeAfterLanguageChange(IDevicePropModel exDeviceProp)
         {
-            exDeviceProp.SetLanguage(ELanguage.GEN);
+            exDeviceProp.SetLanguage(ELanguage.GENERIC);
 
             var IDN = await CheckAvailabilityAsync(exDeviceProp);
 
@@ -621,7 +621,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private void StartReconnect(IDevicePropModel exDeviceProp)
         {
-            ConnectionMode = EConnectionStatus.Reconnecrting;
+            ConnectionMode = EConnectionStatus.Reconnecting;
 
             Reconnecter = new ReconnectHelper(exDeviceProp);
             Reconnecter.ReconnectCompleteEvent += FireOnReconnectCompleteEvent;
@@ -1067,7 +1067,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// </summary>
         private async void ClearAvailableDevices()
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ClearTable);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ClearingTable);
 
             for (int i = AvailableDevices.Count() - 1; i >= 0; i--)
             {
@@ -1087,7 +1087,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
             IndexAndUpdateMultiDrops();
 
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
         }
 
         /// <summary>
@@ -1110,7 +1110,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             Tester.TestCompleteEvent -= FireOnTestFinish;
             UpdateTableDevices(e.DevicesPassedTest);
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
         }
 
         /// <summary>
@@ -1224,7 +1224,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
                 if (!IsMultModelOn)
                 {
-                    BaseTabViewModel.ProgressBarState(EBackgroundStatus.Reconnect);
+                    BaseTabViewModel.ProgressBarState(EBackgroundStatus.Reconnecting);
                     StartReconnect(LastDevice);
                 }
             });
@@ -1320,7 +1320,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 ConnectionMode = EConnectionStatus.Disconnected;
 
                 UpdateTableButtonEnabledState(true);
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
             }
         }
 

@@ -11,7 +11,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
     internal static class MultiModelHelper
     {
         /// <summary>
-        /// Returns null for any series and language pair not listed here, including every NONE
+        /// Returns null for any series and language pair not listed here, including every RTOS
         /// unit, so callers must handle a null unit.
         /// </summary>
         public static BaseDCUnitViewModel CreateUnit(IDevicePropModel devicePropertiesExtended)
@@ -27,25 +27,27 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         case ELanguage.SCPI:
                             return new GenesysSCPIUnitViewModel(devicePropertiesExtended);
 
-                        case ELanguage.GEN:
+                        case ELanguage.GPIB:
                             return new GenesysGENUnitViewModel(devicePropertiesExtended);
 
                         default:
                             return null;
                     }
 
-                case ESeries.GenesysPlusDC:
+                case ESeries.GenesysPlus:
                     switch (language)
                     {
                         case ELanguage.SCPI:
                             return new GenesysPlusSCPIUnitViewModel(devicePropertiesExtended);
 
-                        case ELanguage.GEN:
+                        case ELanguage.GPIB:
                             return new GenesysPlusGENUnitViewModel(devicePropertiesExtended);
 
                         // Modbus RTU and Modbus TCP/IP share one register-based view model; the
                         // transport does not change it.
-                        case ELanguage.Registers:
+                        case ELanguage.ModbusRTU:
+                            return new GenesysPlusRegistersUnitViewModel(devicePropertiesExtended);
+                        case ELanguage.ModbusTCP_IP:
                             return new GenesysPlusRegistersUnitViewModel(devicePropertiesExtended);
 
                         default:
@@ -58,16 +60,16 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         case ELanguage.SCPI:
                             return new ZPlusSCPIUnitViewModel(devicePropertiesExtended);
 
-                        case ELanguage.GEN:
+                        case ELanguage.GPIB:
                             return new ZPlusGENUnitViewModel(devicePropertiesExtended);
 
                         default:
                             return null;
                     }
 
-                // NONE is listed explicitly but yields no view model, the same result as an
+                // RTOS is listed explicitly but yields no view model, the same result as an
                 // unknown series.
-                case ESeries.NONE:
+                case ESeries.RTOS:
                     return null;
 
                 default:

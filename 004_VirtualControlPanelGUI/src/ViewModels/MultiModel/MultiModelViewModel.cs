@@ -15,12 +15,14 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.ExtensionMethods;
 using VirtualControlPanel.CrossPlatform.Helpers;
 using VirtualControlPanel.CrossPlatform.Models.DeviceTable;
+using VirtualControlPanel.CrossPlatform.VisaAccess;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.GUI.Helpers;
 using VirtualControlPanel.GUI.Models.MultiModel;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.GUI.ViewModels.InitialSettings;
 using VirtualControlPanel.Products;
+using static VirtualControlPanel.CrossPlatform.SCPI.DCSource;
 
 namespace VirtualControlPanel.GUI.ViewModels.MultiModel
 {
@@ -153,7 +155,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         {
             SynchronizeDispatcher.InvokeDispatcher(() =>
             {
-                Units.ForEach(unit => unit.Status = EUnitStatus.None);
+                Units.ForEach(unit => unit.Status = EUnitStatus.UnInit);
                 Units.Clear();
             });
         }
@@ -498,10 +500,10 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
             {
                 GUILogger.LogToFile("Starting Multi-Model");
                 PublishMultiModelStateEvent(true);
-                ProgressBarState(EBackgroundStatus.InitializeMM);
+                ProgressBarState(EBackgroundStatus.LockForUserScanSettings);
                 BackgroundQueriesEnable(false);
                 await StartMultiModel();
-                ProgressBarState(EBackgroundStatus.None);
+                ProgressBarState(EBackgroundStatus.UnLock);
             }
             else
             {
@@ -510,7 +512,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                 // device is fully disconnected and the tab change is refused.
                 if (!IsMainConnectionExit)
                 {
-                    ProgressBarState(EBackgroundStatus.InitializeMM);
+                    ProgressBarState(EBackgroundStatus.LockForUserScanSettings);
                     StopMultiModel();
                     var mainConnection = AccessHelper.GetMainDeviceAccess();
                     if(mainConnection != null)
@@ -525,7 +527,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                             e.Refuse = true;
                         }
                     }
-                    ProgressBarState(EBackgroundStatus.None);
+                    ProgressBarState(EBackgroundStatus.UnLock);
                 }
                 else
                 {

@@ -664,26 +664,26 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             switch (this.CurrentState)
             {
-                case EScriptState.Ready:
+                case EScriptState.Loaded:
                     RunScript(false);
                     break;
-                case EScriptState.Done:
+                case EScriptState.Completed:
                     break;
                 case EScriptState.Running:
                     break;
                 case EScriptState.Paused:
                     ContinueRunningScript();
                     break;
-                case EScriptState.Debug:
+                case EScriptState.WaitStepOver:
                     ContinueRunningScript();
                     break;
                 case EScriptState.Canceled:
                     break;
                 case EScriptState.Terminated:
                     break;
-                case EScriptState.Idle:
+                case EScriptState.None:
                     break;
-                case EScriptState.Stoped:
+                case EScriptState.Idle:
                     break;
                 default:
                     break;
@@ -725,26 +725,26 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             switch (this.CurrentState)
             {
-                case EScriptState.Ready:
+                case EScriptState.Loaded:
                     RunScript(true);
                     break;
-                case EScriptState.Done:
+                case EScriptState.Completed:
                     break;
                 case EScriptState.Running:
                     break;
                 case EScriptState.Paused:
                     StepOver();
                     break;
-                case EScriptState.Debug:
+                case EScriptState.WaitStepOver:
                     StepOver();
                     break;
                 case EScriptState.Canceled:
                     break;
                 case EScriptState.Terminated:
                     break;
-                case EScriptState.Idle:
+                case EScriptState.None:
                     break;
-                case EScriptState.Stoped:
+                case EScriptState.Idle:
                     break;
                 default:
                     break;
@@ -810,7 +810,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             // Runner events are unsubscribed before the stop request. Cancel or terminate events
             // from the old runner then cannot change the state after the script has been cleared.
-            if (CurrentState  == EScriptState.Debug || CurrentState == EScriptState.Paused)
+            if (CurrentState  == EScriptState.WaitStepOver || CurrentState == EScriptState.Paused)
             {
                 if (CurrentScriptRunner != null)
                 {
@@ -820,7 +820,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             }
 
             ClearScript();
-            SetScriptingState(EScriptState.Idle);
+            SetScriptingState(EScriptState.None);
         }
 
         private ICommand clearCommandHistoryCommand;
@@ -874,9 +874,9 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private bool IsScriptingRunning()
         {
-            return !(CurrentState == EScriptState.Idle ||
-                     CurrentState == EScriptState.Ready ||
-                    (CurrentState == EScriptState.Stoped));
+            return !(CurrentState == EScriptState.None ||
+                     CurrentState == EScriptState.Loaded ||
+                    (CurrentState == EScriptState.Idle));
         }
 
         private bool CreateTXTFile(string Path, IEnumerable<string> data)
@@ -980,9 +980,9 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             {
                 if (IdBinding.TryGetValue(id, out ScriptStepModel scriptStepModel))
                 {
-                    // On Modbus and USB the reply has internal register syntax stripped
+                    // On EthernetTCP and USB the reply has internal register syntax stripped
                     // before display.
-                    if (Interface == Products.Enums.EInterface.Modbus ||
+                    if (Interface == Products.Enums.EInterface.EthernetTCP ||
                     Interface == Products.Enums.EInterface.USB)
                     {
                         repay = TerminalHelper.StripInternalRegisterSyntax(repay);
@@ -1001,7 +1001,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             this.CurrentState = state;
             switch (state)
             {
-                case EScriptState.Ready:
+                case EScriptState.Loaded:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = true;
                     ClearEnable = true;
@@ -1043,7 +1043,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = false;
                     SaveCommandHistoryToFileEnable = false;
                     break;
-                case EScriptState.Debug:
+                case EScriptState.WaitStepOver:
                     AutoRepeatEnable = false;
                     RereshScriptEnabled = false;
                     ClearEnable = true;
@@ -1056,7 +1056,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = false;
                     SaveCommandHistoryToFileEnable = false;
                     break;
-                case EScriptState.Done:
+                case EScriptState.Completed:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = true;
                     ClearEnable = true;
@@ -1069,7 +1069,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = true;
                     SaveCommandHistoryToFileEnable = true;
                     break;
-                case EScriptState.Idle:
+                case EScriptState.None:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = false;
                     ClearEnable = false;
@@ -1108,7 +1108,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = true;
                     SaveCommandHistoryToFileEnable = true;
                     break;
-                case EScriptState.Stoped:
+                case EScriptState.Idle:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = true;
                     ClearEnable = true;
@@ -1139,12 +1139,12 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             // Delete is possible only in None or Loaded, with at least one line and a selection.
             if (instructionCount == 0 ||
                 state == EScriptState.Running ||
-                state == EScriptState.Debug || 
+                state == EScriptState.WaitStepOver || 
                 state == EScriptState.Paused || 
                 state == EScriptState.Canceled || 
                 state == EScriptState.Terminated ||
-                state == EScriptState.Stoped || 
-                state == EScriptState.Done ||
+                state == EScriptState.Idle || 
+                state == EScriptState.Completed ||
                 ScriptSelectedIndex < 0)
             {
                 DeleteScriptLineEnable = false;
@@ -1163,12 +1163,12 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             // Same rule as delete, so lines cannot be reordered while a runner holds the script.
             if (instructionCount == 0 ||
                 state == EScriptState.Running ||
-                state == EScriptState.Debug ||
+                state == EScriptState.WaitStepOver ||
                 state == EScriptState.Paused ||
                 state == EScriptState.Canceled ||
                 state == EScriptState.Terminated ||
-                state == EScriptState.Stoped ||
-                state == EScriptState.Done ||
+                state == EScriptState.Idle ||
+                state == EScriptState.Completed ||
                 ScriptSelectedIndex < 0)
             {
                 NavigatingEnable = false;
@@ -1184,8 +1184,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             switch (CurrentState)
             {
                 // Lines can be added only before a run starts or after a clear.
-                case EScriptState.Idle:
-                case EScriptState.Ready:
+                case EScriptState.None:
+                case EScriptState.Loaded:
                     AddScriptLineEnable = true;
                     break;
                 default:
@@ -1377,7 +1377,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
             // Clearing the instructions above passed through InstructionsChanged and set the state
             // to None. Loaded is set again here, after the lines are back.
-            SetScriptingState(EScriptState.Ready);
+            SetScriptingState(EScriptState.Loaded);
             // Set after the state so the selection-dependent flags are recomputed with Loaded.
             this.ScriptSelectedIndex = 0;
             ShowErrors(script);
@@ -1452,7 +1452,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private void Initialize2Idle()
         {
-            SetScriptingState(EScriptState.Idle);
+            SetScriptingState(EScriptState.None);
             this.ErrorsVisibility = Visibility.Collapsed;
             CurrentScriptRunner = null;
             ClearInstructions();
@@ -1523,7 +1523,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             // Only a passed repeat step jumps back; otherwise the step models are left as they
             // are.
-            if (e.Instruction.Result == EInstructionResult.Succeeded)
+            if (e.Instruction.Result == EInstructionResult.Pass)
             {
                 InitializeScriptModelOnJumping(e.Instruction.Id,
                                                e.TargerId,
@@ -1575,8 +1575,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             {
                 IEnumerable<TerminalEntryModel> entries = TerminalHandler.ConvertMessageToTerminalEntry(message);
 
-                // For the case Modbus or USB
-                if(Interface == EInterface.Modbus || 
+                // For the case EthernetTCP or USB
+                if(Interface == EInterface.EthernetTCP || 
                     Interface == EInterface.USB)
                 {
                     foreach(TerminalEntryModel entry in entries)
@@ -1590,7 +1590,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private void WaitStepOverEvent(object sender, WaitStepOverEvent e)
         {
-            SetScriptingState(EScriptState.Debug);
+            SetScriptingState(EScriptState.WaitStepOver);
         }
 
         private void ScriptBeginEvent(object sender, ScriptBeginEvent e)
@@ -1647,7 +1647,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private void ScriptCompleteEvent(object sender, ScriptCompleteEvent e)
         {
-            SetScriptingState(EScriptState.Done);
+            SetScriptingState(EScriptState.Completed);
         }
 
         private void ScriptCanceledEvent(object sender, ScriptCanceledEvent e)
@@ -1669,17 +1669,17 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             // Passed steps are not marked Done here. A passed repeat step is handled by
             // RepeatStepDoneEvent, which resets the loop instead.
-            if (e.Instruction.Result != EInstructionResult.Succeeded)
+            if (e.Instruction.Result != EInstructionResult.Pass)
             {
                 // Any non-pass result other than Failure is shown as Done.
-                bool isFailed = e.Instruction.Result == EInstructionResult.Failed;
+                bool isFailed = e.Instruction.Result == EInstructionResult.Failure;
                 UpdateDoneScriptModelState(e.Instruction.Id, isFailed);
             }
         }
 
         private void ScriptTerminatedEvent(object sender, ScriptTerminatedEvent e)
         {
-            SetScriptingState(EScriptState.Stoped);
+            SetScriptingState(EScriptState.Idle);
         }
 
         private void InstructionsChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -1696,7 +1696,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                 // before InternalLoadScript sets Loaded.
                 if (instructionsCount == 0)
                 {
-                    SetScriptingState(EScriptState.Idle);
+                    SetScriptingState(EScriptState.None);
                 }
             }   
         }
@@ -1746,7 +1746,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            SetScriptingState(EScriptState.Idle);
+            SetScriptingState(EScriptState.None);
             this.ErrorsVisibility = System.Windows.Visibility.Collapsed;
             // IdBinding exists only after this runs. The constructor's handlers must not touch it,
             // and any load or run before initialization would fail.

@@ -113,14 +113,14 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                         receivedIDN = resultedMessage.GetAnswer();
                         if (!string.IsNullOrEmpty(receivedIDN))
                         {
-                            if (Device.Interface is EInterface.EtherCAT)
+                            if (Device.Interface is EInterface.EtherNet)
                             {
                                 // On register interfaces the answer arrives as register data and
                                 // is turned into text before trimming; other interfaces are only
                                 // trimmed.
                                 receivedIDN = EtherCATHelper.ConvertRegisterToString(receivedIDN);
                             }
-                            else if (Device.Interface is EInterface.Modbus)
+                            else if (Device.Interface is EInterface.ModbusRTU)
                             {
                                 receivedIDN = ModbusHelper.ConvertRegisterToString(receivedIDN);
                             }
@@ -148,11 +148,11 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                         receivedSystErr = resultedMessage.GetAnswer();
                         if (!string.IsNullOrEmpty(receivedSystErr))
                         {
-                            if (Device.Interface is EInterface.EtherCAT)
+                            if (Device.Interface is EInterface.EtherNet)
                             {
                                 receivedSystErr = EtherCATHelper.ConvertRegisterToString(receivedSystErr);
                             }
-                            else if (Device.Interface is EInterface.Modbus)
+                            else if (Device.Interface is EInterface.ModbusRTU)
                             {
                                 receivedSystErr = ModbusHelper.ConvertRegisterToString(receivedSystErr);
                             }
@@ -210,8 +210,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                 // Background queries are paused while the tab is open so they do not mix with
                 // terminal traffic; they are resumed only after a successful identity check.
                 BackgroundQueriesEnable(false);
-                if (Interface is EInterface.Modbus ||
-                    Interface is EInterface.RS)
+                if (Interface is EInterface.ModbusRTU ||
+                    Interface is EInterface.Serial)
                 {
                     StartKeepAlive();
                 }
@@ -226,30 +226,30 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                 {
                     return;
                 }
-                if (Interface is EInterface.Modbus ||
-                    Interface is EInterface.RS)
+                if (Interface is EInterface.ModbusRTU ||
+                    Interface is EInterface.Serial)
                 {
                     // The keep-alive is stopped before the identity check so its queries do not
                     // overlap the direct reads.
                     StopKeepAlive();
                 }
-                ProgressBarState(EBackgroundStatus.ExitingTerminal);
+                ProgressBarState(EBackgroundStatus.Io_Proceeding);
                 string receivedIDN = await ReadIDNDirectly();
                 if (IsTheSameDevice(receivedIDN))
                 {
-                    // The error queue is not cleared for GEN language devices.
-                    if (Language is not ELanguage.GEN)
+                    // The error queue is not cleared for KeySight language devices.
+                    if (Language is not ELanguage.KeySight)
                     {
                         await ClearSystErrQueue();
                     }
-                    ProgressBarState(EBackgroundStatus.None);
+                    ProgressBarState(EBackgroundStatus.Io_Succeeded);
                     BackgroundQueriesEnable(true);
                 }
                 else
                 {
                     // The progress bar is still set to succeeded so it does not stay in proceeding
                     // after the disconnect.
-                    ProgressBarState(EBackgroundStatus.None);
+                    ProgressBarState(EBackgroundStatus.Io_Succeeded);
                     // The tab change is refused and the device fully disconnected when it no
                     // longer answers with the stored identity.
                     e.Refuse = true;

@@ -13,17 +13,22 @@ using VirtualControlPanel.CrossPlatform.Events;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
 using VirtualControlPanel.CrossPlatform.Services.DeviceFunctionality;
+using VirtualControlPanel.CrossPlatform.Services.Samplers.FaultSampler;
+using VirtualControlPanel.CrossPlatform.Services.Samplers.OutputSampler;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.GUI.Bootstrap;
 using VirtualControlPanel.GUI.Enums;
 using VirtualControlPanel.GUI.Helpers;
+using VirtualControlPanel.GUI.Model;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.Products.Enums;
 using VirtualControlPanel.Products.Interfaces;
 using VirtualControlPanel.UserMessages;
 using System.Windows;
+using VirtualControlPanel.GUI.CustomArguments;
+using VirtualControlPanel.CrossPlatform.DataTypes;
 using static VirtualControlPanel.GUI.ViewModels.Base.ConstantBaseViewModel;
 using System.Threading;
 using VirtualControlPanel.CrossPlatform.Services.Samplers;
@@ -255,7 +260,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
         /// </summary>
         private void StopReconnectionExecute(object a)
         {
-            LoadingDelay(EBackgroundStatus.AbortReconnect);
+            LoadingDelay(EBackgroundStatus.ReconnectionCanceled);
             var cancel = false;
             EventsManager.Instance.eventHanlder.GetEvent<CancelReconnectEvent>().Publish(cancel);
         }
@@ -669,9 +674,9 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                     ProgressBarViewVisibility = Visibility.Hidden;
                     BlurScreen = 0;
                     WorkspaceIsEnabled = true;
-                    // Every status except None blurs and locks the workspace behind the
+                    // Every status except OfflineMode blurs and locks the workspace behind the
                     // progress view.
-                    if (backgroundStatus != EBackgroundStatus.None)
+                    if (backgroundStatus != EBackgroundStatus.OfflineMode)
                     {
                         BlurScreen = 10;
                         WorkspaceIsEnabled = false;
@@ -683,11 +688,11 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                     }
                     switch (backgroundStatus)
                     {
-                        case EBackgroundStatus.Connect:
+                        case EBackgroundStatus.Connecting:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ConnectionMessage;
                             break;
-                        case EBackgroundStatus.UpdateMultiModel:
+                        case EBackgroundStatus.UpdatingMultiModel:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = UpdateMultiModelMessage;
                             break;
@@ -695,18 +700,18 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ExitingTerminalMessage;
                             break;
-                        case EBackgroundStatus.ClearTable:
+                        case EBackgroundStatus.ClearingTable:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ClearingTableMessage;
                             break;
-                        case EBackgroundStatus.Disconnect:
+                        case EBackgroundStatus.Disconnecting:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = DisconnectionMessage;
                             break;
-                        case EBackgroundStatus.Reconnect:
+                        case EBackgroundStatus.TryingToReconnect:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             // Only this status enables the stop-reconnection button.
-                            // AbortReconnect shows it but leaves it disabled.
+                            // ReconnectionCanceled shows it but leaves it disabled.
                             ReconnectionEnabled = true;
                             ReconnectionVisibility = Visibility.Visible;
                             ConnectionTitle = ReconnectionMessage;
@@ -715,32 +720,32 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = AddingDeviceMessage;
                             break;
-                        case EBackgroundStatus.Refresh:
+                        case EBackgroundStatus.RefreshingDevicesTableTitle:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = RefreshingDevicesTableTitle;
                             break;
-                        case EBackgroundStatus.InitializeMM:
+                        case EBackgroundStatus.InitializingMM_Title:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = InitializingMMTitle;
                             break;
-                        case EBackgroundStatus.ChangeLanguage:
+                        case EBackgroundStatus.CommandingSCPI_Title:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ChangeLanguageTitle;
                             break;
-                        case EBackgroundStatus.Switch:
+                        case EBackgroundStatus.SwitchingTitle:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = SwitchingDevicesTitle;
                             break;
-                        // Test keeps the blurred, locked layout set above but sets no
+                        // NoViewModel keeps the blurred, locked layout set above but sets no
                         // title, so ConnectionTitle keeps its previous text.
-                        case EBackgroundStatus.Test:
+                        case EBackgroundStatus.NoViewModel:
                             break;
-                        case EBackgroundStatus.AbortReconnect:
+                        case EBackgroundStatus.ReconnectionCanceled:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ReconnectionVisibility = Visibility.Visible;
                             ConnectionTitle = AbortReconnectionMessage;
                             break;
-                        case EBackgroundStatus.None:
+                        case EBackgroundStatus.OfflineMode:
                             ConnectionTitle = string.Empty;
                             break;
                     }
@@ -759,7 +764,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
             ConnectionState = false;
 
             SubscribeToIsConnectedEvent();
-            LoadingDelay(EBackgroundStatus.None);
+            LoadingDelay(EBackgroundStatus.OfflineMode);
             FunctionalityManager.ShowOfflineMode(new TabsOptions());
 
             // The main window is resolved on a separate thread, and the Closing handler that

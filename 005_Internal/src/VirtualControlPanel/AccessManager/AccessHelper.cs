@@ -37,7 +37,7 @@ namespace VirtualControlPanel.AccessManager
 
       // Hands the pool a predicate that reports whether any registered access still uses a given
       // session, so the pool can check that against the current contents of the access table.
-      channels.SkipFilter(new ChannelPool.SessionPredicate(IsSessionInUse));
+      channels.SkipFilter = new ChannelPool.SessionPredicate(IsSessionInUse);
 
       accesses = new Dictionary<Guid, ChannelBinding>();
 
@@ -682,7 +682,7 @@ namespace VirtualControlPanel.AccessManager
 
               break;
             }
-          case EInterface.IEEE:
+          case EInterface.GPIB:
             {
               IEEEDevice ieeeDevice = deviceProp as IEEEDevice;
               if (ieeeDevice != null)

@@ -135,11 +135,11 @@ namespace VirtualControlPanel.AccessManager
             {
                 var eseries = series.GetSeries();
 
-                if (inter == EInterface.ETHERNET)
+                if (inter == EInterface.LAN)
                 {
                     deviceProp = new LANDevice(eseries, deviceIp);
                 }
-                else if (inter == EInterface.SERIAL)
+                else if (inter == EInterface.RS)
                 {
                     // The baud rate goes int to string to enum; a value with no matching enum
                     // makes .Value throw.
@@ -149,13 +149,13 @@ namespace VirtualControlPanel.AccessManager
                 }
                 else if (inter == EInterface.USB)
                 {
-                    deviceProp = new USBDevice(eseries, deviceIp, language: language);
+                    deviceProp = new USBDevice(eseries, deviceIp, Language: language);
                 }
-                else if (inter == EInterface.IEEE)
+                else if (inter == EInterface.GPIB)
                 {
                     deviceProp = new IEEEDevice(eseries, deviceIp);
                 }
-                else if (inter == EInterface.ModbusRTU)
+                else if (inter == EInterface.Modbus)
                 {
                     deviceProp = new ModbusDevice(eseries, deviceIp);
                 }

@@ -78,7 +78,7 @@ namespace VirtualControlPanel.DeviceAccess
         /// </summary>
         public bool OpenRSConnection(string BaudRate, string COMPort)
         {
-            Interface = Products.Enums.EInterface.Rs;
+            Interface = Products.Enums.EInterface.RS;
             Channel = new RSClient(COMPort, BaudRate);
 
             IOAccess = new IOAccess(Channel);
@@ -87,7 +87,7 @@ namespace VirtualControlPanel.DeviceAccess
 
         public bool OpenUSBConnection(string COMPort)
         {
-            Interface = Products.Enums.EInterface.Usb;
+            Interface = Products.Enums.EInterface.USB;
             Channel = new USBClient(COMPort);
 
             IOAccess = new IOAccess(Channel);
@@ -96,7 +96,7 @@ namespace VirtualControlPanel.DeviceAccess
 
         public bool OpenIEEEConnection(string COMPort)
         {
-            Interface = Products.Enums.EInterface.Ieee;
+            Interface = Products.Enums.EInterface.GPIB;
             Channel = new IEEEClient(COMPort);
 
             IOAccess = new IOAccess(Channel);

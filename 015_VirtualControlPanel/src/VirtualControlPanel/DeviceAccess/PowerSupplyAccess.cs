@@ -87,7 +87,7 @@ namespace VirtualControlPanel.DeviceAccess
 
 		private void InitForSCPI(uint address)
 		{
-			var behavior = GetProtocolInstance(ESeries.Other, ELanguage.SCPI);
+			var behavior = GetProtocolInstance(ESeries.NONE, ELanguage.SCPI);
 
 			var selectDevice = behavior.GetSetINSTrumentNSELectMessage(address.ToString(), null);
 			selectDevice = ConfigureNonValidateMessage(behavior, selectDevice);
@@ -100,7 +100,7 @@ namespace VirtualControlPanel.DeviceAccess
 		#region TDK-Lambda
 		private void InitForFenleVikStar(uint address)
 		{
-			var behavior = GetProtocolInstance(ESeries.Other, ELanguage.GEN);
+			var behavior = GetProtocolInstance(ESeries.NONE, ELanguage.GEN);
 
 			var selectDevice = behavior.GetSetINSTrumentNSELectMessage(address.ToString(), AddOnReceivedProcessMessageEvent(_getIdentityOfDeviceSCPIStarProcessResponse));
 			behavior.SendMultiManualMessages(new List<ISendMessage> { selectDevice });
@@ -111,7 +111,7 @@ namespace VirtualControlPanel.DeviceAccess
 		#region TDK Lambda Custom
 		private void InitForFenleVikEnhanced(uint address)
 		{
-			var behavior = GetProtocolInstance(ESeries.Other, ELanguage.GENCustom);
+			var behavior = GetProtocolInstance(ESeries.NONE, ELanguage.GENCustom);
 
 			var selectDevice = behavior.GetSetINSTrumentNSELectMessage(address.ToString(), null);
 			selectDevice = ConfigureNonValidateMessage(behavior, selectDevice);
@@ -129,9 +129,22 @@ namespace VirtualControlPanel.DeviceAccess
 			IOAccess.AcquireAccess();
 			((IEtherCATClient)Channel).Reconfig();
 			IOAccess.LossAccess();
-			var behavior = GetProtocolInstance(ESeries.Other, ELanguage.EtherCAT);
+			var behavior = GetProtocolInstance(ESeries.NONE, ELanguage.SDOPDO);
 			var queryEtherCATAddress = behavior.GetQueryINSTrumentNSELectMessage(AddOnReceivedProcessMessageEvent(_getIdentityOfDeviceSCPIStarProcessResponse));
 			behavior.SendMultiManualMessages(new List<ISendMessage> { queryEtherCATAddress });
+		}
+		#endregion
+
+		#region Modbus
+		/// <summary>
+		/// Like EtherCAT, a Modbus device is first asked for its address; the reply goes to
+		/// _getIdentityOfDeviceSCPIStarProcessResponse, which then selects it and asks its identity.
+		/// </summary>
+		private void InitForModbus()
+		{
+			var behavior = GetProtocolInstance(ESeries.NONE, ELanguage.Registers);
+			var queryAddress = behavior.GetQueryINSTrumentNSELectMessage(AddOnReceivedProcessMessageEvent(_getIdentityOfDeviceSCPIStarProcessResponse));
+			behavior.SendMultiManualMessages(new List<ISendMessage> { queryAddress });
 		}
 		#endregion
 
@@ -146,7 +159,7 @@ namespace VirtualControlPanel.DeviceAccess
 			if (e != null)
 			{
 				var language = Language;
-				var behavior = GetProtocolInstance(ESeries.Other, language);
+				var behavior = GetProtocolInstance(ESeries.NONE, language);
 				var deviceAddress = GetDeviceAddress();
 				var messagesToSend = new List<ISendMessage>();
 				if (language == ELanguage.SCPI)
@@ -197,7 +210,7 @@ namespace VirtualControlPanel.DeviceAccess
 						}
 					}
 				}
-				else if (language == ELanguage.GENCustom || language == ELanguage.EtherCAT)
+				else if (language == ELanguage.GENCustom || language == ELanguage.SDOPDO || language == ELanguage.Registers)
 				{
 					var queryEtherCATAddress = e as ReceivedQueryMessage;
 					if (queryEtherCATAddress != null)
@@ -255,7 +268,7 @@ namespace VirtualControlPanel.DeviceAccess
 						if (ProductResolver.IsIDNValid(identity))
 						{
 							var series = ProductResolver.ResolveESeries(identity);
-							if (series != ESeries.Other)
+							if (series != ESeries.NONE)
 							{
 								// This programming replaces the generic one used during start-up;
 								// from here on Programming answers HandleRequest.
@@ -269,12 +282,12 @@ namespace VirtualControlPanel.DeviceAccess
 								{
 									AddRatedValuesToProgrammingIfApplicable(programming);
 								}
-								if (series == ESeries.MOD || series == ESeries.SGA || series == ESeries.ZUP)
+								if (series == ESeries.ZPlus || series == ESeries.GenesysPlusDC || series == ESeries.Genesys)
 								{
 									var dcProgramming = (IDCProgramming)programming;
 									Configurate(GetDeviceAddress(), dcProgramming, Language, Interface);
 								}
-								else if (series == ESeries.UDP)
+								else if (series == ESeries.GenesysPlusAC)
 								{
 									Configurate((IACProgramming)programming, Language);
 								}
@@ -365,7 +378,7 @@ namespace VirtualControlPanel.DeviceAccess
 		{
 			var messagesToSend = new List<ISendMessage>();
 
-			if (language == ELanguage.SCPI || language == ELanguage.GENCustom || language == ELanguage.EtherCAT)
+			if (language == ELanguage.SCPI || language == ELanguage.GENCustom || language == ELanguage.SDOPDO || language == ELanguage.Registers)
 			{
 				if (eInterface != EInterface.EtherCAT)
 				{
@@ -462,19 +475,19 @@ namespace VirtualControlPanel.DeviceAccess
 		}
 
 		/// <summary>
-		/// Series stays ESeries.Other here because nothing in this class assigns it, so all IEEE
+		/// Series stays ESeries.NONE here because nothing in this class assigns it, so all IEEE
 		/// messages get an end-of-line.
 		/// </summary>
 		private void ConfigureEndOfLineIfIEEE(ISendMessage message)
 		{
-			if (Interface == EInterface.IEEE)
+			if (Interface == EInterface.GPIB)
 			{
 				var series = Series;
 				switch (series)
 				{
-					case ESeries.Other:
-					case ESeries.ZUP:
-					case ESeries.MOD: message.AddEOL = true;
+					case ESeries.NONE:
+					case ESeries.Genesys:
+					case ESeries.ZPlus: message.AddEOL = true;
 						break;
 				}
 			}
@@ -569,11 +582,15 @@ namespace VirtualControlPanel.DeviceAccess
 				DiagnosticLog.LogInfo(StringTable.GetCachedString632());
 				InitForFenleVikEnhanced(address);
 			}
-			else if (language == ELanguage.EtherCAT)
+			else if (language == ELanguage.SDOPDO)
 			{
 				DiagnosticLog.LogInfo(StringTable.GetCachedString633());
 				InitForEtherCAT();
 				
+			}
+			else if (language == ELanguage.Registers)
+			{
+				InitForModbus();
 			}
 
 			await Task.Run(() => WaitResponseOrError());
@@ -632,7 +649,7 @@ namespace VirtualControlPanel.DeviceAccess
 						connectionOpened = OpenRSConnection(baudRate, rsComPort);
 					}
 					break;
-				case EInterface.IEEE:
+				case EInterface.GPIB:
 					var ieeeDevice = deviceProperties as IEEEDevice;
 					if (ieeeDevice != null)
 					{

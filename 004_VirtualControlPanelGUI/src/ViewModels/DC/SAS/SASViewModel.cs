@@ -47,7 +47,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SAS
         /// <summary>
         /// The chart view model
         /// </summary>
-        public SASChartViewModel ChartViewModel { get; private set; }
+        private SASChartViewModel ChartViewModel;
 
         /// <summary>
         /// Whether the SAS loop should keep running

@@ -20,7 +20,9 @@ using VirtualControlPanel.GUI.Models.WaveformModels;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.GUI.ViewModels.DC.Base;
 using VirtualControlPanel.GUI.Views.DC.Waveform;
-using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
+using VirtualControlPanel.Resources;
+using static VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
+using static VirtualControlPanel.CrossPlatform.Models.EventAggregator.Manager;
 using FenleVik.CoreHelpers.Extensions;
 using static VirtualControlPanel.GUI.Models.WaveformModels.WaveformSequencerService;
 using VirtualControlPanel.UserMessages;
@@ -62,8 +64,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         private bool isSequenceStarted;
         WaveformManager WaveformSequence;
 
-        public TotalWaveformChartViewModel WaveformChart { get; private set; }
-        public WaveformRealTimeChartViewModel RealTimeChart { get; protected set; }
+        TotalWaveformChartViewModel WaveformChart;
+        protected WaveformRealTimeChartViewModel RealTimeChart;
         private bool backgroundQueries;
         private bool waveformSettingIsEnabled;
         private bool waveformStaticChartMode;

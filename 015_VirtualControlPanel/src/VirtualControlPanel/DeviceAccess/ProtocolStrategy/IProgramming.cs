@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using VirtualControlPanel.DeviceAccess.Configuration;
 using VirtualControlPanel.DeviceAccess.Enums;
 using VirtualControlPanel.DeviceAccess.Events;
 using VirtualControlPanel.DeviceAccess.InternalMessages;
 using VirtualControlPanel.DeviceAccess.ProducerConsumer;
-using VirtualControlPanel.DeviceAccess.Protocols;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 
 namespace VirtualControlPanel.DeviceAccess.ProtocolStrategy

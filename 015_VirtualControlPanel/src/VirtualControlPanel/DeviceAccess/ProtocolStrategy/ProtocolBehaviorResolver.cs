@@ -16,16 +16,16 @@ namespace VirtualControlPanel.DeviceAccess.ProtocolStrategy
         {
             switch(language)
             {
-                case ELanguage.Standard:
+                case ELanguage.SCPI:
                     switch(series)
                     {
-                        case ESeries.GenesysPlus:
+                        case ESeries.GenesysPlusDC:
                             return new DcProgrammingProtocol(new StandardListings(), insertMessage, insertMultiMessage);
                         case ESeries.Genesys:
                             return new DcProgrammingProtocol(new DefaultCommandSet(), insertMessage, insertMultiMessage);
-                        case ESeries.Zplus:
+                        case ESeries.ZPlus:
                             return new DcProgrammingProtocol(new ExtendedListings(), insertMessage, insertMultiMessage);
-                        case ESeries.GSeries:
+                        case ESeries.NONE:
                             return new DcProgrammingProtocol(new CompactListings(), insertMessage, insertMultiMessage);
                         default:
                             // This branch throws a plain Exception, but the other languages throw
@@ -36,35 +36,35 @@ namespace VirtualControlPanel.DeviceAccess.ProtocolStrategy
                 case ELanguage.GEN:
                     switch(series)
                     {
-                        case ESeries.GenesysPlus:
+                        case ESeries.GenesysPlusDC:
                             return new DcProgrammingStrategy(new SecondaryCommandSet(), insertMessage, insertMultiMessage);
                         case ESeries.Genesys:
                             return new DcProgrammingStrategy(new PrimaryCommandSet(), insertMessage, insertMultiMessage);
-                        case ESeries.Zplus:
+                        case ESeries.ZPlus:
                             return new DcProgrammingStrategy(new ProductListing(), insertMessage, insertMultiMessage);
-                        case ESeries.GSeries:
+                        case ESeries.NONE:
                             return new DcProgrammingStrategy(new ProductSummary(), insertMessage, insertMultiMessage);
                         default:
                             throw new ProtocolException();
                     }
                 // Modbus and EtherCAT accept only GenesysPlus and GSeries. Both series get the
                 // same command object.
-                case ELanguage.Modbus:
+                case ELanguage.Registers:
                     switch(series)
                     {
-                        case ESeries.GenesysPlus:
+                        case ESeries.GenesysPlusDC:
                             return new ModbusDeviceProgrammer(new ModbusCommands(), insertMessage, insertMultiMessage);
-                        case ESeries.GSeries:
+                        case ESeries.NONE:
                             return new ModbusDeviceProgrammer(new ModbusCommands(), insertMessage, insertMultiMessage);
                         default:
                             throw new ProtocolException();
                     }
-                case ELanguage.EtherCAT:
+                case ELanguage.SDOPDO:
                     switch(series)
                     {
-                        case ESeries.GenesysPlus:
+                        case ESeries.GenesysPlusDC:
                             return new EtherCatDeviceProgramming(new EtherCatDeviceController(), insertMessage, insertMultiMessage);
-                        case ESeries.GSeries:
+                        case ESeries.NONE:
                             return new EtherCatDeviceProgramming(new EtherCatDeviceController(), insertMessage, insertMultiMessage);
                         default:
                             throw new ProtocolException();

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using FenleVik.WindowsHelpers;
+using VirtualControlPanel.CrossPlatform.Delegates.GUI.ViewModel;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
@@ -216,7 +217,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     {
                         // On rejection, the same send is handed over for a retry, scoped to the
                         // local lockout advanced function.
-                        WhichAdvancedFunctionIsOn(SendVoltageModeDigital, EAdvancedFunction.AnalogProgramming);
+                        WhichAdvancedFunctionIsOn(SendVoltageModeDigital, EAdvancedFunction.LocalLockOut);
                     }
                 }
             }
@@ -267,7 +268,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendVoltageModeVoltage, EAdvancedFunction.AnalogProgramming);
+                        WhichAdvancedFunctionIsOn(SendVoltageModeVoltage, EAdvancedFunction.LocalLockOut);
                     }
                 }
             }
@@ -312,7 +313,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendVoltageModeResistance, EAdvancedFunction.AnalogProgramming);
+                        WhichAdvancedFunctionIsOn(SendVoltageModeResistance, EAdvancedFunction.LocalLockOut);
                     }
                 }
             }   
@@ -362,7 +363,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendCurrentModeDigital, EAdvancedFunction.AnalogProgramming);
+                        WhichAdvancedFunctionIsOn(SendCurrentModeDigital, EAdvancedFunction.LocalLockOut);
                     }
                 }
             }
@@ -407,7 +408,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendCurrentModeVoltage, EAdvancedFunction.AnalogProgramming);
+                        WhichAdvancedFunctionIsOn(SendCurrentModeVoltage, EAdvancedFunction.LocalLockOut);
                     }
                 }
             }
@@ -452,7 +453,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendCurrentModeResistance, EAdvancedFunction.AnalogProgramming);
+                        WhichAdvancedFunctionIsOn(SendCurrentModeResistance, EAdvancedFunction.LocalLockOut);
                     }
                 }
             }

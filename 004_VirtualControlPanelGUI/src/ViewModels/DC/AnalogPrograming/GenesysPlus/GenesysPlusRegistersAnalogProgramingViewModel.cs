@@ -1,4 +1,5 @@
 using System.Windows;
+using VirtualControlPanel.CrossPlatform.Delegates.GUI.ViewModel;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 

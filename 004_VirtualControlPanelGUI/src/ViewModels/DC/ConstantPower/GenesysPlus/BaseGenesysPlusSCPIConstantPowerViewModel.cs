@@ -41,7 +41,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
         /// </summary>
         private const int Interval = 300;
 
-        public ConstantPowerChartViewModel ChartViewModel { get; private set; }
+        private ConstantPowerChartViewModel ChartViewModel;
 
         /// <summary>
         /// Assistant variable for timer to work inside event subscription correctly
@@ -379,7 +379,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
                     {
                         // On rejection, the check looks for the remote-inhibit function and passes
                         // SendConstantPowerState as the retry, which reuses the same snapshot.
-                        WhichAdvancedFunctionIsOn(SendConstantPowerState, EAdvancedFunction.ConstantPower);
+                        WhichAdvancedFunctionIsOn(SendConstantPowerState, EAdvancedFunction.RemoteInhibitReg);
                     }
                 }
             }

@@ -3,6 +3,7 @@ using System.Windows.Input;
 using FenleVik.WindowsHelpers;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
+using VirtualControlPanel.GUI.HelpSentences;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus
 {

@@ -15,6 +15,7 @@ using VirtualControlPanel.CrossPlatform.Services.WavefornTable;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
+using VirtualControlPanel.DeviceAccess.PublicProgramming.GenesysPlus;
 using VirtualControlPanel.GUI.Views.DC.Waveform;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using Point = VirtualControlPanel.CrossPlatform.Models.Sequencer.Point;
@@ -391,7 +392,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.GenesysPlus
                 {
                     if (!ReceivedSetMessage.IsCommandAccepted())
                     {
-                        WhichAdvancedFunctionIsOn(SendInitiate, EAdvancedFunction.Sequencer);
+                        WhichAdvancedFunctionIsOn(SendInitiate, EAdvancedFunction.Counter);
                     }
                 }
             }

@@ -1,0 +1,131 @@
+extern alias DeviceAccess;
+
+using System.Collections.Concurrent;
+using System.Threading.Tasks;
+using DeviceAccess::DeviceProgramming;
+using VirtualControlPanel.AccessManager;
+using DeviceAccess::VirtualControlPanel.DeviceAccess;
+using DeviceAccess::VirtualControlPanel.DeviceAccess.ProtocolStrategy;
+using DeviceAccess::VirtualControlPanel.DeviceAccess.PublicMessages;
+using VirtualControlPanel.Products.DeviceProperties;
+using VirtualControlPanel.Products.Enums;
+using Xunit;
+
+namespace VirtualControlPanel.Tests
+{
+    /// <summary>
+    /// Part 015: PowerSupplyAccess's start-up and IDCProgramming's sets and queries, reached
+    /// through AccessHelper as the program reaches them.
+    /// </summary>
+    public class DeviceAccessTests
+    {
+        private const int DeviceAddress = 6;
+
+        [Fact]
+        public async Task StartUpOnTheSimulatorFailsBecauseItsCommandWordsArePlaceholders()
+        {
+            // The simulator does not know the placeholder words, so the address query gets no
+            // answer, its retry neither, and the connection-failed error ends the start-up.
+            var device = new SimulatorDevice(ESeries.GenesysPlusDC, Identity.GenesysPlusDC());
+
+            var access = await AccessHelper.GetDeviceAccess(DeviceAddress, device);
+
+            Assert.Null(access);
+            Assert.DoesNotContain(device.IDN, AccessHelper.GetConnectionStatus());
+        }
+
+        [Fact]
+        public async Task StartUpSelectsIdentifiesAndConfiguresTheDevice()
+        {
+            using var peer = ScpiPeer.GenesysPlusDC(DeviceAddress);
+            var access = await AccessHelper.GetDeviceAccess(DeviceAddress, new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"));
+            try
+            {
+                Assert.NotNull(access);
+                Assert.IsAssignableFrom<IDCProgramming>(access.Programming);
+                var compact = new CompactListings();
+                var standard = new StandardListings();
+                Assert.Equal(compact.Command030(DeviceAddress.ToString()).GetContent(), peer.WaitFor(_ => true));
+                Assert.Equal(compact.Command031().GetContent(), peer.WaitFor(_ => true));
+                Assert.Equal(compact.Command030(DeviceAddress.ToString()).GetContent(), peer.WaitFor(_ => true));
+                Assert.Equal(compact.Command014().GetContent(), peer.WaitFor(_ => true));
+                // Then the Genesys+ programming switches error reporting on and clears the status.
+                Assert.Equal(standard.Command030(DeviceAddress.ToString()).GetContent(), peer.WaitFor(_ => true));
+                Assert.Equal(standard.Command165().GetContent(), peer.WaitFor(_ => true));
+                Assert.Equal(standard.Command011().GetContent(), peer.WaitFor(_ => true));
+                Assert.Equal(standard.Command007("0").GetContent(), peer.WaitFor(_ => true));
+            }
+            finally
+            {
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+
+        [Fact]
+        public async Task StartUpFailsWhenTheDeviceAnswersAnotherAddress()
+        {
+            using var peer = ScpiPeer.GenesysPlusDC(DeviceAddress + 1);
+
+            var access = await AccessHelper.GetDeviceAccess(DeviceAddress, new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"));
+
+            Assert.Null(access);
+            Assert.Null(peer.WaitFor(line => line == new CompactListings().Command014().GetContent(), 500));
+        }
+
+        [Fact]
+        public async Task SetIsCheckedAgainstTheErrorQueueAndQueryAnswerReachesTheCallback()
+        {
+            using var peer = ScpiPeer.GenesysPlusDC(DeviceAddress);
+            var access = await AccessHelper.GetDeviceAccess(DeviceAddress, new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"));
+            try
+            {
+                var programming = (IDCProgramming)access.Programming;
+                var standard = new StandardListings();
+                var replies = new BlockingCollection<IReceivedMessage>();
+                var errors = new BlockingCollection<string>();
+                programming.SystErrorEvent += (sender, e) => errors.Add(e.Message);
+
+                Assert.True(programming.SetVOLTage("5", new MessageOptions(replies.Add)));
+                Assert.NotNull(peer.WaitFor(line => line == standard.Command066("5").GetContent()));
+                Assert.Equal(standard.Command193().GetContent(), peer.WaitFor(_ => true));
+                Assert.True(replies.TryTake(out var setReply, 10000));
+                Assert.True(Assert.IsType<ReceivedSetMessage>(setReply).IsCommandAccepted());
+
+                Assert.True(programming.QueryVOLTage(new MessageOptions(replies.Add)));
+                Assert.NotNull(peer.WaitFor(line => line == standard.Command090().GetContent()));
+                Assert.True(replies.TryTake(out var queryReply, 10000));
+                Assert.Equal("5.000", Assert.IsType<ReceivedQueryMessage>(queryReply).GetAnswer());
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+
+        [Fact]
+        public async Task AnErrorQueueAnswerOtherThanNoErrorRaisesSystError()
+        {
+            using var peer = ScpiPeer.GenesysPlusDC(DeviceAddress, errorReply: "-222");
+            var access = await AccessHelper.GetDeviceAccess(DeviceAddress, new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"));
+            try
+            {
+                var programming = (IDCProgramming)access.Programming;
+                var replies = new BlockingCollection<IReceivedMessage>();
+                var errors = new BlockingCollection<string>();
+                programming.SystErrorEvent += (sender, e) => errors.Add(e.Message);
+
+                programming.SetVOLTage("5", new MessageOptions(replies.Add));
+
+                Assert.True(errors.TryTake(out var error, 10000));
+                Assert.Equal("-222", error);
+                Assert.True(replies.TryTake(out var reply, 10000));
+                Assert.False(Assert.IsType<ReceivedSetMessage>(reply).IsCommandAccepted());
+            }
+            finally
+            {
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+    }
+}
