@@ -12,5 +12,13 @@ namespace PackageManager.Installer.Enums
         EtherCATFiles,
         Guides,
         None,
+        // Named by 001's views; no item of this bundle has them.
+        PRIROVEXDriver,
+        Utility,
+        IVIComponentFactory,
+        IVIOptions,
+        IVINET,
+        NILoVISA,
+        NI_Visa,
     }
 }

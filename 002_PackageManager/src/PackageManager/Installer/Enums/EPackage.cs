@@ -37,5 +37,21 @@ namespace PackageManager.Installer.Enums
 
         [Obsolete]
         LabViewDriverMSI,
+
+        // Named by 001's version table and progress view; this bundle carries none of them.
+        NILOVISA,
+        VN4L_Driver,
+        IVI_OPTIONS_X00X,
+        IVI_OPTIONS_X01X,
+        IVI_OPTIONS_X02X,
+        IVI_OPTIONS_IT4000,
+        IVI_OPTIONS_IT7600,
+        UNH_DOCUMENTATIONS,
+        SOCKET_SERVER_DRIVER_X000,
+        SOCKET_SERVER_DRIVER_X01X,
+        UNH_EA_COMMON,
+        UNH_EA_DOCUMENTATIONS,
+        XDPHARAGON_GUI,
+        Conflict3rdPartyValidation,
     }
 }
