@@ -4,10 +4,6 @@ using PackageManager.GUI.Services;
 using System.Windows;
 using PackageManager.Installer;
 using FenleVik.WindowsHelpers;
-using PackageManager.Installer.Exceptions;
-using PackageManager.GUI.Services.DisplayServiceInstance;
-using PackageManager.Installer.Options;
-using PackageManager.GUI.Services.DisplayService;
 
 namespace PackageManager.GUI.Behaviors
 {

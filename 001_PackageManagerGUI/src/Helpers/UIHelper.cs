@@ -108,7 +108,7 @@ namespace PackageManager.GUI.Helpers
         {
           // The GensysLabVIEWDrivers feature is shown under the GENESYS+ driver name, not under a
           // plain GENESYS name.
-          case EFeature.GensysLabVIEWDrivers:
+          case EFeature.GenesysPlusLabVIEWDrivers:
             return GenesysPlusLabVIEWDriversName;
 
           case EFeature.GenesysIEEELabVIEWDrivers:
@@ -117,73 +117,73 @@ namespace PackageManager.GUI.Helpers
           case EFeature.GenesysLANLabVIEWDrivers:
             return GenesysLANLabVIEWDriversName;
 
-          case EFeature.GenesysSerailLabVIEWDrivers:
+          case EFeature.GenesysSerialLabVIEWDrivers:
             return GenesysSerialLabVIEWDriversName;
 
           case EFeature.ZPlusLabVIEWDrivers:
             return ZPlusLabVIEWDriversName;
 
-          case EFeature.ESIFile2008:
+          case EFeature.EtherCATESIFile2_008:
             return EtherCATESI2_008FileName;
 
-          case EFeature.ESIFile2012:
+          case EFeature.EtherCATESIFile2_012:
             return EtherCATESI2_012FileName;
 
-          case EFeature.ESIFile2016:
+          case EFeature.EtherCATESIFile2_016:
             return EtherCATESI2_016FileName;
 
-          case EFeature.ESIFile2017:
+          case EFeature.EtherCATESIFile2_017:
             return EtherCATESI2_017FileName;
 
-          case EFeature.ESIFile2018:
+          case EFeature.EtherCATESIFile2_018:
             return EtherCATESI2_018FileName;
 
-          case EFeature.LambdaRemoteApplication:
+          case EFeature.VirtualControlPanel:
             return LambdaRemoteApplicationName;
 
-          case EFeature.ApplicationGuideDoc:
+          case EFeature.InstallApplicationGuide:
             return ApplicationGuideManualName;
 
-          case EFeature.GenesysPlusIVIDriverx64:
+          case EFeature.GenesysPlusIVIDriverx64MainFeature:
             return GenesysPlusIVIDriverx64MainFeatureName;
 
-          case EFeature.GenesysPlusIVIDriverx86:
+          case EFeature.GenesysPlusIVIDriverx86MainFeature:
             return GenesysPlusIVIDriverx86MainFeatureName;
 
-          case EFeature.GenesysPlusIVIDriverDocx64:
+          case EFeature.GenesysPlusIVIDriverx64DocFeature:
             return GenesysPlusIVIDriverx64DocFeatureName;
 
-          case EFeature.GenesysPlusIVIDriverDocx86:
+          case EFeature.GenesysPlusIVIDriverx86DocFeature:
             return GenesysPlusIVIDriverx86DocFeatureName;
 
-          case EFeature.GenesysPlusIVIDriverSourcex64:
+          case EFeature.GenesysPlusIVIDriverx64SourceFeature:
             return GenesysPlusIVIDriverx64SourceFeatureName;
 
-          case EFeature.GenesysPlusIVIDriverSourcex86:
+          case EFeature.GenesysPlusIVIDriverx86SourceFeature:
             return GenesysPlusIVIDriverx86SourceFeatureName;
 
-          case EFeature.GenesysIVIDriverx64:
+          case EFeature.GenesysIVIDriverx64MainFeature:
             return GenesysIVIDriverx64MainFeatureName;
 
-          case EFeature.GenesysIVIDriverx86:
+          case EFeature.GenesysIVIDriverx86MainFeature:
             return GenesysIVIDriverx86MainFeatureName;
 
-          case EFeature.GenesysIVIDriverDocx64:
+          case EFeature.GenesysIVIDriverx64DocFeature:
             return GenesysIVIDriverx64DocFeatureName;
 
-          case EFeature.GenesysIVIDriverDocx86:
+          case EFeature.GenesysIVIDriverx86DocFeature:
             return GenesysIVIDriverx86DocFeatureName;
 
-          case EFeature.GenesysIVIDriverSourcex64:
+          case EFeature.GenesysIVIDriverx64SourceFeature:
             return GenesysIVIDriverx64SourceFeatureName;
 
-          case EFeature.GenesysIVIDriverSourcex86:
+          case EFeature.GenesysIVIDriverx86SourceFeature:
             return GenesysIVIDriverx86SourceFeatureName;
 
-          case EFeature.ZPlusIVIDriverDoc:
+          case EFeature.ZPlusIVIDriverDocFeature:
             return ZPlusIVIDriverDocFeatureName;
 
-          case EFeature.ZPlusIVIDriver:
+          case EFeature.ZPlusIVIDriverMainFeature:
             return ZPlusIVIDriverMainFeatureName;
 
           case EFeature.USBCommonDriverx64:
@@ -203,10 +203,10 @@ namespace PackageManager.GUI.Helpers
       {
         switch (exeSubItem.PackageType)
         {
-          case EPackage.WinPcapDriver:
+          case EPackage.WinPcapPackagesExe:
             return null;
 
-          case EPackage.IVIShared:
+          case EPackage.IviSharedComponentsExe:
             return null;
 
           default:
@@ -237,17 +237,17 @@ namespace PackageManager.GUI.Helpers
 
           // All ESI versions share one tooltip, since the text does not depend on the file
           // version.
-          case EFeature.ESIFile2008:
-          case EFeature.ESIFile2012:
-          case EFeature.ESIFile2016:
-          case EFeature.ESIFile2017:
-          case EFeature.ESIFile2018:
+          case EFeature.EtherCATESIFile2_008:
+          case EFeature.EtherCATESIFile2_012:
+          case EFeature.EtherCATESIFile2_016:
+          case EFeature.EtherCATESIFile2_017:
+          case EFeature.EtherCATESIFile2_018:
             return "An EtherCAT Slave Information file (ESI) is an XML file that contains device information on a power source series. The file provides an EtherCAT Master with the configuration information of Slave devices";
 
-          case EFeature.LambdaRemoteApplication:
+          case EFeature.VirtualControlPanel:
             return "Graphical User Interface (GUI) used to remotely control a power source";
 
-          case EFeature.GensysLabVIEWDrivers:
+          case EFeature.GenesysPlusLabVIEWDrivers:
             return "Plug-in to program GENESYS+ power sources using the LabVIEW development environment";
 
           case EFeature.GenesysIEEELabVIEWDrivers:
@@ -256,35 +256,35 @@ namespace PackageManager.GUI.Helpers
           case EFeature.GenesysLANLabVIEWDrivers:
             return "Plug-in to program GENESYS power sources over LAN interface using the LabVIEW development environment";
 
-          case EFeature.GenesysSerailLabVIEWDrivers:
+          case EFeature.GenesysSerialLabVIEWDrivers:
             return "Plug-in to program GENESYS power sources over an RS-232/485 interface using the LabVIEW development environment";
 
           case EFeature.ZPlusLabVIEWDrivers:
             return "Plug-in to program Z+ power sources using the LabVIEW development environment";
 
-          case EFeature.GenesysPlusIVIDriverx64:
+          case EFeature.GenesysPlusIVIDriverx64MainFeature:
             return "Enables communication between a 64-bit PC and a GENESYS+ power source using IVI drivers. IVI drivers abstract away the use of programming languages such as SCPI and GEN by providing a simple, high-level API to remotely control Test & Measurement equipment";
 
-          case EFeature.GenesysPlusIVIDriverx86:
+          case EFeature.GenesysPlusIVIDriverx86MainFeature:
             return "Enables communication between a 32-bit PC and a GENESYS+ power source using IVI drivers. IVI drivers abstract away the use of programming languages such as SCPI and GEN by providing a simple, high-level API to remotely control Test & Measurement equipment";
 
-          case EFeature.GenesysIVIDriverx64:
+          case EFeature.GenesysIVIDriverx64MainFeature:
             return "Enables communication between a 64-bit PC and a GENESYS power source using IVI drivers. IVI drivers abstract away the use of programming languages such as SCPI and GEN by providing a simple, high-level API to remotely control Test & Measurement equipment";
 
-          case EFeature.GenesysIVIDriverx86:
+          case EFeature.GenesysIVIDriverx86MainFeature:
             return "Enables communication between a 32-bit PC and a GENESYS power source using IVI drivers. IVI drivers abstract away the use of programming languages such as SCPI and GEN by providing a simple, high-level API to remotely control Test & Measurement equipment";
 
           // This Z+ text names a 64-bit PC, although the Z+ feature has no separate 32-bit or
           // 64-bit variant here.
-          case EFeature.ZPlusIVIDriver:
+          case EFeature.ZPlusIVIDriverMainFeature:
             return "Enables communication between a 64-bit PC and a Z+ power source using IVI drivers. IVI drivers abstract away the use of programming languages such as SCPI and GEN by providing a simple, high-level API to remotely control Test & Measurement equipment";
 
-          case EFeature.ApplicationGuideDoc:
+          case EFeature.InstallApplicationGuide:
             return "A guide that explains how to install and operate the Virtual Control Panel.";
 
           // The Z+ documentation feature has no tooltip, so the UI gets null and must cope with
           // it.
-          case EFeature.ZPlusIVIDriverDoc:
+          case EFeature.ZPlusIVIDriverDocFeature:
             return null;
 
           default:
@@ -296,10 +296,10 @@ namespace PackageManager.GUI.Helpers
       {
         switch (exeSubItem.PackageType)
         {
-          case EPackage.WinPcapDriver:
+          case EPackage.WinPcapPackagesExe:
             return null;
 
-          case EPackage.IVIShared:
+          case EPackage.IviSharedComponentsExe:
             return null;
 
           default:
@@ -318,63 +318,63 @@ namespace PackageManager.GUI.Helpers
     {
       switch (packageType)
       {
-        case EPackage.ESI2008:
-        case EPackage.ESI2012:
-        case EPackage.ESI2016:
-        case EPackage.ESI2017:
-        case EPackage.ESI2018:
+        case EPackage.EtherCATFile2_008MSI:
+        case EPackage.EtherCATFile2_012MSI:
+        case EPackage.EtherCATFile2_016MSI:
+        case EPackage.EtherCATFile2_017MSI:
+        case EPackage.EtherCATFile2_018MSI:
           return EtherCATFilesPackageName;
 
-        case EPackage.IVIGenesysPlusx64:
+        case EPackage.GenesysPlusIVIDrivers64Msi:
           return IVIDriversPackageName;
 
-        case EPackage.IVIGenesysPlusx86:
+        case EPackage.GenesysPlusIVIDrivers86Msi:
           return IVIDriversPackageName;
 
-        case EPackage.IVIGenesysx64:
+        case EPackage.GenesysIVIDrivers64Msi:
           return IVIDriversPackageName;
 
-        case EPackage.IVIGenesysx86:
+        case EPackage.GenesysIVIDrivers86Msi:
           return IVIDriversPackageName;
 
-        case EPackage.IVIZPlus:
+        case EPackage.ZPlusIVIDriversMsi:
           return IVIDriversPackageName;
 
-        case EPackage.IVIShared:
+        case EPackage.IviSharedComponentsExe:
           return IVIDriversPackageName;
 
         // Each LabVIEW package is named after its own driver rather than the shared LabVIEW
         // package name used in ItemNameResolver.
-        case EPackage.LabViewDriversGenesysIEEE:
+        case EPackage.LabViewGenesysIEEEDriverMSI:
           return GenesysIEEELabVIEWDriversName;
 
-        case EPackage.LabViewDriversGenesysLAN:
+        case EPackage.LabViewGenesysLANDriverMSI:
           return GenesysLANLabVIEWDriversName;
 
-        case EPackage.LabViewDriversGenesysSerial:
+        case EPackage.LabViewGenesysSerialDriverMSI:
           return GenesysSerialLabVIEWDriversName;
 
-        case EPackage.LabViewDriversGenesysPlusMsi:
+        case EPackage.LabViewGenesysPlusDriverMSI:
           return GenesysPlusLabVIEWDriversName;
 
-        case EPackage.LabViewDriversZPlusMsi:
+        case EPackage.LabViewZPlusDriverMSI:
           return ZPlusLabVIEWDriversName;
 
-        case EPackage.MainApplicationExe:
+        case EPackage.VirtualControlPanelMsi:
           return LambdaRemotePackageName;
 
         // WinPcap is grouped with the Virtual Control Panel package rather than with a driver
         // package.
-        case EPackage.WinPcapDriver:
+        case EPackage.WinPcapPackagesExe:
           return LambdaRemotePackageName;
 
-        case EPackage.StaticSupportDocs:
+        case EPackage.GuidesMSI:
           return UserManualPackageName;
 
-        case EPackage.USBWindows32:
+        case EPackage.USBDrivers86MSI:
           return USBDriversPackageName;
 
-        case EPackage.USBWindows64:
+        case EPackage.USBDrivers64MSI:
           return USBDriversPackageName;
 
         default:
@@ -391,19 +391,19 @@ namespace PackageManager.GUI.Helpers
     {
       switch (itemType)
       {
-        case EItem.USB:
+        case EItem.USBDrivers:
           return USBDriversPackageName;
 
-        case EItem.InstrumentDrivers:
+        case EItem.IVIDrivers:
           return IVIDriversPackageName;
 
-        case EItem.MainApllication:
+        case EItem.VirtualControlPanel:
           return LambdaRemotePackageName;
 
         case EItem.LabViewDrivers:
           return LabViewPackageName;
 
-        case EItem.PackageGuide:
+        case EItem.Guides:
           return UserManualPackageName;
 
         case EItem.EtherCATFiles:
@@ -422,59 +422,59 @@ namespace PackageManager.GUI.Helpers
     {
       switch (packageType)
       {
-        case EPackage.StaticSupportDocs:
+        case EPackage.GuidesMSI:
           return GuidesPackageDisplayName;
 
-        case EPackage.ESI2008:
-        case EPackage.ESI2012:
-        case EPackage.ESI2016:
-        case EPackage.ESI2017:
-        case EPackage.ESI2018:
+        case EPackage.EtherCATFile2_008MSI:
+        case EPackage.EtherCATFile2_012MSI:
+        case EPackage.EtherCATFile2_016MSI:
+        case EPackage.EtherCATFile2_017MSI:
+        case EPackage.EtherCATFile2_018MSI:
           return EtherCATFilesPackageDisplayName;
 
-        case EPackage.MainApplicationExe:
+        case EPackage.VirtualControlPanelMsi:
           return VirtualControlPanelPackageDisplayName;
 
-        case EPackage.IVIShared:
+        case EPackage.IviSharedComponentsExe:
           return IVISharedComponentPackageDisplayName;
 
-        case EPackage.IVIGenesysPlusx64:
+        case EPackage.GenesysPlusIVIDrivers64Msi:
           return IVIGenesysPlusx64PackageDisplayName;
 
-        case EPackage.IVIGenesysPlusx86:
+        case EPackage.GenesysPlusIVIDrivers86Msi:
           return IVIGenesysPlusx86PackageDisplayName;
 
-        case EPackage.IVIGenesysx64:
+        case EPackage.GenesysIVIDrivers64Msi:
           return IVIGenesysx64PackageDisplayName;
 
-        case EPackage.IVIGenesysx86:
+        case EPackage.GenesysIVIDrivers86Msi:
           return IVIGenesysx86PackageDisplayName;
 
-        case EPackage.IVIZPlus:
+        case EPackage.ZPlusIVIDriversMsi:
           return IVIZPlusPackageDisplayName;
 
-        case EPackage.LabViewDriversGenesysIEEE:
+        case EPackage.LabViewGenesysIEEEDriverMSI:
           return LabViewDriversGenesysIEEEPackageDisplayName;
 
-        case EPackage.LabViewDriversGenesysLAN:
+        case EPackage.LabViewGenesysLANDriverMSI:
           return LabViewDriversGenesysLANPackageDisplayName;
 
-        case EPackage.LabViewDriversGenesysSerial:
+        case EPackage.LabViewGenesysSerialDriverMSI:
           return LabViewDriversGenesysSerialPackageDisplayName;
 
-        case EPackage.LabViewDriversGenesysPlusMsi:
+        case EPackage.LabViewGenesysPlusDriverMSI:
           return LabViewDriversGenesysPlusPackageDisplayName;
 
-        case EPackage.LabViewDriversZPlusMsi:
+        case EPackage.LabViewZPlusDriverMSI:
           return LabViewDriversZPlusPackageDisplayName;
 
-        case EPackage.WinPcapDriver:
+        case EPackage.WinPcapPackagesExe:
           return WinpcapPackageDisplayName;
 
-        case EPackage.USBWindows32:
+        case EPackage.USBDrivers86MSI:
           return USBDriverx86PackageDisplayName;
 
-        case EPackage.USBWindows64:
+        case EPackage.USBDrivers64MSI:
           return USBDriverx64PackageDisplayName;
 
         default:

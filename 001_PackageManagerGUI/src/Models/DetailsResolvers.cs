@@ -223,7 +223,7 @@ namespace PackageManager.GUI.Models
                     {
                         return isSelected ? PartiallyInstalledTitle : UninstallTitle;
                     }
-                case EItemInstalledState.Upgrade:
+                case EItemInstalledState.ShouldUpgraded:
                     {
                         return isSelected ? UpgardeTitle : UninstallTitle;
                     }
@@ -452,6 +452,20 @@ namespace PackageManager.GUI.Models
         }
         #endregion
 
+
+        /// <summary>
+        /// Name, tool tip and icons come from the sub item, which reports its state changes back;
+        /// check requests go straight to it.
+        /// </summary>
+        public SubItemPresenter(ISubItem subItem)
+        {
+            BaseSubItem = subItem;
+            Name = Helpers.UIHelper.FeatureNameResolver(subItem);
+            ToolTipMessage = Helpers.UIHelper.GetToolTipMessage(subItem);
+            subItem.SubItemStateChangedEvent += FireOnSubItemStateChangedEvent;
+            UserRequestSubItemStateEvent += subItem.FireOnUserRequestSubItemStateEvent;
+            SetIconsVisibility();
+        }
 
         #region Properties
 

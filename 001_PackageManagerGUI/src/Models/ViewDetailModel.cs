@@ -56,7 +56,7 @@ namespace PackageManager.GUI.Models
                     {
                         return NewerInstalledDisplayState;
                     }
-                case EPackageState.ShouldBeUpgraded:
+                case EPackageState.ShouldUpgraded:
                     {
                         return ShouldUpgradedDisplayState;
                     }

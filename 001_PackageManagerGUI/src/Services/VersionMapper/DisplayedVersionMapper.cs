@@ -12,7 +12,7 @@ namespace PackageManager.GUI.Services.VersionMapper
     internal class DisplayedVersionMapper : IVersionMapper
     {
         private static readonly IDictionary<EPackage, IDictionary<string, string>> VersionTable = new Dictionary<EPackage, IDictionary<string, string>>(){
-            {EPackage.IVI_Shared_Components, new Dictionary<string, string>(){
+            {EPackage.IviSharedComponentsExe, new Dictionary<string, string>(){
                     { "1.0.0.0", "1.0.0.0" },
                     { "2.0.0.0", "1.1.0.0" },
                     { "3.0.0.0", "1.1.0.1" },
@@ -28,26 +28,26 @@ namespace PackageManager.GUI.Services.VersionMapper
                 }
             }
             ,
-            {EPackage.TDKHM, new Dictionary<string, string>(){
+            {EPackage.EtherCATFile2_008MSI, new Dictionary<string, string>(){
                     { "2.8.0.0", "2.008" }
                 }
             },
-            {EPackage.GENH, new Dictionary<string, string>(){
+            {EPackage.EtherCATFile2_012MSI, new Dictionary<string, string>(){
                     { "2.12.0.0", "2.012" }
 
                 }
             },
-            {EPackage.GENT, new Dictionary<string, string>(){
+            {EPackage.EtherCATFile2_016MSI, new Dictionary<string, string>(){
                     { "2.16.0.0", "2.016" }
 
                 }
             },
-            {EPackage.GENX, new Dictionary<string, string>(){
+            {EPackage.EtherCATFile2_017MSI, new Dictionary<string, string>(){
                     { "2.17.0.0", "2.017" }
 
                 }
             },
-            {EPackage.EBDC, new Dictionary<string, string>(){
+            {EPackage.EtherCATFile2_018MSI, new Dictionary<string, string>(){
                     { "2.18.0.0", "2.018" }
 
                 }

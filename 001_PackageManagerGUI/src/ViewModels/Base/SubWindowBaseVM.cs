@@ -4,7 +4,6 @@ using PackageManager.GUI.Models;
 using PackageManager.Installer.Models;
 using System;
 using System.Threading.Tasks;
-using PackageManager.GUI.Events.TaskProgress;
 using PackageManager.Installer.Enums;
 using FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.WindowsHelpers;

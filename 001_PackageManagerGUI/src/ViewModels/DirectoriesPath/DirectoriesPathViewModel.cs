@@ -37,7 +37,7 @@ namespace PackageManager.GUI.ViewModels.DirectoriesPath
         private bool SetLocationPathCanExecute(object e)
         {
             // The folder picker is enabled only while the bundle state is WaitingForInput.
-            return Bundle.Detector.State == EState.WaitingForInput;
+            return Bundle.Detector.State == EState.NotPresented;
         }
         private void SetLocationPathExecute(object e)
         {

@@ -7,7 +7,6 @@ using PackageManager.GUI.ViewModels.Base;
 using PackageManager.Installer.Enums;
 using PackageManager.Installer.Events;
 using PackageManager.Installer.Helpers;
-using PackageManager.Installer.Managers;
 using PackageManager.Installer.Models;
 using PackageManager.Installer.Planners;
 using FenleVik.CoreHelpers.UI;
@@ -33,7 +32,7 @@ namespace PackageManager.GUI.ViewModels.InstallationCommands
             // IsPresented is fixed at construction from the detector state; anything but NotFound
             // counts as present, which decides Install versus Modify and enables Repair and
             // Uninstall.
-            if (Bundle.Detector.State == EState.NotFound)
+            if (Bundle.Detector.State == EState.NotPresented)
             {
                 IsPresented = false;
             }
@@ -322,12 +321,12 @@ namespace PackageManager.GUI.ViewModels.InstallationCommands
         {
             SelectionFeatureModeEnabled = true;
             EState State = Bundle.Detector.State;
-            if (State == EState.Exist || State == EState.NewerExist || State == EState.PartialExist)
+            if (State == EState.Installed || State == EState.HigherInstalled || State == EState.LowerInstalled)
             {
                 InstallModifyButtonText = InstallModifyButtonName;
                 SelectionFeatureModeEnabled = false;
             }
-            else if (State == EState.NotFound)
+            else if (State == EState.NotPresented)
             {
                 InstallModifyButtonText = InstallButtonName;
                 SelectionFeatureModeEnabled = true;

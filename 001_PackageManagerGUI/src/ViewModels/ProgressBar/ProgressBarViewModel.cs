@@ -289,11 +289,11 @@ namespace PackageManager.GUI.ViewModels.ProgressBar
             // that was neither aborted nor failed.
             if (!IsInstallationAbort && !IsInstallationFailed)
             {
-                if (IsPackageInstalled(EPackage.LambdaPowerSupplyDocumentation))
+                if (IsPackageInstalled(EPackage.GuidesMSI))
                 {
                     OpenDocumentsFolderVisibility = Visibility.Visible;
                 }
-                if (IsPackageInstalled(EPackage.LambdaVirtualControlPanel))
+                if (IsPackageInstalled(EPackage.VirtualControlPanelMsi))
                 {
                     InvokeVirtualControlPanelVisibility = Visibility.Visible;
                 }
@@ -342,7 +342,7 @@ namespace PackageManager.GUI.ViewModels.ProgressBar
             string operation = GetOperationPrefix(mode);
             string resultPrefix = string.Empty;
 
-            if (result == EResult.Success)
+            if (result == EResult.Succeeded)
             {
                 // Success with failed packages is shown as partial, for example "Installation was
                 // partially successful".
@@ -372,7 +372,7 @@ namespace PackageManager.GUI.ViewModels.ProgressBar
                 InstallationProgress = FullProgress;
 
             }
-            else if (result == EResult.Failure)
+            else if (result == EResult.Failed)
             {
                 resultPrefix = FailedSuffix;
                 PackageProgress = EmptyProgress;
@@ -414,7 +414,7 @@ namespace PackageManager.GUI.ViewModels.ProgressBar
             IExecutedPackage executedPackage;
             if (ExecutedPackages.TryGetValue(packageType, out executedPackage))
             {
-                if (executedPackage.Result == EResult.Failure)
+                if (executedPackage.Result == EResult.Failed)
                 {
                     return false;
                 }
@@ -436,9 +436,9 @@ namespace PackageManager.GUI.ViewModels.ProgressBar
                 case EPlanningAction.Repair: return true;
                 case EPlanningAction.Upgrade: return true;
 
-                case EPlanningAction.Ignore:
+                case EPlanningAction.None:
                     EPackageState currentPackageState = Bundle.Detector.GetPackageState(packageType);
-                    return currentPackageState == EPackageState.Installed || currentPackageState == EPackageState.Modified;
+                    return currentPackageState == EPackageState.Installed || currentPackageState == EPackageState.NewerInstalled;
             }
 
             return false;

@@ -93,7 +93,7 @@ namespace PackageManager.GUI.ViewModels.ViewDetails
             // The item type comes from a static helper rather than a parameter, so it must be set
             // before this view model is resolved.
             EItem itemType = ViewDetailsHelper.ViewType;
-            var bundle = BootstrapCore.ContainerManager.Resolve<IBundle>();
+            var bundle = FenleVik.CoreHelpers.BootstrapCore.ContainerManager.Resolve<IBundle>();
             // Throws if the planner has no entry for this item type.
             IEnumerable<EPackage> itemPackageTypes = GetItemPackageTypes(bundle.Planner.FullItems[itemType]);
             IEnumerable<ViewDetailModel> tableDetails = CreateDetails(itemPackageTypes, bundle.Detector);

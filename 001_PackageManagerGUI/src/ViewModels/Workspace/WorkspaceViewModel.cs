@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using Bundle;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using MahApps.Metro.SimpleChildWindow;
@@ -147,7 +146,7 @@ internal class WorkspaceViewModel : ConstantBaseViewModel
     {
         // Repair gets a confirmation dialog instead of the summary, Uninstall needs no approval,
         // and any other mode throws.
-        if (action == Installer.Enums.EActionMode.Install || action == Installer.Enums.EActionMode.Modify || action == Installer.Enums.EActionMode.UpgradeUpdate)
+        if (action == Installer.Enums.EActionMode.Install || action == Installer.Enums.EActionMode.Modify || action == Installer.Enums.EActionMode.Upgrade)
         {
             return await DisplayUserApproveInstallationSummary(action);
         }
@@ -169,7 +168,7 @@ internal class WorkspaceViewModel : ConstantBaseViewModel
     private async Task<bool> DisplayUserApproveInstallationSummary(Installer.Enums.EActionMode action)
     {
         // An upgrade with no packages to upgrade skips the summary and counts as approved.
-        if(action == Installer.Enums.EActionMode.UpgradeUpdate && Bundle.Detector.UpgradePackagesCount() == 0)
+        if(action == Installer.Enums.EActionMode.Upgrade && Bundle.Detector.UpgradePackagesCount() == 0)
         {
             return true;
         }
@@ -200,7 +199,7 @@ internal class WorkspaceViewModel : ConstantBaseViewModel
     private async Task<bool> IsEULAApproved(Installer.Enums.EActionMode action)
     {
         if (action == Installer.Enums.EActionMode.Install || action == Installer.Enums.EActionMode.Modify ||
-            action == Installer.Enums.EActionMode.UpgradeUpdate)
+            action == Installer.Enums.EActionMode.Upgrade)
         {
             return await DisplayEULA();
         }
@@ -319,7 +318,7 @@ internal class WorkspaceViewModel : ConstantBaseViewModel
             {
                 // The planning result comes back through FireOnPlannedEvent, which shuts down if
                 // the upgrade is not executed.
-                Bundle.Plan(Installer.Enums.EActionMode.UpgradeUpdate);
+                Bundle.Plan(Installer.Enums.EActionMode.Upgrade);
             }
             else
             {
@@ -395,7 +394,7 @@ internal class WorkspaceViewModel : ConstantBaseViewModel
             }
 
             // An upgrade that failed to plan or was refused ends the application.
-            if (action == Installer.Enums.EActionMode.UpgradeUpdate)
+            if (action == Installer.Enums.EActionMode.Upgrade)
                 ShutdownApplication();
         });
     }

@@ -1,4 +1,3 @@
-using Bundle.Packages;
 using System.Windows.Input;
 
 namespace PackageManager.GUI.Views.FeatureTree;
