@@ -11,9 +11,14 @@ namespace VirtualControlPanel.Tests
     {
         public static string Maker => Resources.StringTable.GetString6();
 
-        public static string GenesysPlusDC(string voltage = "20", string current = "10", string firmware = "1.2")
+        /// <summary>
+        /// The maker's other name, which 016 accepts as well and 006's identity probe looks for.
+        /// </summary>
+        public static string OtherMaker => Resources.StringTable.GetString7();
+
+        public static string GenesysPlusDC(string voltage = "20", string current = "10", string firmware = "1.2", string maker = null)
         {
-            return $"{Maker},{GenesysPlusDCProduct.AllModels().First()}{voltage}-{current},SN1,{firmware}";
+            return $"{maker ?? Maker},{GenesysPlusDCProduct.AllModels().First()}{voltage}-{current},SN1,{firmware}";
         }
     }
 }

@@ -365,7 +365,7 @@ namespace AutoDetection
 
         protected bool TryOpenLan(string ipAddress)
         {
-            LANDevice dev = new LANDevice(ESeries.ALL, ipAddress);
+            LANDevice dev = new LANDevice(ESeries.NONE, ipAddress);
             return SetCommMethod(dev);
         }
 
@@ -374,19 +374,19 @@ namespace AutoDetection
             // The text must parse as a known baud rate. Otherwise .Value throws
             // InvalidOperationException.
             EBaudRate speed = BaudRateHelper.ConvertStrToEBaudRate(baudRate).Value;
-            RSDevice dev = new RSDevice(ESeries.ALL, comPort, speed, ELanguage.GEN);
+            RSDevice dev = new RSDevice(ESeries.NONE, comPort, speed, ELanguage.GEN);
             return SetCommMethod(dev);
         }
 
         protected bool TryOpenUsb(string comPort)
         {
-            USBDevice dev = new USBDevice(ESeries.ALL, comPort, ELanguage.GEN);
+            USBDevice dev = new USBDevice(ESeries.NONE, comPort, ELanguage.GEN);
             return SetCommMethod(dev);
         }
 
         protected bool TryOpenEtherCat(string interfaceName, string address = null)
         {
-            EtherCATDevice dev = new EtherCATDevice(ESeries.ALL, address, interfaceName);
+            EtherCATDevice dev = new EtherCATDevice(ESeries.NONE, address, interfaceName);
             return SetCommMethod(dev);
         }
 
@@ -400,19 +400,19 @@ namespace AutoDetection
 
         protected bool TryOpenIeee(string ipAddress)
         {
-            IEEEDevice dev = new IEEEDevice(ESeries.ALL, ipAddress);
+            IEEEDevice dev = new IEEEDevice(ESeries.NONE, ipAddress);
             return SetCommMethod(dev);
         }
 
         protected bool TryOpenIeeeDevice(string ipAddress)
         {
-            IEEEDevice dev = new IEEEDevice(ESeries.ALL, ipAddress);
+            IEEEDevice dev = new IEEEDevice(ESeries.NONE, ipAddress);
             return SetCommMethod(dev);
         }
 
         protected bool TryOpenModbus(string ipAddress)
         {
-            ModbusDevice dev = new ModbusDevice(ESeries.ALL, ipAddress);
+            ModbusDevice dev = new ModbusDevice(ESeries.NONE, ipAddress);
             return SetCommMethod(dev);
         }
 
@@ -1284,8 +1284,8 @@ namespace AutoDetection
             CurrentStage = Tribit.Value5;
             if (IsIeeeEnabled() && availableResources.Count() > 0)
             {
-                RaiseInterfaceChanged(EInterface.IEEE);
-                ProbeEachEntryAlt(availableResources, EInterface.IEEE);
+                RaiseInterfaceChanged(EInterface.GPIB);
+                ProbeEachEntryAlt(availableResources, EInterface.GPIB);
             }
             ReportProgress((double)(LanWeight + RsWeight + UsbWeight + IeeeWeight) / TotalWeight * 100);
         }
@@ -1667,7 +1667,7 @@ namespace AutoDetection
                 AppLogger.LogInfo(EncodedStrings.CachedString87());
                 return DiscoverUsbDevices(addresses, resource);
             }
-            if (method == EInterface.IEEE)
+            if (method == EInterface.GPIB)
             {
                 RaiseResourceChanged(resource);
                 AppLogger.LogInfo(EncodedStrings.CachedString88());
@@ -1690,14 +1690,14 @@ namespace AutoDetection
             {
                 _baudRates = new List<EBaudRate>()
                 {
-                    EBaudRate.B1200,
-                    EBaudRate.B2400,
-                    EBaudRate.B4800,
-                    EBaudRate.B9600,
-                    EBaudRate.B19200,
-                    EBaudRate.B38400,
-                    EBaudRate.B57600,
-                    EBaudRate.B115200
+                    EBaudRate.Bd1200,
+                    EBaudRate.Bd2400,
+                    EBaudRate.Bd4800,
+                    EBaudRate.Bd9600,
+                    EBaudRate.Bd19200,
+                    EBaudRate.Bd38400,
+                    EBaudRate.Bd57600,
+                    EBaudRate.Bd115200
                 };
             }
 
@@ -1768,7 +1768,7 @@ namespace AutoDetection
                        model,
                        language);
                 }
-                else if (comInterface == EInterface.IEEE)
+                else if (comInterface == EInterface.GPIB)
                 {
                     communication = new IEEEDevice(
                        eseries,

@@ -91,7 +91,7 @@ namespace AutoDetection
                 // falls through to GEN or Modbus.
                 ELanguage? language = ELanguage.SCPI;
                 base.RaiseInterfaceChanged(language);
-                EInterface interfaceType = EInterface.RS;
+                EInterface interfaceType = EInterface.LAN;
                 string interfaceName = Enum.GetName(typeof(EInterface), interfaceType);
 
                 if (this.DetectLanguage(address.ToString(), interfaceType, ref language))
@@ -147,7 +147,7 @@ namespace AutoDetection
 
                     // The language starts unknown for each baud rate, and the first address that
                     // answers fixes it for the rest of the addresses at that rate.
-                    ELanguage? language = null; EInterface interfaceType = EInterface.EthernetSocket;
+                    ELanguage? language = null; EInterface interfaceType = EInterface.RS;
                     string interfaceName = Enum.GetName(typeof(EInterface), interfaceType);
 
                     AppLogger.LogInfo(EncodedStrings.CachedString111() + resource + EncodedStrings.CachedString112() + baudRate.ToString());
@@ -239,7 +239,7 @@ namespace AutoDetection
         {
             List<Tuple<IDeviceProp, string, int>> devices = new List<Tuple<IDeviceProp, string, int>>();
 
-            ELanguage? language = null; EInterface interfaceType = EInterface.EthernetVxi11;
+            ELanguage? language = null; EInterface interfaceType = EInterface.USB;
             string interfaceName = Enum.GetName(typeof(EInterface), interfaceType);
             AppLogger.LogInfo(EncodedStrings.CachedString114() + resource);
             if (TryOpenUsb(resource))
@@ -259,7 +259,7 @@ namespace AutoDetection
                     }
                     this.RaiseAddressChanged(address.ToString());
                     AppLogger.LogInfo(EncodedStrings.CachedString110() + address.ToString());
-                    if (this.DetectLanguage(address.ToString(), EInterface.EthernetVxi11, ref language))
+                    if (this.DetectLanguage(address.ToString(), EInterface.USB, ref language))
                     {
                         AppLogger.LogInfo(EncodedStrings.CachedString75() + address.ToString());
                         string idn = this.QueryIdn(language.Value);
@@ -314,7 +314,7 @@ namespace AutoDetection
             AppLogger.LogInfo(EncodedStrings.CachedString115() + resource);
             ELanguage? language = null;
             base.RaiseInterfaceChanged(ELanguage.SCPI);
-            EInterface interfaceType = EInterface.EthernetEtherCat;
+            EInterface interfaceType = EInterface.GPIB;
             string interfaceName = Enum.GetName(typeof(EInterface), interfaceType);
 
             if (this.TryOpenIeeeDevice(resource))
@@ -335,7 +335,7 @@ namespace AutoDetection
                     this.RaiseAddressChanged(address.ToString());
 
                     AppLogger.LogInfo(EncodedStrings.CachedString110() + address.ToString());
-                    if (this.DetectLanguage(address.ToString(), EInterface.EthernetEtherCat, ref language))
+                    if (this.DetectLanguage(address.ToString(), EInterface.GPIB, ref language))
                     {
                         AppLogger.LogInfo(EncodedStrings.CachedString75() + address.ToString());
                         string idn = this.QueryIdn(language.Value);
@@ -378,8 +378,8 @@ namespace AutoDetection
         {
             List<Tuple<IDeviceProp, string, int>> devices = new List<Tuple<IDeviceProp, string, int>>();
 
-            ELanguage? language = ELanguage.Modbus;
-            EInterface interfaceType = EInterface.ModbusRtu;
+            ELanguage? language = ELanguage.Registers;
+            EInterface interfaceType = EInterface.Modbus;
             string interfaceName = Enum.GetName(typeof(EInterface), interfaceType);
 
             foreach (int address in addresses)
@@ -452,7 +452,7 @@ namespace AutoDetection
                 // Modbus is tried during auto-detection only at this stage value.
                 if (this.CurrentStage == Tribit.Value7 && this.IsModbusEnabled() && this.TryCheckModbusRegister(address))
                 {
-                    language = ELanguage.Modbus;
+                    language = ELanguage.Registers;
                     AppLogger.LogInfo(EncodedStrings.CachedString118());
                     base.RaiseInterfaceChanged(language);
                     return true;
@@ -469,7 +469,7 @@ namespace AutoDetection
                 {
                     return this.IsGenEnabled() && this.TryCheckIdn(address);
                 }
-                if (language == ELanguage.Modbus)
+                if (language == ELanguage.Registers)
                 {
                     return this.IsModbusEnabled() && this.TryCheckModbusRegister(address);
                 }

@@ -5,7 +5,6 @@ using System.Net;
 using System.Collections.Generic;
 using System.ComponentModel;
 using VirtualControlPanel.CoreHelpers;
-using VirtualControlPanel.Helpers;
 using System.Net.NetworkInformation;
 
 

@@ -117,7 +117,7 @@ namespace AutoDetection
         }
         private static bool OpenAccess(string ipAddress)
         {
-            var deviceAccess = AccessHelper.GetBaseAccess(new ModbusDevice(ESeries.TCP_Modbus, ipAddress));
+            var deviceAccess = AccessHelper.GetBaseAccess(new ModbusDevice(ESeries.NONE, ipAddress));
             if (deviceAccess != null)
             {
                 access = deviceAccess;

@@ -55,22 +55,22 @@ namespace VirtualControlPanel.AutoDetection
         /// </summary>
         private Dictionary<EOption, bool> OptionFilter => _optionFilter ?? (_optionFilter = new Dictionary<EOption, bool>
         {
-            {EOption.IsGenesysSeries, false},
-            {EOption.IsGenesysPlusSeries, false },
-            {EOption.IsZPlusSeries, false },
-            {EOption.IsLANInterface, false},
-            {EOption.IsRSInterface, false },
-            {EOption.IsUSBInterface, false },
-            {EOption.IsEtherCATInterface, false},
-            {EOption.IsModbusInterface, false },
-            {EOption.IsIEEEInterface, false },
-            {EOption.IsSCPICommand, false },
-            {EOption.IsGENCommand, false },
-            {EOption.IsEtherCATSDOPDO, false },
-            {EOption.IsBusRegisters, false },
-            {EOption.VXIDiscovery, false },
-            {EOption.mDNSDiscovery, false },
-            {EOption.ARPDiscovery, false }
+            {EOption.Genesys, false},
+            {EOption.GenesysPlus, false },
+            {EOption.ZPlus, false },
+            {EOption.LAN, false},
+            {EOption.RS, false },
+            {EOption.USB, false },
+            {EOption.EtherCAT, false},
+            {EOption.Modbus, false },
+            {EOption.IEEE, false },
+            {EOption.SCPI, false },
+            {EOption.GEN, false },
+            {EOption.SDOPDO, false },
+            {EOption.Registers, false },
+            {EOption.VXI, false },
+            {EOption.mDNS, false },
+            {EOption.ARP, false }
         });
 
         public AutoDetectOptions()
@@ -110,37 +110,37 @@ namespace VirtualControlPanel.AutoDetection
                     case EInterface.LAN:
                         if (AddLANFilter)
                         {
-                            OptionFilter[EOption.IsLANInterface] = true;
+                            OptionFilter[EOption.LAN] = true;
                         }
                         break;
                     case EInterface.RS:
                         if (AddRSFilter)
                         {
-                            OptionFilter[EOption.IsRSInterface] = true;
+                            OptionFilter[EOption.RS] = true;
                         }
                         break;
                     case EInterface.USB:
                         if (AddUSBFilter)
                         {
-                            OptionFilter[EOption.IsUSBInterface] = true;
+                            OptionFilter[EOption.USB] = true;
                         }
                         break;
                     case EInterface.EtherCAT:
                         if (AddEtherCATFilter)
                         {
-                            OptionFilter[EOption.IsEtherCATInterface] = true;
+                            OptionFilter[EOption.EtherCAT] = true;
                         }
                         break;
                     case EInterface.Modbus:
                         if (AddModbusFilter)
                         {
-                            OptionFilter[EOption.IsModbusInterface] = true;
+                            OptionFilter[EOption.Modbus] = true;
                         }
                         break;
-                    case EInterface.IEEE:
+                    case EInterface.GPIB:
                         if (AddIEEEFilter)
                         {
-                            OptionFilter[EOption.IsIEEEInterface] = true;
+                            OptionFilter[EOption.IEEE] = true;
                         }
                         break;
                 }
@@ -155,19 +155,19 @@ namespace VirtualControlPanel.AutoDetection
         {
             if (AddGenesysFilter)
             {
-                OptionFilter[EOption.IsGenesysSeries] = AddGenesysFilter;
+                OptionFilter[EOption.Genesys] = AddGenesysFilter;
                 ProductFilter.Add(new GenesysProduct());
             }
 
             if (AddGenesysPlusFilter)
             {
-                OptionFilter[EOption.IsGenesysPlusSeries] = AddGenesysPlusFilter;
+                OptionFilter[EOption.GenesysPlus] = AddGenesysPlusFilter;
                 ProductFilter.Add(new GenesysPlusDCProduct());
             }
 
             if (AddZPlusFilter)
             {
-                OptionFilter[EOption.IsZPlusSeries] = AddZPlusFilter;
+                OptionFilter[EOption.ZPlus] = AddZPlusFilter;
                 ProductFilter.Add(new ZPlusProduct());
             }
         }
@@ -180,17 +180,17 @@ namespace VirtualControlPanel.AutoDetection
         {
             if (IsmDNSDiscovery)
             {
-                OptionFilter[EOption.mDNSDiscovery] = IsmDNSDiscovery;
+                OptionFilter[EOption.mDNS] = IsmDNSDiscovery;
             }
 
             if (IsVXIDiscovery)
             {
-                OptionFilter[EOption.VXIDiscovery] = IsVXIDiscovery;
+                OptionFilter[EOption.VXI] = IsVXIDiscovery;
             }
 
             if (IsARPDiscovery)
             {
-                OptionFilter[EOption.ARPDiscovery] = IsARPDiscovery;
+                OptionFilter[EOption.ARP] = IsARPDiscovery;
             }
         }
 
@@ -220,10 +220,10 @@ namespace VirtualControlPanel.AutoDetection
         /// </summary>
         public void SetLanguageOpt(bool IsSCPIFilter, bool IsGENFilter, bool RegistersFilter, bool SDOPDOFilter)
         {
-            OptionFilter[EOption.IsSCPICommand] = IsSCPIFilter;
-            OptionFilter[EOption.IsGENCommand] = IsGENFilter;
-            OptionFilter[EOption.IsBusRegisters] = RegistersFilter;
-            OptionFilter[EOption.IsEtherCATSDOPDO] = SDOPDOFilter;
+            OptionFilter[EOption.SCPI] = IsSCPIFilter;
+            OptionFilter[EOption.GEN] = IsGENFilter;
+            OptionFilter[EOption.Registers] = RegistersFilter;
+            OptionFilter[EOption.SDOPDO] = SDOPDOFilter;
         }
 
         /// <summary>
@@ -283,36 +283,36 @@ namespace VirtualControlPanel.AutoDetection
             return AddressList;
         }
 
-        public bool IsLANOptEnable() => OptionFilter[EOption.IsLANInterface];
+        public bool IsLANOptEnable() => OptionFilter[EOption.LAN];
 
-        public bool IsUSBOptEnable() => OptionFilter[EOption.IsUSBInterface];
+        public bool IsUSBOptEnable() => OptionFilter[EOption.USB];
 
-        public bool IsEtherCATOptEnable() => OptionFilter[EOption.IsEtherCATInterface];
+        public bool IsEtherCATOptEnable() => OptionFilter[EOption.EtherCAT];
 
-        public bool IsModbusOptEnable() => OptionFilter[EOption.IsModbusInterface];
+        public bool IsModbusOptEnable() => OptionFilter[EOption.Modbus];
 
-        public bool IsIEEEOptEnable() => OptionFilter[EOption.IsIEEEInterface];
+        public bool IsIEEEOptEnable() => OptionFilter[EOption.IEEE];
 
-        public bool IsRSOptEnable() => OptionFilter[EOption.IsRSInterface];
+        public bool IsRSOptEnable() => OptionFilter[EOption.RS];
 
-        public bool IsGenesysOptEnable() => OptionFilter[EOption.IsGenesysSeries];
+        public bool IsGenesysOptEnable() => OptionFilter[EOption.Genesys];
 
-        public bool IsGenesysPlusOptEnable() => OptionFilter[EOption.IsGenesysPlusSeries];
+        public bool IsGenesysPlusOptEnable() => OptionFilter[EOption.GenesysPlus];
 
-        public bool IsZPlusOptEnable() => OptionFilter[EOption.IsZPlusSeries];
+        public bool IsZPlusOptEnable() => OptionFilter[EOption.ZPlus];
 
-        public bool IsVXIOptEnable() => OptionFilter[EOption.VXIDiscovery];
+        public bool IsVXIOptEnable() => OptionFilter[EOption.VXI];
 
-        public bool IsARPOptEnable() => OptionFilter[EOption.ARPDiscovery];
+        public bool IsARPOptEnable() => OptionFilter[EOption.ARP];
 
-        public bool IsmDNSOptEnable() => OptionFilter[EOption.mDNSDiscovery];
+        public bool IsmDNSOptEnable() => OptionFilter[EOption.mDNS];
 
-        public bool IsSCPIOptEnable() => OptionFilter[EOption.IsSCPICommand];
+        public bool IsSCPIOptEnable() => OptionFilter[EOption.SCPI];
 
-        public bool IsGENOptEnable() => OptionFilter[EOption.IsGENCommand];
+        public bool IsGENOptEnable() => OptionFilter[EOption.GEN];
 
-        public bool IsRegistersOptEnable() => OptionFilter[EOption.IsBusRegisters];
+        public bool IsRegistersOptEnable() => OptionFilter[EOption.Registers];
 
-        public bool IsSDOPDOOptEnable() => OptionFilter[EOption.IsEtherCATSDOPDO];
+        public bool IsSDOPDOOptEnable() => OptionFilter[EOption.SDOPDO];
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO.Ports;   //need to add reference
 using System.Management; //need to add reference
-using VirtualControlPanel.Helpers;
 
 namespace VirtualControlPanel.AutoDetection.COMPorts
 {

@@ -4,15 +4,12 @@ using System.Linq;
 using VirtualControlPanel.AccessManager;
 using VirtualControlPanel.CoreHelpers;
 using VirtualControlPanel.DeviceAccess;
-using VirtualControlPanel.DeviceAccess.Interfaces.Bus;
 
-using VirtualControlPanel.Helpers;
 using VirtualControlPanel.Products;
 using VirtualControlPanel.Products.DeviceProperties;
 using VirtualControlPanel.Products.Enums;
 using VirtualControlPanel.Products.Interfaces;
 using VirtualControlPanel.Communications.EtherCAT;
-using VirtualControlPanel.Communications.EtherCAT.Entities;
 
 namespace VirtualControlPanel.AutoDetection.EtherCAT
 {
@@ -84,7 +81,7 @@ namespace VirtualControlPanel.AutoDetection.EtherCAT
 
 
                       
-                        EtherCATDevice devProp = new EtherCATDevice(ESeries.EtherCAT, null, EtherCATGenesysDevice);
+                        EtherCATDevice devProp = new EtherCATDevice(ESeries.NONE, null, EtherCATGenesysDevice);
                         IBaseDeviceAccess devAccess = GetDeviceAccess(devProp);//send the ethercat device to the accessmanager
                         if (devAccess == null)
                         {
