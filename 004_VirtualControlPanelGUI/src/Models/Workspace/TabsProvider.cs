@@ -384,6 +384,14 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             // Returns null, not an empty list, for any combination not listed here: an unknown
             // language, an unknown series, or Registers or CANopen on any series other than
             // GenesysPlus. Callers must check for null.
+            // The AC series has one screen, its protection view (registered by
+            // ResolveDynamicContainer.GetACAC), in every language and interface.
+            if (eDCSeries == VirtualControlPanel.Products.Enums.ESeries.GenesysPlusAC)
+            {
+                List<TabFunction> acTabs = new(GetOfflineTabs());
+                acTabs.Add(new(new VirtualControlPanel.GUI.Views.AC.Protection.ProtectionView(), ProtectionlIcon, VirtualControlPanel.CrossPlatform.Enums.EView.Protection));
+                return acTabs;
+            }
             switch (eLanguage)
             {
                 case VirtualControlPanel.Products.Enums.ELanguage.ARB:

@@ -641,8 +641,11 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
             {
                 ISeries isSerie = this.Device.Product;
                 // The dynamic container has to be set before ShowDeviceFunctionality resolves the
-                // device views. Sampling starts last, once the views exist.
-                BootstrapCore.ContainerManager.InitializeDynamic(ResolveDynamicContainer.GetACDC());
+                // device views. Sampling starts last, once the views exist. An AC device gets the
+                // AC registrations, every other device the DC ones.
+                BootstrapCore.ContainerManager.InitializeDynamic(isSerie.GetSeries() == ESeries.GenesysPlusAC
+                    ? ResolveDynamicContainer.GetACAC()
+                    : ResolveDynamicContainer.GetACDC());
 
                 ViewModelLocator.elanguage = this.Device.Programming.GetLanguage();
                 ViewModelLocator.eseries = isSerie.GetSeries();
