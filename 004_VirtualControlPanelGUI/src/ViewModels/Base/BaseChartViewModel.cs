@@ -352,7 +352,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Base
 
         protected MessageOptions GetInteractiveMsgOptin(ReceivedMessageCallback callback = null)
         {
-            return new MessageOptions(callback , isInteractive:true);
+            return new MessageOptions(callback , IsInteractive:true);
         }
 
         protected IEnumerable<ChartSelectionModel> CreateChartSelectionModel()

@@ -1197,7 +1197,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             {
                 if (IsMultModelOn)
                 {
-                    FullDisconnection(Device.Key, disconnectMultiModelUnits: false, disableLastUnitAddings: true);
+                    FullDisconnection(Device.Key, IsMultiModelMode: false, AvoidSwitching: true);
                 }
                 else
                 {
@@ -1246,7 +1246,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             {
                 if (IsMultModelOn)
                 {
-                    FullDisconnection(Device.Key, disconnectMultiModelUnits: false, disableLastUnitAddings: true);
+                    FullDisconnection(Device.Key, IsMultiModelMode: false, AvoidSwitching: true);
                 }
                 else
                 {

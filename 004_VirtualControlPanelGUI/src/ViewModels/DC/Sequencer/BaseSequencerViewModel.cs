@@ -3745,7 +3745,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                 }
                 // After a store reply, whether accepted or not, the sequence is armed with
                 // INITiate and the cell target is cleared.
-                Programming.SetINITiate(GetInteractiveMsgOptin(IsInitAccepted));
+                Programming.SetINITIate(GetInteractiveMsgOptin(IsInitAccepted));
                 CellToStore = string.Empty;
             }
             // Re-enables store and initiation on every path, so a lost or unexpected reply does

@@ -118,9 +118,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
                                 // routine.
                                 var Answers = new ReceivedQueryMessage(
                                     ChainingAnswers[i],
-                                    receivedFullMessage: null,
+                                    OriginalAnswer: null,
                                     Place.GetReceivedValidationMessage(),
-                                    Command: null,
+                                    ValidationOriginalMessage: null,
                                     Place.IsCommandAccepted(),
                                     DateTime.Now,
                                     DateTime.Now);
