@@ -1,6 +1,7 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -138,11 +139,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower
             base.InitializePlotModel();
 
             //Legend Position as sette here
-            PlotModel.LegendPosition = LegendPosition.LeftBottom;
+            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
 
             // The legend stays inside the plot at the bottom left, which is the region that the
             // curves covering the upper right rarely reach.
-            PlotModel.LegendPlacement = LegendPlacement.Inside;
 
             //X axis
             PlotModel.Axes.Add(new LinearAxis()

@@ -1,6 +1,7 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Legends;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -154,8 +155,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             base.InitializePlotModel();
 
             //Legend at the top right, inside the plot area
-            PlotModel.LegendPosition = LegendPosition.RightTop;
-            PlotModel.LegendPlacement = OxyPlot.LegendPlacement.Inside;
+            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.RightTop, LegendPlacement = LegendPlacement.Inside });
 
             // The order of adding series sets their drawing order. Programmed traces are solid and
             // measured traces are dashed, and each uses the axis given by its YAxisKey.
@@ -274,7 +274,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             // with 500 ms per division lands at X = 5. An empty list yields no points because
             // list[0] is only read per element, and a TimePerDevision of zero gives infinite or
             // NaN X values.
-            AddSeriesPoints((from i in list select new DataPoint((i.Item2 - list[0].Item2).TotalMilliseconds / (double)TimePerDevision, i.Item1, i.Item2.ToString())).ToList(), seriesName);
+            AddSeriesPoints((from i in list select new DataPoint((i.Item2 - list[0].Item2).TotalMilliseconds / (double)TimePerDevision, i.Item1)).ToList(), seriesName);
         }
         /// <summary>
         /// When checbox check or unchecked this method sets visibility and series state 

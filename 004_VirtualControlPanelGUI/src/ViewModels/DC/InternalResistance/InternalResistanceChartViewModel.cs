@@ -6,6 +6,7 @@ using System.Threading;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Legends;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance
 {
@@ -82,8 +83,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance
         {
             base.InitializePlotModel();
 
-            this.PlotModel.LegendPosition = LegendPosition.LeftBottom;
-            this.PlotModel.LegendPlacement = LegendPlacement.Inside;
+            this.PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
 
             this.PlotModel.Axes.Add(new LinearAxis()
             {

@@ -1,6 +1,7 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -56,8 +57,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SAS
         {
             base.InitializePlotModel();
 
-            PlotModel.LegendPosition = LegendPosition.LeftBottom;
-            PlotModel.LegendPlacement = LegendPlacement.Inside;
+            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
 
             // Voltage is the vertical axis and current the horizontal one, so DataPoint X is
             // current and Y is voltage throughout.

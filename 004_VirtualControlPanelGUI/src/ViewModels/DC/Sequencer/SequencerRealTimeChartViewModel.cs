@@ -2,6 +2,7 @@ using MahApps.Metro.SimpleChildWindow;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -166,8 +167,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         {
             base.InitializePlotModel();
 
-            PlotModel.LegendPosition = LegendPosition.RightTop;
-            PlotModel.LegendPlacement = LegendPlacement.Inside;
+            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.RightTop, LegendPlacement = LegendPlacement.Inside });
 
             PlotModel.Series.Add(new LineSeries { Title = ProgrammedVoltageAxisTitle, YAxisKey = VoltageKey, XAxisKey = TimeKey, LineStyle = LineStyle.Solid, Color = OrangeLineColor });
             PlotModel.Series.Add(new LineSeries { Title = MeasuredVoltageAxisTitle, YAxisKey = VoltageKey, XAxisKey = TimeKey, LineStyle = LineStyle.Dash, Color = GreenLineColor });
@@ -253,7 +253,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             ClearSeries(seriesName);
             AddSeriesPoints(
                 list
-                    .Select(i => new OxyPlot.DataPoint((i.Item2 - list[0].Item2).TotalMilliseconds / TimePerDevision, i.Item1, i.Item2.ToString()))
+                    .Select(i => new OxyPlot.DataPoint((i.Item2 - list[0].Item2).TotalMilliseconds / TimePerDevision, i.Item1))
                     .ToList(), seriesName);
         }
 

@@ -1,4 +1,5 @@
 using OxyPlot.Axes;
+using OxyPlot.Legends;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -117,8 +118,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             // line exist.
             PlotModel.Axes.Clear();
             PlotModel.Series.Clear();
-            PlotModel.LegendPosition = OxyPlot.LegendPosition.LeftBottom;
-            PlotModel.LegendPlacement = OxyPlot.LegendPlacement.Inside;
+            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
             PlotModel.Axes.Add(new LinearAxis()
             {
                 IsZoomEnabled = false,

@@ -1,6 +1,7 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,8 +156,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         protected override void InitializePlotModel()
         {
             base.InitializePlotModel();
-            PlotModel.LegendPosition = LegendPosition.RightTop;
-            PlotModel.LegendPlacement = LegendPlacement.Inside;
+            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.RightTop, LegendPlacement = LegendPlacement.Inside });
             // Each series is bound to its axes by key. Voltage lines use the left axis and current
             // lines use the right axis. Solid lines are programmed values and dashed lines are
             // measured values.
@@ -266,7 +266,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             // so the first point is always at 0. For example, a sample taken 2500 ms after the
             // first one with TimePerDevision 1000 lands at x = 2.5. The y value is the reading,
             // and the sample's timestamp text is attached to the point.
-            AddSeriesPoints(list.Select(i => new DataPoint((i.Item2 - list[0].Item2).TotalMilliseconds / TimePerDevision, i.Item1, i.Item2.ToString())).ToList(), seriesName);
+            AddSeriesPoints(list.Select(i => new DataPoint((i.Item2 - list[0].Item2).TotalMilliseconds / TimePerDevision, i.Item1)).ToList(), seriesName);
         }
 
         public void SeriesSelectionVisibility(bool IsMesauredVoltageVisible, bool IsMesauredCurrentVisible, bool IsProgrammedVoltageVisible, bool IsProgrammedCurrentVisible)
