@@ -51,7 +51,7 @@ namespace VirtualControlPanel.GUI.Helpers
                 entry.ParseFloat = VirtualControlPanel.Communications.EtherCAT.EtherCATHelper.ConvertRegisterToFloat;
                 entry.ParseChar = VirtualControlPanel.Communications.EtherCAT.EtherCATHelper.ConvertRegisterToString;
             }
-            else if (entry.Interface == Products.Enums.EInterface.MODBUS)
+            else if (entry.Interface == Products.Enums.EInterface.Modbus)
             {
                 entry.ParseUnit16 = VirtualControlPanel.Communications.Modbus.ModbusHelper.ConvertRegisterToUint16;
                 entry.ParseUint32 = VirtualControlPanel.Communications.Modbus.ModbusHelper.ConvertRegisterToUint32;

@@ -6,15 +6,10 @@ using MahApps.Metro.SimpleChildWindow;
 using VirtualControlPanel.GUI.Helpers;
 using VirtualControlPanel.Products.Enums;
 using VirtualControlPanel.GUI.ViewModels.Base;
-using VirtualControlPanel.GUI.Views.Base;
-using VirtualControlPanel.Products.Models;
-using VirtualControlPanel.GUI.UserControls;
-using VirtualControlPanel.CrossPlatform.BaseClasses;
 using VirtualControlPanel.CrossPlatform.Delegates;
 using System.Windows.Controls;
 using System.Security.Policy;
 using FenleVik.CoreHelpers.BootstrapCore;
-using VirtualControlPanel.GUI.Wrappers.CrossPlatform;
 
 namespace VirtualControlPanel.GUI.ViewModels
 {
@@ -112,9 +107,9 @@ namespace VirtualControlPanel.GUI.ViewModels
             // value throws InvalidOperationException from .Value.
             string seriesName = GetSeriesName(eseries.Value);
             string languageName;
-            // Default falls back to the English-named view models.
-            if (elanguage == ELanguage.Default)
-                languageName = Enum.GetName(typeof(ELanguage), ELanguage.English);
+            // SDOPDO falls back to the SCPI-named view models.
+            if (elanguage == ELanguage.SDOPDO)
+                languageName = Enum.GetName(typeof(ELanguage), ELanguage.SCPI);
             else
                 languageName = Enum.GetName(typeof(ELanguage), elanguage);
 
@@ -126,10 +121,10 @@ namespace VirtualControlPanel.GUI.ViewModels
                 return ResolveViewModel(viewModelType);
             }
 
-            // Only when Interface is Default does its name replace the language part of the type
-            // name, so the fallback lookup then searches for "Default" plus the view name instead
+            // Only when Interface is Simulator does its name replace the language part of the type
+            // name, so the fallback lookup then searches for "Simulator" plus the view name instead
             // of the language.
-            if (Interface == EInterface.Default)
+            if (Interface == EInterface.Simulator)
                 languageName = Enum.GetName(typeof(EInterface), Interface);
 
             // check if we can resolve the view to one of the language view models
@@ -148,17 +143,17 @@ namespace VirtualControlPanel.GUI.ViewModels
         #region Private Methods
 
         /// <summary>
-        /// ZGDC and ZUAC drop their DC or AC suffix, so ZGDC maps to "ZG" and ZUAC maps to "ZU".
+        /// GenesysPlusDC and GenesysPlusAC drop their DC or AC suffix, so both map to "GenesysPlus".
         /// Every other series uses its enum name unchanged.
         /// </summary>
         private static string GetSeriesName(ESeries series)
         {
-            if (series == ESeries.ZGDC)
+            if (series == ESeries.GenesysPlusDC)
             {
                 return Enum.GetName(typeof(ESeries), series).Replace("DC", string.Empty);
             }
 
-            if (series == ESeries.ZUAC)
+            if (series == ESeries.GenesysPlusAC)
             {
                 return Enum.GetName(typeof(ESeries), series).Replace("AC", string.Empty);
             }
@@ -180,8 +175,8 @@ namespace VirtualControlPanel.GUI.ViewModels
             string namespaceName = viewName.Substring(0, lastComaIndex);
             string typeName = viewName.Substring(lastComaIndex + 1, viewName.Length - (lastComaIndex + 1));
 
-            // For series ZG, language English and view MainView, this gives
-            // "<ns>.ZG.ZGEnglishMainViewModel, <assembly>".
+            // For series GenesysPlus, language SCPI and view MainView, this gives
+            // "<ns>.GenesysPlus.GenesysPlusSCPIMainViewModel, <assembly>".
             string viewModelTypeName = $"{namespaceName}.{series}.{series}{language}{typeName}Model, {viewAssemblyName}";
             // Type.GetType returns null, without throwing, when the type is not in the named
             // assembly.
@@ -194,7 +189,7 @@ namespace VirtualControlPanel.GUI.ViewModels
             string namespaceName = viewName.Substring(0, lastComaIndex);
             string typeName = viewName.Substring(lastComaIndex + 1, viewName.Length - (lastComaIndex + 1));
 
-            // For language English and view MainView, this gives "<ns>.EnglishMainViewModel,
+            // For language SCPI and view MainView, this gives "<ns>.SCPIMainViewModel,
             // <assembly>".
             string viewModelTypeName = $"{namespaceName}.{language}{typeName}Model, {viewAssemblyName}";
             return Type.GetType(viewModelTypeName);
@@ -215,12 +210,12 @@ namespace VirtualControlPanel.GUI.ViewModels
 
             switch (series)
             {
-                case ESeries.ZUDC:
-                case ESeries.ZGDC:
-                case ESeries.Polaris:
+                case ESeries.Genesys:
+                case ESeries.GenesysPlusDC:
+                case ESeries.ZPlus:
                     seriesStr = "DC";
                     break;
-                case ESeries.ZUAC:
+                case ESeries.GenesysPlusAC:
                     seriesStr = "AC";
                     break;
             }

@@ -7,7 +7,6 @@ using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Exceptions;
 using VirtualControlPanel.CrossPlatform.Models.Waveform;
 using VirtualControlPanel.GUI.Helpers;
-using VirtualControlPanel.GUI.ViewModels.UserControls.WaveformCreator;
 
 namespace VirtualControlPanel.GUI.Models.WaveformModels
 {

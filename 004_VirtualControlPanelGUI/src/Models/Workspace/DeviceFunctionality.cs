@@ -103,7 +103,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
 
                 AddTabs(functions);
                 SubscribeTabChanged();
-                SetDisplayTab(EView.InterfaceView);
+                SetDisplayTab(EView.DeviceInterface);
             };
 
             InvokeDispatcher(action);
@@ -136,7 +136,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                         if (LoggerHelper.IsLog2VariableOn() && IsStartUp)
                         {
                             IsStartUp = false;
-                            SetDisplayTab(EView.Log2View);
+                            SetDisplayTab(EView.ActivityLog);
                         }
                         else
                         {
@@ -147,13 +147,13 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                             }
                             else
                             {
-                                SetDisplayTab(EView.InterfaceView);
+                                SetDisplayTab(EView.DeviceInterface);
                             }
                         }
                     }
                     else
                     {
-                        SetDisplayTabWithoutInitialize(EView.InterfaceView);
+                        SetDisplayTabWithoutInitialize(EView.DeviceInterface);
                     }
                 }
             };
@@ -304,7 +304,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
         {
             // If there is no interface tab, this is null. SetTabState then catches the null access
             // and CurrentTab becomes null.
-            TabFunction inteerfaceTab = Tabs.Where(tab => tab.View == EView.InterfaceView).FirstOrDefault();
+            TabFunction inteerfaceTab = Tabs.Where(tab => tab.View == EView.DeviceInterface).FirstOrDefault();
             await SetTabState(inteerfaceTab, true);
             CurrentTab = inteerfaceTab;
         }

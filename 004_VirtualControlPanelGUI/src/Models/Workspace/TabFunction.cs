@@ -127,42 +127,42 @@ namespace VirtualControlPanel.GUI.Models.Workspace
         }
 
         /// <summary>
-        /// Fixed position of each view in the strip, for example Interface 0 and Options 14. Any
+        /// Fixed position of each view in the strip, for example DeviceInterface 0 and SAS 14. Any
         /// view not listed goes to 15, after all of them.
         /// </summary>
         private int SetIndex(EView eView)
         {
             switch (eView)
             {
-                case EView.InterfaceView:
+                case EView.DeviceInterface:
                     return 0;
-                case EView.AdvancedView:
+                case EView.MultiModel:
                     return 1;
-                case EView.Log2View:
+                case EView.ActivityLog:
                     return 2;
-                case EView.ControlView:
+                case EView.Control:
                     return 3;
-                case EView.CalibrationView:
+                case EView.Waveform:
                     return 4;
-                case EView.OCPOVPView:
+                case EView.Terminal:
                     return 5;
-                case EView.GeneralView:
+                case EView.Sequencer:
                     return 6;
-                case EView.FoldbackProtectionView:
+                case EView.Protection:
                     return 7;
-                case EView.ProtectionView:
+                case EView.AnalogProgramming:
                     return 8;
-                case EView.SourceEffectsView:
+                case EView.Miscellaneous:
                     return 9;
-                case EView.LoadEffectsView:
+                case EView.GlobalCommands:
                     return 10;
-                case EView.TransientResponseView:
+                case EView.SlewRate:
                     return 11;
-                case EView.DynamicsView:
+                case EView.InternalResistance:
                     return 12;
-                case EView.ListView:
+                case EView.ConstantPower:
                     return 13;
-                case EView.OptionsView:
+                case EView.SAS:
                     return 14;
                 default:
                     return 15;

@@ -77,7 +77,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
         /*--------------------------------------------------------------*/
         #region - Disposable Tabs -
 
-        private static TabFunction TabDeviceInterface => tabDeviceInterface ??= new(DeviceInterface, DeviceInterfaceIcon, VirtualControlPanel.CrossPlatform.Enums.EView.InitialSettings);
+        private static TabFunction TabDeviceInterface => tabDeviceInterface ??= new(DeviceInterface, DeviceInterfaceIcon, VirtualControlPanel.CrossPlatform.Enums.EView.DeviceInterface);
         /// <summary>
         /// The setup, model selection and activity log tabs are cached statically, so
         /// GetFunctionality returns the same TabFunction object on every call rather than a new
@@ -85,7 +85,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
         /// </summary>
         private static TabFunction tabDeviceInterface;
 
-        private static TabFunction TabMultiModel => tabMultiModel ??= new(MultiModel, MultiModelIcon, VirtualControlPanel.CrossPlatform.Enums.EView.ModelSelection);
+        private static TabFunction TabMultiModel => tabMultiModel ??= new(MultiModel, MultiModelIcon, VirtualControlPanel.CrossPlatform.Enums.EView.MultiModel);
         private static TabFunction tabMultiModel;
 
         private static TabFunction TabActivityLog => tabActivityLog ??= new(ActivityLog, ActivityLogIcon, VirtualControlPanel.CrossPlatform.Enums.EView.ActivityLog);
@@ -144,7 +144,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             VirtualControlPanel.CrossPlatform.Enums.EView.Waveform,
             VirtualControlPanel.CrossPlatform.Enums.EView.Terminal,
             VirtualControlPanel.CrossPlatform.Enums.EView.Protection,
-            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming,
+            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming,
             VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous,
             VirtualControlPanel.CrossPlatform.Enums.EView.GlobalCommands,
             VirtualControlPanel.CrossPlatform.Enums.EView.SAS,
@@ -158,7 +158,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             VirtualControlPanel.CrossPlatform.Enums.EView.Terminal,
             VirtualControlPanel.CrossPlatform.Enums.EView.Sequencer,
             VirtualControlPanel.CrossPlatform.Enums.EView.Protection,
-            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming,
+            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming,
             VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous,
             VirtualControlPanel.CrossPlatform.Enums.EView.GlobalCommands,
             VirtualControlPanel.CrossPlatform.Enums.EView.SlewRate,
@@ -175,7 +175,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             VirtualControlPanel.CrossPlatform.Enums.EView.Terminal,
             VirtualControlPanel.CrossPlatform.Enums.EView.Sequencer,
             VirtualControlPanel.CrossPlatform.Enums.EView.Protection,
-            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming,
+            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming,
             VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous,
             VirtualControlPanel.CrossPlatform.Enums.EView.GlobalCommands,
             VirtualControlPanel.CrossPlatform.Enums.EView.SlewRate,
@@ -192,7 +192,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             VirtualControlPanel.CrossPlatform.Enums.EView.Terminal,
             VirtualControlPanel.CrossPlatform.Enums.EView.Sequencer,
             VirtualControlPanel.CrossPlatform.Enums.EView.Protection,
-            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming,
+            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming,
             VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous,
             VirtualControlPanel.CrossPlatform.Enums.EView.SlewRate,
             VirtualControlPanel.CrossPlatform.Enums.EView.InternalResistance,
@@ -212,7 +212,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             VirtualControlPanel.CrossPlatform.Enums.EView.Terminal,
             VirtualControlPanel.CrossPlatform.Enums.EView.Sequencer,
             VirtualControlPanel.CrossPlatform.Enums.EView.Protection,
-            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming,
+            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming,
             VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous,
             VirtualControlPanel.CrossPlatform.Enums.EView.GlobalCommands,
             VirtualControlPanel.CrossPlatform.Enums.EView.SAS,
@@ -226,7 +226,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             VirtualControlPanel.CrossPlatform.Enums.EView.Terminal,
             VirtualControlPanel.CrossPlatform.Enums.EView.Sequencer,
             VirtualControlPanel.CrossPlatform.Enums.EView.Protection,
-            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming,
+            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming,
             VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous,
             VirtualControlPanel.CrossPlatform.Enums.EView.GlobalCommands,
             VirtualControlPanel.CrossPlatform.Enums.EView.SAS,
@@ -239,7 +239,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             VirtualControlPanel.CrossPlatform.Enums.EView.Waveform,
             VirtualControlPanel.CrossPlatform.Enums.EView.Terminal,
             VirtualControlPanel.CrossPlatform.Enums.EView.Protection,
-            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming,
+            VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming,
             VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous,
             VirtualControlPanel.CrossPlatform.Enums.EView.GlobalCommands,
             VirtualControlPanel.CrossPlatform.Enums.EView.SAS,
@@ -266,16 +266,16 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                     {
 
                         offlineTabs = new List<VirtualControlPanel.CrossPlatform.Enums.EView> {
-                            VirtualControlPanel.CrossPlatform.Enums.EView.InitialSettings,
-                            VirtualControlPanel.CrossPlatform.Enums.EView.ModelSelection,
+                            VirtualControlPanel.CrossPlatform.Enums.EView.DeviceInterface,
+                            VirtualControlPanel.CrossPlatform.Enums.EView.MultiModel,
                             VirtualControlPanel.CrossPlatform.Enums.EView.ActivityLog
                         };
                     }
                     else
                     {
                         offlineTabs = new List<VirtualControlPanel.CrossPlatform.Enums.EView> {
-                            VirtualControlPanel.CrossPlatform.Enums.EView.InitialSettings,
-                            VirtualControlPanel.CrossPlatform.Enums.EView.ModelSelection,
+                            VirtualControlPanel.CrossPlatform.Enums.EView.DeviceInterface,
+                            VirtualControlPanel.CrossPlatform.Enums.EView.MultiModel,
                         };
                     }
 
@@ -304,14 +304,14 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                     return new(new TerminalView(), TerminallIcon, VirtualControlPanel.CrossPlatform.Enums.EView.Terminal);
                 case VirtualControlPanel.CrossPlatform.Enums.EView.Control:
                     return new(new ControlView(), ControlIcon, VirtualControlPanel.CrossPlatform.Enums.EView.Control);
-                case VirtualControlPanel.CrossPlatform.Enums.EView.ModelSelection:
+                case VirtualControlPanel.CrossPlatform.Enums.EView.MultiModel:
                     return TabMultiModel;
-                case VirtualControlPanel.CrossPlatform.Enums.EView.InitialSettings:
+                case VirtualControlPanel.CrossPlatform.Enums.EView.DeviceInterface:
                     return TabDeviceInterface;
                 case VirtualControlPanel.CrossPlatform.Enums.EView.Protection:
                     return new(new ProtectionView(), ProtectionlIcon, VirtualControlPanel.CrossPlatform.Enums.EView.Protection);
-                case VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming:
-                    return new(new AnalogProgramingView(), AnalogProgrammingIcon, VirtualControlPanel.CrossPlatform.Enums.EView.AnalogPrograming);
+                case VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming:
+                    return new(new AnalogProgramingView(), AnalogProgrammingIcon, VirtualControlPanel.CrossPlatform.Enums.EView.AnalogProgramming);
                 case VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous:
                     return new(new MiscellaneousView(), MiscellaneousIcon, VirtualControlPanel.CrossPlatform.Enums.EView.Miscellaneous);
                 case VirtualControlPanel.CrossPlatform.Enums.EView.GlobalCommands:
@@ -394,7 +394,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
             }
             switch (eLanguage)
             {
-                case VirtualControlPanel.Products.Enums.ELanguage.ARB:
+                case VirtualControlPanel.Products.Enums.ELanguage.SCPI:
                     //GenesysPlus SCPI
                     switch (eDCSeries)
                     {
@@ -403,14 +403,14 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                             // IEEE falls back to the RS232RS485USB tab set.
                             switch (eInterface)
                             {
-                                case VirtualControlPanel.Products.Enums.EInterface.RS232RS485USB:
+                                case VirtualControlPanel.Products.Enums.EInterface.RS:
                                     return GetTabs(GenesysSCPIModelTabs);
-                                case VirtualControlPanel.Products.Enums.EInterface.IEEE:
+                                case VirtualControlPanel.Products.Enums.EInterface.GPIB:
                                     return GetTabs(GenesysSCPIIEEEModelTabs);
                             }
                             return GetTabs(GenesysSCPIModelTabs);
 
-                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlus:
+                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlusDC:
                             // GenesysPlus under ARB uses one tab set for every interface.
                             return GetTabs(GenesysPlusSCPIModelTabs);
                         case VirtualControlPanel.Products.Enums.ESeries.ZPlus:
@@ -418,9 +418,9 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                             // anything but IEEE gets the RS232RS485USB set.
                             switch (eInterface)
                             {
-                                case VirtualControlPanel.Products.Enums.EInterface.RS232RS485USB:
+                                case VirtualControlPanel.Products.Enums.EInterface.RS:
                                     return GetTabs(ZPlusSCPIModelTabs);
-                                case VirtualControlPanel.Products.Enums.EInterface.IEEE:
+                                case VirtualControlPanel.Products.Enums.EInterface.GPIB:
                                     return GetTabs(ZPlusSCPIIEEEModelTabs);
                             }
                             return GetTabs(ZPlusSCPIModelTabs);
@@ -434,7 +434,7 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                     {
                         case VirtualControlPanel.Products.Enums.ESeries.Genesys:
                             return GetTabs(GenesysGENModelTabs);
-                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlus:
+                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlusDC:
                             return GetTabs(GenesysPlusGENModelTabs);
                         case VirtualControlPanel.Products.Enums.ESeries.ZPlus:
                             return GetTabs(ZPlusGENModelTabs);
@@ -446,16 +446,16 @@ namespace VirtualControlPanel.GUI.Models.Workspace
                 case VirtualControlPanel.Products.Enums.ELanguage.Registers:
                     switch (eDCSeries)
                     {
-                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlus:
+                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlusDC:
                             return GetTabs(GenesysPlusRegistersModelTabs);
                     }
 
                     return null;
 
-                case VirtualControlPanel.Products.Enums.ELanguage.CANopen:
+                case VirtualControlPanel.Products.Enums.ELanguage.SDOPDO:
                     switch (eDCSeries)
                     {
-                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlus:
+                        case VirtualControlPanel.Products.Enums.ESeries.GenesysPlusDC:
                             return GetTabs(GenesysPlusSDOModelTabs);
                     }
                     return null;

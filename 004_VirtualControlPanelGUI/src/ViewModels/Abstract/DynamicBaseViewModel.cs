@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.UI;
 using FenleVik.WindowsHelpers.Attributes;
-using VirtualControlPanel.CoreHelpers.Attributtes;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Events;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
@@ -10,7 +9,7 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
 using VirtualControlPanel.GUI.ViewModels.Base;
 
 
-namespace VirtualControlPanel.GUI.ViewModels.Abstract
+namespace VirtualControlPanel.GUI.ViewModels.Base
 {
     // Implements [Dynamic] interface
     abstract class DynamicBaseViewModel : BaseTabViewModel, IDynamic
@@ -22,7 +21,6 @@ namespace VirtualControlPanel.GUI.ViewModels.Abstract
         protected int TimerInterval = 2000;
         private const int TimerDelay = 0;
 
-        protected new delegate void TimerCallBack(System.Object p0);
 
         public DynamicBaseViewModel()
         {

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using FenleVik.WindowsHelpers.Attributes;
 using VirtualControlPanel.AccessManager;
-using VirtualControlPanel.CoreHelpers.Attributtes;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
@@ -185,15 +184,15 @@ namespace VirtualControlPanel.GUI.ViewModels.Base
         }
 
         /// <summary>
-        /// EX maps to AcDc; SDP, G and Genesys map to Ac; any other series throws, and Device must
-        /// already be set.
+        /// GenesysPlusAC maps to AC; GenesysPlusDC, ZPlus and Genesys map to DC; any other series
+        /// throws, and Device must already be set.
         /// </summary>
         protected EPowerSource GetPowerSourceType()
         {
             ESeries deviceSeries = Device.Product.GetSeries();
-            if (deviceSeries == ESeries.EX) { return EPowerSource.AcDc; };
-            if (deviceSeries == ESeries.SDP || deviceSeries == ESeries.G || deviceSeries == ESeries.Genesys)
-            { return EPowerSource.Ac; };
+            if (deviceSeries == ESeries.GenesysPlusAC) { return EPowerSource.AC; };
+            if (deviceSeries == ESeries.GenesysPlusDC || deviceSeries == ESeries.ZPlus || deviceSeries == ESeries.Genesys)
+            { return EPowerSource.DC; };
             throw new Exception();
         }
     }

@@ -8,7 +8,6 @@ using VirtualControlPanel.CrossPlatform.Events;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
 using VirtualControlPanel.CrossPlatform.Services.FriendlyLogger;
-using VirtualControlPanel.GUI.ViewModels.LogHandler;
 
 namespace VirtualControlPanel.GUI.ViewModels.Base
 {

@@ -226,7 +226,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                         }
                         break;
 
-                    case EInterface.ModbusTCP:
+                    case EInterface.Modbus:
 
                         ScannedDetails += string.Format(BeginningTitle, IPAddressTitle, ScannedResource, Interface)
                         + DeviceAddressTitle + ScannedAddress;
@@ -396,7 +396,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         public string RSItem => Enum.GetName(typeof(EInterface), EInterface.RS);
         public string USBItem => Enum.GetName(typeof(EInterface), EInterface.USB);
         public string GPIBItem => Enum.GetName(typeof(EInterface), EInterface.GPIB);
-        public string ModbusItem => Enum.GetName(typeof(EInterface), EInterface.ModbusTCP);
+        public string ModbusItem => Enum.GetName(typeof(EInterface), EInterface.Modbus);
         public string EtherCATItem => Enum.GetName(typeof(EInterface), EInterface.EtherCAT);
         public bool LANItemEnable { get { return lANItemEnable; } set { lANItemEnable = value; OnPropertyChanged(nameof(LANItemEnable)); } }
         public bool RSItemEnable { get { return rSItemEnable; } set { rSItemEnable = value; OnPropertyChanged(nameof(RSItemEnable)); } }
@@ -585,7 +585,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             // Scanning is not started over an active connection. If the user declines to
             // disconnect, nothing changes and no scan starts.
-            if (ConnectionMode != EConnectionStatus.VALID)
+            if (ConnectionMode != EConnectionStatus.Disconnected)
             {
                 var confirmDisconnectStatus = await NotifyDialogMessageYesNo(UserDialogMessages.StartScanDialogTitle, UserDialogMessages.ScanWhileConnecting);
                 if (confirmDisconnectStatus)
@@ -1274,7 +1274,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             if (e.AvailableDevicesIP != null)
             {
-                string Protocol = Enum.GetName(typeof(EInterface), EInterface.ModbusTCP);
+                string Protocol = Enum.GetName(typeof(EInterface), EInterface.Modbus);
                 UpdateFoundDevices(e.AvailableDevicesIP.Count(), Protocol);
             }
         }

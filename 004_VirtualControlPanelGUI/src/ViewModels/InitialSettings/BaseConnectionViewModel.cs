@@ -14,7 +14,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// Static, so every connection view model reads and writes the same mode; setting it in one
         /// instance changes it for all.
         /// </summary>
-        private static EConnectionStatus connectionMode = EConnectionStatus.Simulator;
+        private static EConnectionStatus connectionMode = EConnectionStatus.Disconnected;
         protected const string RSExtension = "232/485";
         protected readonly string GENResponse = "OK";
         protected readonly int MaxPortAddress = 31;

@@ -211,7 +211,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             if (AvailableDevices.Count() > 0)
             {
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.DeviceTester);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.Test);
 
                 //DeviceTester Instance
                 Tester = new DeviceTester(AvailableDevices, CurrentDevice);
@@ -249,9 +249,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private async void UpdateMultiModelExecute(object _)
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ToInteractive);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.UpdateMultiModel);
             await AddMultiModelDevices();
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
         }
 
         private Task AddMultiModelDevices()
@@ -287,7 +287,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private void StartMultiModelModeExecute(object a)
         {
-            BaseTabViewModel.SwitchTab(EView.ToMultiModel);
+            BaseTabViewModel.SwitchTab(EView.MultiModel);
         }
         #endregion //Commands
 
@@ -378,7 +378,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private async void SwitchMainConnectionTransition(IDevicePropModel currentDevice, IDevicePropModel newDevice)
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.SwitchingConnection);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.Switch);
 
             var oldGuid = Device.Key;
 
@@ -391,9 +391,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             {
                 AccessHelper.ActiveConnection(AccessHelper.GetMainDeviceAccess().Key);
 
-                SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.ToManualCommands));
+                SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.Control));
 
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
 
                 return;
             }
@@ -412,7 +412,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private void StartMainConnectionTransition(IDevicePropModel exDeviceProp)
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ConnectionTransition);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.Connect);
             StartConnectionAsync(exDeviceProp);
         }
 
@@ -442,7 +442,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 CurrentDevice = null;
                 await NotifyErrorMessageAsync(CommunicationAlerts.ConnectionFailedOopsMessage);
                 UpdateTableButtonEnabledState(true);
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
             }
         }
 
@@ -480,9 +480,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
             UpdateTableButtonEnabledState(false);
 
-            SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.ToManualCommands));
+            SynchronizeDispatcher.InvokeDispatcher(() => EventsManager.Instance.eventHanlder.GetEvent<DisplayViewEvent>().Publish(EView.Control));
 
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
         }
 
         /// <summary>
@@ -549,12 +549,12 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         }
 
         /// <summary>
-        /// Only the IDC power source type is handled here. The message's own post delay is passed
+        /// Only the DC power source type is handled here. The message's own post delay is passed
         /// on so the unit has time before the reply callback disconnects it.
         /// </summary>
         private void ChangeToPrimaryLanguage(IDeviceAccess device)
         {
-            if (GetPowerSourceType() == EPowerSource.IDC)
+            if (GetPowerSourceType() == EPowerSource.DC)
             {
                 var dcProgramming = device.Programming as VirtualControlPanel.DeviceAccess.ProtocolStrategy.IDCProgramming;
                 var msg = dcProgramming.GetSetSYSTemLANGuageMessage(null);
@@ -581,7 +581,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
             if (isInitializedSucceed == false)
             {
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
                 return;
             }
 
@@ -595,7 +595,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// </summary>
         private static async Task<bool> TryInitializeAfterLanguageChange(IDevicePropModel exDeviceProp)
         {
-            exDeviceProp.SetLanguage(ELanguage.GENERIC);
+            exDeviceProp.SetLanguage(ELanguage.GEN);
 
             var IDN = await CheckAvailabilityAsync(exDeviceProp);
 
@@ -621,7 +621,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         private void StartReconnect(IDevicePropModel exDeviceProp)
         {
-            ConnectionMode = EConnectionStatus.Reconnecting;
+            ConnectionMode = EConnectionStatus.Reconnecrting;
 
             Reconnecter = new ReconnectHelper(exDeviceProp);
             Reconnecter.ReconnectCompleteEvent += FireOnReconnectCompleteEvent;
@@ -1067,7 +1067,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// </summary>
         private async void ClearAvailableDevices()
         {
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ClearingTable);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.ClearTable);
 
             for (int i = AvailableDevices.Count() - 1; i >= 0; i--)
             {
@@ -1087,7 +1087,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
             IndexAndUpdateMultiDrops();
 
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
         }
 
         /// <summary>
@@ -1110,7 +1110,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             Tester.TestCompleteEvent -= FireOnTestFinish;
             UpdateTableDevices(e.DevicesPassedTest);
-            BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+            BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
         }
 
         /// <summary>
@@ -1224,7 +1224,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
                 if (!IsMultModelOn)
                 {
-                    BaseTabViewModel.ProgressBarState(EBackgroundStatus.Reconnecting);
+                    BaseTabViewModel.ProgressBarState(EBackgroundStatus.Reconnect);
                     StartReconnect(LastDevice);
                 }
             });
@@ -1320,7 +1320,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 ConnectionMode = EConnectionStatus.Disconnected;
 
                 UpdateTableButtonEnabledState(true);
-                BaseTabViewModel.ProgressBarState(EBackgroundStatus.WorkingDone);
+                BaseTabViewModel.ProgressBarState(EBackgroundStatus.None);
             }
         }
 

@@ -398,7 +398,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                     foreach (EInterface Interface in InterfaceHelper.GetAllInterfaces())
                     {
                         string stringInterface = Enum.GetName(typeof(EInterface), Interface);
-                        if (Interface == EInterface.RS232)
+                        if (Interface == EInterface.RS)
                         {
                             stringInterface += RSExtension;
                         }
@@ -420,7 +420,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             {
                 if (languageList == null)
                 {
-                    languageList = new ObservableCollection<string> { Enum.GetName(typeof(ELanguage), ELanguage.SCPI), Enum.GetName(typeof(ELanguage), ELanguage.Genesys) };
+                    languageList = new ObservableCollection<string> { Enum.GetName(typeof(ELanguage), ELanguage.SCPI), Enum.GetName(typeof(ELanguage), ELanguage.GEN) };
                 }
                 return languageList;
             }
@@ -531,7 +531,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             {
                 // The address is validated only for EtherCAT. For other interfaces it falls back
                 // to the numeric default in GetPortAddress.
-                if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.ETHER_CAT))
+                if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.EtherCAT))
                 {
                     if (IsEtherCATAddressesFirstHit)
                     {
@@ -644,7 +644,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// </summary>
         private void AddressesDropDownOpenedExecute(object a)
         {
-            if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.ETHER_CAT))
+            if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.EtherCAT))
             {
                 if (DeviceSelectedItem != null && DeviceSelectedItem != string.Empty)
                 {
@@ -733,7 +733,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                         Devices = VISADiscovery.GetAvailableGPIBDevices();
                     }
                 }
-                else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.ETHER_CAT))
+                else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.EtherCAT))
                 {
                     Devices = EtherCATDiscovery.GetNetworkInterfacesNames();
                     // The address list is cleared on the UI thread, because this code runs on a
@@ -813,14 +813,14 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                     // probe as a null address.
                     enable = true;
                 }
-                else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.MODBUS_TCP))
+                else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.Modbus))
                 {
                     if (IsFieldInitialized(IsIPAddressEmpty))
                     {
                         enable = true;
                     }
                 }
-                else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.ETHER_CAT))
+                else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.EtherCAT))
                 {
                     if (IsFieldInitialized(IsDeviceListEmpty) &
                         IsFieldInitialized(IsEtherCARAddressEmpty))
@@ -974,33 +974,33 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                         // The baud text comes from BaudRateList, so the conversion is expected to
                         // succeed. A null from it would throw on .Value.
                         EBaudRate BaudRate = BaudRateHelper.ConvertStrToEBaudRate(BaudRateSelectedItem).Value;
-                        TestedDeviceProperties = new RSDevice(ESeries.Unresolved,ComPort, BaudRate, language);
+                        TestedDeviceProperties = new RSDevice(ESeries.NONE,ComPort, BaudRate, language);
                     }
                     else if (SelectedInterface == Enum.GetName(typeof(EInterface), EInterface.USB))
                     {
-                        TestedDeviceProperties = new USBDevice(ESeries.Unresolved,ComPort, language);
+                        TestedDeviceProperties = new USBDevice(ESeries.NONE,ComPort, language);
                     }
                     else if (SelectedInterface == Enum.GetName(typeof(EInterface), EInterface.GPIB))
                     {
-                        TestedDeviceProperties = new IEEEDevice(ESeries.Unresolved,ComPort);
+                        TestedDeviceProperties = new IEEEDevice(ESeries.NONE,ComPort);
                     }
                     else { return; }
                 }
                 else if (SelectedInterface == Enum.GetName(typeof(EInterface), EInterface.LAN))
                 {
                     string IP = IPAddress;
-                    TestedDeviceProperties = new LANDevice(ESeries.Unresolved,IP);
+                    TestedDeviceProperties = new LANDevice(ESeries.NONE,IP);
                 }
-                else if (SelectedInterface == Enum.GetName(typeof(EInterface), EInterface.MODBUS_TCP))
+                else if (SelectedInterface == Enum.GetName(typeof(EInterface), EInterface.Modbus))
                 {
                     string IP = IPAddress;
-                    TestedDeviceProperties = new ModbusDevice(ESeries.Unresolved,IP);
+                    TestedDeviceProperties = new ModbusDevice(ESeries.NONE,IP);
                 }
-                else if (SelectedInterface == Enum.GetName(typeof(EInterface), EInterface.ETHER_CAT))
+                else if (SelectedInterface == Enum.GetName(typeof(EInterface), EInterface.EtherCAT))
                 {
                     string EtherCATAddress = PortAddressSelectedItem;
                     string InterfaceName = DeviceSelectedItem;
-                    TestedDeviceProperties = new EtherCATDevice(ESeries.Unresolved,EtherCATAddress, InterfaceName);
+                    TestedDeviceProperties = new EtherCATDevice(ESeries.NONE,EtherCATAddress, InterfaceName);
                 }
                 else { return; }
 
@@ -1012,7 +1012,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 {
                     SelectionEnabled = false;
                     ConnectButtonIsEnabled = false;
-                    if (TestedDeviceProperties.Interface == EInterface.ETHER_CAT)
+                    if (TestedDeviceProperties.Interface == EInterface.EtherCAT)
                     {
                         AddressesListEnabled = false;
                     }
@@ -1039,7 +1039,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                         NotifyErrorMessage(errorMessage);
                     }
 
-                    if (TestedDeviceProperties.Interface == EInterface.ETHER_CAT)
+                    if (TestedDeviceProperties.Interface == EInterface.EtherCAT)
                     {
                         AddressesListEnabled = true;
                     }
@@ -1098,7 +1098,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                     }
                 }
             }
-            else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.MODBUS_TCP))
+            else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.Modbus))
             {
                 for (int i = 0; i < LanguageList.Count; i++)
                 {
@@ -1120,7 +1120,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 AddressesVisibility = Visibility.Visible;
                 DeviceCategoryTitle = GPIBCOMPortsTitle;
             }
-            else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.ETHER_CAT))
+            else if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.EtherCAT))
             {
                 // EtherCAT addresses come from slave discovery, so the numeric list is emptied,
                 // and the next address validation is skipped through the flag.

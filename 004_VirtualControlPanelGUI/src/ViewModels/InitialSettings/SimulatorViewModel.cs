@@ -123,7 +123,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                     // With no known series selected the number is only checked for being numeric,
                     // since the range getters return NaN there.
                     ESeries series = ProductResolver.ResolveSeriesName(SeriesSelectedItem);
-                    if ((series != ESeries.UNKNOWN) && (!IsRatedVoltageRangeValid(ratedVoltageValue, series)))
+                    if ((series != ESeries.NONE) && (!IsRatedVoltageRangeValid(ratedVoltageValue, series)))
                     {
                         // Builds e.g. the warning text followed by "0.1~1500" for GenesysPlus.
                         return UserWarnings.VoltageRange + GetMinRatedVoltage(series).ToString() + "~" + GetMaxRatedVoltage(series).ToString();
@@ -143,7 +143,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 if(double.TryParse(RatedCurrent, out double ratedCurrentValue))
                 {
                     ESeries series = ProductResolver.ResolveSeriesName(SeriesSelectedItem);
-                    if ((series != ESeries.UNKNOWN) && (!IsRatedCurrentRangeValid(ratedCurrentValue, series)))
+                    if ((series != ESeries.NONE) && (!IsRatedCurrentRangeValid(ratedCurrentValue, series)))
                     {
                         return UserWarnings.CurrentRange + GetMinRatedCurrent(series).ToString() + "~" + GetMaxRatedCurrent(series).ToString();
                     }
@@ -208,7 +208,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             {
                 return;
             }
-            if (series is not ESeries.UNKNOWN)
+            if (series is not ESeries.NONE)
             {
                 string? idn = GetIDN(series, ratedVoltageValue, ratedCurrentValue);
                 if (!string.IsNullOrWhiteSpace(idn) && !string.IsNullOrEmpty(idn))
@@ -216,7 +216,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                     IDeviceProp deviceProp = new SimulatorDevice(series, idn);
                     List<Tuple<IDeviceProp, string, int>> list = new()
                     {
-                        new Tuple<IDeviceProp, string, int>(deviceProp, idn, (int)EBaudRate.B_9600)
+                        new Tuple<IDeviceProp, string, int>(deviceProp, idn, (int)EBaudRate.Bd9600)
                     };
                     PublishAddTableDeviceEvent(list);
                 }
@@ -232,18 +232,18 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
             ratedCurrent = Math.Round(ratedCurrent, 2);
             switch(series)
             {
-                case ESeries.Z:
+                case ESeries.ZPlus:
                     break;
-                case ESeries.GenesysPlus:
+                case ESeries.GenesysPlusDC:
                     // Fills the pattern with voltage, current, a 6-digit and a 5-digit random
                     // number, e.g. 100 V and 10 A give "...,G100-10,123456-54321,...". Formatting
                     // uses the current culture, so the decimal separator follows it.
                     return string.Format(GENESYSPlusPattern, ratedVoltage, ratedCurrent, GetRandomNumber(6), GetRandomNumber(5));
                 case ESeries.Genesys:
                     break;
-                case ESeries.Sorensen:
+                case ESeries.GenesysPlusAC:
                     break;
-                case ESeries.UNKNOWN:
+                case ESeries.NONE:
                 default:
                     return null;
             }
@@ -281,15 +281,15 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             switch (series)
             {
-                case ESeries.Z:
+                case ESeries.ZPlus:
                     break;
-                case ESeries.GenesysPlus:
+                case ESeries.GenesysPlusDC:
                     return MaxVoltageGenesysPlus;
                 case ESeries.Genesys:
                     break;
-                case ESeries.Sorensen:
+                case ESeries.GenesysPlusAC:
                     break;
-                case ESeries.UNKNOWN:
+                case ESeries.NONE:
                     break;
             }
             // NaN marks "no limits defined"; any range check against it fails.
@@ -300,15 +300,15 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             switch (series)
             {
-                case ESeries.Z:
+                case ESeries.ZPlus:
                     break;
-                case ESeries.GenesysPlus:
+                case ESeries.GenesysPlusDC:
                     return MinVoltageGenesysPlus;
                 case ESeries.Genesys:
                     break;
-                case ESeries.Sorensen:
+                case ESeries.GenesysPlusAC:
                     break;
-                case ESeries.UNKNOWN:
+                case ESeries.NONE:
                     break;
             }
             return double.NaN;
@@ -325,15 +325,15 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             switch (series)
             {
-                case ESeries.Z:
+                case ESeries.ZPlus:
                     break;
-                case ESeries.GenesysPlus:
+                case ESeries.GenesysPlusDC:
                     return MaxCurrentGenesysPlus;
                 case ESeries.Genesys:
                     break;
-                case ESeries.Sorensen:
+                case ESeries.GenesysPlusAC:
                     break;
-                case ESeries.UNKNOWN:
+                case ESeries.NONE:
                     break;
             }
             return double.NaN;
@@ -343,15 +343,15 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
             switch (series)
             {
-                case ESeries.Z:
+                case ESeries.ZPlus:
                     break;
-                case ESeries.GenesysPlus:
+                case ESeries.GenesysPlusDC:
                     return MinCurrentGenesysPlus;
                 case ESeries.Genesys:
                     break;
-                case ESeries.Sorensen:
+                case ESeries.GenesysPlusAC:
                     break;
-                case ESeries.UNKNOWN:
+                case ESeries.NONE:
                     break;
             }
             return double.NaN;

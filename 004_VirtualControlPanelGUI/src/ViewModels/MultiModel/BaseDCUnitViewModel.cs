@@ -224,7 +224,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         }
                         else
                         {
-                            if (((InputVoltage.ToLower() == MaxParameterPrefix || InputVoltage.ToLower() == MinParameterPrefix) && Language == Products.Enums.ELanguage.SCPI && Product.GetSeries() != Products.Enums.ESeries.GEN))
+                            if (((InputVoltage.ToLower() == MaxParameterPrefix || InputVoltage.ToLower() == MinParameterPrefix) && Language == Products.Enums.ELanguage.SCPI && Product.GetSeries() != Products.Enums.ESeries.Genesys))
                             {
                                 return null;
                             }
@@ -254,7 +254,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         }
                         else
                         {
-                            if (((InputCurrent.ToLower() == MaxParameterPrefix || InputCurrent.ToLower() == MinParameterPrefix) && Language == Products.Enums.ELanguage.SCPI && Product.GetSeries() != Products.Enums.ESeries.GEN))
+                            if (((InputCurrent.ToLower() == MaxParameterPrefix || InputCurrent.ToLower() == MinParameterPrefix) && Language == Products.Enums.ELanguage.SCPI && Product.GetSeries() != Products.Enums.ESeries.Genesys))
                             {
                                 return null;
                             }
@@ -284,7 +284,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         }
                         else
                         {
-                            if ((InputOVP?.ToLower() == MaxParameterPrefix || InputOVP?.ToLower() == MinParameterPrefix) && ((Product.GetSeries() == Products.Enums.ESeries.Generic || Product.GetSeries() == Products.Enums.ESeries.GenericHighPower) && Language == Products.Enums.ELanguage.SCPI))
+                            if ((InputOVP?.ToLower() == MaxParameterPrefix || InputOVP?.ToLower() == MinParameterPrefix) && ((Product.GetSeries() == Products.Enums.ESeries.ZPlus || Product.GetSeries() == Products.Enums.ESeries.GenesysPlusDC) && Language == Products.Enums.ELanguage.SCPI))
                             {
                                 return null;
                             }
@@ -314,7 +314,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         }
                         else
                         {
-                            if ((InputUVL?.ToLower() == MaxParameterPrefix || InputUVL?.ToLower() == MinParameterPrefix) && ((Product.GetSeries() == Products.Enums.ESeries.Generic || Product.GetSeries() == Products.Enums.ESeries.GenericHighPower) && Language == Products.Enums.ELanguage.SCPI))
+                            if ((InputUVL?.ToLower() == MaxParameterPrefix || InputUVL?.ToLower() == MinParameterPrefix) && ((Product.GetSeries() == Products.Enums.ESeries.ZPlus || Product.GetSeries() == Products.Enums.ESeries.GenesysPlusDC) && Language == Products.Enums.ELanguage.SCPI))
                             {
                                 return null;
                             }
@@ -984,8 +984,8 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         /// </summary>
         private void OnError()
         {
-            Status = EUnitStatus.Failed;
-            LoadingDelay(EUnitStatus.Failed);
+            Status = EUnitStatus.ConnectionFailed;
+            LoadingDelay(EUnitStatus.ConnectionFailed);
             ClearManager();
             ShutDownUnit();
             HasAllQueriesReceived = true;
@@ -1026,11 +1026,11 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         private IEnumerable<ISendMessage> EncapsulateWithAddress(IEnumerable<ISendMessage> messages)
         {
             var list = new List<ISendMessage>();
-            if (DeviceProperties.Interface != Products.Enums.EInterface.ETHERNET)
+            if (DeviceProperties.Interface != Products.Enums.EInterface.LAN)
             {
                 string actualAddress = Address.ToString();
                 MessageOptions options = GetNonInteractiveMsgOptin();
-                if (Product.GetSeries() == Products.Enums.ESeries.GEN)
+                if (Product.GetSeries() == Products.Enums.ESeries.Genesys)
                 {
                     options.PreDelay = GENSeriesDelay;
                 }
@@ -1048,12 +1048,12 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         private IEnumerable<ISendMessage> EncapsulateWithAddress(ISendMessage message)
         {
             var list = new List<ISendMessage>();
-            if (DeviceProperties.Interface != Products.Enums.EInterface.ETHERNET)
+            if (DeviceProperties.Interface != Products.Enums.EInterface.LAN)
             {
 
                 string actualAddress = Address.ToString();
                 MessageOptions options = GetNonInteractiveMsgOptin();
-                if (Product.GetSeries() == Products.Enums.ESeries.GEN)
+                if (Product.GetSeries() == Products.Enums.ESeries.Genesys)
                 {
                     options.PreDelay = GENSeriesDelay;
                 }
@@ -1065,7 +1065,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
             return list;
         }
         /// <summary>
-        /// Loading delay while connection. Unit status events: "Connecting", "Disconnecting", "RetryReconnect", "PendingReconnect" and "Failed" and "QueryingHasFinished".
+        /// Loading delay while connection. Unit status events: "Connecting", "Disconnecting", "Reconnecting", "Suspend" and "ConnectionFailed" and "Connected".
         /// </summary>
         private void LoadingDelay(EUnitStatus backgroundStatus)
         {
@@ -1077,7 +1077,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                 BlurScreen = 0;
                 UnitWorkspaceIsEnabled = true;
 
-                if (backgroundStatus != EUnitStatus.QueryingHasFinished)
+                if (backgroundStatus != EUnitStatus.Connected)
                 {
                     BlurScreen = 10;
                     UnitWorkspaceIsEnabled = false;
@@ -1092,20 +1092,20 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                     case EUnitStatus.Disconnecting:
                         ConnectionTitle = DisconnectionMessage;
                         break;
-                    case EUnitStatus.RetryReconnect:
+                    case EUnitStatus.Reconnecting:
                         ReconnectionEnabled = true;
                         ConnectionTitle = ReconnectionMessage;
                         break;
-                    case EUnitStatus.PendingReconnect:
+                    case EUnitStatus.Suspend:
                         ConnectionTitle = PausedMessage;
                         break;
-                    case EUnitStatus.Failed:
+                    case EUnitStatus.ConnectionFailed:
                         ProgressBarViewVisibility = Visibility.Hidden;
                         ReconnectionEnabled = true;
                         ReconnectionVisibility = Visibility.Visible;
                         ConnectionTitle = ConnectionFailedMessage;
                         break;
-                    case EUnitStatus.QueryingHasFinished:
+                    case EUnitStatus.Connected:
                         ConnectionTitle = string.Empty;
                         break;
                 }
@@ -1234,7 +1234,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                 Manager.Programming.LanguageChangedEvent += FireOnLanguageChangedEvent;
                 InitialClass();
                 InitialTimerQueries();
-                LoadingDelay(EUnitStatus.QueryingHasFinished);
+                LoadingDelay(EUnitStatus.Connected);
                 Status = EUnitStatus.Connected;
                 InitialzeOnceWhenConnected();
                 SendInitializedQueriesWhenConnected();
@@ -1243,8 +1243,8 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
             else
             {
                 ShutDownUnit();
-                Status = EUnitStatus.Failed;
-                LoadingDelay(EUnitStatus.Failed);
+                Status = EUnitStatus.ConnectionFailed;
+                LoadingDelay(EUnitStatus.ConnectionFailed);
                 return false;
             }
         }
@@ -1407,12 +1407,12 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         /// </summary>
         private async void TryReconnectionExecute(object _)
         {
-            Status = EUnitStatus.RetryReconnect;
+            Status = EUnitStatus.Reconnecting;
             LoadingDelay(Status); 
             bool succeeded = await Connect();            
             if (!succeeded)
             {
-                Status = EUnitStatus.Failed;
+                Status = EUnitStatus.ConnectionFailed;
                 LoadingDelay(Status);
             }
             else

@@ -679,9 +679,9 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                 string answer = result.GetAnswer();
                 if (answer != null)
                 {
-                    if (this.Language == ELanguage.GPIB)
+                    if (this.Language == ELanguage.GEN)
                     {
-                        // GPIB answers are hexadecimal and are converted to decimal text so that
+                        // GEN answers are hexadecimal and are converted to decimal text so that
                         // one TryParse handles both languages. For example, "1000" becomes "4096".
                         // Int32.Parse throws here on text that is not hex.
                         answer = System.Int32.Parse(answer, System.Globalization.NumberStyles.HexNumber).ToString();

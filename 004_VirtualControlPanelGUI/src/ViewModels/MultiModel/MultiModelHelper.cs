@@ -11,7 +11,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
     internal static class MultiModelHelper
     {
         /// <summary>
-        /// Returns null for any series and language pair not listed here, including every RTOS
+        /// Returns null for any series and language pair not listed here, including every NONE
         /// unit, so callers must handle a null unit.
         /// </summary>
         public static BaseDCUnitViewModel CreateUnit(IDevicePropModel devicePropertiesExtended)
@@ -27,27 +27,25 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         case ELanguage.SCPI:
                             return new GenesysSCPIUnitViewModel(devicePropertiesExtended);
 
-                        case ELanguage.GPIB:
+                        case ELanguage.GEN:
                             return new GenesysGENUnitViewModel(devicePropertiesExtended);
 
                         default:
                             return null;
                     }
 
-                case ESeries.GenesysPlus:
+                case ESeries.GenesysPlusDC:
                     switch (language)
                     {
                         case ELanguage.SCPI:
                             return new GenesysPlusSCPIUnitViewModel(devicePropertiesExtended);
 
-                        case ELanguage.GPIB:
+                        case ELanguage.GEN:
                             return new GenesysPlusGENUnitViewModel(devicePropertiesExtended);
 
                         // Modbus RTU and Modbus TCP/IP share one register-based view model; the
                         // transport does not change it.
-                        case ELanguage.ModbusRTU:
-                            return new GenesysPlusRegistersUnitViewModel(devicePropertiesExtended);
-                        case ELanguage.ModbusTCP_IP:
+                        case ELanguage.Registers:
                             return new GenesysPlusRegistersUnitViewModel(devicePropertiesExtended);
 
                         default:
@@ -60,16 +58,16 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                         case ELanguage.SCPI:
                             return new ZPlusSCPIUnitViewModel(devicePropertiesExtended);
 
-                        case ELanguage.GPIB:
+                        case ELanguage.GEN:
                             return new ZPlusGENUnitViewModel(devicePropertiesExtended);
 
                         default:
                             return null;
                     }
 
-                // RTOS is listed explicitly but yields no view model, the same result as an
+                // NONE is listed explicitly but yields no view model, the same result as an
                 // unknown series.
-                case ESeries.RTOS:
+                case ESeries.NONE:
                     return null;
 
                 default:

@@ -15,14 +15,12 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.ExtensionMethods;
 using VirtualControlPanel.CrossPlatform.Helpers;
 using VirtualControlPanel.CrossPlatform.Models.DeviceTable;
-using VirtualControlPanel.CrossPlatform.VisaAccess;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.GUI.Helpers;
 using VirtualControlPanel.GUI.Models.MultiModel;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.GUI.ViewModels.InitialSettings;
 using VirtualControlPanel.Products;
-using static VirtualControlPanel.CrossPlatform.SCPI.DCSource;
 
 namespace VirtualControlPanel.GUI.ViewModels.MultiModel
 {
@@ -155,7 +153,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         {
             SynchronizeDispatcher.InvokeDispatcher(() =>
             {
-                Units.ForEach(unit => unit.Status = EUnitStatus.UnInit);
+                Units.ForEach(unit => unit.Status = EUnitStatus.None);
                 Units.Clear();
             });
         }
@@ -500,10 +498,10 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
             {
                 GUILogger.LogToFile("Starting Multi-Model");
                 PublishMultiModelStateEvent(true);
-                ProgressBarState(EBackgroundStatus.LockForUserScanSettings);
+                ProgressBarState(EBackgroundStatus.InitializeMM);
                 BackgroundQueriesEnable(false);
                 await StartMultiModel();
-                ProgressBarState(EBackgroundStatus.UnLock);
+                ProgressBarState(EBackgroundStatus.None);
             }
             else
             {
@@ -512,7 +510,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                 // device is fully disconnected and the tab change is refused.
                 if (!IsMainConnectionExit)
                 {
-                    ProgressBarState(EBackgroundStatus.LockForUserScanSettings);
+                    ProgressBarState(EBackgroundStatus.InitializeMM);
                     StopMultiModel();
                     var mainConnection = AccessHelper.GetMainDeviceAccess();
                     if(mainConnection != null)
@@ -527,7 +525,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                             e.Refuse = true;
                         }
                     }
-                    ProgressBarState(EBackgroundStatus.UnLock);
+                    ProgressBarState(EBackgroundStatus.None);
                 }
                 else
                 {

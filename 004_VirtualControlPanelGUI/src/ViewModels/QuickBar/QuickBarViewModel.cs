@@ -3,14 +3,12 @@ using System.Threading.Tasks;
 using FenleVik.CoreHelpers.UI;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
-using VirtualControlPanel.CrossPlatform.Events.EventAggregator.GeneralEvents;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.Products;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.UserMessages;
-using VirtualControlPanel.DeviceAccess.ProtocolStrategy.SCPI;
 
 namespace VirtualControlPanel.GUI.ViewModels.QuickBar
 {
@@ -189,7 +187,7 @@ namespace VirtualControlPanel.GUI.ViewModels.QuickBar
                     var powerSource = GetPowerSourceType();
                     // Replies from any other power source type leave the fields unchanged, so they
                     // keep whatever they showed before.
-                    if (powerSource == EPowerSource.FenleVikDCPower)
+                    if (powerSource == EPowerSource.DC)
                     {
                         string[] propeties = ProductResolver.ParsPropertiesFromSCPI(idnAnswer);
                         double num;

@@ -115,7 +115,7 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
         private void InitializeRegisters(ESeries series, ELanguage language) {
             Registers.Clear();
             // All three SCPI variants share the same layouts.
-            if (language == ELanguage.SCPI || language == ELanguage.Advanced_SCPI || language == ELanguage.Legacy_SCPI) {
+            if (language == ELanguage.SCPI || language == ELanguage.SCPI || language == ELanguage.SCPI) {
                 switch (series) {
                     case ESeries.Genesys:
                         FaultRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.SCPI.GenesysSCPIFaultRegister();
@@ -123,13 +123,13 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
                         EventRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.EventRegister.SCPI.GenesysSCPIEventRegister();
                         StatusByteRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.ByteRegister.SCPI.GenesysSCPIByteRegister();
                         break;
-                    case ESeries.GenesysPlus:
+                    case ESeries.GenesysPlusDC:
                         FaultRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.SCPI.GenesysPlusSCPIFaultRegister();
                         StatusRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.StatusRegister.SCPI.GenesysPlusSCPIStatusRegister();
                         EventRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.EventRegister.SCPI.GenesysPlusSCPIEventRegister();
                         StatusByteRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.ByteRegister.SCPI.GenesysPlusSCPIByteRegister();
                         break;
-                    case ESeries.Lambda:
+                    case ESeries.GenesysPlusAC:
                         break;
                     case ESeries.ZPlus:
                         FaultRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.SCPI.ZPlusSCPIFaultRegister();
@@ -138,7 +138,7 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
                         StatusByteRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.ByteRegister.SCPI.ZPlusSCPIByteRegister();
                         break;
                 }
-            } else if (language == ELanguage.Classic_GEN) {
+            } else if (language == ELanguage.GEN) {
                 switch (series) {
                     case ESeries.Genesys:
                         FaultRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GEN.GenesysGENFaultRegister();
@@ -146,13 +146,13 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
                         EventRegister = null;
                         StatusByteRegister = null;
                         break;
-                    case ESeries.GenesysPlus:
+                    case ESeries.GenesysPlusDC:
                         FaultRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GEN.GenesysPlusGENFaultRegister();
                         StatusRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.StatusRegister.GEN.GenesysPlusGENStatusRegister();
                         EventRegister = null;
                         StatusByteRegister = null;
                         break;
-                    case ESeries.Lambda:
+                    case ESeries.GenesysPlusAC:
                         break;
                     case ESeries.ZPlus:
                         FaultRegister = new VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GEN.ZPlusGENFaultRegister();
@@ -233,7 +233,7 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
         }
 
         private bool IsGENLanguage() {
-            return Device.Programming.GetLanguage() == ELanguage.Classic_GEN;
+            return Device.Programming.GetLanguage() == ELanguage.GEN;
         }
 
         /// <summary>

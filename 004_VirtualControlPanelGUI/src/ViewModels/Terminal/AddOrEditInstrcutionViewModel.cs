@@ -9,7 +9,6 @@ using VirtualControlPanel.CrossPlatform.Helpers;
 using VirtualControlPanel.CrossPlatform.MVVMHelpers;
 using VirtualControlPanel.CrossPlatform.Services.Scripting;
 using VirtualControlPanel.DeviceAccess;
-using VirtualControlPanel.DeviceAccess.ProtocolStrategy.IEEE488_2;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.Products.Enums;
 using VirtualControlPanel.UserMessages;

@@ -664,26 +664,26 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             switch (this.CurrentState)
             {
-                case EScriptState.Loaded:
+                case EScriptState.Ready:
                     RunScript(false);
                     break;
-                case EScriptState.Completed:
+                case EScriptState.Done:
                     break;
                 case EScriptState.Running:
                     break;
                 case EScriptState.Paused:
                     ContinueRunningScript();
                     break;
-                case EScriptState.WaitStepOver:
+                case EScriptState.Debug:
                     ContinueRunningScript();
                     break;
                 case EScriptState.Canceled:
                     break;
                 case EScriptState.Terminated:
                     break;
-                case EScriptState.None:
-                    break;
                 case EScriptState.Idle:
+                    break;
+                case EScriptState.Stoped:
                     break;
                 default:
                     break;
@@ -725,26 +725,26 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             switch (this.CurrentState)
             {
-                case EScriptState.Loaded:
+                case EScriptState.Ready:
                     RunScript(true);
                     break;
-                case EScriptState.Completed:
+                case EScriptState.Done:
                     break;
                 case EScriptState.Running:
                     break;
                 case EScriptState.Paused:
                     StepOver();
                     break;
-                case EScriptState.WaitStepOver:
+                case EScriptState.Debug:
                     StepOver();
                     break;
                 case EScriptState.Canceled:
                     break;
                 case EScriptState.Terminated:
                     break;
-                case EScriptState.None:
-                    break;
                 case EScriptState.Idle:
+                    break;
+                case EScriptState.Stoped:
                     break;
                 default:
                     break;
@@ -810,7 +810,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             // Runner events are unsubscribed before the stop request. Cancel or terminate events
             // from the old runner then cannot change the state after the script has been cleared.
-            if (CurrentState  == EScriptState.WaitStepOver || CurrentState == EScriptState.Paused)
+            if (CurrentState  == EScriptState.Debug || CurrentState == EScriptState.Paused)
             {
                 if (CurrentScriptRunner != null)
                 {
@@ -820,7 +820,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             }
 
             ClearScript();
-            SetScriptingState(EScriptState.None);
+            SetScriptingState(EScriptState.Idle);
         }
 
         private ICommand clearCommandHistoryCommand;
@@ -874,9 +874,9 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private bool IsScriptingRunning()
         {
-            return !(CurrentState == EScriptState.None ||
-                     CurrentState == EScriptState.Loaded ||
-                    (CurrentState == EScriptState.Idle));
+            return !(CurrentState == EScriptState.Idle ||
+                     CurrentState == EScriptState.Ready ||
+                    (CurrentState == EScriptState.Stoped));
         }
 
         private bool CreateTXTFile(string Path, IEnumerable<string> data)
@@ -980,9 +980,9 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             {
                 if (IdBinding.TryGetValue(id, out ScriptStepModel scriptStepModel))
                 {
-                    // On EthernetTCP and USB the reply has internal register syntax stripped
+                    // On Modbus and USB the reply has internal register syntax stripped
                     // before display.
-                    if (Interface == Products.Enums.EInterface.EthernetTCP ||
+                    if (Interface == Products.Enums.EInterface.Modbus ||
                     Interface == Products.Enums.EInterface.USB)
                     {
                         repay = TerminalHelper.StripInternalRegisterSyntax(repay);
@@ -1001,7 +1001,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             this.CurrentState = state;
             switch (state)
             {
-                case EScriptState.Loaded:
+                case EScriptState.Ready:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = true;
                     ClearEnable = true;
@@ -1043,7 +1043,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = false;
                     SaveCommandHistoryToFileEnable = false;
                     break;
-                case EScriptState.WaitStepOver:
+                case EScriptState.Debug:
                     AutoRepeatEnable = false;
                     RereshScriptEnabled = false;
                     ClearEnable = true;
@@ -1056,7 +1056,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = false;
                     SaveCommandHistoryToFileEnable = false;
                     break;
-                case EScriptState.Completed:
+                case EScriptState.Done:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = true;
                     ClearEnable = true;
@@ -1069,7 +1069,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = true;
                     SaveCommandHistoryToFileEnable = true;
                     break;
-                case EScriptState.None:
+                case EScriptState.Idle:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = false;
                     ClearEnable = false;
@@ -1108,7 +1108,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                     SaveScriptToFileEnable = true;
                     SaveCommandHistoryToFileEnable = true;
                     break;
-                case EScriptState.Idle:
+                case EScriptState.Stoped:
                     AutoRepeatEnable = true;
                     RereshScriptEnabled = true;
                     ClearEnable = true;
@@ -1139,12 +1139,12 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             // Delete is possible only in None or Loaded, with at least one line and a selection.
             if (instructionCount == 0 ||
                 state == EScriptState.Running ||
-                state == EScriptState.WaitStepOver || 
+                state == EScriptState.Debug || 
                 state == EScriptState.Paused || 
                 state == EScriptState.Canceled || 
                 state == EScriptState.Terminated ||
-                state == EScriptState.Idle || 
-                state == EScriptState.Completed ||
+                state == EScriptState.Stoped || 
+                state == EScriptState.Done ||
                 ScriptSelectedIndex < 0)
             {
                 DeleteScriptLineEnable = false;
@@ -1163,12 +1163,12 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             // Same rule as delete, so lines cannot be reordered while a runner holds the script.
             if (instructionCount == 0 ||
                 state == EScriptState.Running ||
-                state == EScriptState.WaitStepOver ||
+                state == EScriptState.Debug ||
                 state == EScriptState.Paused ||
                 state == EScriptState.Canceled ||
                 state == EScriptState.Terminated ||
-                state == EScriptState.Idle ||
-                state == EScriptState.Completed ||
+                state == EScriptState.Stoped ||
+                state == EScriptState.Done ||
                 ScriptSelectedIndex < 0)
             {
                 NavigatingEnable = false;
@@ -1184,8 +1184,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             switch (CurrentState)
             {
                 // Lines can be added only before a run starts or after a clear.
-                case EScriptState.None:
-                case EScriptState.Loaded:
+                case EScriptState.Idle:
+                case EScriptState.Ready:
                     AddScriptLineEnable = true;
                     break;
                 default:
@@ -1377,7 +1377,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
             // Clearing the instructions above passed through InstructionsChanged and set the state
             // to None. Loaded is set again here, after the lines are back.
-            SetScriptingState(EScriptState.Loaded);
+            SetScriptingState(EScriptState.Ready);
             // Set after the state so the selection-dependent flags are recomputed with Loaded.
             this.ScriptSelectedIndex = 0;
             ShowErrors(script);
@@ -1452,7 +1452,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private void Initialize2Idle()
         {
-            SetScriptingState(EScriptState.None);
+            SetScriptingState(EScriptState.Idle);
             this.ErrorsVisibility = Visibility.Collapsed;
             CurrentScriptRunner = null;
             ClearInstructions();
@@ -1523,7 +1523,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             // Only a passed repeat step jumps back; otherwise the step models are left as they
             // are.
-            if (e.Instruction.Result == EInstructionResult.Pass)
+            if (e.Instruction.Result == EInstructionResult.Succeeded)
             {
                 InitializeScriptModelOnJumping(e.Instruction.Id,
                                                e.TargerId,
@@ -1575,8 +1575,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             {
                 IEnumerable<TerminalEntryModel> entries = TerminalHandler.ConvertMessageToTerminalEntry(message);
 
-                // For the case EthernetTCP or USB
-                if(Interface == EInterface.EthernetTCP || 
+                // For the case Modbus or USB
+                if(Interface == EInterface.Modbus || 
                     Interface == EInterface.USB)
                 {
                     foreach(TerminalEntryModel entry in entries)
@@ -1590,7 +1590,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private void WaitStepOverEvent(object sender, WaitStepOverEvent e)
         {
-            SetScriptingState(EScriptState.WaitStepOver);
+            SetScriptingState(EScriptState.Debug);
         }
 
         private void ScriptBeginEvent(object sender, ScriptBeginEvent e)
@@ -1647,7 +1647,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private void ScriptCompleteEvent(object sender, ScriptCompleteEvent e)
         {
-            SetScriptingState(EScriptState.Completed);
+            SetScriptingState(EScriptState.Done);
         }
 
         private void ScriptCanceledEvent(object sender, ScriptCanceledEvent e)
@@ -1669,17 +1669,17 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             // Passed steps are not marked Done here. A passed repeat step is handled by
             // RepeatStepDoneEvent, which resets the loop instead.
-            if (e.Instruction.Result != EInstructionResult.Pass)
+            if (e.Instruction.Result != EInstructionResult.Succeeded)
             {
                 // Any non-pass result other than Failure is shown as Done.
-                bool isFailed = e.Instruction.Result == EInstructionResult.Failure;
+                bool isFailed = e.Instruction.Result == EInstructionResult.Failed;
                 UpdateDoneScriptModelState(e.Instruction.Id, isFailed);
             }
         }
 
         private void ScriptTerminatedEvent(object sender, ScriptTerminatedEvent e)
         {
-            SetScriptingState(EScriptState.Idle);
+            SetScriptingState(EScriptState.Stoped);
         }
 
         private void InstructionsChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -1696,7 +1696,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                 // before InternalLoadScript sets Loaded.
                 if (instructionsCount == 0)
                 {
-                    SetScriptingState(EScriptState.None);
+                    SetScriptingState(EScriptState.Idle);
                 }
             }   
         }
@@ -1746,7 +1746,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            SetScriptingState(EScriptState.None);
+            SetScriptingState(EScriptState.Idle);
             this.ErrorsVisibility = System.Windows.Visibility.Collapsed;
             // IdBinding exists only after this runs. The constructor's handlers must not touch it,
             // and any load or run before initialization would fail.

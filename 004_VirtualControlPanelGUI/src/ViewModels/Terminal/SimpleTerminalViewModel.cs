@@ -271,7 +271,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             if (CanSendMessage(UserInputCommand))
             {
-                if (Interface == EInterface.US || Interface == EInterface.USB)
+                if (Interface == EInterface.USB || Interface == EInterface.USB)
                     await SendRegisters();
                 else
                     await SendAll();
@@ -729,7 +729,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
             // On Genesys series over GPIB or Serial the guide is shown and the line-character
             // option stays visible. The return skips the interface-specific rules below.
-            if ((Interface == EInterface.GPIB || Interface == EInterface.Serial) && Product.GetSeries() == ESeries.Genesys)
+            if ((Interface == EInterface.GPIB || Interface == EInterface.RS) && Product.GetSeries() == ESeries.Genesys)
             {
                 GuideHeleperVisibility = Visibility.Visible;
                 return;
@@ -739,7 +739,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             {
                 ShowLineCharactersVisibility = Visibility.Collapsed;
             }
-            else if (Interface == EInterface.US || Interface == EInterface.USB)
+            else if (Interface == EInterface.USB || Interface == EInterface.USB)
             {
                 // USB-type interfaces show the guide because they use the register "r"/"w" syntax,
                 // and line characters are hidden.

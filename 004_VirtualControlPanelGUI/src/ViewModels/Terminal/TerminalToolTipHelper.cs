@@ -13,8 +13,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         {
             // Only the register-based interfaces get a structure hint; all others fall through to
             // an empty string.
-            if (_interface is EInterface.EtherNet ||
-                _interface is EInterface.ModbusRTU)
+            if (_interface is EInterface.EtherCAT ||
+                _interface is EInterface.Modbus)
             {
                 return "Message Structure =>    RegisterNumber    R||W    NumberOfRegisters    [Parameters]";
             }
@@ -22,15 +22,15 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         }
         public static string GetNoticeToolTip(EInterface _interface, ESeries series)
         {
-            // This check must stay ahead of the plain USB branch, or XGS600 over USB would fall
+            // This check must stay ahead of the plain USB branch, or NONE over USB would fall
             // into the empty branch and get no reminder.
-            if ((_interface is EInterface.USB || _interface is EInterface.Serial) 
-                && series is ESeries.XGS600)
+            if ((_interface is EInterface.USB || _interface is EInterface.RS) 
+                && series is ESeries.NONE)
             {
                 return "REMINDER: don't forget to add the : symbol at the beginning of popular commands such as :volt?";
             }
             else if (_interface is EInterface.USB) { }
-            else if (_interface is EInterface.EtherNet)
+            else if (_interface is EInterface.EtherCAT)
             {
                 // Reading 50 registers from 8196 covers 8196 to 8245, the last register named in
                 // the hint.
@@ -40,7 +40,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                        "50 - Number of registers to read (ends with #8245)\n" +
                        "Corresponds to *IDN ? in SCPI";
             }
-            else if (_interface is EInterface.ModbusRTU)
+            else if (_interface is EInterface.Modbus)
             {
                 // Reading 50 registers from 3 covers 3 to 52, the last register named in the hint.
                 return "Example Input: 3 R 50\n" +

@@ -113,14 +113,14 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                         receivedIDN = resultedMessage.GetAnswer();
                         if (!string.IsNullOrEmpty(receivedIDN))
                         {
-                            if (Device.Interface is EInterface.EtherNet)
+                            if (Device.Interface is EInterface.EtherCAT)
                             {
                                 // On register interfaces the answer arrives as register data and
                                 // is turned into text before trimming; other interfaces are only
                                 // trimmed.
                                 receivedIDN = EtherCATHelper.ConvertRegisterToString(receivedIDN);
                             }
-                            else if (Device.Interface is EInterface.ModbusRTU)
+                            else if (Device.Interface is EInterface.Modbus)
                             {
                                 receivedIDN = ModbusHelper.ConvertRegisterToString(receivedIDN);
                             }
@@ -148,11 +148,11 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                         receivedSystErr = resultedMessage.GetAnswer();
                         if (!string.IsNullOrEmpty(receivedSystErr))
                         {
-                            if (Device.Interface is EInterface.EtherNet)
+                            if (Device.Interface is EInterface.EtherCAT)
                             {
                                 receivedSystErr = EtherCATHelper.ConvertRegisterToString(receivedSystErr);
                             }
-                            else if (Device.Interface is EInterface.ModbusRTU)
+                            else if (Device.Interface is EInterface.Modbus)
                             {
                                 receivedSystErr = ModbusHelper.ConvertRegisterToString(receivedSystErr);
                             }
@@ -210,8 +210,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                 // Background queries are paused while the tab is open so they do not mix with
                 // terminal traffic; they are resumed only after a successful identity check.
                 BackgroundQueriesEnable(false);
-                if (Interface is EInterface.ModbusRTU ||
-                    Interface is EInterface.Serial)
+                if (Interface is EInterface.Modbus ||
+                    Interface is EInterface.RS)
                 {
                     StartKeepAlive();
                 }
@@ -226,30 +226,30 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                 {
                     return;
                 }
-                if (Interface is EInterface.ModbusRTU ||
-                    Interface is EInterface.Serial)
+                if (Interface is EInterface.Modbus ||
+                    Interface is EInterface.RS)
                 {
                     // The keep-alive is stopped before the identity check so its queries do not
                     // overlap the direct reads.
                     StopKeepAlive();
                 }
-                ProgressBarState(EBackgroundStatus.Io_Proceeding);
+                ProgressBarState(EBackgroundStatus.ExitingTerminal);
                 string receivedIDN = await ReadIDNDirectly();
                 if (IsTheSameDevice(receivedIDN))
                 {
-                    // The error queue is not cleared for KeySight language devices.
-                    if (Language is not ELanguage.KeySight)
+                    // The error queue is not cleared for GEN language devices.
+                    if (Language is not ELanguage.GEN)
                     {
                         await ClearSystErrQueue();
                     }
-                    ProgressBarState(EBackgroundStatus.Io_Succeeded);
+                    ProgressBarState(EBackgroundStatus.None);
                     BackgroundQueriesEnable(true);
                 }
                 else
                 {
                     // The progress bar is still set to succeeded so it does not stay in proceeding
                     // after the disconnect.
-                    ProgressBarState(EBackgroundStatus.Io_Succeeded);
+                    ProgressBarState(EBackgroundStatus.None);
                     // The tab change is refused and the device fully disconnected when it no
                     // longer answers with the stored identity.
                     e.Refuse = true;

@@ -13,22 +13,17 @@ using VirtualControlPanel.CrossPlatform.Events;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
 using VirtualControlPanel.CrossPlatform.Services.DeviceFunctionality;
-using VirtualControlPanel.CrossPlatform.Services.Samplers.FaultSampler;
-using VirtualControlPanel.CrossPlatform.Services.Samplers.OutputSampler;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.GUI.Bootstrap;
 using VirtualControlPanel.GUI.Enums;
 using VirtualControlPanel.GUI.Helpers;
-using VirtualControlPanel.GUI.Model;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.Products.Enums;
 using VirtualControlPanel.Products.Interfaces;
 using VirtualControlPanel.UserMessages;
 using System.Windows;
-using VirtualControlPanel.GUI.CustomArguments;
-using VirtualControlPanel.CrossPlatform.DataTypes;
 using static VirtualControlPanel.GUI.ViewModels.Base.ConstantBaseViewModel;
 using System.Threading;
 using VirtualControlPanel.CrossPlatform.Services.Samplers;
@@ -260,7 +255,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
         /// </summary>
         private void StopReconnectionExecute(object a)
         {
-            LoadingDelay(EBackgroundStatus.ReconnectionCanceled);
+            LoadingDelay(EBackgroundStatus.AbortReconnect);
             var cancel = false;
             EventsManager.Instance.eventHanlder.GetEvent<CancelReconnectEvent>().Publish(cancel);
         }
@@ -677,9 +672,9 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                     ProgressBarViewVisibility = Visibility.Hidden;
                     BlurScreen = 0;
                     WorkspaceIsEnabled = true;
-                    // Every status except OfflineMode blurs and locks the workspace behind the
+                    // Every status except None blurs and locks the workspace behind the
                     // progress view.
-                    if (backgroundStatus != EBackgroundStatus.OfflineMode)
+                    if (backgroundStatus != EBackgroundStatus.None)
                     {
                         BlurScreen = 10;
                         WorkspaceIsEnabled = false;
@@ -691,11 +686,11 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                     }
                     switch (backgroundStatus)
                     {
-                        case EBackgroundStatus.Connecting:
+                        case EBackgroundStatus.Connect:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ConnectionMessage;
                             break;
-                        case EBackgroundStatus.UpdatingMultiModel:
+                        case EBackgroundStatus.UpdateMultiModel:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = UpdateMultiModelMessage;
                             break;
@@ -703,18 +698,18 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ExitingTerminalMessage;
                             break;
-                        case EBackgroundStatus.ClearingTable:
+                        case EBackgroundStatus.ClearTable:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ClearingTableMessage;
                             break;
-                        case EBackgroundStatus.Disconnecting:
+                        case EBackgroundStatus.Disconnect:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = DisconnectionMessage;
                             break;
-                        case EBackgroundStatus.TryingToReconnect:
+                        case EBackgroundStatus.Reconnect:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             // Only this status enables the stop-reconnection button.
-                            // ReconnectionCanceled shows it but leaves it disabled.
+                            // AbortReconnect shows it but leaves it disabled.
                             ReconnectionEnabled = true;
                             ReconnectionVisibility = Visibility.Visible;
                             ConnectionTitle = ReconnectionMessage;
@@ -723,32 +718,32 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = AddingDeviceMessage;
                             break;
-                        case EBackgroundStatus.RefreshingDevicesTableTitle:
+                        case EBackgroundStatus.Refresh:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = RefreshingDevicesTableTitle;
                             break;
-                        case EBackgroundStatus.InitializingMM_Title:
+                        case EBackgroundStatus.InitializeMM:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = InitializingMMTitle;
                             break;
-                        case EBackgroundStatus.CommandingSCPI_Title:
+                        case EBackgroundStatus.ChangeLanguage:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = ChangeLanguageTitle;
                             break;
-                        case EBackgroundStatus.SwitchingTitle:
+                        case EBackgroundStatus.Switch:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ConnectionTitle = SwitchingDevicesTitle;
                             break;
-                        // NoViewModel keeps the blurred, locked layout set above but sets no
+                        // Test keeps the blurred, locked layout set above but sets no
                         // title, so ConnectionTitle keeps its previous text.
-                        case EBackgroundStatus.NoViewModel:
+                        case EBackgroundStatus.Test:
                             break;
-                        case EBackgroundStatus.ReconnectionCanceled:
+                        case EBackgroundStatus.AbortReconnect:
                             TaskbarMenuHelper.SetIconState(EIconState.Indeterminate);
                             ReconnectionVisibility = Visibility.Visible;
                             ConnectionTitle = AbortReconnectionMessage;
                             break;
-                        case EBackgroundStatus.OfflineMode:
+                        case EBackgroundStatus.None:
                             ConnectionTitle = string.Empty;
                             break;
                     }
@@ -767,7 +762,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
             ConnectionState = false;
 
             SubscribeToIsConnectedEvent();
-            LoadingDelay(EBackgroundStatus.OfflineMode);
+            LoadingDelay(EBackgroundStatus.None);
             FunctionalityManager.ShowOfflineMode(new TabsOptions());
 
             // The main window is resolved on a separate thread, and the Closing handler that

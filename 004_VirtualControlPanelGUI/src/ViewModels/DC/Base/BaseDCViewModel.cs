@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Delegates;
-using VirtualControlPanel.CrossPlatform.Extentions;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;

@@ -25,7 +25,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
         private IChartRepository chartRepository;
 
         #region Individual ViewModels
-        LineChartViewModel ChartViewModel;
+        public LineChartViewModel ChartViewModel { get; private set; }
         #endregion
 
         #region Private members
@@ -579,11 +579,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                 else
                 {
                     // The literal MAX and MIN keywords are accepted only with the SCPI language
-                    // and on a series other than LST. Everywhere else, non-numeric text is
+                    // and on a series other than Genesys. Everywhere else, non-numeric text is
                     // rejected.
                     if ((InputVoltage.ToLower() == MaxParameterPrefix || InputVoltage.ToLower() == MinParameterPrefix) &&
                         Programming.GetLanguage() == ELanguage.SCPI &&
-                        Product.GetSeries() != ESeries.LSTSeries)
+                        Product.GetSeries() != ESeries.Genesys)
                     {
                         return null;
                     }
@@ -616,7 +616,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                     // Same MAX/MIN keyword rule as for voltage.
                     if ((InputCurrent.ToLower() == MaxParameterPrefix || InputCurrent.ToLower() == MinParameterPrefix) &&
                         Programming.GetLanguage() == ELanguage.SCPI &&
-                        Product.GetSeries() != ESeries.LSTSeries)
+                        Product.GetSeries() != ESeries.Genesys)
                     {
                         return null;
                     }
@@ -649,7 +649,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                     // Same MAX/MIN keyword rule as for voltage.
                     if ((InputPower.ToLower() == MaxParameterPrefix || InputPower.ToLower() == MinParameterPrefix) &&
                         Programming.GetLanguage() == ELanguage.SCPI &&
-                        Product.GetSeries() != ESeries.LSTSeries)
+                        Product.GetSeries() != ESeries.Genesys)
                     {
                         return null;
                     }
@@ -1248,8 +1248,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                 MaxPower = Product.GetMaxPower();
                 MinPower = 0.ToString();
                 CPVisibility = Visibility.Collapsed;
-                // The constant-power mode indicator is shown only for LT series.
-                if (Product.GetSeries() == ESeries.LTSeries)
+                // The constant-power mode indicator is shown only for GenesysPlusDC series.
+                if (Product.GetSeries() == ESeries.GenesysPlusDC)
                     CPVisibility = Visibility.Visible;
             }
             else
@@ -1462,9 +1462,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             {
                 IsMessagesReceived = false;
                 this.DateTimeFromBackground = DateTime.Now;
-                // Measured power is queried only on LT series, the only series that shows the
+                // Measured power is queried only on GenesysPlusDC series, the only series that shows the
                 // power fields.
-                if (Product.GetSeries() == ESeries.LTSeries)
+                if (Product.GetSeries() == ESeries.GenesysPlusDC)
                 {
                     Programming.QueryMEASurePOWer(GetNonInteractiveMsgOptin(UpdateMeasuredPower));
                 }
@@ -1839,7 +1839,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
         {
             await base.InitializeViewModel();
             InitialClass(true);
-            if (ControlViewModel.Product.GetSeries() == ESeries.LTSeries)
+            if (ControlViewModel.Product.GetSeries() == ESeries.GenesysPlusDC)
             {
                 PowerVisibility = Visibility.Visible;
             }
@@ -1870,9 +1870,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                 StartSyncData();
                 int TimeDelay = CalculatTimerInterval();
                 this.StartUpdateChart(TimeDelay);
-                // One chained request replaces four separate loops, used only on LT series when
+                // One chained request replaces four separate loops, used only on GenesysPlusDC series when
                 // the protocol supports chaining.
-                if (ControlViewModel.Product.GetSeries() == ESeries.LTSeries && Programming.IsProtocolSupportChaining())
+                if (ControlViewModel.Product.GetSeries() == ESeries.GenesysPlusDC && Programming.IsProtocolSupportChaining())
                 {
                     MessageOptions MessageConfiguration = GetNonInteractiveMsgOptin(UpdateMultiCommands);
                     List<ISendMessage> Messagess = new List<ISendMessage>

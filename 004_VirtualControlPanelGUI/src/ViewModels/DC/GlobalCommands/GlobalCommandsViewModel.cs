@@ -602,15 +602,15 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.GlobalCommands
             {
                 RSTEnabled = false;
                 BackgroundQueriesEnable(false);
-                if (Product.GetSeries() == ESeries.XG &&
-                    Interface == EInterface.ETHERCAT)
+                if (Product.GetSeries() == ESeries.GenesysPlusDC &&
+                    Interface == EInterface.EtherCAT)
                 {
                     // The firmware reply decides whether a direct global RST is enough or the
                     // couple-and-select sequence is needed.
                     Programming.QuerySYSTemFIRMware(GetInteractiveMsgOptin(FirmwareVersionCallback));
                 }
                 else
-                if (Product.GetSeries() == ESeries.Genesys_ && Programming.GetLanguage() == ELanguage.SCPI)
+                if (Product.GetSeries() == ESeries.Genesys && Programming.GetLanguage() == ELanguage.SCPI)
                 {
                     Programming.QueryINSTrumentNSELect(GetInteractiveMsgOptin(QueryINSTrumentNSELectCallback));
                 }
@@ -692,7 +692,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.GlobalCommands
                     Programming.SetTerminalMessage(sendMsg.GetContent(), messageOptions);
 
                     // 927LSPT-102381 Cant trigger turn off DCLoad that operate in constant CC mode
-                    if (Product.GetSeries() == ESeries.Genesys_
+                    if (Product.GetSeries() == ESeries.Genesys
                         && Programming.GetLanguage() == ELanguage.SCPI)
                     {
                         // Only for Genesys with SCPI, continuous initiate is turned off before the
@@ -1102,9 +1102,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.GlobalCommands
         /// <param name="ConnectionState">is connected?</param>
         protected virtual void InitialClass(bool ConnectionState)
         {
-            // DX series shows the single save and restore controls, and the others show the
+            // Genesys series shows the single save and restore controls, and the others show the
             // four-slot controls. Exactly one of each pair is visible at a time.
-            if (Product.GetSeries() == ESeries.DX)
+            if (Product.GetSeries() == ESeries.Genesys)
             {
                 this.SaveVisibility = Visibility.Visible;
                 this.RestoreVisibility = Visibility.Visible;

@@ -119,10 +119,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Protection
                 }
                 else
                 {
-                    // The MAX and MIN keywords pass only on SL_ZEN_Plus or SL_ZUP under SCPI. The
+                    // The MAX and MIN keywords pass only on ZPlus or GenesysPlusDC under SCPI. The
                     // comparison is on lowercased text, so any mix of case is matched.
                     if (InputOVP?.ToLower() == MaxParameterPrefix || InputOVP?.ToLower() == MinParameterPrefix)
-                        if ((Product.GetSeries() == ESeries.SL_ZEN_Plus || Product.GetSeries() == ESeries.SL_ZUP) && Programming.GetLanguage() == ELanguage.SCPI)
+                        if ((Product.GetSeries() == ESeries.ZPlus || Product.GetSeries() == ESeries.GenesysPlusDC) && Programming.GetLanguage() == ELanguage.SCPI)
                         {
                             return null;
                         }
@@ -150,7 +150,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Protection
                 {
                     // The same keyword rule as for OVP applies to UVL.
                     if (InputUVL?.ToLower() == MaxParameterPrefix || InputUVL?.ToLower() == MinParameterPrefix)
-                        if ((Product.GetSeries() == ESeries.SL_ZEN_Plus || Product.GetSeries() == ESeries.SL_ZUP) && Programming.GetLanguage() == ELanguage.SCPI)
+                        if ((Product.GetSeries() == ESeries.ZPlus || Product.GetSeries() == ESeries.GenesysPlusDC) && Programming.GetLanguage() == ELanguage.SCPI)
                         {
                             return null;
                         }

@@ -47,7 +47,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SAS
         /// <summary>
         /// The chart view model
         /// </summary>
-        private SASChartViewModel ChartViewModel;
+        public SASChartViewModel ChartViewModel { get; private set; }
 
         /// <summary>
         /// Whether the SAS loop should keep running

@@ -538,12 +538,12 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         /// <summary>
         /// The sequencer chart
         /// </summary>
-        protected SequencerChartViewModel SequencerChart;
+        public SequencerChartViewModel SequencerChart { get; protected set; }
 
         /// <summary>
         /// The real time chart
         /// </summary>
-        protected SequencerRealTimeChartViewModel RealTimeChart;
+        public SequencerRealTimeChartViewModel RealTimeChart { get; protected set; }
 
         /// <summary>
         /// The waveform table service
@@ -2499,9 +2499,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                         }
                         else if (FileExtension == EXCELNewExtension || FileExtension == EXCELOldExtension)
                         {
-                            // Excel rows come from a reader not shown here. Every row reader must
-                            // return "key value" lines so ExecuteFileRows can parse them the same
-                            // way.
+                            // Excel rows come from BaseSequencerViewModel.Excel.cs. Every row reader
+                            // must return "key value" lines so ExecuteFileRows can parse them the
+                            // same way.
                             result = GetEXCELFileRows(path);
                         }
                         else if (FileExtension == TXTExtension)

@@ -341,7 +341,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                 IsActivated = true;
                 IsRealTimeChartRunning = true;
 
-                if (Product.GetSeries() == ESeries.GenesysPlus && Programming.IsProtocolSupportChaining())
+                if (Product.GetSeries() == ESeries.GenesysPlusDC && Programming.IsProtocolSupportChaining())
                 {
                     // The same option object carries the callback, which re-sends the chain, so
                     // polling continues as long as IsActivated stays true.

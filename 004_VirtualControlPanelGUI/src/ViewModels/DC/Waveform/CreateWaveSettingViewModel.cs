@@ -99,7 +99,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         #region Private Properties
         private Visibility FrequencyParamVisibility = Visibility.Visible;
          double maxValue;
-        CreateWaveChartViewModel ChartViewModel;
+        public CreateWaveChartViewModel ChartViewModel { get; private set; }
         double MaxVoltage = 0;
         double MaxCurrent = 0;
         double MaxEndOffset = 0;

@@ -343,9 +343,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             {
                 IsActivated = true;
                 IsRealTimeChartRunning=true;
-                // Chaining is used only for the ZUP series when the protocol supports it. Every
+                // Chaining is used only for the ZPlus series when the protocol supports it. Every
                 // other device falls back to four separate self-repeating queries.
-                if (DeviceManager.Product.GetSeries() == ESeries.ZUP && Programing.IsProtocolSupportChaining())
+                if (DeviceManager.Product.GetSeries() == ESeries.ZPlus && Programing.IsProtocolSupportChaining())
                 {
                     // Send Chain command for ZU product
                     MessageOptions options = GetNonInteractiveMsgOptin(UpdateMultiCommands);
@@ -374,7 +374,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         }
         private void SendRequestsRealTime()
         {
-            if (DeviceManager.Product.GetSeries() == ESeries.ZUP && Programing.IsProtocolSupportChaining())
+            if (DeviceManager.Product.GetSeries() == ESeries.ZPlus && Programing.IsProtocolSupportChaining())
             {
                 // Send Chain command for ZU product
                 MessageOptions options = GetNonInteractiveMsgOptin(UpdateMultiCommands);

@@ -20,9 +20,7 @@ using VirtualControlPanel.GUI.Models.WaveformModels;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.GUI.ViewModels.DC.Base;
 using VirtualControlPanel.GUI.Views.DC.Waveform;
-using VirtualControlPanel.Resources;
-using static VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
-using static VirtualControlPanel.CrossPlatform.Models.EventAggregator.Manager;
+using VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventArgs;
 using FenleVik.CoreHelpers.Extensions;
 using static VirtualControlPanel.GUI.Models.WaveformModels.WaveformSequencerService;
 using VirtualControlPanel.UserMessages;
@@ -64,8 +62,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         private bool isSequenceStarted;
         WaveformManager WaveformSequence;
 
-        TotalWaveformChartViewModel WaveformChart;
-        protected WaveformRealTimeChartViewModel RealTimeChart;
+        public TotalWaveformChartViewModel WaveformChart { get; private set; }
+        public WaveformRealTimeChartViewModel RealTimeChart { get; protected set; }
         private bool backgroundQueries;
         private bool waveformSettingIsEnabled;
         private bool waveformStaticChartMode;

@@ -66,11 +66,11 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
                 }
                 else
                 {
-                    // The min and max keywords pass only for English and for a product whose
+                    // The min and max keywords pass only for SCPI and for a product whose
                     // series is not None. The cast to ISeries throws if Product does not implement
                     // it.
                     if (((InputPower.ToLower() == MaxParameterPrefix) || (InputPower.ToLower() == MinParameterPrefix))
-                        && (Language == ELanguage.English) && (((ISeries)Product).GetSeries() != ESeries.None))
+                        && (Language == ELanguage.SCPI) && (((ISeries)Product).GetSeries() != ESeries.NONE))
                     {
                         return null;
                     }
@@ -86,7 +86,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
                 // series check. The null-conditional never matters here because empty input has
                 // already returned.
                 if ((InputFoldbackDelay?.ToLower() == MaxParameterPrefix || InputFoldbackDelay?.ToLower() == MinParameterPrefix)
-                        && (Language == ELanguage.English))
+                        && (Language == ELanguage.SCPI))
                 {
                     return null;
                 }

@@ -1176,7 +1176,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
         /// </summary>
         protected async Task<bool> ClearSystemError(BackroundOperationCallback callback = null)
         {
-            if (Programming.GetLanguage() == ELanguage.Modbus)
+            if (Programming.GetLanguage() == ELanguage.Registers)
             {
                 return true;
             }
@@ -1583,9 +1583,9 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
         protected override IEnumerable<ISendMessage> SendOnceWhenConnected()
         {
             var communications = base.SendOnceWhenConnected();
-            // Over RS232 or RS485 on RJ45 the OVP and UVL limit queries are left out of the
+            // Over RS (RS232 or RS485 on RJ45) the OVP and UVL limit queries are left out of the
             // connect batch. Other interfaces add them to the base messages.
-            if(Manager.Interface != EInterface.RS232_RJ45 && Manager.Interface != EInterface.RS485_RJ45)
+            if(Manager.Interface != EInterface.RS && Manager.Interface != EInterface.RS)
             {
                 // A new list is built so the sequence returned by the base class is not modified.
                 communications = new List<ISendMessage>(communications)

@@ -4,14 +4,11 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Input;
 using FenleVik.WindowsHelpers;
-using VirtualControlPanel.CrossPlatform.DevicesSpecs;
 using VirtualControlPanel.CrossPlatform.Models.DeviceTable;
-using VirtualControlPanel.DeviceAccess.Helpers;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.GUI.Helpers;
 using VirtualControlPanel.GUI.ViewModels.Base;
-using VirtualControlPanel.Messages.ErrorHandling.Helpers;
 using VirtualControlPanel.UserMessages;
 
 namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus

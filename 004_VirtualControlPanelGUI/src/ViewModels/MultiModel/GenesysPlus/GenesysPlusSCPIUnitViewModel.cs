@@ -4,11 +4,6 @@ using System.Linq;
 using VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.DeviceAccess.PublicMessages.Msgs.SCPI.MultiModel.GenesysPlus;
-using VirtualControlPanel.DeviceAccess.ToolKit.GUIHelper;
-using VirtualControlPanel.GUI.SetupForms.SetupService.AutoCompleteGuiService;
-using VirtualControlPanel.GUI.ViewModels.GenesysPlus;
-using VirtualControlPanel.GUI.Views.MultiModel.Genesys;
 
 namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
 {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using FenleVik.WindowsHelpers;
-using VirtualControlPanel.CrossPlatform.Delegates.GUI.ViewModel;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
@@ -217,7 +216,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     {
                         // On rejection, the same send is handed over for a retry, scoped to the
                         // local lockout advanced function.
-                        WhichAdvancedFunctionIsOn(SendVoltageModeDigital, EAdvancedFunction.LocalLockOut);
+                        WhichAdvancedFunctionIsOn(SendVoltageModeDigital, EAdvancedFunction.AnalogProgramming);
                     }
                 }
             }
@@ -268,7 +267,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendVoltageModeVoltage, EAdvancedFunction.LocalLockOut);
+                        WhichAdvancedFunctionIsOn(SendVoltageModeVoltage, EAdvancedFunction.AnalogProgramming);
                     }
                 }
             }
@@ -313,7 +312,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendVoltageModeResistance, EAdvancedFunction.LocalLockOut);
+                        WhichAdvancedFunctionIsOn(SendVoltageModeResistance, EAdvancedFunction.AnalogProgramming);
                     }
                 }
             }   
@@ -363,7 +362,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendCurrentModeDigital, EAdvancedFunction.LocalLockOut);
+                        WhichAdvancedFunctionIsOn(SendCurrentModeDigital, EAdvancedFunction.AnalogProgramming);
                     }
                 }
             }
@@ -408,7 +407,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendCurrentModeVoltage, EAdvancedFunction.LocalLockOut);
+                        WhichAdvancedFunctionIsOn(SendCurrentModeVoltage, EAdvancedFunction.AnalogProgramming);
                     }
                 }
             }
@@ -453,7 +452,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(SendCurrentModeResistance, EAdvancedFunction.LocalLockOut);
+                        WhichAdvancedFunctionIsOn(SendCurrentModeResistance, EAdvancedFunction.AnalogProgramming);
                     }
                 }
             }

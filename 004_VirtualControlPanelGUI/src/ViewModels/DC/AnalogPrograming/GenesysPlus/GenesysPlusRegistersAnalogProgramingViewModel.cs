@@ -1,5 +1,4 @@
 using System.Windows;
-using VirtualControlPanel.CrossPlatform.Delegates.GUI.ViewModel;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 

@@ -1,13 +1,10 @@
 using System.Windows;
 using FenleVik.WindowsHelpers;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.DeviceAccess.PublicMessages.ReceivedReplies.QueryReplies;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.GUI.ViewModels.DC.Base;
-using VirtualControlPanel.Products.DCDevices.DCDeviceSpecs;
 using VirtualControlPanel.Products.Enums;
-using VirtualControlPanel.DeviceAccess.PublicMessages.ReceivedReplies.SetReplies;
 using System.Windows.Input;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.ZPlus

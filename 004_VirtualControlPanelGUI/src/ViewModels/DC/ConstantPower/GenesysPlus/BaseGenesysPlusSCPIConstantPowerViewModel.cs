@@ -41,7 +41,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
         /// </summary>
         private const int Interval = 300;
 
-        private ConstantPowerChartViewModel ChartViewModel;
+        public ConstantPowerChartViewModel ChartViewModel { get; private set; }
 
         /// <summary>
         /// Assistant variable for timer to work inside event subscription correctly
@@ -379,7 +379,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
                     {
                         // On rejection, the check looks for the remote-inhibit function and passes
                         // SendConstantPowerState as the retry, which reuses the same snapshot.
-                        WhichAdvancedFunctionIsOn(SendConstantPowerState, EAdvancedFunction.RemoteInhibitReg);
+                        WhichAdvancedFunctionIsOn(SendConstantPowerState, EAdvancedFunction.ConstantPower);
                     }
                 }
             }

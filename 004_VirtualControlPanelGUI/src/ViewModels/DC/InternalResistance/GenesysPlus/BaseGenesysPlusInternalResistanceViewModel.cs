@@ -37,7 +37,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
         // Period in milliseconds
         private const int TimerPeriod = 500;
 
-        private readonly InternalResistanceChartViewModel ChartViewModel;
+        public InternalResistanceChartViewModel ChartViewModel { get; }
         /// <summary>
         /// Gate for the poll timer. A new poll round starts only after the previous one has set
         /// this back to true, so queries never pile up when the device answers slower than the
@@ -80,7 +80,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
                     }
                     else
                     {
-                        if ((InputInternalResistance?.ToLower() == MaxParameterPrefix || InputInternalResistance?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.Scpi)
+                        if ((InputInternalResistance?.ToLower() == MaxParameterPrefix || InputInternalResistance?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.SCPI)
                         {
                             return null;
                         }
@@ -113,7 +113,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
                     }
                     else
                     {
-                        if ((InputVoltage?.ToLower() == MaxParameterPrefix || InputVoltage?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.Scpi)
+                        if ((InputVoltage?.ToLower() == MaxParameterPrefix || InputVoltage?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.SCPI)
                         {
                             return null;
                         }
@@ -146,7 +146,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
                     }
                     else
                     {
-                        if ((InputCurrent?.ToLower() == MaxParameterPrefix || InputCurrent?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.Scpi)
+                        if ((InputCurrent?.ToLower() == MaxParameterPrefix || InputCurrent?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.SCPI)
                         {
                             return null;
                         }
@@ -391,7 +391,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
                         // On a rejection, another advanced function may be holding the device.
                         // This call gets SendInternalResistanceState as the action to run again,
                         // and the pending state is kept for that retry.
-                        WhichAdvancedFunctionIsOn(SendInternalResistanceState, EAdvancedFunction.Internal_Resistance);
+                        WhichAdvancedFunctionIsOn(SendInternalResistanceState, EAdvancedFunction.InternalResistance);
                     }
                 }
             }

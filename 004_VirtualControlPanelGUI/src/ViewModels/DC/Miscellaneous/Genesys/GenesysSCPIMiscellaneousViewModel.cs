@@ -99,7 +99,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.Genesys
         private void SetSYSTemLANRESetCallback(IReceivedMessage receivedMessage)
         {
             // Drops the multi-model link first, then disconnects the device.
-            EventAggregator.EventsManager.Instance.eventHanlder.GetEvent<RemoveMainConnectionFromMultiModelEvent>().Publish(true);
+            VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventsManager.Instance.eventHanlder.GetEvent<RemoveMainConnectionFromMultiModelEvent>().Publish(true);
             BaseCoreViewModel.FullDisconnection(Device.Key);
         }
 
@@ -211,7 +211,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.Genesys
         protected override void InitialClass(Boolean ConnectionState)
         {
             base.InitialClass(ConnectionState);
-            if (BaseDCViewModel.Interface == EInterface.ETHERNET)
+            if (BaseDCViewModel.Interface == EInterface.LAN)
             {
                 this.LANResetVisibility = Visibility.Visible;
                 this.LEDIDVisibility = Visibility.Visible;

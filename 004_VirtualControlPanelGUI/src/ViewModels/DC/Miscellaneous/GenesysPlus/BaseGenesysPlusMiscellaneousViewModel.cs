@@ -258,7 +258,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus
         /// </summary>
         private void SetSYSTemFRSTCallback(IReceivedMessage receivedMessage)
         {            
-            EventAggregator.EventsManager.Instance.eventHanlder.GetEvent<RemoveMainConnectionFromMultiModelEvent>().Publish(true);
+            VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventsManager.Instance.eventHanlder.GetEvent<RemoveMainConnectionFromMultiModelEvent>().Publish(true);
             BaseCoreViewModel.FullDisconnection(Device.Key);
         }
 

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using FenleVik.WindowsHelpers;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.GUI.HelpSentences;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.GUI.HelpSentences;
-using VirtualControlPanel.GUI.Views.DC.Miscellaneous.GenesysPlus;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus
 {

@@ -7,8 +7,6 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.DeviceAccess.ScpiProtocolStrategy;
-using VirtualControlPanel.GUI.HelpSentences;
 using VirtualControlPanel.GUI.ViewModels.Base;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus
@@ -351,7 +349,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.GenesysPlus
             base.InitialClass(ConnectionState);
 
             // LAN reset and the identification LED are offered only when connected over USB.
-            if (VirtualControlPanel.GUI.ViewModels.DC.Base.BaseDCViewModel.Interface == VirtualControlPanel.Products.Enums.EInterface.Usb)
+            if (VirtualControlPanel.GUI.ViewModels.DC.Base.BaseDCViewModel.Interface == VirtualControlPanel.Products.Enums.EInterface.USB)
             {
                 this.LANResetVisibility = Visibility.Visible;
                 this.LEDIDVisibility = Visibility.Visible;

@@ -286,7 +286,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.ZPlus
         {
             // The multi-model view is told to drop this connection before the full disconnect, so
             // it does not keep a link to a device that is being torn down.
-            EventAggregator.EventsManager.Instance.eventHanlder.GetEvent<RemoveMainConnectionFromMultiModelEvent>().Publish(true);
+            VirtualControlPanel.CrossPlatform.Events.EventAggregator.EventsManager.Instance.eventHanlder.GetEvent<RemoveMainConnectionFromMultiModelEvent>().Publish(true);
             BaseCoreViewModel.FullDisconnection(Device.Key);
         }
 
@@ -463,7 +463,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.ZPlus
             this.DisplyTestEnabled = ConnectionState;
             this.DisplyFlashEnabled = ConnectionState;
             this.DisplySettingVisibility = Visibility.Visible;
-            if(BaseDCViewModel.Interface == EInterface.ETHERNET)
+            if(BaseDCViewModel.Interface == EInterface.LAN)
             {
                 this.LANResetVisibility = Visibility.Visible;
                 this.LEDIDVisibility = Visibility.Visible;

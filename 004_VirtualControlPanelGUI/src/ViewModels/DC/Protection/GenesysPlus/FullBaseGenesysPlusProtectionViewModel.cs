@@ -6,7 +6,6 @@ using FenleVik.WindowsHelpers;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.GUI.ViewModels.Base;
-using VirtualControlPanel.GUI.ViewModels.Common.DeviceControl;
 using VirtualControlPanel.UserMessages;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Protection.GenesysPlus

@@ -3,7 +3,6 @@ using FenleVik.WindowsHelpers;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.GUI.ViewModels.Base;
-using VirtualControlPanel.GUI.ViewModels.Common.DeviceControl;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Protection.GenesysPlus
 {

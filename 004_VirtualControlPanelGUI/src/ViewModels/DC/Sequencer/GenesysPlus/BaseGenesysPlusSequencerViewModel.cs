@@ -15,7 +15,6 @@ using VirtualControlPanel.CrossPlatform.Services.WavefornTable;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.DeviceAccess.PublicProgramming.GenesysPlus;
 using VirtualControlPanel.GUI.Views.DC.Waveform;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using Point = VirtualControlPanel.CrossPlatform.Models.Sequencer.Point;
@@ -392,7 +391,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.GenesysPlus
                 {
                     if (!ReceivedSetMessage.IsCommandAccepted())
                     {
-                        WhichAdvancedFunctionIsOn(SendInitiate, EAdvancedFunction.Counter);
+                        WhichAdvancedFunctionIsOn(SendInitiate, EAdvancedFunction.Sequencer);
                     }
                 }
             }

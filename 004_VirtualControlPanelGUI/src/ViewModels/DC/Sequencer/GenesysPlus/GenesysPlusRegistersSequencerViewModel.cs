@@ -4,7 +4,6 @@ using VirtualControlPanel.CrossPlatform.Models.Sequencer;
 using VirtualControlPanel.CrossPlatform.Services.WavefornTable;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
-using VirtualControlPanel.DeviceAccess.PublicProgramming.GenesysPlus;
 using VirtualControlPanel.GUI.ViewModels.Base;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.GenesysPlus

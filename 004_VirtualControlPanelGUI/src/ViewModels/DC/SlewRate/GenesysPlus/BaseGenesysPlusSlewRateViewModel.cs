@@ -121,9 +121,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
                 }
 
                 // The max and min keywords are accepted as input only while the programming
-                // language is English; in any other language they fall through to TryParse and
+                // language is SCPI; in any other language they fall through to TryParse and
                 // fail as non-numeric.
-                if ((InputVoltageSlewUp?.ToLower() == MaxParameterPrefix || InputVoltageSlewUp?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.English)
+                if ((InputVoltageSlewUp?.ToLower() == MaxParameterPrefix || InputVoltageSlewUp?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.SCPI)
                 {
                     return null;
                 }
@@ -150,7 +150,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
                 {
                     return null;
                 }
-                if ((InputVoltageSlewDown?.ToLower() == MaxParameterPrefix || InputVoltageSlewDown?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.English)
+                if ((InputVoltageSlewDown?.ToLower() == MaxParameterPrefix || InputVoltageSlewDown?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.SCPI)
                 {
                     return null;
                 }
@@ -174,7 +174,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
                 {
                     return null;
                 }
-                if ((InputCurrentSlewUp?.ToLower() == MaxParameterPrefix || InputCurrentSlewUp?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.English)
+                if ((InputCurrentSlewUp?.ToLower() == MaxParameterPrefix || InputCurrentSlewUp?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.SCPI)
                 {
                     return null;
                 }
@@ -198,7 +198,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
                 {
                     return null;
                 }
-                if ((InputCurrentSlewDown?.ToLower() == MaxParameterPrefix || InputCurrentSlewDown?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.English)
+                if ((InputCurrentSlewDown?.ToLower() == MaxParameterPrefix || InputCurrentSlewDown?.ToLower() == MinParameterPrefix) && Programming.GetLanguage() == ELanguage.SCPI)
                 {
                     return null;
                 }
@@ -659,7 +659,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
                     {
                         // On refusal, WhichAdvancedFunctionIsOn is given this method as the retry
                         // action, so the same TempSlewRrateParameter is resent.
-                        WhichAdvancedFunctionIsOn(() => SendSlewRateVoltage(), EAdvancedFunction.AdvancedFunction);
+                        WhichAdvancedFunctionIsOn(() => SendSlewRateVoltage(), EAdvancedFunction.SlewRate);
                     }
                 }
                 Programming.QuerySYSTemSLEW(GetInteractiveMsgOptin(UpdateSlewRateMode));
@@ -712,7 +712,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
                     }
                     else
                     {
-                        WhichAdvancedFunctionIsOn(() => SedSlewRateCurrent(), EAdvancedFunction.AdvancedFunction);
+                        WhichAdvancedFunctionIsOn(() => SedSlewRateCurrent(), EAdvancedFunction.SlewRate);
                     }
                 }
                 Programming.QuerySYSTemSLEW(GetInteractiveMsgOptin(UpdateSlewRateMode));

@@ -1,0 +1,102 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+
+namespace VirtualControlPanel.GUI.Behaviors;
+
+/// <summary>
+/// Runs a view model command when a control raises Loaded, SelectionChanged, DropDownOpened or
+/// Expanded, for the view models' event commands (LoadedCommand, TabSelectionChangedCommand,
+/// InterfaceSelectionChanged, ExpandedCommand, ...) that the views' XAML binds. The command gets
+/// the sender.
+/// </summary>
+public static class EventCommand
+{
+    public static readonly DependencyProperty LoadedProperty =
+        DependencyProperty.RegisterAttached("Loaded", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnLoadedChanged));
+
+    public static readonly DependencyProperty SelectionChangedProperty =
+        DependencyProperty.RegisterAttached("SelectionChanged", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnSelectionChangedChanged));
+
+    public static readonly DependencyProperty DropDownOpenedProperty =
+        DependencyProperty.RegisterAttached("DropDownOpened", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnDropDownOpenedChanged));
+
+    public static readonly DependencyProperty ExpandedProperty =
+        DependencyProperty.RegisterAttached("Expanded", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnExpandedChanged));
+
+    public static ICommand GetLoaded(DependencyObject d) => (ICommand)d.GetValue(LoadedProperty);
+    public static void SetLoaded(DependencyObject d, ICommand value) => d.SetValue(LoadedProperty, value);
+    public static ICommand GetSelectionChanged(DependencyObject d) => (ICommand)d.GetValue(SelectionChangedProperty);
+    public static void SetSelectionChanged(DependencyObject d, ICommand value) => d.SetValue(SelectionChangedProperty, value);
+    public static ICommand GetDropDownOpened(DependencyObject d) => (ICommand)d.GetValue(DropDownOpenedProperty);
+    public static void SetDropDownOpened(DependencyObject d, ICommand value) => d.SetValue(DropDownOpenedProperty, value);
+
+    public static ICommand GetExpanded(DependencyObject d) => (ICommand)d.GetValue(ExpandedProperty);
+    public static void SetExpanded(DependencyObject d, ICommand value) => d.SetValue(ExpandedProperty, value);
+
+    private static void Run(ICommand command, object sender)
+    {
+        if (command != null && command.CanExecute(sender))
+        {
+            command.Execute(sender);
+        }
+    }
+
+    private static void OnLoadedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is FrameworkElement element)
+        {
+            element.Loaded -= OnLoaded;
+            element.Loaded += OnLoaded;
+        }
+    }
+
+    private static void OnLoaded(object sender, RoutedEventArgs e) => Run(GetLoaded((DependencyObject)sender), sender);
+
+    private static void OnSelectionChangedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is Selector selector)
+        {
+            selector.SelectionChanged -= OnSelectionChanged;
+            selector.SelectionChanged += OnSelectionChanged;
+        }
+    }
+
+    private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        // Selection changes of nested selectors bubble up here too; only the bound control's own count.
+        if (ReferenceEquals(e.OriginalSource, sender))
+        {
+            Run(GetSelectionChanged((DependencyObject)sender), sender);
+        }
+    }
+
+    private static void OnDropDownOpenedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is ComboBox comboBox)
+        {
+            comboBox.DropDownOpened -= OnDropDownOpened;
+            comboBox.DropDownOpened += OnDropDownOpened;
+        }
+    }
+
+    private static void OnDropDownOpened(object sender, System.EventArgs e) => Run(GetDropDownOpened((DependencyObject)sender), sender);
+
+    private static void OnExpandedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is Expander expander)
+        {
+            expander.Expanded -= OnExpanded;
+            expander.Expanded += OnExpanded;
+        }
+    }
+
+    private static void OnExpanded(object sender, RoutedEventArgs e)
+    {
+        if (ReferenceEquals(e.OriginalSource, sender))
+        {
+            Run(GetExpanded((DependencyObject)sender), sender);
+        }
+    }
+}
