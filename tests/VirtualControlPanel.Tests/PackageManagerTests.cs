@@ -38,6 +38,13 @@ namespace VirtualControlPanel.Tests
                 OnPlanPackageBegin(e);
                 return e.State;
             }
+            public void ExecuteBegin() => OnExecuteBegin(new ExecuteBeginEventArgs(1));
+            public Result ExecuteProgress(int package, int overall)
+            {
+                var e = new ExecuteProgressEventArgs("package", package, overall);
+                OnExecuteProgress(e);
+                return e.Result;
+            }
         }
 
         // What detection leaves: the bundle's packages and the installed bundle's state.
@@ -225,6 +232,27 @@ namespace VirtualControlPanel.Tests
             // A package that is not installed is left alone on uninstall.
             planner.SetActionMode(EActionMode.Uninstall);
             Assert.Equal(RequestState.None, engine.PlanPackage(detected.AvailablePackagesDict[EPackage.GuidesMSI].Id));
+        }
+
+        [Fact]
+        public void ExecutorReportsProgressUntilCancelled()
+        {
+            var burn = new Burn();
+            var executor = new PackageExecutor(new BootstrapperHost(burn));
+            IExecutor events = executor;
+            var progress = new List<(int, int)>();
+            var package = -1;
+            events.ExecutePackageProgressChangedEvent += e => package = e.Progress;
+            events.ExecuteOverallProgressChangedEvent += e => progress.Add((package, e.OverallProgress));
+
+            burn.ExecuteBegin();
+            Assert.True(events.IsExecuting);
+            Assert.NotEqual(Result.Cancel, burn.ExecuteProgress(40, 20));
+            Assert.Equal(new[] { (40, 20) }, progress);
+
+            executor.MarkComplete(new CancelRequestedEventArgs(ECanceledBy.User));
+            Assert.Equal(Result.Cancel, burn.ExecuteProgress(60, 30));
+            Assert.Single(progress);
         }
 
         // The arguments as the host's command line gives them.
