@@ -40,7 +40,7 @@ namespace VirtualControlPanel.CrossPlatform.Helpers
 
             // Needs the main firmware entry; a device without it reports unsupported instead of
             // throwing.
-            return versions.ContainsKey(EVersionType.DVMainFirmwareVersion) && IsSupported(versions[EVersionType.DVMainFirmwareVersion], WatchdogVersion);
+            return versions.ContainsKey(EVersionType.GenesysPlusMasterControl) && IsSupported(versions[EVersionType.GenesysPlusMasterControl], WatchdogVersion);
         }
 
         public static bool IsPSINKSupported(string IDN)
@@ -52,7 +52,7 @@ namespace VirtualControlPanel.CrossPlatform.Helpers
                 return false;
             }
 
-            return versions.ContainsKey(EVersionType.DVMainFirmwareVersion) && IsSupported(versions[EVersionType.DVMainFirmwareVersion], PSInkVersion);
+            return versions.ContainsKey(EVersionType.GenesysPlusMasterControl) && IsSupported(versions[EVersionType.GenesysPlusMasterControl], PSInkVersion);
         }
 
         public static bool IsBoolSupported(string IDN)
@@ -64,7 +64,7 @@ namespace VirtualControlPanel.CrossPlatform.Helpers
                 return false;
             }
 
-            return versions.ContainsKey(EVersionType.DVMainFirmwareVersion) && IsSupported(versions[EVersionType.DVMainFirmwareVersion], BooleanVersion);
+            return versions.ContainsKey(EVersionType.GenesysPlusMasterControl) && IsSupported(versions[EVersionType.GenesysPlusMasterControl], BooleanVersion);
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace VirtualControlPanel.CrossPlatform.Helpers
                 return false;
             }
 
-            return versions.ContainsKey(EVersionType.ControllerFirmwareVersion) && IsSupported(versions[EVersionType.ControllerFirmwareVersion], ModbusVersion);
+            return versions.ContainsKey(EVersionType.GenesysPlusMasterControl) && IsSupported(versions[EVersionType.GenesysPlusMasterControl], ModbusVersion);
         }
 
         private static bool IsSupported(Version FirmwareVersion, Version version)

@@ -41,9 +41,9 @@ namespace VirtualControlPanel.CrossPlatform.Helpers {
         /// </summary>
         public static string ParseInputToSetCommand( string input, ELanguage language ) {
 
-            if ( language == ELanguage.SCPI || language == ELanguage.TEKTRONIX )
+            if ( language == ELanguage.SCPI || language == ELanguage.GEN )
                 return input.Contains( QueryIndicator ) ? null : input;
-            else if ( language == ELanguage.MODBUS || language == ELanguage.CAN )
+            else if ( language == ELanguage.Registers || language == ELanguage.SDOPDO )
                 return ParseRegisterCommand( input );
             else
                 return null;
@@ -55,9 +55,9 @@ namespace VirtualControlPanel.CrossPlatform.Helpers {
         /// </summary>
         public static string ParseInputToQueryCommand( string input, ELanguage language ) {
 
-            if ( language == ELanguage.SCPI || language == ELanguage.TEKTRONIX )
+            if ( language == ELanguage.SCPI || language == ELanguage.GEN )
                 return input.Contains( QueryIndicator ) ? input : null;
-            else if ( language == ELanguage.MODBUS || language == ELanguage.CAN )
+            else if ( language == ELanguage.Registers || language == ELanguage.SDOPDO )
                 return ParseRegisterQuery( input );
             else
                 return null;
@@ -69,9 +69,9 @@ namespace VirtualControlPanel.CrossPlatform.Helpers {
         /// </summary>
         public static bool IsSetQuery( string input, ELanguage language ) {
 
-            if ( language == ELanguage.SCPI || language == ELanguage.TEKTRONIX )
+            if ( language == ELanguage.SCPI || language == ELanguage.GEN )
                 return input.Contains( QueryIndicator );
-            else if ( language == ELanguage.MODBUS || language == ELanguage.CAN )
+            else if ( language == ELanguage.Registers || language == ELanguage.SDOPDO )
                 return ParseRegisterQuery( input ) != null;
             else
                 return false;
@@ -83,15 +83,15 @@ namespace VirtualControlPanel.CrossPlatform.Helpers {
         /// </summary>
         public static bool IsSetCommand( string input, ELanguage language ) {
 
-            if ( language == ELanguage.SCPI || language == ELanguage.TEKTRONIX )
+            if ( language == ELanguage.SCPI || language == ELanguage.GEN )
                 return !input.Contains( QueryIndicator );
-            else if ( language == ELanguage.MODBUS || language == ELanguage.CAN )
+            else if ( language == ELanguage.Registers || language == ELanguage.SDOPDO )
                 return ParseRegisterCommand( input ) != null;
             else
                 return false;
         }
 
-        public static string StripInternalRegisterSyntax( string message ) {
+        public static string StripInternalRegisterSyntax( this string message ) {
 
             // Null, empty and whitespace-only messages are returned unchanged.
             if ( !string.IsNullOrEmpty( message ) && !string.IsNullOrWhiteSpace( message ) )

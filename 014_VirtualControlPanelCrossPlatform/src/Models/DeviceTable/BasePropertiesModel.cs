@@ -72,11 +72,11 @@ namespace VirtualControlPanel.CrossPlatform.Models.DeviceTable
             switch (language)
             {
                 case ELanguage.GEN:
-                case ELanguage.ContinuousSCPI:
-                case ELanguage.OnDemandSCPI:
+                case ELanguage.SCPI:
+                case ELanguage.Registers:
                     return Enum.GetName(typeof(ELanguage), language);
 
-                case ELanguage.NotSupported:
+                case ELanguage.SDOPDO:
                     // Devices with no supported language are shown with this fixed label rather
                     // than an enum name.
                     return "SDO/PDO";
@@ -182,7 +182,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.DeviceTable
                 case ESeries.ZPlus:
                     return ZPlusSeriesName;
 
-                case ESeries.NotSupported:
+                case ESeries.NONE:
                 default:
                     return string.Empty;
             }

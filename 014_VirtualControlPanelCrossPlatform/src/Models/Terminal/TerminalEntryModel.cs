@@ -227,9 +227,9 @@ namespace VirtualControlPanel.CrossPlatform.Models.Terminal
         private void ShowOrHideDecode()
         {
 
-            // Decode buttons appear only for replies over Modbus or Modbus RTU; they are never
-            // hidden again once shown.
-            if ((this.Interface == EInterface.Modbus || this.Interface == EInterface.Modbus_RTU) && !this.IsCommand)
+            // Decode buttons appear only for replies over Modbus; they are never hidden again
+            // once shown.
+            if (this.Interface == EInterface.Modbus && !this.IsCommand)
             {
                 this.DecondeVisible = true;
             }

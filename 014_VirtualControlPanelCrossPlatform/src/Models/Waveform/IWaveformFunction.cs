@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using VirtualControlPanel.CrossPlatform.Core.Extensions;
 using VirtualControlPanel.CrossPlatform.Enums;
-using VirtualControlPanel.CrossPlatform.Models.WaveformConfigurationFile;
 
 namespace VirtualControlPanel.CrossPlatform.Models.Waveform;
 

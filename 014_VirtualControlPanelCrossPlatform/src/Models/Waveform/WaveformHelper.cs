@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenleVik.CoreHelpers;
+using FenleVik.CoreHelpers.BootstrapCore;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.Products.Interfaces;
@@ -55,8 +55,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
         private static double GetMaxValue(string Mode)
         {
             var mod = ResolveWaveformMode(Mode).Value;
-            var product = BootstrapCore
-                .ContainerManager
+            var product = ContainerManager
                 .Resolve<IDeviceAccess>()
                 .Product as IDCSeries;
             // NaN is the value for "limit unknown", and it is passed on to the waveform

@@ -90,7 +90,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
                 MaxCurrent = maxCurrent;
             }
 
-            if (deviceAccess.Product.GetSeries() == ESeries.GenesysPlus)
+            if (deviceAccess.Product.GetSeries() == ESeries.GenesysPlusDC)
             {
                 NumberOfSteps = WaveformManager.GenesysPlusSteps;
             }

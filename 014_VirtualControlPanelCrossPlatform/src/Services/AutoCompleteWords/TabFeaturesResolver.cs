@@ -64,11 +64,11 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
 			// A series other than G, Z or GPlus leaves modelFeaturesType null, so WordRepository
 			// and CurrentModelFeatures stay null; GetWords then yields an empty sequence and
 			// GetViewType returns null for every word.
-			if (series == ESeries.G)
+			if (series == ESeries.Genesys)
 				modelFeaturesType = GetGENESYSFeatures(language);
-			else if (series == ESeries.Z)
+			else if (series == ESeries.ZPlus)
 				modelFeaturesType = GetZPlusFeatures(language);
-			else if (series == ESeries.GPlus)
+			else if (series == ESeries.GenesysPlusDC)
 				modelFeaturesType = GetGENESYSPlusFeatures(language, eInterface);
 
 			// A supported series with an unsupported language gets an empty, non-null set, which
@@ -342,7 +342,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
 		private static IEnumerable<EFeature> GetGENESYSPlusFeatures(ELanguage language, EInterface eInterface)
 		{
 			HashSet<EFeature> modelFeaturesType = new HashSet<EFeature>();
-			if (language == ELanguage.en || language == ELanguage.kr || language == ELanguage.ja)
+			if (language == ELanguage.SCPI || language == ELanguage.Registers || language == ELanguage.SDOPDO)
 			{
 				modelFeaturesType = new HashSet<EFeature>
 						{
@@ -403,15 +403,15 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
                             EFeature.CurrentMaxPower
                 };
 
-				// LAN Reset is offered only over a LAN connection and only for the en, kr and ja
-				// languages.
+				// LAN Reset is offered only over a LAN connection and only for the SCPI, Registers
+				// and SDOPDO languages.
 				if (eInterface == EInterface.LAN)
 				{
 					modelFeaturesType.Add(EFeature.LANRST);
 				}
 				
 			}
-			else if (language == ELanguage.ch)
+			else if (language == ELanguage.GEN)
 			{
 				modelFeaturesType = new HashSet<EFeature>
 						{
@@ -458,13 +458,13 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
 		}
 
 		/// <summary>
-		/// The Z series supports only the en and ch languages; any other language gives an empty
+		/// The Z series supports only the SCPI and GEN languages; any other language gives an empty
 		/// set, so no words are offered.
 		/// </summary>
 		private static IEnumerable<EFeature> GetZPlusFeatures(ELanguage language)
 		{
 			HashSet<EFeature> modelFeaturesType = new HashSet<EFeature>();
-			if (language == ELanguage.en)
+			if (language == ELanguage.SCPI)
 			{
 				modelFeaturesType = new HashSet<EFeature>
 					{
@@ -506,7 +506,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
                         EFeature.CurrentMaxPower
                 };
 			}
-			else if (language == ELanguage.ch)
+			else if (language == ELanguage.GEN)
 			{
 				modelFeaturesType = new HashSet<EFeature>
 					{
@@ -551,13 +551,13 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
 		}
 
 		/// <summary>
-		/// The G series supports only the en and ch languages; any other language gives an empty
+		/// The G series supports only the SCPI and GEN languages; any other language gives an empty
 		/// set.
 		/// </summary>
 		private static IEnumerable<EFeature> GetGENESYSFeatures(ELanguage language)
 		{
 			HashSet<EFeature> modelFeaturesType = new HashSet<EFeature>();
-			if (language == ELanguage.en)
+			if (language == ELanguage.SCPI)
 			{
 				modelFeaturesType = new HashSet<EFeature>
 					{
@@ -588,7 +588,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
                         EFeature.CurrentMaxPower
                 };
 			}
-			else if (language == ELanguage.ch)
+			else if (language == ELanguage.GEN)
 			{
 				modelFeaturesType = new HashSet<EFeature>
 					{

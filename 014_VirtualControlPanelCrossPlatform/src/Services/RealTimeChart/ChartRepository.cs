@@ -7,7 +7,6 @@ using Prism.Mvvm;
 using T = System.Timers;
 using S = System.Collections.Generic;
 using Model = VirtualControlPanel.CrossPlatform.Models;
-using VirtualControlPanel.CrossPlatform.ViewModels;
 using System.Windows;
 using System.Threading;
 

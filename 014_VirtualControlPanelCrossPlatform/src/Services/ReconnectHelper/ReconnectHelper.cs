@@ -7,12 +7,9 @@ using VirtualControlPanel.CrossPlatform.Events;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.Models.DeviceTable;
 using VirtualControlPanel.CrossPlatform.Services.FriendlyLogger;
-using VirtualControlPanel.CrossPlatform.Views;
-using VirtualControlPanel.CrossPlatform.Views.UserControls;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.Exceptions;
 using VirtualControlPanel.DeviceAccess.MessageHandler;
-using VirtualControlPanel.Products.Models;
 using T = System.Timers;
 
 namespace VirtualControlPanel.CrossPlatform.Services.ReconnectHelper

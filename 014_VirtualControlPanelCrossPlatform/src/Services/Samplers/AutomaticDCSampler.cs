@@ -81,7 +81,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
             // The base class reads Callback when StartPolling creates the timer, so it must be set
             // before polling starts.
             this.Callback = new TimerCallback(this.TimerFunction);
-            this.FriendlyLogger = BootstrapCore.ContainerManager.Resolve<IFriendlyLogger>();
+            this.FriendlyLogger = ContainerManager.Resolve<IFriendlyLogger>();
         }
 
         protected override TimerCallback Callback { get; set; }

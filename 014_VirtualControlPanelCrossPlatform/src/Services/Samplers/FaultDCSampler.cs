@@ -9,7 +9,6 @@ using FenleVik.CoreHelpers.BootstrapCore;
 using VirtualControlPanel.CrossPlatform.AbstractInterfaces;
 using VirtualControlPanel.Products.Enums;
 using VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GEN;
-using VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.I;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.CrossPlatform.Services.FriendlyLogger;
 
@@ -38,7 +37,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
             this.Programming = programming;
             this.Language = this.Programming.GetLanguage();            
 
-            this.FriendlyLogger = BootstrapCore.ContainerManager.Resolve<IFriendlyLogger>();
+            this.FriendlyLogger = ContainerManager.Resolve<IFriendlyLogger>();
             this.Callback = new TimerCallback(this.TimerFunction);
 
             // The fault register is set only for these three series. For any other series Register
@@ -47,7 +46,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
             {
                 this.Register = new GenesysGENFaultRegister();
             }
-            else if (this.Series == ESeries.GenesysPlus)
+            else if (this.Series == ESeries.GenesysPlusDC)
             {
                 this.Register = new GenesysPlusGENFaultRegister();
             }            
@@ -87,7 +86,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
                 {                    
                     // The register decodes the raw reply into a list of error texts. Blank entries
                     // in that list are skipped.
-                    List<string> exceptions = this.Register.UpdateRegister(fltResult);
+                    IEnumerable<string> exceptions = this.Register.UpdateRegister(fltResult);
                     foreach(string error in exceptions)
                     {
                         if(!string.IsNullOrWhiteSpace(error) && !string.IsNullOrEmpty(error))

@@ -28,7 +28,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
             {
                 if (ShowResponsesCheked && ShowCommandsCheked)
                 {
-                    if (message.MessageType == EMessageType.Query)
+                    if (message.MessageType == EMessageType.SendQueryMessage)
                     {
                         var txt = ((SendQueryMessage)message).GetContent();
                         if (CanShowCRLF)
@@ -42,7 +42,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.Set)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         var txt = ((SendSetMessage)message).GetContent();
                         if (CanShowCRLF)
@@ -56,7 +56,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedQuery)
+                    else if (message.MessageType == EMessageType.ReceivedQueryMessage)
                     {
                         var resp = (ReceivedQueryMessage)message;
                         if (CanShowCRLF)
@@ -73,7 +73,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedSet)
+                    else if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                         var v = ((ReceivedSetMessage)message).GetReceivedValidationOriginalMessage();
                         // A set with no validation reply produces no entry, and control falls
@@ -96,7 +96,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 else if (ShowResponsesCheked)
                 {
                     {
-                        if (message.MessageType == EMessageType.ReceivedQuery)
+                        if (message.MessageType == EMessageType.ReceivedQueryMessage)
                         {
                             var resp = (ReceivedQueryMessage)message;
                             if (CanShowCRLF)
@@ -111,7 +111,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                             return list;
                         }
-                        else if (message.MessageType == EMessageType.Query)
+                        else if (message.MessageType == EMessageType.SendQueryMessage)
                         {
                             var v = ((SendQueryMessage)message).GetContent();
                             if (CanShowCRLF)
@@ -129,7 +129,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 }
                 else if (ShowCommandsCheked)
                 {
-                    if (message.MessageType == EMessageType.ReceivedSet)
+                    if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                         var v = ((ReceivedSetMessage)message).GetReceivedValidationOriginalMessage();
                         if (!string.IsNullOrEmpty(v))
@@ -146,7 +146,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                             return list;
                         }
                     }
-                    else if (message.MessageType == EMessageType.Set)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         var txt = ((SendSetMessage)message).GetContent();
                         if (CanShowCRLF)

@@ -27,7 +27,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
             {
                 if (ShowResponsesCheked && ShowCommandsCheked)
                 {
-                    if (message.MessageType == EMessageType.Query)
+                    if (message.MessageType == EMessageType.SendQueryMessage)
                     {
                         var txt = ((SendQueryMessage)message).GetContent();
 
@@ -35,7 +35,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.Set)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         var txt = ((SendSetMessage)message).GetContent();
 
@@ -43,7 +43,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedQuery)
+                    else if (message.MessageType == EMessageType.ReceivedQueryMessage)
                     {
                         var resp =(ReceivedQueryMessage)message;
                     
@@ -51,7 +51,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedSet)
+                    else if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                         //Not printed
                     }
@@ -59,7 +59,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 else if (ShowResponsesCheked)
                 {
                     {
-                        if (message.MessageType == EMessageType.ReceivedQuery)
+                        if (message.MessageType == EMessageType.ReceivedQueryMessage)
                         {
                             var resp = (ReceivedQueryMessage)message;
                            
@@ -67,7 +67,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                             return list;
                         }
-                        else if (message.MessageType == EMessageType.Query)
+                        else if (message.MessageType == EMessageType.SendQueryMessage)
                         {
                             var txt = ((SendQueryMessage)message).GetContent();
 
@@ -79,11 +79,11 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 }
                 else if (ShowCommandsCheked)
                 {
-                    if (message.MessageType == EMessageType.ReceivedSet)
+                    if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                        //Not printed
                     }
-                    else if (message.MessageType == EMessageType.Set)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         var txt = ((SendSetMessage)message).GetContent();
 

@@ -55,7 +55,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
             {
                 if (ShowResponsesCheked && ShowCommandsCheked)
                 {
-                    if (message.MessageType == EMessageType.Query)
+                    if (message.MessageType == EMessageType.SendQueryMessage)
                     {
                         var txt = ((SendQueryMessage)message).GetContent();
                         if (CanShowCRLF)
@@ -69,7 +69,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.Set)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         var txt = ((SendSetMessage)message).GetContent();
                         if (CanShowCRLF)
@@ -83,7 +83,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedQuery)
+                    else if (message.MessageType == EMessageType.ReceivedQueryMessage)
                     {
                         var resp = (ReceivedQueryMessage)message;
                         if (CanShowCRLF)
@@ -102,7 +102,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                         return list;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedSet)
+                    else if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                         //Not priented
                     }
@@ -110,7 +110,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 else if (ShowResponsesCheked)
                 {
                     {
-                        if (message.MessageType == EMessageType.ReceivedQuery)
+                        if (message.MessageType == EMessageType.ReceivedQueryMessage)
                         {
                             var resp = (ReceivedQueryMessage)message;
                             if (CanShowCRLF)
@@ -126,7 +126,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
 
                             return list;
                         }
-                        else if (message.MessageType == EMessageType.Query)
+                        else if (message.MessageType == EMessageType.SendQueryMessage)
                         {
                             // With responses only, sent query text is stripped too, unlike in the
                             // combined branch.
@@ -147,11 +147,11 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 }
                 else if (ShowCommandsCheked)
                 {
-                    if (message.MessageType == EMessageType.ReceivedSet)
+                    if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                         //Not printed
                     }
-                    else if (message.MessageType == EMessageType.Set)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         var txt = ((SendSetMessage)message).GetContent();
                         if (CanShowCRLF)

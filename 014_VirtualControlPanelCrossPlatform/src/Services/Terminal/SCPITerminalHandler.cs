@@ -29,6 +29,9 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
         {
             CreateAllSpecialCommands();
         }
+
+        public char[] SeparatorUserToChar => InstructionSeparator;
+
         /// <summary>
         /// A command with no parameter is checked only against the LAN-reset and host-name-reset
         /// lists. A command with a parameter is checked against all the other lists, using its
@@ -176,7 +179,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
             {
                 if (ShowResponsesCheked && ShowCommandsCheked)
                 {
-                    if (message.MessageType == EMessageType.SendQuery)
+                    if (message.MessageType == EMessageType.SendQueryMessage)
                     {
                         string command = (message as SendQueryMessage).GetContent();
                         // The content is trimmed first, then ReturnExplicitChar is applied to the
@@ -192,7 +195,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                         }
                         return result;
                     }
-                    else if (message.MessageType == EMessageType.SendSet)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         string command = (message as SendSetMessage).GetContent();
                         if (CanShowCRLF)
@@ -205,7 +208,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                         }
                         return result;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedQuery)
+                    else if (message.MessageType == EMessageType.ReceivedQueryMessage)
                     {
                         ReceivedQueryMessage response = message as ReceivedQueryMessage;
                         if (CanShowCRLF)
@@ -221,7 +224,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                         }
                         return result;
                     }
-                    else if (message.MessageType == EMessageType.ReceivedSet)
+                    else if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                         // Set acknowledgements never produce a terminal entry.
                         return result;
@@ -229,7 +232,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 }
                 else if (ShowResponsesCheked)
                 {
-                    if (message.MessageType == EMessageType.ReceivedQuery)
+                    if (message.MessageType == EMessageType.ReceivedQueryMessage)
                     {
                         ReceivedQueryMessage response = message as ReceivedQueryMessage;
                         if (CanShowCRLF)
@@ -243,7 +246,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                         }
                         return result;
                     }
-                    else if (message.MessageType == EMessageType.SendQuery)
+                    else if (message.MessageType == EMessageType.SendQueryMessage)
                     {
                         // The sent query is kept in responses-only mode so that each answer still
                         // appears next to the query it belongs to.
@@ -262,11 +265,11 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                 else if (ShowCommandsCheked)
                 {
                     // Received set acknowledgements are dropped here as well.
-                    if (message.MessageType == EMessageType.ReceivedSet)
+                    if (message.MessageType == EMessageType.ReceivedSetMessage)
                     {
                         return result;
                     }
-                    else if (message.MessageType == EMessageType.SendSet)
+                    else if (message.MessageType == EMessageType.SendSetMessage)
                     {
                         string command = (message as SendSetMessage).GetContent();
                         if (CanShowCRLF)

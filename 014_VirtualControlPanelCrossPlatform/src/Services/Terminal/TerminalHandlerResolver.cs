@@ -24,8 +24,8 @@ namespace VirtualControlPanel.CrossPlatform.Services.Terminal
                     }
                 case ELanguage.GEN:
                     return new GENTerminaHandler(eInterface);
-                case ELanguage.Modbus:
-                case ELanguage.EtherCAT:
+                case ELanguage.Registers:
+                case ELanguage.SDOPDO:
                     return new RegistersTerminalHandler(eInterface, language);
                 default:
                     return null;
