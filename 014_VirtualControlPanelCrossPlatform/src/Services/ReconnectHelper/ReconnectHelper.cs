@@ -8,8 +8,6 @@ using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.CrossPlatform.Models.DeviceTable;
 using VirtualControlPanel.CrossPlatform.Services.FriendlyLogger;
 using VirtualControlPanel.DeviceAccess;
-using VirtualControlPanel.DeviceAccess.Exceptions;
-using VirtualControlPanel.DeviceAccess.MessageHandler;
 using T = System.Timers;
 
 namespace VirtualControlPanel.CrossPlatform.Services.ReconnectHelper
