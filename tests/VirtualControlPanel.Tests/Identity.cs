@@ -1,4 +1,5 @@
 using System.Linq;
+using VirtualControlPanel.Products.Products.AC;
 using VirtualControlPanel.Products.Products.DC;
 
 namespace VirtualControlPanel.Tests
@@ -19,6 +20,11 @@ namespace VirtualControlPanel.Tests
         public static string GenesysPlusDC(string voltage = "20", string current = "10", string firmware = "1.2", string maker = null)
         {
             return $"{maker ?? Maker},{GenesysPlusDCProduct.AllModels().First()}{voltage}-{current},SN1,{firmware}";
+        }
+
+        public static string GenesysPlusAC(string voltage = "300", string current = "10", string firmware = "1.2")
+        {
+            return $"{Maker},{new GenesysPlusACProduct().AllModels().First()}{voltage}-{current},SN1,{firmware}";
         }
     }
 }

@@ -1,0 +1,111 @@
+using System;
+using System.Linq;
+using System.Threading;
+using App.Curves;
+using VirtualControlPanel.Communications.Simulator;
+using VirtualControlPanel.Communications.Simulator.Interfaces;
+using VirtualControlPanel.Products.Enums;
+using Xunit;
+
+namespace VirtualControlPanel.Tests
+{
+    /// <summary>
+    /// Drives the simulator as 007's SimulatorClient does. Commands are the model's own templates,
+    /// found in its handler table by the routine they run (the templates are placeholders).
+    /// </summary>
+    public class SimulatorTests
+    {
+        private static readonly string Terminator = Localization.StringTable.StringSlot2();
+
+        private static string Template(IModel model, string routine)
+        {
+            return model.GetHandlers().OfType<ParameterMessageHandler>().First(handler =>
+                new Delegate[] { handler.GetSetMessage(), handler.GetQueryMessage(), handler.GetSetMessageWithArgs(), handler.GetQueryMessageWithArgs() }
+                    .Any(action => (action?.Target as Delegate)?.Method.Name == routine)).AssociatedMessage();
+        }
+
+        private static string Ask(ISimulator simulator, string message)
+        {
+            simulator.AddMessage(message);
+            Assert.True(SpinWait.SpinUntil(() => simulator.GetBytesToRead() > 0, 3000), "no answer to " + message);
+            return simulator.PollAvailableAnswer();
+        }
+
+        [Fact]
+        public void DcModelAnswersItsIdentityAndReadsBackASetValue()
+        {
+            string idn = Identity.GenesysPlusDC();
+            var model = new CurveFitter(idn, EInterface.GPIB);
+            var simulator = new SimulatorModel(idn);
+            simulator.Start();
+            try
+            {
+                Assert.Equal(idn + Terminator, Ask(simulator, Template(model, "ReadSettingName")));
+                simulator.AddMessage(Template(model, "SetSetpoint") + " 5");
+                Assert.Equal("5" + Terminator, Ask(simulator, Template(model, "QueryThreshold")));
+                Assert.Equal(0, simulator.GetBytesToRead());
+            }
+            finally
+            {
+                simulator.Stop();
+            }
+        }
+
+        [Fact]
+        public void DcErrorsAreQueuedOnlyWhileReportingIsOnAndTheErrorQueryReturnsThemInOrder()
+        {
+            string idn = Identity.GenesysPlusDC();
+            var model = new CurveFitter(idn, EInterface.GPIB);
+            var simulator = new SimulatorModel(idn);
+            simulator.Start();
+            try
+            {
+                string noError = "0,\"No error\"" + Terminator;
+                string setVoltage = Template(model, "SetSetpoint");
+                string errorQuery = Template(model, "Fail");
+
+                simulator.AddMessage(setVoltage + " 99999");
+                simulator.AddMessage(Template(model, "ResetDevice"));
+                Assert.Equal(noError, Ask(simulator, errorQuery));
+
+                simulator.AddMessage(setVoltage + " 99999");
+                simulator.AddMessage(setVoltage + " 1 2");
+                Assert.Equal(Localization.StringTable.StringSlot87() + Terminator, Ask(simulator, errorQuery));
+                Assert.Equal(Localization.StringTable.StringSlot41() + Terminator, Ask(simulator, errorQuery));
+                Assert.Equal(noError, Ask(simulator, errorQuery));
+
+                for (int i = 0; i < 11; i++)
+                {
+                    simulator.AddMessage(setVoltage + " 99999");
+                }
+                var errors = Enumerable.Range(0, 10).Select(i => Ask(simulator, errorQuery)).ToList();
+                Assert.Equal(Localization.StringTable.StringSlot87() + Terminator, errors[8]);
+                Assert.Equal("-350,\"Queue Overflow; address 6\"" + Terminator, errors[9]);
+                Assert.Equal(noError, Ask(simulator, errorQuery));
+            }
+            finally
+            {
+                simulator.Stop();
+            }
+        }
+
+        /// <summary>
+        /// SimulatorModel builds the AC model and its processor only for a GenesysPlusAC series,
+        /// which 016's IDN resolution never gives; they are built here as SimulatorModel does.
+        /// </summary>
+        [Fact]
+        public void AcModelRunsMessageOnlyHandlersOnTheChannelTheCommandNames()
+        {
+            var model = new CommandHandler2(Identity.GenesysPlusAC(), EInterface.GPIB);
+            IModelBinder processor = new ErrorClearingProcessor(model, model.GetHandlers());
+
+            processor.Attach(Template(model, "SetLevel") + " 42", model);
+            Assert.Equal(0, processor.Count());
+            processor.Attach(Template(model, "QueryLevel2"), model);
+            string answer = "42" + Terminator;
+            Assert.Equal(answer.Length, processor.Count());
+            Assert.Equal(answer, processor.Name());
+            Assert.Null(processor.Name());
+        }
+    }
+}
