@@ -92,11 +92,14 @@ namespace VirtualControlPanel.Tests
                 Assert.Contains("127.0.0.1", AccessHelper.GetConnectionStatus());
             }
 
-            // The pool's keep-alive runs every 10 s: it fails, the reconnect fails, the channel goes.
-            Assert.True(shutDown.Wait(25000));
+            // The pool's keep-alive writes every 10 s: the first write after the close may still
+            // go out, a later one fails, the reconnect fails and the channel is shut down.
+            var wasShutDown = shutDown.Wait(40000);
+            var released = AccessHelper.ReleaseForceOpen(key);
+            Assert.True(wasShutDown);
             Assert.Equal(key, shutDownKey);
             Assert.DoesNotContain("127.0.0.1", AccessHelper.GetConnectionStatus());
-            Assert.False(AccessHelper.ReleaseForceOpen(key));
+            Assert.False(released);
         }
     }
 }
