@@ -26,7 +26,20 @@ namespace VirtualControlPanel.Tests
         public ScpiPeer(Func<string, string> responder)
         {
             this.responder = responder;
-            listener.Start();
+            // Other test runs on this machine may hold the fixed port for a while.
+            var deadline = DateTime.Now.AddSeconds(60);
+            while (true)
+            {
+                try
+                {
+                    listener.Start();
+                    break;
+                }
+                catch (SocketException) when (DateTime.Now < deadline)
+                {
+                    Thread.Sleep(200);
+                }
+            }
             new Thread(Accept) { IsBackground = true }.Start();
         }
 
