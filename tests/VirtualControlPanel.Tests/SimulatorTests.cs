@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using App.Curves;
 using VirtualControlPanel.Communications.Simulator;
@@ -86,6 +87,83 @@ namespace VirtualControlPanel.Tests
             finally
             {
                 simulator.Stop();
+            }
+        }
+
+        [Fact]
+        public void DcVoltageListSequenceStepsThroughItsPointsOnEachTrigger()
+        {
+            string idn = Identity.GenesysPlusDC();
+            var model = new CurveFitter(idn, EInterface.GPIB);
+            var simulator = new SimulatorModel(idn);
+            simulator.Start();
+            try
+            {
+                string voltage = Template(model, "QueryThreshold");
+                simulator.AddMessage(Template(model, "ApplyBoundedSamples") + " 3,6,9");
+                simulator.AddMessage(Template(model, "ApplySampleValues") + " 0.02,0.02,0.02");
+                simulator.AddMessage(Template(model, "CheckModes"));
+                foreach (string point in new[] { "3", "6", "9" })
+                {
+                    simulator.AddMessage(Template(model, "StartDevice"));
+                    Assert.True(SpinWait.SpinUntil(() => Ask(simulator, voltage) == point + Terminator, 2000), "no step to " + point);
+                    // Each step holds its point 0.02 s; a trigger is taken only once it has ended.
+                    Thread.Sleep(200);
+                }
+            }
+            finally
+            {
+                simulator.Stop();
+            }
+        }
+
+        private static object CallPrivate(CurveFitter model, string method, int slot)
+        {
+            return typeof(CurveFitter).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(model, new object[] { slot });
+        }
+
+        /// <summary>
+        /// The model and its processor are built as SimulatorModel builds them.
+        /// </summary>
+        [Fact]
+        public void DcSaveAndRecallThroughTheModelsSlotMethods_SlotArgumentsArePlaceholders()
+        {
+            var model = new CurveFitter(Identity.GenesysPlusDC(), EInterface.GPIB);
+            IModelBinder processor = new ActiveMessageProcessor(model, model.GetHandlers());
+            string setVoltage = Template(model, "SetSetpoint");
+
+            processor.Attach(setVoltage + " 5", model);
+            CallPrivate(model, "SaveConfiguration", 2);
+            processor.Attach(setVoltage + " 7", model);
+            Assert.False((bool)CallPrivate(model, "LoadConfiguration", 3));
+            Assert.True((bool)CallPrivate(model, "LoadConfiguration", 2));
+            processor.Attach(Template(model, "QueryThreshold"), model);
+            Assert.Equal("5" + Terminator, processor.Name());
+        }
+
+        [Fact]
+        public void DcOutputReachesTheSetVoltageOnTheTimer_OutputOnSetInItsFieldAsTheOnArgumentIsAPlaceholder()
+        {
+            var model = new CurveFitter(Identity.GenesysPlusDC(), EInterface.GPIB);
+            IModelBinder processor = new ActiveMessageProcessor(model, model.GetHandlers());
+            string measured = Template(model, "ReportAutoValueShort");
+            typeof(CurveFitter).GetField("AutoMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(model, true);
+
+            processor.Attach(Template(model, "SetSetpoint") + " 5", model);
+            processor.Attach(measured, model);
+            Assert.Equal("0" + Terminator, processor.Name());
+            model.StartSimulation();
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() =>
+                {
+                    processor.Attach(measured, model);
+                    return processor.Name() == "5" + Terminator;
+                }, 2000));
+            }
+            finally
+            {
+                model.StopSimulation();
             }
         }
 
