@@ -80,6 +80,27 @@ namespace VirtualControlPanel.Tests
         }
 
         [Fact]
+        public void BaseAccessGivesRawInputAndOutputOnTheDevice()
+        {
+            using var peer = ScpiPeer.GenesysPlusDC(DeviceAddress);
+            var idn = new CompactListings().Command014().GetContent();
+            var access = AccessHelper.GetBaseAccess(new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"));
+            try
+            {
+                Assert.True(access.IOAccess.WriteData(System.Text.Encoding.ASCII.GetBytes(idn + "\n")));
+                Assert.True(SpinWait.SpinUntil(() => access.IOAccess.GetByteToRead() > 0, 5000));
+                var reply = new byte[access.IOAccess.GetByteToRead()];
+                Assert.True(access.IOAccess.ReadData(ref reply));
+                Assert.Equal(Identity.GenesysPlusDC() + "\n", System.Text.Encoding.ASCII.GetString(reply));
+            }
+            finally
+            {
+                Assert.True(AccessHelper.Remove(access.Key));
+            }
+            Assert.DoesNotContain("127.0.0.1", AccessHelper.GetConnectionStatus());
+        }
+
+        [Fact]
         public void AForcedChannelWhoseDeviceIsGoneIsShutDownAndItsHandlerCalled()
         {
             Guid key;
