@@ -47,7 +47,7 @@ namespace VirtualControlPanel.DeviceAccess.ProtocolStrategy
                         default:
                             throw new ProtocolException();
                     }
-                // Modbus and EtherCAT accept only GenesysPlus and GSeries. Both series get the
+                // Modbus and EtherCAT accept only GenesysPlusDC and NONE (the start-up). Both series get the
                 // same command object.
                 case ELanguage.Registers:
                     switch(series)
