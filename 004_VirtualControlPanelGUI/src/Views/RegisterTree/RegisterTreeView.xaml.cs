@@ -1,6 +1,5 @@
 using VirtualControlPanel.CrossPlatform.AbstractInterfaces;
 using System.Windows.Controls;
-using VirtualControlPanel.CrossPlatform.DataStructures;
 
 
 namespace VirtualControlPanel.GUI.Views.RegisterTree

@@ -1,7 +1,6 @@
 using VirtualControlPanel.CrossPlatform.AbstractInterfaces;
 using System.Windows;
 using System.Windows.Controls;
-using VirtualControlPanel.CrossPlatform.DataStructures;
 using VirtualControlPanel.GUI.Behaviors;
 
 namespace VirtualControlPanel.GUI.Views.Terminal

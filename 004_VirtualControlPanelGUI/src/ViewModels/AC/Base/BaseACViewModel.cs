@@ -2,7 +2,6 @@ namespace VirtualControlPanel.GUI.ViewModels.AC.Base
 {
     #region Using \ UsingStatic Directive
     using System.Threading.Tasks;
-    using VirtualControlPanel.Devices;
     using VirtualControlPanel.DeviceAccess;
     using VirtualControlPanel.DeviceAccess.PublicMessages;
     using VirtualControlPanel.DeviceAccess.ProtocolStrategy;

@@ -2,7 +2,6 @@ namespace VirtualControlPanel.GUI.Views.DC.SAS;
 
 using System.Windows;
 using MahApps.Metro.Controls;
-using VirtualControlPanel.CrossPlatform.DI;
 
 public partial class SASView
 {

@@ -1,7 +1,6 @@
 namespace VirtualControlPanel.GUI.Views.DC.SlewRate;
 
 using MahApps.Metro.Controls;
-using VirtualControlPanel.CrossPlatform.DI;
 
 /// <summary>
 /// Interaction logic for SlewRateView.xaml

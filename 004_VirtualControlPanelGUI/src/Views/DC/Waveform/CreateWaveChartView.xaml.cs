@@ -3,10 +3,6 @@ namespace VirtualControlPanel.GUI.Views.DC.Waveform;
 using System.Windows;
 using System.Windows.Controls;
 using MahApps.Metro.SimpleChildWindow;
-using VirtualControlPanel.CrossPlatform.DI;
-using VirtualControlPanel.Devices.Base;
-using VirtualControlPanel.Features.DC;
-using VirtualControlPanel.Products.Waveform;
 
 public partial class CreateWaveChartView
 {

@@ -1,7 +1,6 @@
 namespace VirtualControlPanel.GUI.Views.DC.Waveform;
 
 using MahApps.Metro.Controls;
-using VirtualControlPanel.Products.Waveform;
 
 public partial class WaveformView
 {

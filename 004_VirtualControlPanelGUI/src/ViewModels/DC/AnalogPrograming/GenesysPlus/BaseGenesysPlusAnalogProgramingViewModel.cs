@@ -4,7 +4,6 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
     using System.Windows;
     using System.Windows.Input;
     using FenleVik.WindowsHelpers;
-    using VirtualControlPanel.CrossPlatform.Interfaces;
     using VirtualControlPanel.DeviceAccess;
     using VirtualControlPanel.DeviceAccess.PublicMessages;
     using VirtualControlPanel.GUI.ViewModels.Base;

@@ -8,7 +8,6 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
     using VirtualControlPanel.DeviceAccess.PublicMessages;
     using VirtualControlPanel.GUI.ViewModels.Base;
     using VirtualControlPanel.Products.Interfaces;
-    using VirtualControlPanel.CrossPlatform.Interfaces;
     #endregion
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming.GenesysPlus
     using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
     using VirtualControlPanel.GUI.ViewModels.Base;
     using VirtualControlPanel.Products.Interfaces;
-    using VirtualControlPanel.CrossPlatform.Interfaces;
     #endregion
     /// <summary>
     /// Variant that polls everything in one chained message and splits the reply.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FenleVik.WindowsHelpers;
+using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;
 using VirtualControlPanel.GUI.ViewModels.Base;
