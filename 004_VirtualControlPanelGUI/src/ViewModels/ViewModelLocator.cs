@@ -10,6 +10,7 @@ using VirtualControlPanel.CrossPlatform.Delegates;
 using System.Windows.Controls;
 using System.Security.Policy;
 using FenleVik.CoreHelpers.BootstrapCore;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 
 namespace VirtualControlPanel.GUI.ViewModels
 {

@@ -12,7 +12,7 @@ using VirtualControlPanel.GUI.Themes;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.UserMessages;
 using System.Windows.Media;
-using FenleVik.CoreHelpers;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.UI;
 
 namespace VirtualControlPanel.GUI.ViewModels.InitialSettings

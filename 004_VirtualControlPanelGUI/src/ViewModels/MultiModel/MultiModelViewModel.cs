@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
-using FenleVik.CoreHelpers;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.UI;
 using VirtualControlPanel.AccessManager;
 using VirtualControlPanel.CrossPlatform;

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using FenleVik.CoreHelpers;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.Files;
 using FenleVik.CoreHelpers.UI;
 using VirtualControlPanel.CrossPlatform;

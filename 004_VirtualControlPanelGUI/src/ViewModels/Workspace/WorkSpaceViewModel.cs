@@ -2,7 +2,7 @@ using Prism.Events;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using FenleVik.CoreHelpers;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.UI;
 using FenleVik.WindowsHelpers;
@@ -51,6 +51,11 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
         private DateTime DateTimeFromUI;
         private DateTime DateTimeFromBackground;
         private bool ConnectionState = false;
+        /// <summary>
+        /// Poll gate of the output-state timer: set on connection and by each answer, cleared when
+        /// TimerFunction sends a query.
+        /// </summary>
+        private bool State;
         private bool ShutDown = false;
         private IMainWindow metroWindow;
         private IAppPreferenceXml appSetting;

@@ -148,27 +148,27 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
             string AdvancedFunctionOnName = string.Empty;
             switch (SelectedFunction)
             {
-                case INTERNAL_RESISTANCE:
+                case InternalResistance:
                     SelectedFunctionName = "Internal Resistance";
                     break;
 
-                case CONSTANT_POWER:
+                case ConstantPower:
                     SelectedFunctionName = "Constant Power";
                     break;
 
-                case ANALOG_PROGRAMING:
+                case AnalogProgramming:
                     SelectedFunctionName = "Analog Programing";
                     break;
 
-                case SLEW_RATE:
+                case SlewRate:
                     SelectedFunctionName = "Slew Rate";
                     break;
 
-                case SEQUENCER:
+                case Sequencer:
                     SelectedFunctionName = "Sequencer";
                     break;
 
-                case NONE:
+                case None:
                     break;
 
                 default:
@@ -177,27 +177,27 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
 
             switch (CurrentFunction)
             {
-                case INTERNAL_RESISTANCE:
+                case InternalResistance:
                     AdvancedFunctionOnName = "Internal Resistance";
                     break;
 
-                case CONSTANT_POWER:
+                case ConstantPower:
                     AdvancedFunctionOnName = "Constant Power";
                     break;
 
-                case ANALOG_PROGRAMING:
+                case AnalogProgramming:
                     AdvancedFunctionOnName = "Analog Programing";
                     break;
 
-                case SLEW_RATE:
+                case SlewRate:
                     AdvancedFunctionOnName = "Slew Rate";
                     break;
 
-                case SEQUENCER:
+                case Sequencer:
                     AdvancedFunctionOnName = "Sequencer";
                     break;
 
-                case NONE:
+                case None:
                     break;
 
                 default:
@@ -237,7 +237,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     // moves on to the next check.
                     if (SlewRateState is "1" or "2" or "volt" or "curr")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(SLEW_RATE))
+                        if (await DisplayUserAdvancedFunctionMessage(SlewRate))
                         {
                             Programming.SetSYSTemSLEW(Off, null);
                             // The callback runs only when the user agrees; it is cleared so it
@@ -264,7 +264,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     InternalResistanceState = InternalResistanceState.Trim().ToLower();
                     if (InternalResistanceState == On || InternalResistanceState == "1")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(INTERNAL_RESISTANCE))
+                        if (await DisplayUserAdvancedFunctionMessage(InternalResistance))
                         {
                             Programming.SetSYSTemRINSTATe(Off, null);
                             AdvancedFunctionCallback?.Invoke();
@@ -288,7 +288,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     ConstantPowerState = ConstantPowerState.Trim().ToLower();
                     if (ConstantPowerState == On || ConstantPowerState == "1")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(CONSTANT_POWER))
+                        if (await DisplayUserAdvancedFunctionMessage(ConstantPower))
                         {
                             Programming.SetPOWerSTATe(Off, null);
                             AdvancedFunctionCallback?.Invoke();
@@ -312,7 +312,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     AnalogProgramingVoltageModePowerState = AnalogProgramingVoltageModePowerState.Trim().ToLower();
                     if (AnalogProgramingVoltageModePowerState == "res" || AnalogProgramingVoltageModePowerState == "vol" || AnalogProgramingVoltageModePowerState == "1" || AnalogProgramingVoltageModePowerState == "2")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(ANALOG_PROGRAMING))
+                        if (await DisplayUserAdvancedFunctionMessage(AnalogProgramming))
                         {
                             // Both external modes are switched off whichever one was found on.
                             Programming.SetVOLTageEXTernalMODE("0", null);
@@ -338,7 +338,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     AnalogProgramingVoltageModePowerState = AnalogProgramingVoltageModePowerState.Trim().ToLower();
                     if (AnalogProgramingVoltageModePowerState == "res" || AnalogProgramingVoltageModePowerState == "vol" || AnalogProgramingVoltageModePowerState == "1" || AnalogProgramingVoltageModePowerState == "2")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(ANALOG_PROGRAMING))
+                        if (await DisplayUserAdvancedFunctionMessage(AnalogProgramming))
                         {
                             Programming.SetVOLTageEXTernalMODE("0", null);
                             Programming.SetCURRentEXTernalMODE("0", null);
@@ -350,7 +350,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     {
                         // This is the end of the chain. No other function was found on, so the
                         // sequencer is taken as active and gets aborted if the user agrees.
-                        if (await DisplayUserAdvancedFunctionMessage(SEQUENCER))
+                        if (await DisplayUserAdvancedFunctionMessage(Sequencer))
                         {
                             Programming.SetABORT(null);
                             AdvancedFunctionCallback?.Invoke();

@@ -85,6 +85,12 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SAS
         private bool IsLocked;
 
         /// <summary>
+        /// Poll gate of the measuring timer: set once the ranges are known and again by the last
+        /// query's callback of each round; TimerFunction clears it when it starts a round.
+        /// </summary>
+        private bool ContinueMeasuring;
+
+        /// <summary>
         /// The maximum voltage
         /// </summary>
         private string MaxVoltage;

@@ -5379,7 +5379,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             UpdateSequencerMemorySetting();
 
             AddValidationDelegate(Validation);
-            IsInitialized = true;
+            IsViewModelInitialized = true;
         }
         /// <summary>
         /// Called when [activated changed].

@@ -10,7 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using FenleVik.CoreHelpers;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 using VirtualControlPanel.CrossPlatform.MVVMHelpers;
 using VirtualControlPanel.CrossPlatform.Services.RealTimeChart;
 using VirtualControlPanel.DeviceAccess;

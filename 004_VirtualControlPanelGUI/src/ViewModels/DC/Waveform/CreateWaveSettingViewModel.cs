@@ -8,7 +8,7 @@ using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.Products.Interfaces;
 using VirtualControlPanel.CrossPlatform.Models.Waveform;
 using VirtualControlPanel.CrossPlatform.Enums;
-using FenleVik.CoreHelpers;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.WindowsHelpers;
 using VirtualControlPanel.UserMessages;
 using System.Threading.Tasks;

@@ -9,7 +9,7 @@ using System.Threading;
 using VirtualControlPanel.CrossPlatform.MVVMHelpers;
 using VirtualControlPanel.CrossPlatform.Services.RealTimeChart;
 using System.Threading.Tasks;
-using FenleVik.CoreHelpers;
+using BootstrapCore = FenleVik.CoreHelpers.BootstrapCore;
 using VirtualControlPanel.DeviceAccess;
 using VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using VirtualControlPanel.DeviceAccess.PublicMessages;

@@ -410,11 +410,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.ZPlus
                     // Lowercased so that replies like "ON" match; this assumes On and Off are
                     // lowercase.
                     strPon = strPon.ToLower();
-                    if (strPon == "1" || strPon == this.On)
+                    if (strPon == "1" || strPon == On)
                     {
                         this.DisplyState = true;
                     }
-                    else if (strPon == "0" || strPon == this.Off)
+                    else if (strPon == "0" || strPon == Off)
                     {
                         this.DisplyState = false;
                     }
@@ -431,11 +431,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.ZPlus
                 if (strPon != null)
                 {
                     strPon = strPon.ToLower();
-                    if (strPon == "1" || strPon == this.On)
+                    if (strPon == "1" || strPon == On)
                     {
                         this.DisplyFlash = true;
                     }
-                    else if (strPon == "0" || strPon == this.Off)
+                    else if (strPon == "0" || strPon == Off)
                     {
                         this.DisplyFlash = false;
                     }

@@ -33,6 +33,13 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.GenesysPlus
 
         private const int NumberOfCells = 100;
 
+        /// <summary>
+        /// Poll gate of the status timer: the timer queries only while it is set, and
+        /// UpdateSequencerState sets it again, so one status query is outstanding at a time. It
+        /// starts set, so the first tick queries.
+        /// </summary>
+        protected bool ShouldCheckSequencerState = true;
+
         private ICommand createWaveformCommand;
 
         /// <summary>

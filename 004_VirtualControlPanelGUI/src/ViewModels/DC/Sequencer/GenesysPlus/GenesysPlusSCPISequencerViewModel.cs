@@ -135,9 +135,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.GenesysPlus
         /// </summary>
         private void TimerFunction(object state)
         {
-            if (onUpdatingState)
+            if (ShouldCheckSequencerState)
             {
-                onUpdatingState = false;
+                ShouldCheckSequencerState = false;
                 Programming.QuerySTATusOPERationCONDition(GetNonInteractiveMsgOptin(UpdateSequencerState));
             }
         }
