@@ -148,27 +148,27 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
             string AdvancedFunctionOnName = string.Empty;
             switch (SelectedFunction)
             {
-                case InternalResistance:
+                case EAdvancedFunction.InternalResistance:
                     SelectedFunctionName = "Internal Resistance";
                     break;
 
-                case ConstantPower:
+                case EAdvancedFunction.ConstantPower:
                     SelectedFunctionName = "Constant Power";
                     break;
 
-                case AnalogProgramming:
+                case EAdvancedFunction.AnalogProgramming:
                     SelectedFunctionName = "Analog Programing";
                     break;
 
-                case SlewRate:
+                case EAdvancedFunction.SlewRate:
                     SelectedFunctionName = "Slew Rate";
                     break;
 
-                case Sequencer:
+                case EAdvancedFunction.Sequencer:
                     SelectedFunctionName = "Sequencer";
                     break;
 
-                case None:
+                case EAdvancedFunction.None:
                     break;
 
                 default:
@@ -177,27 +177,27 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
 
             switch (CurrentFunction)
             {
-                case InternalResistance:
+                case EAdvancedFunction.InternalResistance:
                     AdvancedFunctionOnName = "Internal Resistance";
                     break;
 
-                case ConstantPower:
+                case EAdvancedFunction.ConstantPower:
                     AdvancedFunctionOnName = "Constant Power";
                     break;
 
-                case AnalogProgramming:
+                case EAdvancedFunction.AnalogProgramming:
                     AdvancedFunctionOnName = "Analog Programing";
                     break;
 
-                case SlewRate:
+                case EAdvancedFunction.SlewRate:
                     AdvancedFunctionOnName = "Slew Rate";
                     break;
 
-                case Sequencer:
+                case EAdvancedFunction.Sequencer:
                     AdvancedFunctionOnName = "Sequencer";
                     break;
 
-                case None:
+                case EAdvancedFunction.None:
                     break;
 
                 default:
@@ -237,7 +237,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     // moves on to the next check.
                     if (SlewRateState is "1" or "2" or "volt" or "curr")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(SlewRate))
+                        if (await DisplayUserAdvancedFunctionMessage(EAdvancedFunction.SlewRate))
                         {
                             Programming.SetSYSTemSLEW(Off, null);
                             // The callback runs only when the user agrees; it is cleared so it
@@ -264,7 +264,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     InternalResistanceState = InternalResistanceState.Trim().ToLower();
                     if (InternalResistanceState == On || InternalResistanceState == "1")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(InternalResistance))
+                        if (await DisplayUserAdvancedFunctionMessage(EAdvancedFunction.InternalResistance))
                         {
                             Programming.SetSYSTemRINSTATe(Off, null);
                             AdvancedFunctionCallback?.Invoke();
@@ -288,7 +288,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     ConstantPowerState = ConstantPowerState.Trim().ToLower();
                     if (ConstantPowerState == On || ConstantPowerState == "1")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(ConstantPower))
+                        if (await DisplayUserAdvancedFunctionMessage(EAdvancedFunction.ConstantPower))
                         {
                             Programming.SetPOWerSTATe(Off, null);
                             AdvancedFunctionCallback?.Invoke();
@@ -312,7 +312,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     AnalogProgramingVoltageModePowerState = AnalogProgramingVoltageModePowerState.Trim().ToLower();
                     if (AnalogProgramingVoltageModePowerState == "res" || AnalogProgramingVoltageModePowerState == "vol" || AnalogProgramingVoltageModePowerState == "1" || AnalogProgramingVoltageModePowerState == "2")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(AnalogProgramming))
+                        if (await DisplayUserAdvancedFunctionMessage(EAdvancedFunction.AnalogProgramming))
                         {
                             // Both external modes are switched off whichever one was found on.
                             Programming.SetVOLTageEXTernalMODE("0", null);
@@ -338,7 +338,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     AnalogProgramingVoltageModePowerState = AnalogProgramingVoltageModePowerState.Trim().ToLower();
                     if (AnalogProgramingVoltageModePowerState == "res" || AnalogProgramingVoltageModePowerState == "vol" || AnalogProgramingVoltageModePowerState == "1" || AnalogProgramingVoltageModePowerState == "2")
                     {
-                        if (await DisplayUserAdvancedFunctionMessage(AnalogProgramming))
+                        if (await DisplayUserAdvancedFunctionMessage(EAdvancedFunction.AnalogProgramming))
                         {
                             Programming.SetVOLTageEXTernalMODE("0", null);
                             Programming.SetCURRentEXTernalMODE("0", null);
@@ -350,7 +350,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     {
                         // This is the end of the chain. No other function was found on, so the
                         // sequencer is taken as active and gets aborted if the user agrees.
-                        if (await DisplayUserAdvancedFunctionMessage(Sequencer))
+                        if (await DisplayUserAdvancedFunctionMessage(EAdvancedFunction.Sequencer))
                         {
                             Programming.SetABORT(null);
                             AdvancedFunctionCallback?.Invoke();
