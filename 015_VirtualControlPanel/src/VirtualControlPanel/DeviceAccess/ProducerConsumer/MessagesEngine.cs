@@ -168,7 +168,9 @@ namespace VirtualControlPanel.DeviceAccess.ProducerConsumer
             {
                 foreach(System.Threading.Thread item in this.GetThreads())
                 {
-                    while(item.IsAlive)
+                    // A stop asked from an answer callback runs on the answer thread itself, which
+                    // ends once the callback returns; waiting for it here would never end.
+                    while(item.IsAlive && item != System.Threading.Thread.CurrentThread)
                     {
                         System.Threading.Thread.Sleep(MessagesEngine.ThreadPollingPeriod);
                     }
