@@ -1,16 +1,33 @@
+extern alias DeviceAccess;
+
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using DeviceAccess::DeviceProgramming;
+using DeviceAccess::VirtualControlPanel.DeviceAccess;
+using DeviceAccess::VirtualControlPanel.DeviceAccess.PublicMessages;
+using FenleVik.CoreHelpers.BootstrapCore;
+using FenleVik.CoreHelpers.Enums;
+using VirtualControlPanel.AccessManager;
 using VirtualControlPanel.CrossPlatform.Enums;
+using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
+using VirtualControlPanel.CrossPlatform.Events.Scripting;
 using VirtualControlPanel.CrossPlatform.Helpers;
+using VirtualControlPanel.CrossPlatform.Models.DeviceTable;
 using VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GEN;
 using VirtualControlPanel.CrossPlatform.Models.Waveform;
 using VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords;
+using VirtualControlPanel.CrossPlatform.Services.DeviceTester;
 using VirtualControlPanel.CrossPlatform.Services.RealTimeChart;
+using VirtualControlPanel.CrossPlatform.Services.ReconnectHelper;
 using VirtualControlPanel.CrossPlatform.Services.Scripting;
 using VirtualControlPanel.CrossPlatform.Services.Scripting.Errors;
 using VirtualControlPanel.CrossPlatform.Services.Scripting.Instructions;
+using VirtualControlPanel.CrossPlatform.Services.Terminal;
 using VirtualControlPanel.CrossPlatform.Services.WavefornTable;
+using VirtualControlPanel.Products.DeviceProperties;
 using VirtualControlPanel.Products.Enums;
 using Xunit;
 
@@ -18,6 +35,203 @@ namespace VirtualControlPanel.Tests
 {
     public class CrossPlatformTests
     {
+        private const int DeviceAddress = 6;
+        private const string VoltageQuery = "MEAS:VOLT?";
+
+        /// <summary>
+        /// A Genesys+ DC on 127.0.0.1:8003 (ScpiPeer) that also answers the script's query.
+        /// </summary>
+        private static ScpiPeer Device()
+        {
+            var compact = new CompactListings();
+            var standard = new StandardListings();
+            var answers = new Dictionary<string, string>
+            {
+                [compact.Command031().GetContent()] = DeviceAddress.ToString(),
+                [compact.Command014().GetContent()] = Identity.GenesysPlusDC(),
+                [standard.Command014().GetContent()] = Identity.GenesysPlusDC(),
+                [standard.Command193().GetContent()] = DeviceAccess::Strings.StringTable.GetCachedString645(),
+                [VoltageQuery] = "5.000",
+            };
+            return new ScpiPeer(line => answers.TryGetValue(line, out var answer) ? answer : null);
+        }
+
+        private static Task<IDeviceAccess> Connect() =>
+            AccessHelper.GetDeviceAccess(DeviceAddress, new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"));
+
+        private static ScriptRunner Runner(IDeviceAccess access, ConcurrentQueue<string> events, params string[] lines)
+        {
+            var script = new Script(lines, ELanguage.SCPI);
+            script.Build();
+            var runner = new ScriptRunner(script, access);
+            runner.ScriptBeginEvent += (s, e) => events.Enqueue("begin");
+            runner.ExecutingStepEvent += (s, e) => events.Enqueue("executing " + e.Instruction.Type);
+            runner.CommandStepDoneEvent += (s, e) => events.Enqueue("command " + e.Instruction.Result);
+            runner.QueryStepDoneEvent += (s, e) => events.Enqueue("query " + ((ReceivedQueryMessage)e.ReceivedMessage).GetAnswer());
+            runner.DelayStepDoneEvent += (s, e) => events.Enqueue("delay " + e.Instruction.Result);
+            runner.RepeatStepDoneEvent += (s, e) => events.Enqueue("repeat " + e.CurrentIteration);
+            runner.ScriptCompleteEvent += (s, e) => events.Enqueue("complete");
+            runner.ScriptCanceledEvent += (s, e) => events.Enqueue("canceled");
+            return runner;
+        }
+
+        [Fact]
+        public async Task ScriptRunnerRunsAScriptOnADeviceAndRaisesItsEventsInOrder()
+        {
+            using var peer = Device();
+            var access = await Connect();
+            try
+            {
+                var events = new ConcurrentQueue<string>();
+                var runner = Runner(access, events, "label top", "VOLT 5", VoltageQuery, "repeat top 1");
+                var terminated = new TaskCompletionSource<bool>();
+                runner.ScriptTerminatedEvent += (s, e) => terminated.TrySetResult(true);
+
+                runner.Start();
+
+                Assert.Same(terminated.Task, await Task.WhenAny(terminated.Task, Task.Delay(20000)));
+                var pass = new[] { "executing Command", "command Succeeded", "executing Query", "query 5.000", "executing Repeat" };
+                Assert.Equal(new[] { "begin" }.Concat(pass).Append("repeat 1").Concat(pass).Append("repeat 0").Append("complete"), events);
+                Assert.Equal(2, peer.Lines.Count(line => line.Trim() == "VOLT 5"));
+            }
+            finally
+            {
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+
+        [Fact]
+        public async Task ScriptRunnerStopEndsADelayAndTheRun()
+        {
+            using var peer = Device();
+            var access = await Connect();
+            try
+            {
+                var events = new ConcurrentQueue<string>();
+                var runner = Runner(access, events, "VOLT 5", "delay 30000", VoltageQuery);
+                var terminated = new TaskCompletionSource<bool>();
+                runner.ScriptTerminatedEvent += (s, e) => terminated.TrySetResult(true);
+                runner.ExecutingStepEvent += (s, e) =>
+                {
+                    if (e.Instruction.Type == EInstruction.Delay) Task.Delay(300).ContinueWith(_ => runner.RequestStop());
+                };
+
+                runner.Start();
+
+                Assert.Same(terminated.Task, await Task.WhenAny(terminated.Task, Task.Delay(10000)));
+                Assert.Equal(new[] { "begin", "executing Command", "command Succeeded", "executing Delay", "delay Failed", "canceled" }, events);
+                Assert.DoesNotContain(peer.Lines, line => line.Trim() == VoltageQuery);
+            }
+            finally
+            {
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+
+        [Fact]
+        public async Task TerminalHandlersTurnSentAndReceivedMessagesIntoEntries()
+        {
+            using var peer = Device();
+            var access = await Connect();
+            try
+            {
+                var set = access.Programming.GetSetTerminalMessage("VOLT 5", null);
+                var query = access.Programming.GetQueryTerminalMessage(VoltageQuery, null);
+                var answer = new ReceivedQueryMessage("5.000", "5.000\r\n", null, null, true, DateTime.Now, DateTime.Now);
+                var ack = new ReceivedSetMessage(null, null, true, DateTime.Now, DateTime.Now);
+
+                foreach (var (language, face) in new[] { (ELanguage.SCPI, EInterface.LAN), (ELanguage.SCPI, EInterface.GPIB), (ELanguage.GEN, EInterface.RS) })
+                {
+                    var handler = TerminalHandlerResolver.ResolveHandler(language, face);
+                    handler.ShowCommandsCheked = true;
+                    handler.ShowResponsesCheked = true;
+                    Assert.Equal("Client : VOLT 5", Assert.Single(handler.ConvertMessageToTerminalEntry(set)).FullName);
+                    Assert.Equal("Client : " + VoltageQuery, Assert.Single(handler.ConvertMessageToTerminalEntry(query)).FullName);
+                    Assert.Equal("Power Supply : 5.000", Assert.Single(handler.ConvertMessageToTerminalEntry(answer)).FullName);
+                    Assert.Empty(handler.ConvertMessageToTerminalEntry(ack));
+
+                    handler.ShowResponsesCheked = false;
+                    Assert.Empty(handler.ConvertMessageToTerminalEntry(answer));
+                    Assert.Single(handler.ConvertMessageToTerminalEntry(set));
+                }
+                Assert.Null(TerminalHandlerResolver.ResolveHandler(ELanguage.GENCustom, EInterface.LAN));
+            }
+            finally
+            {
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+
+        [Fact]
+        public void RegistersTerminalShowsAReplyAndDecodesItsRegisters()
+        {
+            var handler = TerminalHandlerResolver.ResolveHandler(ELanguage.Registers, EInterface.Modbus);
+            handler.ShowCommandsCheked = true;
+            handler.ShowResponsesCheked = true;
+            var reply = new ReceivedQueryMessage("4464~1", "4464~1", null, null, true, DateTime.Now, DateTime.Now);
+
+            var entry = Assert.Single(handler.ConvertMessageToTerminalEntry(reply));
+
+            Assert.Equal("4464 1", entry.Text);
+            Assert.True(entry.DecondeVisible);
+            entry.ParseRegistersAsUint32Command.Execute(null);
+            Assert.Equal("70000", entry.Text);
+            entry.ParseRegistersAsUint16Command.Execute(null);
+            Assert.True(entry.IsInvalidValue);
+            entry.ParseRegistersAsValueCommand.Execute(null);
+            Assert.Equal("4464 1", entry.Text);
+            Assert.False(entry.IsInvalidValue);
+
+            var lan = TerminalHandlerResolver.ResolveHandler(ELanguage.SCPI, EInterface.LAN);
+            lan.ShowResponsesCheked = true;
+            Assert.False(Assert.Single(lan.ConvertMessageToTerminalEntry(reply)).DecondeVisible);
+        }
+
+        [Fact]
+        public async Task DeviceTesterPassesTheDeviceThatAnswersItsIdentity()
+        {
+            using var peer = Device();
+            var info = new GroupInfo("LAN", "127.0.0.1");
+            var lan = new LANDeviceExtendedUnit(new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"), Identity.GenesysPlusDC(), DeviceAddress, info, 1);
+            var wrong = new LANDeviceExtendedUnit(new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"), Identity.GenesysPlusDC("30"), DeviceAddress, info, 2);
+            // The simulator cannot identify: its command words are placeholders.
+            var simulator = new SimulatorDeviceExtendedUnit(new SimulatorDevice(ESeries.GenesysPlusDC, Identity.GenesysPlusDC()), null, DeviceAddress, info, 3);
+            var tester = new DeviceTester(new IDevicePropModel[] { lan, wrong, simulator });
+            var done = new TaskCompletionSource<IEnumerable<IDevicePropModel>>();
+            tester.TestCompleteEvent += (s, e) => done.TrySetResult(e.DevicesPassedTest);
+
+            tester.StartTest();
+
+            Assert.Same(done.Task, await Task.WhenAny(done.Task, Task.Delay(60000)));
+            Assert.Same(lan, Assert.Single(await done.Task));
+            Assert.DoesNotContain("127.0.0.1", AccessHelper.GetConnectionStatus());
+        }
+
+        [Fact]
+        public async Task ReconnectHelperReconnectsOrStopsWhenCancelled()
+        {
+            var info = new GroupInfo("LAN", "127.0.0.1");
+            var simulator = new SimulatorDeviceExtendedUnit(new SimulatorDevice(ESeries.GenesysPlusDC, Identity.GenesysPlusDC()), null, DeviceAddress, info, 1);
+            var cancelled = new TaskCompletionSource<bool>();
+            var stopping = new ReconnectHelper(simulator);
+            stopping.ReconnectCompleteEvent = (s, e) => cancelled.TrySetResult(e.Succeeded);
+            stopping.StartReconnect();
+            EventsManager.Instance.eventHanlder.GetEvent<CancelReconnectEvent>().Publish(true);
+            Assert.Same(cancelled.Task, await Task.WhenAny(cancelled.Task, Task.Delay(10000)));
+            Assert.False(await cancelled.Task);
+
+            using var peer = Device();
+            var lan = new LANDeviceExtendedUnit(new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"), Identity.GenesysPlusDC(), DeviceAddress, info, 2);
+            var reconnected = new TaskCompletionSource<IDeviceAccess>();
+            var helper = new ReconnectHelper(lan);
+            helper.ReconnectCompleteEvent = (s, e) => reconnected.TrySetResult(e.Manager);
+            helper.StartReconnect();
+            Assert.Same(reconnected.Task, await Task.WhenAny(reconnected.Task, Task.Delay(20000)));
+            var access = await reconnected.Task;
+            Assert.NotNull(access);
+            AccessHelper.Remove(access.Key);
+        }
+
         [Fact]
         public void ScriptBuildsLabelsDelaysRepeatsAndDeviceLines()
         {
