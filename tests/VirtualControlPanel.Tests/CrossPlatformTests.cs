@@ -9,7 +9,7 @@ using DeviceAccess::DeviceProgramming;
 using DeviceAccess::VirtualControlPanel.DeviceAccess;
 using DeviceAccess::VirtualControlPanel.DeviceAccess.PublicMessages;
 using FenleVik.CoreHelpers.BootstrapCore;
-using FenleVik.CoreHelpers.Enums;
+using ERegister = FenleVik.CoreHelpers.Enums.ERegister;
 using VirtualControlPanel.AccessManager;
 using VirtualControlPanel.CrossPlatform.Enums;
 using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
@@ -363,6 +363,43 @@ namespace VirtualControlPanel.Tests
             Assert.Equal(2001, linear.Points.Count());
             Assert.Equal(20, linear.Points.Last().Value, 6);
             Assert.Equal(4000, linear.Points.Last().Time);
+        }
+
+        [Fact]
+        public async Task WaveformHelperSerialisesWaveformsAndReadsThemBackWithinTheDeviceLimit()
+        {
+            using var peer = Device();
+            var access = await AccessHelper.GetDeviceAccess(DeviceAddress, new LANDevice(ESeries.GenesysPlusDC, "127.0.0.1"), true);
+            // As the program's dynamic container does once a device is connected.
+            ContainerManager.InitializeDynamic(new[] { new DynamicRegister(ERegister.Instance, access, typeof(IDeviceAccess)) });
+            try
+            {
+                var sine = new SineWaveformFunction(EWaveformMode.Voltage, 10, 12, 15, 1000, 2, 90);
+                var square = new SquareWaveformFunction(EWaveformMode.Voltage, 1, 1, 0.5, 500, 4, 0.25, 0);
+
+                var groups = WaveformHelper.SerializedWaveformStructure(
+                    new[] { new WaveformFunction(sine, 1), new WaveformFunction(square, 2) }, EWaveformMode.Voltage, "INF", true, false, true).ToList();
+
+                Assert.Equal(7, groups.Count);
+                var readSine = Assert.IsType<SineWaveformFunction>(WaveformHelper.DeserializeWaveform(groups[0], EWaveformMode.Voltage));
+                Assert.Equal((10.0, 12.0, 15.0, 1000UL, 2.0, 90.0), (readSine.Start, readSine.End, readSine.Amplitude, readSine.Duration, readSine.Frequency, readSine.Phase));
+                // Read back for the connected 20 V unit, the points stop at its 21 V limit.
+                Assert.True(sine.Points.Max(p => p.Value) > 21);
+                Assert.Equal(21, readSine.Points.Max(p => p.Value));
+                var readSquare = Assert.IsType<SquareWaveformFunction>(WaveformHelper.DeserializeWaveform(groups[1], EWaveformMode.Voltage));
+                Assert.Equal((0.25, 4.0, 500UL), (readSquare.DutyCycle, readSquare.Frequency, readSquare.Duration));
+                Assert.Equal(EWaveformMode.Voltage, WaveformHelper.DeserializeMode(groups[2]));
+                Assert.Equal("INF", WaveformHelper.DeserializeCounter(groups[3]));
+                Assert.True(WaveformHelper.DeserializeAutoRepeat(groups[4]));
+                Assert.True(WaveformHelper.DeserializeStartWithOutputOn(groups[5]));
+                Assert.False(WaveformHelper.DeserializeEndWithOutputOff(groups[6]));
+                Assert.Null(WaveformHelper.DeserializeWaveform(groups[1].Where(p => p.Key != WaveformHelper.DutyCyclePrefix), EWaveformMode.Voltage));
+            }
+            finally
+            {
+                ContainerManager.InitializeDynamic(null);
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
         }
 
         [Fact]
