@@ -51,6 +51,7 @@ namespace VirtualControlPanel.Tests
                 [compact.Command014().GetContent()] = Identity.GenesysPlusDC(),
                 [standard.Command014().GetContent()] = Identity.GenesysPlusDC(),
                 [standard.Command193().GetContent()] = DeviceAccess::Strings.StringTable.GetCachedString645(),
+                [standard.Command090().GetContent()] = "5.000",
                 [VoltageQuery] = "5.000",
             };
             return new ScpiPeer(line => answers.TryGetValue(line, out var answer) ? answer : null);
@@ -398,6 +399,40 @@ namespace VirtualControlPanel.Tests
             finally
             {
                 ContainerManager.InitializeDynamic(null);
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+
+        [Fact]
+        public async Task WaveformManagerPlaysWaveformsOnTheDeviceWithinItsLimit()
+        {
+            using var peer = Device();
+            var access = await Connect();
+            try
+            {
+                var manager = new WaveformManager(new IWaveformFunction[]
+                {
+                    new LinearWaveformFunction(EWaveformMode.Voltage, 0, 10, 300),
+                    new LinearWaveformFunction(EWaveformMode.Voltage, 30, 30, 100),
+                }, access);
+                var stopped = new TaskCompletionSource<bool>();
+                manager.WaveformStoppedEvent += (s, e) => stopped.TrySetResult(true);
+
+                manager.StartWaveform();
+
+                Assert.True(manager.IsWaveformRunning());
+                Assert.Same(stopped.Task, await Task.WhenAny(stopped.Task, Task.Delay(20000)));
+                Assert.False(manager.IsWaveformRunning());
+                var setPrefix = new StandardListings().Command066("").GetContent().Trim();
+                var values = peer.Lines.Where(line => line.StartsWith(setPrefix)).Select(line => double.Parse(line.Substring(setPrefix.Length))).ToList();
+                Assert.True(values.Count > 2);
+                Assert.Equal(0, values.First());
+                // The second wave asks for 30 V; the 20 V unit gets its 21 V limit instead.
+                Assert.Equal(21, values.Last());
+                Assert.Equal(values.OrderBy(v => v), values);
+            }
+            finally
+            {
                 if (access != null) AccessHelper.Remove(access.Key);
             }
         }
