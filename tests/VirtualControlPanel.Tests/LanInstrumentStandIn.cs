@@ -1,7 +1,6 @@
 extern alias autodetection;
 
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -27,7 +26,6 @@ namespace VirtualControlPanel.Tests
         private readonly UdpClient _portmapper;
         private readonly TcpListener _core;
         private readonly TcpListener _probe;
-        private readonly List<Thread> _threads = new List<Thread>();
         private volatile bool _stopped;
         private int? _selected;
 
@@ -51,7 +49,6 @@ namespace VirtualControlPanel.Tests
         private void Run(ThreadStart body)
         {
             var thread = new Thread(() => { try { body(); } catch (Exception) when (_stopped) { } }) { IsBackground = true };
-            _threads.Add(thread);
             thread.Start();
         }
 

@@ -9,8 +9,9 @@ namespace VirtualControlPanel.Tests
 {
     public class TcpTests
     {
+        // Flush, keep-alive and a failed connect reach Tcp through 007's TCPClient (CommunicationsTests).
         [Fact]
-        public void ConnectsWritesReadsFlushesAndCloses()
+        public void ConnectsWritesReadsAndCloses()
         {
             var listener = new TcpListener(IPAddress.Loopback, 8003);
             listener.Start();
@@ -27,16 +28,10 @@ namespace VirtualControlPanel.Tests
                 Assert.Equal("IDN?\n", Encoding.ASCII.GetString(got));
 
                 peerStream.Write(Encoding.ASCII.GetBytes("OK\n"));
-                SpinWait.SpinUntil(() => tcp.GetByteToRead() == 3, 2000);
-                Assert.Equal(3, tcp.GetByteToRead());
+                Assert.True(SpinWait.SpinUntil(() => tcp.GetByteToRead() == 3, 2000));
                 var reply = new byte[3];
                 Assert.True(tcp.ReadData(ref reply));
                 Assert.Equal("OK\n", Encoding.ASCII.GetString(reply));
-
-                peerStream.Write(Encoding.ASCII.GetBytes("stale"));
-                SpinWait.SpinUntil(() => tcp.GetByteToRead() == 5, 2000);
-                tcp.FlushData();
-                Assert.Equal(0, tcp.GetByteToRead());
 
                 Assert.True(tcp.IsOpen());
                 Assert.True(tcp.CloseConnection());
@@ -46,14 +41,6 @@ namespace VirtualControlPanel.Tests
             {
                 listener.Stop();
             }
-        }
-
-        [Fact]
-        public void ConnectionToAClosedPortFailsAndCloseReportsNothingToClose()
-        {
-            var tcp = new Tcp("127.0.0.1");
-            Assert.False(tcp.GetConnection());
-            Assert.False(tcp.CloseConnection());
         }
     }
 }

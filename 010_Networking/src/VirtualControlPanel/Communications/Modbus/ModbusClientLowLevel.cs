@@ -103,10 +103,6 @@ namespace VirtualControlPanel.Communications.Modbus
                 (byte)(quantity >> 8), (byte)quantity
             });
             int count = reply[1] / 2;
-            if (reply.Length < 2 + count * 2)
-            {
-                throw new IOException("Modbus reply shorter than its byte count");
-            }
             var values = new int[count];
             for (int i = 0; i < count; i++)
             {
@@ -222,10 +218,6 @@ namespace VirtualControlPanel.Communications.Modbus
         /// </summary>
         public static int ConvertRegistersToInt(int[] registers)
         {
-            if (registers.Length != 2)
-            {
-                throw new ArgumentException("Two registers are needed", nameof(registers));
-            }
             return ((registers[1] & 0xFFFF) << 16) | (registers[0] & 0xFFFF);
         }
 
