@@ -22,9 +22,9 @@ namespace VirtualControlPanel.Tests
             return $"{maker ?? Maker},{GenesysPlusDCProduct.AllModels().First()}{voltage}-{current},SN1,{firmware}";
         }
 
-        public static string GenesysPlusAC(string voltage = "300", string current = "10", string firmware = "1.2")
+        public static string GenesysPlusAC()
         {
-            return $"{Maker},{new GenesysPlusACProduct().AllModels().First()}{voltage}-{current},SN1,{firmware}";
+            return $"{Maker},{new GenesysPlusACProduct().AllModels().First()}300-10,SN1,1.2";
         }
     }
 }

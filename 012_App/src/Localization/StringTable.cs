@@ -7,9 +7,6 @@ namespace Localization
         public static string StringSlot0() => nameof(StringSlot0);
         public static string StringSlot1() => nameof(StringSlot1);
         public static string StringSlot2() => nameof(StringSlot2);
-        public static string StringSlot3() => nameof(StringSlot3);
-        public static string StringSlot4() => nameof(StringSlot4);
-        public static string StringSlot5() => nameof(StringSlot5);
         public static string StringSlot6() => nameof(StringSlot6);
         public static string StringSlot7() => nameof(StringSlot7);
         public static string StringSlot8() => nameof(StringSlot8);

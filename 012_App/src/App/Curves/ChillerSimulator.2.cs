@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -134,8 +133,8 @@ namespace App.Curves
         public double GetFirstValue() => RoundTo(Magnitude, 3);
         public double GetSecondValue() => RoundTo(RealComponent, 3);
         public double GetThirdValue() => RoundTo(ReactiveComponent, 3);
-        public double GetFourthValue() => RoundTo(ReactiveComponent + Scaled(samples).Max(), 3);
-        public double GetFifthValue() => RoundTo(ReactiveComponent + Scaled(samples).Min(), 3);
+        public double GetFourthValue() => RoundTo(ReactiveComponent + scale * MaxOf(samples), 3);
+        public double GetFifthValue() => RoundTo(ReactiveComponent + scale * MinOf(samples), 3);
         public double GetSixthValue() => Reading6;
         public double GetSeventhValue() => Reading7;
         public double GetEighthValue() => Reading8;
@@ -155,7 +154,7 @@ namespace App.Curves
         /// <summary>
         /// The output waveform: the sample window scaled to the real part, plus the reactive part.
         /// </summary>
-        public IEnumerable<double> GetSampleWindow() => Scaled(samples).Select(value => RoundTo(value + ReactiveComponent, 3));
+        public IEnumerable<double> GetSampleWindow() => samples.Select(value => RoundTo(value * scale + ReactiveComponent, 3));
         public IEnumerable<double> GetAverageSamples() => PrimarySamples;
         public IEnumerable<double> GetSeriesM() => Series1 ?? (Series1 = new double[SampleCount]);
         public IEnumerable<double> GetSeriesN() => Series2 ?? (Series2 = new double[SampleCount]);
@@ -164,11 +163,5 @@ namespace App.Curves
         public IEnumerable<double> GetSeriesPn() => Series5 ?? (Series5 = new double[SampleCount]);
         public IEnumerable<double> GetSeriesQ() => Series6 ?? (Series6 = new double[SampleCount]);
         public IEnumerable<double> GetSeriesQn() => Series7 ?? (Series7 = new double[SampleCount]);
-
-        private IEnumerable<double> Scaled(IEnumerable<double> values)
-        {
-            double gain = sampleRms == 0d ? 0d : Ratio(RealComponent, sampleRms);
-            return values.Select(value => value * gain);
-        }
     }
 }

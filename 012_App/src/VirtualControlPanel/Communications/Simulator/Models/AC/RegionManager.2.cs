@@ -13,7 +13,7 @@ namespace VirtualControlPanel.Communications.Simulator.Models.AC
         /// </summary>
         public bool AddWave(string name, IEnumerable<double> points)
         {
-            if (this.CurrentRegion == null || this.CurrentRegion.Any(wave => wave.Name == name))
+            if (this.CurrentRegion.Any(wave => wave.Name == name))
             {
                 return false;
             }
@@ -28,9 +28,9 @@ namespace VirtualControlPanel.Communications.Simulator.Models.AC
         /// </summary>
         private void RefreshActiveWave()
         {
-            if (this.CurrentRegion == null || !this.CurrentRegion.Contains(this.ActiveWave))
+            if (!this.CurrentRegion.Contains(this.ActiveWave))
             {
-                this.ActiveWave = this.CurrentRegion?.FirstOrDefault();
+                this.ActiveWave = this.CurrentRegion.FirstOrDefault();
             }
         }
     }
