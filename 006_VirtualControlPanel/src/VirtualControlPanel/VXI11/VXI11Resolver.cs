@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
+using StringTable;
 
 namespace VirtualControlPanel.VXI11
 {
@@ -23,7 +24,6 @@ namespace VirtualControlPanel.VXI11
         private const uint CreateLink = 10, DeviceWrite = 11, DeviceRead = 12, DestroyLink = 23;
         private const uint FlagEnd = 8;
         private const int ReplyWindow = 1000, IoTimeout = 1000;
-        private const string IdentityQuery = "*IDN?\n";
 
         private uint _xid = (uint)Environment.TickCount;
 
@@ -122,7 +122,7 @@ namespace VirtualControlPanel.VXI11
                 uint lid = link.ReadUInt();
                 try
                 {
-                    byte[] query = Encoding.ASCII.GetBytes(IdentityQuery);
+                    byte[] query = Encoding.ASCII.GetBytes(EncodedStrings.CachedString1());
                     XdrReader written = Exchange(stream, DeviceWrite, Concat(Words(lid, IoTimeout, 0, FlagEnd), Opaque(query)));
                     if (written.ReadUInt() != 0)
                         return null;
