@@ -1,8 +1,10 @@
+using System;
 using System.Windows;
 using System.Windows.Shell;
 using FenleVik.CoreHelpers.BootstrapCore;
 using MahApps.Metro.Controls;
 using VirtualControlPanel.CrossPlatform.AbstractInterfaces;
+using VirtualControlPanel.CrossPlatform.Events.EventAggregator;
 using VirtualControlPanel.GUI.Enums;
 
 namespace VirtualControlPanel.GUI
@@ -16,17 +18,17 @@ namespace VirtualControlPanel.GUI
         public MainWindow()
         {
             InitializeComponent();
-            Loaded += MainWindow_Loaded;
+            ContentRendered += MainWindow_ContentRendered;
         }
 
         /// <summary>
-        /// The bus monitor and the register tree look their flyouts up in
+        /// The bus monitor (on GUIRenderedEvent) and the register tree look their flyouts up in
         /// Application.Current.MainWindow, which App has set to this window before showing it.
         /// </summary>
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void MainWindow_ContentRendered(object sender, EventArgs e)
         {
-            ContainerManager.Resolve<IFriendlyLogger>().Initialize();
             ContainerManager.Resolve<IRegisterTree>().Initialize(show => registerTreeButton.Visibility = show ? Visibility.Visible : Visibility.Collapsed);
+            EventsManager.Instance.eventHanlder.GetEvent<GUIRenderedEvent>().Publish(true);
         }
 
         private void BusMonitorButton_Click(object sender, RoutedEventArgs e)

@@ -43,6 +43,18 @@ public static class EventCommand
         }
     }
 
+    /// <summary>
+    /// Nested selectors and expanders bubble their events up to the bound control too; only the
+    /// bound control's own event runs its command.
+    /// </summary>
+    private static void RunOwn(object sender, RoutedEventArgs e, DependencyProperty property)
+    {
+        if (ReferenceEquals(e.OriginalSource, sender))
+        {
+            Run((ICommand)((DependencyObject)sender).GetValue(property), sender);
+        }
+    }
+
     private static void OnLoadedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
         if (d is FrameworkElement element)
@@ -63,14 +75,7 @@ public static class EventCommand
         }
     }
 
-    private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
-    {
-        // Selection changes of nested selectors bubble up here too; only the bound control's own count.
-        if (ReferenceEquals(e.OriginalSource, sender))
-        {
-            Run(GetSelectionChanged((DependencyObject)sender), sender);
-        }
-    }
+    private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e) => RunOwn(sender, e, SelectionChangedProperty);
 
     private static void OnDropDownOpenedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
@@ -92,11 +97,5 @@ public static class EventCommand
         }
     }
 
-    private static void OnExpanded(object sender, RoutedEventArgs e)
-    {
-        if (ReferenceEquals(e.OriginalSource, sender))
-        {
-            Run(GetExpanded((DependencyObject)sender), sender);
-        }
-    }
+    private static void OnExpanded(object sender, RoutedEventArgs e) => RunOwn(sender, e, ExpandedProperty);
 }
