@@ -31,15 +31,7 @@ namespace DeviceProgramming
 
         public int GetPostDelay() => this.test.GetPostDelay();
 
-        public int GetPreDelay()
-        {
-            switch (this.GetMessage())
-            {
-                case SetMessage set: return set.GetPreDelay();
-                case QueryMessage query: return query.GetPreDelay();
-                default: return 0;
-            }
-        }
+        public int GetPreDelay() => this.GetMessage() is NumberedMessage sent ? sent.GetPreDelay() : 0;
 
         public int GetPriority() => this.test.GetPriority();
 

@@ -1,8 +1,8 @@
 namespace VirtualControlPanel.DeviceAccess.ProtocolStrategy
 {
     /// <summary>
-    /// Programming of an AC product. Start-up refuses AC products (PowerSupplyAccess.Configurate
-    /// throws NotSupportedException), so no programming implements it yet.
+    /// Programming of an AC product. No programming implements it: ProtocolBehaviorResolver has no
+    /// AC case, and PowerSupplyAccess.Configurate for AC throws NotSupportedException.
     /// </summary>
     public interface IACProgramming : IProgramming
     {
