@@ -426,7 +426,8 @@ namespace VirtualControlPanel.Tests
                 var setPrefix = new StandardListings().Command066("").GetContent().Trim();
                 var values = peer.Lines.Where(line => line.StartsWith(setPrefix)).Select(line => double.Parse(line.Substring(setPrefix.Length))).ToList();
                 Assert.True(values.Count > 2);
-                Assert.Equal(0, values.First());
+                // The first step runs a millisecond or two after the start (10 V over 300 ms).
+                Assert.InRange(values.First(), 0, 0.5);
                 // The second wave asks for 30 V; the 20 V unit gets its 21 V limit instead.
                 Assert.Equal(21, values.Last());
                 Assert.Equal(values.OrderBy(v => v), values);
