@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Threading;
 using FenleVik.CoreHelpers.BootstrapCore;
 using FenleVik.CoreHelpers.UI;
+using FenleVik.WindowsHelpers;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using PackageManager.GUI.ViewModels.Workspace;
 using PackageManager.Installer.Bundles;
@@ -22,15 +23,16 @@ namespace PackageManager.GUI
 
     /// <summary>
     /// Registers the installer's classes, detects, then runs the silent operator for a silent
-    /// command line or else shows the main window until the application or its dispatcher is shut
-    /// down, and quits
-    /// the engine with the apply's exit code.
+    /// command line or else shows the main window (the engine's owner window for Apply) until the
+    /// application or its dispatcher is shut down, and quits the engine with the apply's exit code.
     /// </summary>
     protected override void Run()
     {
-      Dispatcher = Dispatcher.CurrentDispatcher;
-      SynchronizeDispatcher.SetDispatcherHelperInvoke(action => Dispatcher.Invoke(action));
-      SynchronizeDispatcher.SetDispatcherHelperBeginInvoke(action => Dispatcher.BeginInvoke(action));
+      // The view models reach the UI thread through DispatcherHelper and SynchronizeDispatcher.
+      DispatcherHelper.Initialize();
+      Dispatcher = DispatcherHelper.UIDispatcher;
+      SynchronizeDispatcher.SetDispatcherHelperInvoke(DispatcherHelper.UIDispatcher.Invoke);
+      SynchronizeDispatcher.SetDispatcherHelperBeginInvoke(DispatcherHelper.CheckBeginInvokeOnUI);
       ContainerManager.InitializeConstant(Bootstrap.ResolveConstantContainer.GetConstantRegisters(this));
       ContainerManager.InitializeDynamic(Bootstrap.ResolveDynamicContainer.GetDynamicRegisters());
 
@@ -46,6 +48,7 @@ namespace PackageManager.GUI
         IMainWindow window = ContainerManager.Resolve<IMainWindow>();
         ContainerManager.Resolve<WorkspaceViewModel>().InitializeWindow(window);
         window.Show();
+        bundle.BAModel.SetWindowHandle((Window)window);
         window.PublishShowWindow();
         application.Run();
       }

@@ -36,7 +36,7 @@ namespace PackageManager.GUI.ViewModels.DirectoriesPath
 
         private bool SetLocationPathCanExecute(object e)
         {
-            // The folder picker is enabled only while the bundle state is WaitingForInput.
+            // The folder picker is enabled only while the bundle state is NotPresented.
             return Bundle.Detector.State == EState.NotPresented;
         }
         private void SetLocationPathExecute(object e)

@@ -29,7 +29,7 @@ namespace PackageManager.GUI.ViewModels.InstallationCommands
             InitialClass();
             IsButtonsEnabled = true;
             accessSynchronizeMutex = new Mutex();
-            // IsPresented is fixed at construction from the detector state; anything but NotFound
+            // IsPresented is fixed at construction from the detector state; anything but NotPresented
             // counts as present, which decides Install versus Modify and enables Repair and
             // Uninstall.
             if (Bundle.Detector.State == EState.NotPresented)
@@ -315,7 +315,7 @@ namespace PackageManager.GUI.ViewModels.InstallationCommands
 
         /// <summary>
         /// An existing, newer or partial install turns off feature selection and shows
-        /// "Install/Modify"; only NotFound allows selection and shows "Install".
+        /// "Install/Modify"; only NotPresented allows selection and shows "Install".
         /// </summary>
         private void InitialClass()
         {

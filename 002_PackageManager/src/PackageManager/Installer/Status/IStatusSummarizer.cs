@@ -1,5 +1,4 @@
 using FenleVik.CoreHelpers.BootstrapCore;
-using PackageManager.Installer.Enums;
 
 namespace PackageManager.Installer.Status
 {
@@ -9,6 +8,5 @@ namespace PackageManager.Installer.Status
     /// </summary>
     public interface IStatusSummarizer : IConstant
     {
-        bool CanHandlePackage(EPackage package);
     }
 }
