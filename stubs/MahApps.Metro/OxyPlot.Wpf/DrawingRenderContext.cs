@@ -13,7 +13,7 @@ namespace OxyPlot.Wpf
     {
         private const string DefaultFont = "Segoe UI";
         private readonly DrawingContext dc;
-        private int clipCount;
+        private bool clipped;
 
         public DrawingRenderContext(DrawingContext dc, bool rendersToScreen)
         {
@@ -21,7 +21,7 @@ namespace OxyPlot.Wpf
             RendersToScreen = rendersToScreen;
         }
 
-        public override void DrawLine(IList<ScreenPoint> points, OxyColor stroke, double thickness, EdgeRenderingMode edgeRenderingMode, double[] dashArray, LineJoin lineJoin)
+        public override void DrawLine(IList<ScreenPoint> points, OxyColor stroke, double thickness, double[] dashArray, LineJoin lineJoin, bool aliased)
         {
             Pen pen = CreatePen(stroke, thickness, dashArray, lineJoin);
             if (pen == null || points.Count < 2)
@@ -31,7 +31,7 @@ namespace OxyPlot.Wpf
             dc.DrawGeometry(null, pen, CreateGeometry(points, false));
         }
 
-        public override void DrawPolygon(IList<ScreenPoint> points, OxyColor fill, OxyColor stroke, double thickness, EdgeRenderingMode edgeRenderingMode, double[] dashArray, LineJoin lineJoin)
+        public override void DrawPolygon(IList<ScreenPoint> points, OxyColor fill, OxyColor stroke, double thickness, double[] dashArray, LineJoin lineJoin, bool aliased)
         {
             Brush brush = fill.ToBrush();
             Pen pen = CreatePen(stroke, thickness, dashArray, lineJoin);
@@ -42,7 +42,7 @@ namespace OxyPlot.Wpf
             dc.DrawGeometry(brush, pen, CreateGeometry(points, true));
         }
 
-        public override void DrawRectangle(OxyRect rect, OxyColor fill, OxyColor stroke, double thickness, EdgeRenderingMode edgeRenderingMode)
+        public override void DrawRectangle(OxyRect rect, OxyColor fill, OxyColor stroke, double thickness)
         {
             Brush brush = fill.ToBrush();
             Pen pen = CreatePen(stroke, thickness, null, LineJoin.Miter);
@@ -52,7 +52,7 @@ namespace OxyPlot.Wpf
             }
         }
 
-        public override void DrawEllipse(OxyRect rect, OxyColor fill, OxyColor stroke, double thickness, EdgeRenderingMode edgeRenderingMode)
+        public override void DrawEllipse(OxyRect rect, OxyColor fill, OxyColor stroke, double thickness)
         {
             Brush brush = fill.ToBrush();
             Pen pen = CreatePen(stroke, thickness, null, LineJoin.Miter);
@@ -99,18 +99,21 @@ namespace OxyPlot.Wpf
             return new OxySize(formatted.Width, formatted.Height);
         }
 
-        public override int ClipCount => clipCount;
-
-        public override void PushClip(OxyRect clippingRectangle)
+        public override bool SetClip(OxyRect clippingRectangle)
         {
-            clipCount++;
+            ResetClip();
+            clipped = true;
             dc.PushClip(new RectangleGeometry(new Rect(clippingRectangle.Left, clippingRectangle.Top, clippingRectangle.Width, clippingRectangle.Height)));
+            return true;
         }
 
-        public override void PopClip()
+        public override void ResetClip()
         {
-            clipCount--;
-            dc.Pop();
+            if (clipped)
+            {
+                clipped = false;
+                dc.Pop();
+            }
         }
 
         private static FormattedText Format(string text, string fontFamily, double fontSize, double fontWeight, Brush brush)

@@ -121,7 +121,7 @@ namespace OxyPlot.Wpf
                 {
                     ((IPlotModel)model).Update(updateData);
                     updateData = false;
-                    ((IPlotModel)model).Render(new DrawingRenderContext(drawingContext, true), ClientArea);
+                    ((IPlotModel)model).Render(new DrawingRenderContext(drawingContext, true), ActualWidth, ActualHeight);
                 }
             }
             if (zoomRectangle.HasValue)

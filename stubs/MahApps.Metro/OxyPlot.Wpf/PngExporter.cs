@@ -18,14 +18,13 @@ namespace OxyPlot.Wpf
             var visual = new DrawingVisual();
             using (DrawingContext dc = visual.RenderOpen())
             {
-                var rect = new OxyRect(0, 0, Width, Height);
                 Brush background = Background.ToBrush();
                 if (background != null)
                 {
                     dc.DrawRectangle(background, null, new System.Windows.Rect(0, 0, Width, Height));
                 }
                 model.Update(true);
-                model.Render(new DrawingRenderContext(dc, false), rect);
+                model.Render(new DrawingRenderContext(dc, false), Width, Height);
             }
             var bitmap = new RenderTargetBitmap(Width, Height, 96, 96, PixelFormats.Pbgra32);
             bitmap.Render(visual);

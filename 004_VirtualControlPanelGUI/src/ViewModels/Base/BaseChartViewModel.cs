@@ -423,11 +423,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Base
                 OxyColor TextCol = OxyColor.FromRgb((byte)Math.Abs(255 - color[0]), (byte)Math.Abs(255 - color[1]), (byte)Math.Abs(255 - color[2]));
                 this.PlotModel.TextColor = TextCol;
                 this.PlotModel.Background = OxyColor.FromRgb(color[0], color[1], color[2]);
-                foreach (var legend in this.PlotModel.Legends)
-                {
-                    legend.LegendBackground = OxyColor.FromRgb(color[0], color[1], color[2]);
-                    legend.LegendFontSize = ChartForgroundFontSize;
-                }
+                this.PlotModel.LegendBackground = OxyColor.FromRgb(color[0], color[1], color[2]);
+                this.PlotModel.LegendFontSize = ChartForgroundFontSize;
                 foreach (var item in PlotModel.Axes)
                 {
                     // Axes whose grid is turned off stay off, so a theme change keeps the grid

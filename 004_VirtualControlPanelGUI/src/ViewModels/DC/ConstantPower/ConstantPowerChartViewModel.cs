@@ -1,7 +1,6 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -139,10 +138,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower
             base.InitializePlotModel();
 
             //Legend Position as sette here
-            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
+            PlotModel.LegendPosition = LegendPosition.LeftBottom;
 
             // The legend stays inside the plot at the bottom left, which is the region that the
             // curves covering the upper right rarely reach.
+            PlotModel.LegendPlacement = LegendPlacement.Inside;
 
             //X axis
             PlotModel.Axes.Add(new LinearAxis()

@@ -1,7 +1,6 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Legends;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -155,7 +154,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             base.InitializePlotModel();
 
             //Legend at the top right, inside the plot area
-            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.RightTop, LegendPlacement = LegendPlacement.Inside });
+            PlotModel.LegendPosition = LegendPosition.RightTop;
+            PlotModel.LegendPlacement = OxyPlot.LegendPlacement.Inside;
 
             // The order of adding series sets their drawing order. Programmed traces are solid and
             // measured traces are dashed, and each uses the axis given by its YAxisKey.

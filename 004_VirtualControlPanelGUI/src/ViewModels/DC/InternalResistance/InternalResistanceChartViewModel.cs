@@ -6,7 +6,6 @@ using System.Threading;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Legends;
 
 namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance
 {
@@ -83,7 +82,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance
         {
             base.InitializePlotModel();
 
-            this.PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
+            this.PlotModel.LegendPosition = LegendPosition.LeftBottom;
+            this.PlotModel.LegendPlacement = LegendPlacement.Inside;
 
             this.PlotModel.Axes.Add(new LinearAxis()
             {

@@ -1,7 +1,6 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -57,7 +56,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SAS
         {
             base.InitializePlotModel();
 
-            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
+            PlotModel.LegendPosition = LegendPosition.LeftBottom;
+            PlotModel.LegendPlacement = LegendPlacement.Inside;
 
             // Voltage is the vertical axis and current the horizontal one, so DataPoint X is
             // current and Y is voltage throughout.

@@ -2,7 +2,6 @@ using MahApps.Metro.SimpleChildWindow;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -167,7 +166,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         {
             base.InitializePlotModel();
 
-            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.RightTop, LegendPlacement = LegendPlacement.Inside });
+            PlotModel.LegendPosition = LegendPosition.RightTop;
+            PlotModel.LegendPlacement = LegendPlacement.Inside;
 
             PlotModel.Series.Add(new LineSeries { Title = ProgrammedVoltageAxisTitle, YAxisKey = VoltageKey, XAxisKey = TimeKey, LineStyle = LineStyle.Solid, Color = OrangeLineColor });
             PlotModel.Series.Add(new LineSeries { Title = MeasuredVoltageAxisTitle, YAxisKey = VoltageKey, XAxisKey = TimeKey, LineStyle = LineStyle.Dash, Color = GreenLineColor });

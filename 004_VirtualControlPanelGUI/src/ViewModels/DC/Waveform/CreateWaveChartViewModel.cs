@@ -1,5 +1,4 @@
 using OxyPlot.Axes;
-using OxyPlot.Legends;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -118,7 +117,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             // line exist.
             PlotModel.Axes.Clear();
             PlotModel.Series.Clear();
-            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.LeftBottom, LegendPlacement = LegendPlacement.Inside });
+            PlotModel.LegendPosition = OxyPlot.LegendPosition.LeftBottom;
+            PlotModel.LegendPlacement = OxyPlot.LegendPlacement.Inside;
             PlotModel.Axes.Add(new LinearAxis()
             {
                 IsZoomEnabled = false,

@@ -1,7 +1,6 @@
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using OxyPlot.Legends;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -156,7 +155,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         protected override void InitializePlotModel()
         {
             base.InitializePlotModel();
-            PlotModel.Legends.Add(new Legend { LegendPosition = LegendPosition.RightTop, LegendPlacement = LegendPlacement.Inside });
+            PlotModel.LegendPosition = LegendPosition.RightTop;
+            PlotModel.LegendPlacement = LegendPlacement.Inside;
             // Each series is bound to its axes by key. Voltage lines use the left axis and current
             // lines use the right axis. Solid lines are programmed values and dashed lines are
             // measured values.
