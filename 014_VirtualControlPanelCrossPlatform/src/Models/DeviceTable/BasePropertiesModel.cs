@@ -77,8 +77,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.DeviceTable
                     return Enum.GetName(typeof(ELanguage), language);
 
                 case ELanguage.SDOPDO:
-                    // Devices with no supported language are shown with this fixed label rather
-                    // than an enum name.
+                    // SDO/PDO devices are shown with this fixed label rather than the enum name.
                     return "SDO/PDO";
 
                 default:
