@@ -7,7 +7,7 @@ namespace FenleVik.WindowsHelpers
 {
     public abstract class BaseAttachedProperty<TParent, TProperty> where TParent : new()
     {
-        public static TParent Instance { get; } = new TParent();
+        private static readonly TParent Instance = new TParent();
 
         public static readonly DependencyProperty ValueProperty =
             DependencyProperty.RegisterAttached("Value", typeof(TProperty), typeof(TParent),

@@ -5,8 +5,5 @@ namespace Ivi.Visa
 {
     public interface IVisaSession : IDisposable
     {
-        bool IsDisposed { get; }
-
-        int TimeoutMilliseconds { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Ivi.Visa (part of the NI-VISA .NET driver): the IEEE 488.2 status byte bits.
+// Stand-in for Ivi.Visa (part of the NI-VISA .NET driver): the IEEE 488.2 status byte bit the caller names.
 using System;
 
 namespace Ivi.Visa
@@ -6,8 +6,6 @@ namespace Ivi.Visa
     [Flags]
     public enum StatusByteFlags : short
     {
-        MessageAvailable = 0x10,
-        EventStatusRegister = 0x20,
-        RequestingService = 0x40
+        MessageAvailable = 0x10
     }
 }

@@ -6,13 +6,13 @@ namespace Prism.Events
 {
     public class EventAggregator : IEventAggregator
     {
-        private readonly Dictionary<Type, EventBase> events = new Dictionary<Type, EventBase>();
+        private readonly Dictionary<Type, object> events = new Dictionary<Type, object>();
 
-        public TEventType GetEvent<TEventType>() where TEventType : EventBase, new()
+        public TEventType GetEvent<TEventType>() where TEventType : new()
         {
             lock (events)
             {
-                EventBase existing;
+                object existing;
                 if (!events.TryGetValue(typeof(TEventType), out existing))
                 {
                     existing = new TEventType();

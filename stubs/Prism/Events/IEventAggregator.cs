@@ -3,6 +3,6 @@ namespace Prism.Events
 {
     public interface IEventAggregator
     {
-        TEventType GetEvent<TEventType>() where TEventType : EventBase, new();
+        TEventType GetEvent<TEventType>() where TEventType : new();
     }
 }

@@ -7,11 +7,11 @@ using System.Reflection;
 
 namespace Prism.Events
 {
-    public class PubSubEvent<TPayload> : EventBase
+    public class PubSubEvent<TPayload>
     {
         private readonly List<Subscription> subscriptions = new List<Subscription>();
 
-        public SubscriptionToken Subscribe(Action<TPayload> action)
+        public void Subscribe(Action<TPayload> action)
         {
             if (action == null)
             {
@@ -22,7 +22,6 @@ namespace Prism.Events
             {
                 subscriptions.Add(subscription);
             }
-            return subscription.Token;
         }
 
         public void Unsubscribe(Action<TPayload> subscriber)
@@ -63,10 +62,7 @@ namespace Prism.Events
             {
                 target = action.Target == null ? null : new WeakReference(action.Target);
                 method = action.Method;
-                Token = new SubscriptionToken();
             }
-
-            public SubscriptionToken Token { get; }
 
             public bool IsAlive => target == null || target.IsAlive;
 

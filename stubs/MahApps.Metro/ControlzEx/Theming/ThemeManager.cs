@@ -16,18 +16,14 @@ namespace ControlzEx.Theming
         {
             BaseColorScheme = baseColorScheme;
             ColorScheme = colorScheme;
-            Name = baseColorScheme + "." + colorScheme;
             ShowcaseBrush = Frozen(new SolidColorBrush(accentColor));
             Resources = new ResourceDictionary
             {
                 ["MahApps.Brushes.ThemeBackground"] = Frozen(new SolidColorBrush(backgroundColor)),
                 ["MahApps.Brushes.ThemeForeground"] = Frozen(new SolidColorBrush(foregroundColor)),
-                ["MahApps.Brushes.Accent"] = ShowcaseBrush,
                 ["AccentColorBrush"] = ShowcaseBrush
             };
         }
-
-        public string Name { get; }
 
         public string BaseColorScheme { get; }
 
@@ -46,15 +42,6 @@ namespace ControlzEx.Theming
 
     public class ThemeChangedEventArgs : EventArgs
     {
-        public ThemeChangedEventArgs(Theme oldTheme, Theme newTheme)
-        {
-            OldTheme = oldTheme;
-            NewTheme = newTheme;
-        }
-
-        public Theme OldTheme { get; }
-
-        public Theme NewTheme { get; }
     }
 
     public class ThemeManager
@@ -139,7 +126,7 @@ namespace ControlzEx.Theming
             applied = theme;
             if (!ReferenceEquals(old, theme))
             {
-                ThemeChanged?.Invoke(this, new ThemeChangedEventArgs(old, theme));
+                ThemeChanged?.Invoke(this, new ThemeChangedEventArgs());
             }
             return theme;
         }
