@@ -1,5 +1,5 @@
 // Stand-in for MahApps.Metro.SimpleChildWindow: a child window is a WPF window that
-// ChildWindowManager shows modal over its owner; the returned task ends when it closes.
+// ChildWindowManager shows over its owner (modal when IsModal); the returned task ends when it closes.
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -18,24 +18,23 @@ namespace MahApps.Metro.SimpleChildWindow
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
         }
 
-        /// <summary>Kept for the callers and the views; the stand-in always shows the child window modal.</summary>
+        /// <summary>True: the owner is blocked while the child window is open; false: the owner stays usable.</summary>
         public bool IsModal
         {
             get { return (bool)GetValue(IsModalProperty); }
             set { SetValue(IsModalProperty, value); }
         }
 
-        /// <summary>The result given to <see cref="Close(object)"/>.</summary>
-        public object ChildWindowResult { get; private set; }
-
-        /// <summary>Closes the window with a result; true when it was open and is now closed.</summary>
+        /// <summary>
+        /// Closes the window; true when it was open and is now closed. The callers' close delegate
+        /// hands a result, which no caller reads back.
+        /// </summary>
         public bool Close(object childWindowResult = null)
         {
             if (!IsVisible)
             {
                 return false;
             }
-            ChildWindowResult = childWindowResult;
             Close();
             return true;
         }
@@ -52,8 +51,8 @@ namespace MahApps.Metro.SimpleChildWindow
         }
 
         /// <summary>
-        /// Shows the child window modal over the window that holds <paramref name="owner"/>. A separate
-        /// modal window blocks all of its owner, so both fill behaviours look the same here.
+        /// Shows the child window over the window that holds <paramref name="owner"/>, modal when
+        /// IsModal. A separate window has no overlay, so both fill behaviours look the same here.
         /// </summary>
         public static Task ShowChildWindowAsync(this Control owner, ChildWindow dialog, OverlayFillBehavior overlayFillBehavior = OverlayFillBehavior.WindowContent)
         {
@@ -66,7 +65,14 @@ namespace MahApps.Metro.SimpleChildWindow
                 {
                     dialog.Owner = ownerWindow;
                 }
-                dialog.ShowDialog();
+                if (dialog.IsModal)
+                {
+                    dialog.ShowDialog();
+                }
+                else
+                {
+                    dialog.Show();
+                }
             }).Task.ContinueWith(shown =>
             {
                 if (shown.IsFaulted)
