@@ -27,23 +27,19 @@ namespace FenleVik.CoreHelpers.UI
 
         public static void InvokeDispatcher(Action action)
         {
-            Action<Action> current = invoke;
-            if (current != null)
-            {
-                current(action);
-            }
-            else
-            {
-                action();
-            }
+            Run(invoke, action);
         }
 
         public static void BeginInvokeDispatcher(Action action)
         {
-            Action<Action> current = beginInvoke;
-            if (current != null)
+            Run(beginInvoke, action);
+        }
+
+        private static void Run(Action<Action> dispatcher, Action action)
+        {
+            if (dispatcher != null)
             {
-                current(action);
+                dispatcher(action);
             }
             else
             {
