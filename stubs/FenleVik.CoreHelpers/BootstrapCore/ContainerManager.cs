@@ -51,8 +51,8 @@ namespace FenleVik.CoreHelpers.BootstrapCore
             return Resolve(type, new HashSet<Type>());
         }
 
-        // Types are built outside the lock, so a constructor may wait on another thread that
-        // resolves too.
+        // Types are built outside the container's lock, so a constructor may wait on another
+        // thread that resolves another type.
         private static object Resolve(Type type, HashSet<Type> building)
         {
             Entry entry;
@@ -78,20 +78,14 @@ namespace FenleVik.CoreHelpers.BootstrapCore
             {
                 return Create(entry.Register.Type, building);
             }
-            lock (sync)
+            // A shared instance is built once, under its entry's own lock: a thread that asks
+            // meanwhile waits for it. The lock is reentrant, so the building thread's nested
+            // resolves go on.
+            lock (entry)
             {
-                if (entry.Value != null)
-                {
-                    return entry.Value;
-                }
-            }
-            object value = Create(entry.Register.Type, building);
-            lock (sync)
-            {
-                // Two threads may build at once; the first stored instance is the shared one.
                 if (entry.Value == null)
                 {
-                    entry.Value = value;
+                    entry.Value = Create(entry.Register.Type, building);
                 }
                 return entry.Value;
             }
