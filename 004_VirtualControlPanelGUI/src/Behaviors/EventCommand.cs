@@ -6,9 +6,10 @@ using System.Windows.Input;
 namespace VirtualControlPanel.GUI.Behaviors;
 
 /// <summary>
-/// Runs a view model command when a control raises Loaded, SelectionChanged, DropDownOpened or
-/// Expanded, for the view models' event commands (LoadedCommand, TabSelectionChangedCommand,
-/// InterfaceSelectionChanged, ExpandedCommand, ...) that the views' XAML binds. The command gets
+/// Runs a view model command when a control raises Loaded, SelectionChanged, DropDownOpened,
+/// Expanded, MouseDown, MouseUp or MouseDoubleClick, for the view models' event commands
+/// (LoadedCommand, TabSelectionChangedCommand, InterfaceSelectionChanged, ExpandedCommand,
+/// MouseDownCommand, MouseDoubleClickCommand, ...) that the views' XAML binds. The command gets
 /// the sender.
 /// </summary>
 public static class EventCommand
@@ -25,6 +26,15 @@ public static class EventCommand
     public static readonly DependencyProperty ExpandedProperty =
         DependencyProperty.RegisterAttached("Expanded", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnExpandedChanged));
 
+    public static readonly DependencyProperty MouseDownProperty =
+        DependencyProperty.RegisterAttached("MouseDown", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnMouseDownChanged));
+
+    public static readonly DependencyProperty MouseUpProperty =
+        DependencyProperty.RegisterAttached("MouseUp", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnMouseUpChanged));
+
+    public static readonly DependencyProperty MouseDoubleClickProperty =
+        DependencyProperty.RegisterAttached("MouseDoubleClick", typeof(ICommand), typeof(EventCommand), new PropertyMetadata(null, OnMouseDoubleClickChanged));
+
     public static ICommand GetLoaded(DependencyObject d) => (ICommand)d.GetValue(LoadedProperty);
     public static void SetLoaded(DependencyObject d, ICommand value) => d.SetValue(LoadedProperty, value);
     public static ICommand GetSelectionChanged(DependencyObject d) => (ICommand)d.GetValue(SelectionChangedProperty);
@@ -34,6 +44,12 @@ public static class EventCommand
 
     public static ICommand GetExpanded(DependencyObject d) => (ICommand)d.GetValue(ExpandedProperty);
     public static void SetExpanded(DependencyObject d, ICommand value) => d.SetValue(ExpandedProperty, value);
+    public static ICommand GetMouseDown(DependencyObject d) => (ICommand)d.GetValue(MouseDownProperty);
+    public static void SetMouseDown(DependencyObject d, ICommand value) => d.SetValue(MouseDownProperty, value);
+    public static ICommand GetMouseUp(DependencyObject d) => (ICommand)d.GetValue(MouseUpProperty);
+    public static void SetMouseUp(DependencyObject d, ICommand value) => d.SetValue(MouseUpProperty, value);
+    public static ICommand GetMouseDoubleClick(DependencyObject d) => (ICommand)d.GetValue(MouseDoubleClickProperty);
+    public static void SetMouseDoubleClick(DependencyObject d, ICommand value) => d.SetValue(MouseDoubleClickProperty, value);
 
     private static void Run(ICommand command, object sender)
     {
@@ -98,4 +114,41 @@ public static class EventCommand
     }
 
     private static void OnExpanded(object sender, RoutedEventArgs e) => RunOwn(sender, e, ExpandedProperty);
+
+    /// <summary>
+    /// A chart marks the presses it pans or zooms with as handled; the mouse commands run for
+    /// those too, so they are added with handledEventsToo.
+    /// </summary>
+    private static void OnMouseDownChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is UIElement element)
+        {
+            element.RemoveHandler(UIElement.MouseDownEvent, new MouseButtonEventHandler(OnMouseDown));
+            element.AddHandler(UIElement.MouseDownEvent, new MouseButtonEventHandler(OnMouseDown), true);
+        }
+    }
+
+    private static void OnMouseDown(object sender, MouseButtonEventArgs e) => Run(GetMouseDown((DependencyObject)sender), sender);
+
+    private static void OnMouseUpChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is UIElement element)
+        {
+            element.RemoveHandler(UIElement.MouseUpEvent, new MouseButtonEventHandler(OnMouseUp));
+            element.AddHandler(UIElement.MouseUpEvent, new MouseButtonEventHandler(OnMouseUp), true);
+        }
+    }
+
+    private static void OnMouseUp(object sender, MouseButtonEventArgs e) => Run(GetMouseUp((DependencyObject)sender), sender);
+
+    private static void OnMouseDoubleClickChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if (d is Control control)
+        {
+            control.MouseDoubleClick -= OnMouseDoubleClick;
+            control.MouseDoubleClick += OnMouseDoubleClick;
+        }
+    }
+
+    private static void OnMouseDoubleClick(object sender, MouseButtonEventArgs e) => Run(GetMouseDoubleClick((DependencyObject)sender), sender);
 }
