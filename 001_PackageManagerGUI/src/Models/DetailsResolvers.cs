@@ -404,12 +404,13 @@ namespace PackageManager.GUI.Models
         }
 
         /// <summary>
-        /// Only selection is refreshed here; DisplayState is raised just from the IsSelected
-        /// setter.
+        /// Selection and DisplayState are both refreshed here, since either may follow a state
+        /// change made outside the view.
         /// </summary>
         private void Item_ItemStateChangedEvent(Installer.Events.ItemStateChangedEventArgs e)
         {
             OnPropertyChanged(nameof(IsSelected));
+            OnPropertyChanged(nameof(DisplayState));
         }
         #endregion
 
