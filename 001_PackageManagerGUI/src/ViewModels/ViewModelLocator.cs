@@ -48,9 +48,10 @@ public static class ViewModelLocator
                         }
                         LogMessage($"Succeeded to initialize view model - {viewModel}");
                     }
-                    catch
+                    catch (Exception ex)
                     {
-                        LogMessage($"Failed to initialize view model - {viewModel}");
+                        LogMessage($"Failed to initialize view model - {viewModel}: {ex}");
+                        System.Diagnostics.Trace.TraceError($"Failed to initialize view model - {viewModel}: {ex}");
                     }
                 }
 
