@@ -257,7 +257,7 @@ internal class WorkspaceViewModel : ConstantBaseViewModel
             await ChildWindowManager.ShowChildWindowAsync((MetroWindow)Application.Current.MainWindow,
                 openedFenleVikProcessesView, ChildWindowManager.OverlayFillBehavior.FullWindow);
 
-            return (openedFenleVikProcessesView.DataContext as OpenedFenleVikProcessesViewModel).IsAllVCPProcessesClosed;
+            return !(openedFenleVikProcessesView.DataContext as OpenedFenleVikProcessesViewModel).IsAllVCPProcessesClosed;
         }
         return false;
     }
