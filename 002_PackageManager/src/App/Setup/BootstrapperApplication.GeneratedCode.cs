@@ -135,7 +135,7 @@ namespace PackageManager.Installer.Helpers
                 {
                     var skey = Registry.LocalMachine.OpenSubKey(keyName + StringTable.CachedText72() + subKeyName);
                     if (skey != null && ValidatePackage(skey))
-                        return skey.GetValue(StringTable.CachedText73()).ToString();
+                        return skey.GetValue(StringTable.CachedText73())?.ToString();
                 }
             }
 
@@ -147,7 +147,7 @@ namespace PackageManager.Installer.Helpers
                 {
                     var skey = Registry.LocalMachine.OpenSubKey(wow64KeyName + StringTable.CachedText72() + subKeyName);
                     if (skey != null && ValidatePackage(skey))
-                        return skey.GetValue(StringTable.CachedText73()).ToString();
+                        return skey.GetValue(StringTable.CachedText73())?.ToString();
                 }
             }
             return null;
@@ -249,7 +249,7 @@ namespace PackageManager.Installer.Helpers
                     key = matchedKeys.First();
             }
             if (key == null) return null;
-            return key.GetValue(InstallRegistryPaths.InstallLocationValueName).ToString();
+            return key.GetValue(InstallRegistryPaths.InstallLocationValueName)?.ToString();
         }
 
         /// <summary>
