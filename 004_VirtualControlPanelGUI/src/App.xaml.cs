@@ -113,7 +113,7 @@ namespace VirtualControlPanel.GUI
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            GUILogger.Fatal(e);
+            GUILogger.Fatal(e.ExceptionObject as Exception ?? new Exception(Convert.ToString(e.ExceptionObject)));
             GUILogger.LogToFile(string.Format("StackTrace = {0}", Environment.StackTrace));
             GUILogger.LogToFile(string.Format("ExitCode = {0}", Environment.ExitCode));
         }
@@ -249,7 +249,7 @@ namespace VirtualControlPanel.GUI
             catch (AbandonedMutexException)
             {
                 GUILogger.LogToFile("Can't run more than one app instance.");
-                Application.Current.Shutdown();
+                Environment.Exit(0);
             }
         }
 
