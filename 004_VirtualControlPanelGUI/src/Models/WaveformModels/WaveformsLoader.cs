@@ -162,7 +162,8 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
         private IEnumerable<IEnumerable<KeyValuePair<string, string>>> GetCSVFileRows(string Path)
         {
 
-            // Unlike the TXT reader, this reader keeps empty rows as empty dictionaries. A
+            // Unlike the TXT reader, this reader keeps rows with no valid pair as empty
+            // dictionaries; only rows whose fields are all blank are skipped. A
             // CreateWaveformStructure caller must accept rows that match nothing.
             try
             {
@@ -179,6 +180,10 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
                         
                         string row = sr.ReadLine();
                         IEnumerable<string> pairs = row.Split(PairSeparator);
+                        if (pairs.All(string.IsNullOrWhiteSpace))
+                        {
+                            continue;
+                        }
 
                         // Needs an even field count to pair keys with values. A row such as
                         // "a,1,b" adds nothing and is kept as an empty row.
@@ -303,7 +308,7 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
                     }
 
                     // Any row that matches no known kind fails the whole load. In a CSV this
-                    // includes a blank or odd-length row, which is kept as an empty dictionary.
+                    // includes an odd-length row, which is kept as an empty dictionary.
                     throw new Exception("Invalid file");
                 }
 
