@@ -73,11 +73,14 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
                     StartWithOutputOn,
                     EndWithOutputOff,
                     AutoRepeat);
-                // Write failures are logged and swallowed inside CreateTXTFile, so this method
-                // does not throw on a bad path.
+                // Write failures are logged inside CreateTXTFile and reported here as an
+                // IOException.
                 if (structure.Count() > 0)
                 {
-                    CreateTXTFile(Path, structure);
+                    if (!CreateTXTFile(Path, structure))
+                    {
+                        throw new IOException("Unable to write the waveform file: " + Path);
+                    }
                 }
             }
             else
@@ -140,7 +143,10 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
 
                 if (structure.Count() > 0)
                 {
-                    CreateCSVFile(Path, structure);
+                    if (!CreateCSVFile(Path, structure))
+                    {
+                        throw new IOException("Unable to write the waveform file: " + Path);
+                    }
                 }
             }
             else
