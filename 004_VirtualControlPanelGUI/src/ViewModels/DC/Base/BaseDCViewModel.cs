@@ -72,6 +72,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                 bool IsSucceeded = false;
                 await Task.Run(async () =>
                 {
+                    InitialClearSystemErrorMembers();
                     while (true)
                     {
                         // Reset before each query so the wait below waits for this reply and not
@@ -100,7 +101,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
                     }
 
                     // The flags are reset here only when a callback was passed. Otherwise they
-                    // keep their end state until InitializeViewModel runs.
+                    // keep their end state until the next clear or InitializeViewModel runs.
                     if (callback is not null)
                     {
                         InitialClearSystemErrorMembers();
@@ -112,6 +113,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Base
         }
         private void QuerySYSTemERRorCallback(IReceivedMessage Answer)
         {
+            if (Answer is not ReceivedQueryMessage)
+            {
+                AbortSystErrorClear = true;
+                SystErrorAnswerd = true;
+            }
             if (Answer is not null)
             {
                 if (Answer is ReceivedQueryMessage receivedQuery)
