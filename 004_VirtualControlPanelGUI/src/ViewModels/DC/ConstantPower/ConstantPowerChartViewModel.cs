@@ -63,7 +63,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower
         /// <summary>
         /// Keep track for last added operating point
         /// </summary>
-        private DataPoint LastPoint;
+        private DataPoint LastPoint = new DataPoint(double.NaN, double.NaN);
 
         /// <summary>
         /// Mutex to synchro access to operating point series
@@ -472,8 +472,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower
             // within the power. When the loop ends, iter is one step past the corner.
             while (iter * ProgramingVoltage <= ConstantPower)
             {
-                iter = Math.Round(iter, 7);
-                Data.Add(new DataPoint(iter, ProgramingVoltage));
+                double pointX = Math.Round(iter, 7);
+                Data.Add(new DataPoint(pointX, ProgramingVoltage));
                 iter += x;
             }
             double PointY;
@@ -485,8 +485,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower
                 // Points on the falling segment are rounded to 3 decimals, while every other value
                 // here uses 7.
                 PointY = Math.Round(PointY, 3);
-                iter = Math.Round(iter, 7);
-                Data.Add(new DataPoint(iter, PointY));
+                double pointX = Math.Round(iter, 7);
+                Data.Add(new DataPoint(pointX, PointY));
                 iter += x;
             }
 
