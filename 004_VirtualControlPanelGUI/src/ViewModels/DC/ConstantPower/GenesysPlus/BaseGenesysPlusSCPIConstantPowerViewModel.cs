@@ -341,8 +341,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
 
         /// <summary>
         /// The toggle stays disabled from the start of this method until IsSetPOWerSTATeAccepted
-        /// runs. If the error queue does not clear, no command is sent and that callback never
-        /// fires, so the toggle stays disabled.
+        /// runs. If the error queue does not clear, no command is sent and the toggle is
+        /// re-enabled here.
         /// </summary>
         private async void SendConstantPowerState()
         {
@@ -357,6 +357,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
                     Programming.SetPOWerSTATe(On, options);
                 else
                     Programming.SetPOWerSTATe(Off, options);
+            }
+            else
+            {
+                ConstantPowerStateEnabled = true;
             }
         }
 
