@@ -108,7 +108,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
                         var ChainingAnswers = AnswerStr.Split(ChainingCommandSeparator);
 
                         // A reply with a different number of parts is dropped entirely.
-                        // UpdateConstantPowerState then never runs, and polling stays stopped.
+                        // UpdateConstantPowerState then never runs, so polling is re-armed below.
                         if (ChainingAnswers.Length == RoutineQueryCallBacks.Count())
                         {
                             for (var i = 0; i < RoutineQueryCallBacks.Count(); i++)
@@ -133,6 +133,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
                     RefreshChart();
                 }
             }
+
+            HasAllQueriesReceived = true;
         }
     }
 }
