@@ -28,7 +28,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
         private bool IsProgrammedVoltageVisible;
         private bool IsProgrammedCurrentVisible;
         /// <summary>
-        /// A zoomed voltage or current axis can never span less than this value.
+        /// Default minimum span of a zoomed voltage or current axis; ChangedAxes uses the ranges passed to it.
         /// </summary>
         private double MinimumRange = 0.1;
 
@@ -94,7 +94,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                         Title = VoltageAxisTitle,
                         FontSize = 14,
                         Key = VoltageKey,
-                        MinimumRange = MinimumRange
+                        MinimumRange = MinimumVoltageRange
                     });
                     //Current
                     PlotModel.Axes.Add(new LinearAxis
@@ -108,7 +108,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                         Title = CurrentAxisTitle,
                         FontSize = 14,
                         Key = CurrentKey,
-                        MinimumRange = MinimumRange
+                        MinimumRange = MinimumCurrentRange
                     });
                 }
                 else
@@ -125,7 +125,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                         Title = CurrentAxisTitle,
                         FontSize = 14,
                         Key = CurrentKey,
-                        MinimumRange = MinimumRange
+                        MinimumRange = MinimumCurrentRange
                     });
                     //Voltage
                     PlotModel.Axes.Add(new LinearAxis
@@ -139,7 +139,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                         Title = VoltageAxisTitle,
                         FontSize = 14,
                         Key = VoltageKey,
-                        MinimumRange = MinimumRange
+                        MinimumRange = MinimumVoltageRange
                     });
                 }
             }
