@@ -635,8 +635,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.GlobalCommands
         {
             // If the reply has firmware text that supports the Modbus daisy-chain reset, a global
             // RST is sent directly. Otherwise it falls back to the address query path. A null
-            // answer re-enables only the RST button. A reply that is not a query message
-            // re-enables nothing, and background queries stay off in both of these cases.
+            // answer or a reply that is not a query message reports a failed reset and
+            // re-enables the RST button and background queries.
             if (Answer is ReceivedQueryMessage message)
             {
                 var firmware = message.GetAnswer();
@@ -644,9 +644,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.GlobalCommands
                 {
                     if (FeatureSupportedResolver.IsModbusResetSupportedDaisyChain(firmware))
                     {
-                        // Background queries are not turned back on in this branch; only the RST
-                        // button is enabled again.
+                        // Background queries and the RST button are enabled again in this branch.
                         Programming.SetGLOBalRST(GetInteractiveMsgOptin());
+                        BackgroundQueriesEnable(true);
                         NotifyResetResult(true);
                         RSTEnabled = true;
                     }
@@ -657,8 +657,16 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.GlobalCommands
                 }
                 else
                 {
+                    NotifyResetResult(false);
+                    BackgroundQueriesEnable(true);
                     RSTEnabled = true;
                 }
+            }
+            else
+            {
+                NotifyResetResult(false);
+                BackgroundQueriesEnable(true);
+                RSTEnabled = true;
             }
         }
 
