@@ -350,7 +350,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
         /// <summary>
         /// The toggle is disabled until the device answers, which blocks a second click while a
         /// request is in flight. If the error queue does not clear, no command is sent and the
-        /// toggle stays disabled.
+        /// toggle is enabled again.
         /// </summary>
         private async void SendInternalResistanceState()
         {
@@ -372,6 +372,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
                 {
                     Programming.SetSYSTemRINSTATe(Off, options);
                 }
+            }
+            else
+            {
+                InternalResistanceStateEnabled = true;
             }
         }
 
