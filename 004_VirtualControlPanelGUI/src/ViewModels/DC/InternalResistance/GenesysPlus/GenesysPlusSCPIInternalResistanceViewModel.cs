@@ -85,8 +85,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance.GenesysPlus
                         string[] ValuesSeparated = answer.Split(ChainingCommandSeparator);
 
                         // Runs once for each callback. If the reply has fewer than five parts,
-                        // indexing throws before the gate is reopened, and polling stops.
-                        for (int i = 0; i < RoutineQueryCallBacks.Count(); i++)
+                        // no callback is run and the gate is still reopened below.
+                        for (int i = 0; i < RoutineQueryCallBacks.Count() && ValuesSeparated.Length >= RoutineQueryCallBacks.Count(); i++)
                         {
                             // Each part is wrapped as its own query answer, carrying the
                             // validation result and accepted flag of the whole chain.
