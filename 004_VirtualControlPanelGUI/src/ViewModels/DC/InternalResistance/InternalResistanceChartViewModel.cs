@@ -159,6 +159,12 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance
                         this.AddSeriesPoints(new List<DataPoint>() { operatingPoint }, OperatingPointTitle);
                         this.OperatingPointMutex.ReleaseMutex();
                     }
+                    else
+                    {
+                        this.OperatingPointMutex.WaitOne();
+                        this.ClearSeries(OperatingPointTitle);
+                        this.OperatingPointMutex.ReleaseMutex();
+                    }
                 }
             }
             else
@@ -304,6 +310,12 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.InternalResistance
 
                     // The point is redrawn after the line so both reflect the new values.
                     this.UpdateOperationPoint();
+                }
+                else
+                {
+                    this.OperatingLineMutex.WaitOne();
+                    this.ClearSeries(InternalResistanceLineTitle);
+                    this.OperatingLineMutex.ReleaseMutex();
                 }
             }
         }
