@@ -270,21 +270,27 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous
         /// <param name="Answer">The device answer</param>
         protected void UpdateControlMode(IReceivedMessage Answer)
         {
-            // Only the matching flag is set to true, and the other two are never cleared here. If
+            // Only the matching flag is set to true, and the other two are cleared. If
             // a reply is null, empty or unknown, the flags keep their current values.
             if (Answer is ReceivedQueryMessage ReceivedAnswer)
             {
                 var value = ReceivedAnswer.GetAnswer()?.ToLower();
                 if (value == LocalModeParameterTxt || value == LocalModeParameterNum)
                 {
+                    ControlRemoteMode = false;
+                    ControlLocalLockoutMode = false;
                     ControlLocalMode = true;
                 }
                 else if (value == RemoteModeParameterTxt || value == RemoteModeParameterNum)
                 {
+                    ControlLocalMode = false;
+                    ControlLocalLockoutMode = false;
                     ControlRemoteMode = true;
                 }
                 else if (value == LocalLockoutModeParameterTxt || value == LocalLockoutModeParameterNum)
                 {
+                    ControlLocalMode = false;
+                    ControlRemoteMode = false;
                     ControlLocalLockoutMode = true;
                 }
             }
