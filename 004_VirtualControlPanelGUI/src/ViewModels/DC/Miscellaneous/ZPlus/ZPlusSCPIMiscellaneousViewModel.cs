@@ -239,7 +239,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.ZPlus
                     {
                         // Reads the flash state back only when the device accepts the command; a
                         // rejected command leaves the shown value as it was.
-                        this.Programming.QueryDISPlayFLASh(GetInteractiveMsgOptin(this.UpdateDisplyFlash));
+                        this.Programming.QueryDISPlayFLASh(GetInteractiveMsgOptin(this.UpdateDisplyFlashInteractive));
                     }
                     else
                     {
@@ -444,6 +444,16 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous.ZPlus
             // The flag is cleared again here, so any change to when polling resumes must account
             // for this line.
             this.HasAllQueriesReceived = false;
+        }
+
+        /// <summary>
+        /// Updates the flash state from an interactive reply and keeps the polling flag as it was.
+        /// </summary>
+        private void UpdateDisplyFlashInteractive(IReceivedMessage Answer)
+        {
+            Boolean queriesReceived = this.HasAllQueriesReceived;
+            this.UpdateDisplyFlash(Answer);
+            this.HasAllQueriesReceived = queriesReceived;
         }
 
         protected async Task<bool> HasUserConfirmLANReset()
