@@ -157,9 +157,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Protection.Genesys
                 {
                     if (teleAnswer.IsCommandAccepted())
                     {
-                        // Acceptance is confirmed with the low-voltage delay query while polling
-                        // uses the foldback delay query; both answers feed the same update.
-                        Programming.QueryVOLTagePROTectionLOWDELay(GetInteractiveMsgOptin(UpdateProgFoldbackDelay));
+                        // Acceptance is confirmed with the foldback delay query, as polling
+                        // also uses; both answers feed the same update.
+                        Programming.QueryOUTPutPROTectionFOLDbackDELay(GetInteractiveMsgOptin(UpdateProgFoldbackDelay));
                     }
                     else { }
                 }
