@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -1082,9 +1083,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SAS
                                 double Current = CalculateCurrent(MVoltage);
                                 if (!double.IsNaN(Current))
                                 {
-                                    // The value is sent as text in the current culture's number
+                                    // The value is sent as text in the invariant culture's number
                                     // format.
-                                    Programming.SetCURRent(Current.ToString(), GetInteractiveMsgOptin(SetMessageAnsweredCallback));
+                                    Programming.SetCURRent(Current.ToString(CultureInfo.InvariantCulture), GetInteractiveMsgOptin(SetMessageAnsweredCallback));
                                     return;
                                 }
                             }
@@ -1210,9 +1211,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SAS
                                 double Voltage = CalculateVoltage(MCurrent);
                                 if (!double.IsNaN(Voltage))
                                 {
-                                    // The value is sent as text in the current culture's number
+                                    // The value is sent as text in the invariant culture's number
                                     // format.
-                                    Programming.SetVOLTage(Voltage.ToString(), GetInteractiveMsgOptin(SetMessageAnsweredCallback));
+                                    Programming.SetVOLTage(Voltage.ToString(CultureInfo.InvariantCulture), GetInteractiveMsgOptin(SetMessageAnsweredCallback));
                                     return;
                                 }
                             }
