@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -3956,8 +3957,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                 string[] result = answer.Split(PointsSpliter);
 
                 // A single bad token fails the whole list and returns null. Parsing uses the
-                // current culture, so "1.5" may misparse under a comma-decimal locale.
-                return result?.Select((value) => double.Parse(value)).ToList();
+                // invariant culture, so "1.5" reads the same under any locale.
+                return result?.Select((value) => double.Parse(value, CultureInfo.InvariantCulture)).ToList();
             }
             catch
             {
@@ -4442,8 +4443,16 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         protected virtual void InitialWaveformSetting()
         {
             // Resetting each exclusive group means setting both sides to false. The radio-button
-            // setters accept this only as a chain of individual false-sets, which leaves the group
-            // empty.
+            // setters ignore a lone uncheck, so the backing fields are cleared first and the
+            // setters then notify the view.
+            if (fixMode)
+            {
+                // Leaving fixed mode disables initiation, as the FixMode setter does.
+                InitiateEnabled = false;
+            }
+            continuousOnMode = false; continuousOffMode = false; voltageMode = false; currentMode = false;
+            listMode = false; waveMode = false; fixMode = false; onceMode = false; autoMode = false; bUSMode = false; eXTMode = false;
+            tTLTTRIGMode = false; tTLTFSTRMode = false; tTLTOFFMode = false;
             TriggerDelay = string.Empty; Counter = string.Empty;
             ContinuousOnMode = false; ContinuousOffMode = false;
             VoltageMode = false; CurrentMode = false;
