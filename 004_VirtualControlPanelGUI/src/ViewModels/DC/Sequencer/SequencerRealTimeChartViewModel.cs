@@ -4,6 +4,7 @@ using OxyPlot.Axes;
 using OxyPlot.Series;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -78,6 +79,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         IDCProgramming Programming;
 
         Mutex mutex;
+        bool IsSelectionWindowOpen;
         object locker;
 
         Timer UpdateChartTimer;
@@ -424,22 +426,22 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                     {
                         var split = Msg.Split(';');
 
-                        if (Double.TryParse(split[0], out double Value))
+                        if (Double.TryParse(split[0], NumberStyles.Float, CultureInfo.InvariantCulture, out double Value))
                         {
                             UpdateMeasuredVoltageLines(Value);
                         }
 
-                        if (Double.TryParse(split[1], out double ProgValue))
+                        if (Double.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double ProgValue))
                         {
                             UpdateProgVoltageLines(ProgValue);
                         }
 
-                        if (Double.TryParse(split[2], out double Value1))
+                        if (Double.TryParse(split[2], NumberStyles.Float, CultureInfo.InvariantCulture, out double Value1))
                         {
                             UpdateMeasuredCurrentLines(Value1);
                         }
 
-                        if (Double.TryParse(split[3], out double ProgValue2))
+                        if (Double.TryParse(split[3], NumberStyles.Float, CultureInfo.InvariantCulture, out double ProgValue2))
                         {
                             UpdateProgCurrentLines(ProgValue2);
                         }
@@ -481,7 +483,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
-                        if (Double.TryParse(Msg, out double Value))
+                        if (Double.TryParse(Msg, NumberStyles.Float, CultureInfo.InvariantCulture, out double Value))
                         {
                             UpdateProgVoltageLines(Value);
                         }
@@ -522,7 +524,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
-                        if (Double.TryParse(Msg, out double Value))
+                        if (Double.TryParse(Msg, NumberStyles.Float, CultureInfo.InvariantCulture, out double Value))
                         {
                             UpdateMeasuredCurrentLines(Value);
                         }
@@ -548,7 +550,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
-                        if (Double.TryParse(Msg, out double Value))
+                        if (Double.TryParse(Msg, NumberStyles.Float, CultureInfo.InvariantCulture, out double Value))
                         {
                             UpdateProgCurrentLines(Value);
                         }
@@ -574,7 +576,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
-                        if (Double.TryParse(Msg, out double Value))
+                        if (Double.TryParse(Msg, NumberStyles.Float, CultureInfo.InvariantCulture, out double Value))
                         {
                             UpdateMeasuredVoltageLines(Value);
                         }
@@ -631,9 +633,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         /// </summary>
         async void MouseDoubleClickExecution()
         {
-            if (mutex.WaitOne(0))
+            if (!IsSelectionWindowOpen && mutex.WaitOne(0))
             {
+                IsSelectionWindowOpen = true;
                 await ShowChangeLoggerSettingsWindow();
+                IsSelectionWindowOpen = false;
                 mutex.ReleaseMutex();
             }
         }
