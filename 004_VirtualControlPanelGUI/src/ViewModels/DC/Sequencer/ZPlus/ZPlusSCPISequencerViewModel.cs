@@ -455,8 +455,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.ZPlus
         }
 
         /// <summary>
-        /// Unlike Validation, the bounds here are exclusive: a value equal to the maximum or the
-        /// minimum returns false. An empty value is stored but returns false.
+        /// As in Validation, the bounds here are inclusive: a value equal to the maximum or the
+        /// minimum returns true. An empty value is stored but returns false.
         /// </summary>
         protected override bool SetFixParameterProperty(string Value)
         {
@@ -469,7 +469,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer.ZPlus
             {
                 double MaximumValue = GetMaxParameter();
                 double MinimumValue = GetMinParameter();
-                if (CheckedValue < MaximumValue && CheckedValue > MinimumValue)
+                if (CheckedValue <= MaximumValue && CheckedValue >= MinimumValue)
                 {
                     return true;
                 }
