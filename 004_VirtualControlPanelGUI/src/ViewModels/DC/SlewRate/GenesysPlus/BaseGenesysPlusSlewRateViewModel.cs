@@ -630,7 +630,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
 
         /// <summary>
         /// async void: the caller cannot await or catch failures. When the error queue cannot be
-        /// cleared, nothing is sent and SlewRateModeEnabled stays false.
+        /// cleared, nothing is sent and SlewRateModeEnabled is set back to true.
         /// </summary>
         private async void SendSlewRateVoltage()
         {
@@ -641,6 +641,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
             if (IsSystemErrorQueueEmpty)
             {
                 Programming.SetSYSTemSLEW(TempSlewRrateParameter, GetInteractiveMsgOptin((Answer) => IsSetVoltageSYSTemSLEWAccepted(Answer)));
+            }
+            else
+            {
+                SlewRateModeEnabled = true;
             }
         }
 
@@ -697,6 +701,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.SlewRate.GenesysPlus
             if (IsSystemErrorQueueEmpty)
             {
                 Programming.SetSYSTemSLEW(TempSlewRrateParameter, GetInteractiveMsgOptin((Answer) => IsSetCurrentSYSTemSLEWAccepted(Answer)));
+            }
+            else
+            {
+                SlewRateModeEnabled = true;
             }
         }
 
