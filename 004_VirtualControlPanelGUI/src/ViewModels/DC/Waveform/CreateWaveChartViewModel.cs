@@ -78,12 +78,12 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                 if (line.Count() > MaxPoints)
                 {
                     int Count = line.Count();
-                    // The thinning interval is Count / (Count - MaxPoints) plus 0.5, rounded up.
-                    // For 15000 points that gives 15000 / 5000 = 3, then 3.5, so 4: every 4th
-                    // point is kept, 3750 in total. For 30000 points it gives 1.5 + 0.5 = 2,
-                    // keeping 15000, so the result can still exceed MaxPoints.
-                    double ceil = (double)Count / (Count - MaxPoints);
-                    int interval = (int)Math.Ceiling(ceil + 0.5d);
+                    // The thinning interval is Count / MaxPoints, rounded up.
+                    // For 15000 points that gives 15000 / 10000 = 1.5, so 2: every 2nd
+                    // point is kept, 7500 in total. For 30000 points it gives 3,
+                    // keeping 10000, so the result never exceeds MaxPoints.
+                    double ceil = (double)Count / MaxPoints;
+                    int interval = (int)Math.Ceiling(ceil);
                     int index = 0;
                     foreach (WaveformPoint point in line)
                     {
