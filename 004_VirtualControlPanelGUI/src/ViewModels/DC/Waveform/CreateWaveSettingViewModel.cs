@@ -877,7 +877,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         {
             if (double.TryParse(StartOffset, out double startValue))
             {
-                if (startValue >= MinStartOffset) return true;
+                if (startValue >= MinStartOffset && startValue <= MaxEndOffset) return true;
             }
             return false;
         }
@@ -886,7 +886,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         {
             if (double.TryParse(EndOffset, out double endValue))
             {
-                if (endValue <= MaxEndOffset) return true;
+                if (endValue <= MaxEndOffset && endValue >= MinStartOffset) return true;
             }
             return false;
         }
@@ -1144,9 +1144,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                 EndOffset = square.End.ToString();
                 StartOffset = square.Start.ToString();
                 Frequency = square.Frequency.ToString();
-                // Duty cycle is copied as stored on the function, which is the same value the
-                // constructor received.
-                DutyCycle = square.DutyCycle.ToString();
+                // Duty cycle is stored on the function as the fraction the constructor received,
+                // so it is scaled back to a percentage for the field.
+                DutyCycle = (square.DutyCycle * FullPercentagesScale).ToString();
                 Duration = square.Duration.ToString();
                 Phase = square.Phase.ToString();
             }
