@@ -4,6 +4,7 @@ using OxyPlot.Series;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Threading;
 using VirtualControlPanel.CrossPlatform.MVVMHelpers;
 using VirtualControlPanel.CrossPlatform.Services.RealTimeChart;
@@ -63,6 +64,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         private bool IsRealTimeChartRunning = false;
 
         private bool IsActivated = false;
+
+        private int MonitorGeneration = 0;
 
         private object locker;
 
@@ -343,12 +346,13 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             {
                 IsActivated = true;
                 IsRealTimeChartRunning=true;
+                int generation = ++MonitorGeneration;
                 // Chaining is used only for the ZPlus series when the protocol supports it. Every
                 // other device falls back to four separate self-repeating queries.
                 if (DeviceManager.Product.GetSeries() == ESeries.ZPlus && Programing.IsProtocolSupportChaining())
                 {
                     // Send Chain command for ZU product
-                    MessageOptions options = GetNonInteractiveMsgOptin(UpdateMultiCommands);
+                    MessageOptions options = GetNonInteractiveMsgOptin(answer => UpdateMultiCommands(answer, generation));
                     List<ISendMessage> messages = new List<ISendMessage>(){ Programing.GetQueryMEASureVOLTageMessage(options),
                                                                             Programing.GetQueryVOLTageMessage(options),
                                                                             Programing.GetQueryMEASureCURRentMessage(options),
@@ -357,10 +361,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                 }
                 else
                 {
-                    Programing.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredVoltage));
-                    Programing.QueryVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeProgVoltage));
-                    Programing.QueryMEASureCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredCurrent));
-                    Programing.QueryCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeProgCurrent));
+                    Programing.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredVoltage(answer, generation)));
+                    Programing.QueryVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgVoltage(answer, generation)));
+                    Programing.QueryMEASureCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredCurrent(answer, generation)));
+                    Programing.QueryCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgCurrent(answer, generation)));
                 }
                 // The repository is reset to one second per division, which matches the "1 s" axis
                 // title and the fixed value that UpdateChartCallback passes.
@@ -377,7 +381,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             if (DeviceManager.Product.GetSeries() == ESeries.ZPlus && Programing.IsProtocolSupportChaining())
             {
                 // Send Chain command for ZU product
-                MessageOptions options = GetNonInteractiveMsgOptin(UpdateMultiCommands);
+                MessageOptions options = GetNonInteractiveMsgOptin(answer => UpdateMultiCommands(answer, MonitorGeneration));
                 List<ISendMessage> messages = new List<ISendMessage>(){ Programing.GetQueryMEASureVOLTageMessage(options),
                                                                         Programing.GetQueryVOLTageMessage(options),
                                                                         Programing.GetQueryMEASureCURRentMessage(options),
@@ -386,7 +390,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             }
             else
             {
-                MessageOptions msgOptions = GetNonInteractiveMsgOptin(UpdateMultiCommands);
+                MessageOptions msgOptions = GetNonInteractiveMsgOptin(answer => UpdateMultiCommands(answer, MonitorGeneration));
                 Programing.QueryMEASureVOLTage(msgOptions);
                 Programing.QueryVOLTage(msgOptions);
                 Programing.QueryMEASureCURRent(msgOptions);
@@ -427,7 +431,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         /// <summary>
         /// Function to execute if the device supports multi-commands
         /// </summary>
-        private void UpdateMultiCommands(IReceivedMessage Answer)
+        private void UpdateMultiCommands(IReceivedMessage Answer, int generation)
         {
             if (Answer is ReceivedQueryMessage msg)
             {
@@ -441,19 +445,19 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                         // queries are listed in StartMonitor. If that list is reordered, the
                         // values go to the wrong lines.
                         string[] split = messageanswer.Split(';');
-                        if (double.TryParse(split[0], out double measuredVoltage))
+                        if (double.TryParse(split[0], NumberStyles.Float, CultureInfo.InvariantCulture, out double measuredVoltage))
                         {
                             UpdateMeasuredVoltageLines(measuredVoltage);
                         }
-                        if (double.TryParse(split[1], out double progVoltage))
+                        if (double.TryParse(split[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double progVoltage))
                         {
                             UpdateProgVoltageLines(progVoltage);
                         }
-                        if (double.TryParse(split[2], out double measuredCurrent))
+                        if (double.TryParse(split[2], NumberStyles.Float, CultureInfo.InvariantCulture, out double measuredCurrent))
                         {
                             UpdateMeasuredCurrentLines(measuredCurrent);
                         }
-                        if (double.TryParse(split[3], out double progCurrent))
+                        if (double.TryParse(split[3], NumberStyles.Float, CultureInfo.InvariantCulture, out double progCurrent))
                         {
                             UpdateProgCurrentLines(progCurrent);
                         }
@@ -464,9 +468,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             // This re-sends the whole chained query after every answer, including one that failed
             // to parse, so polling keeps itself going until StopMonitor clears IsActivated. An
             // answer that arrives after that point ends the loop.
-            if (IsActivated)
+            if (IsActivated && generation == MonitorGeneration)
             {
-                MessageOptions options = GetNonInteractiveMsgOptin(UpdateMultiCommands);
+                MessageOptions options = GetNonInteractiveMsgOptin(answer => UpdateMultiCommands(answer, generation));
                 List<ISendMessage> messages = new List<ISendMessage>(){Programing.GetQueryMEASureVOLTageMessage(options),
                                                                         Programing.GetQueryVOLTageMessage(options),
                                                                         Programing.GetQueryMEASureCURRentMessage(options),
@@ -479,7 +483,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         /// <summary>
         /// Function to execute if the device doesn't support multi-commands
         /// </summary>
-        private void UpdateRealTimeProgVoltage(IReceivedMessage Answer)
+        private void UpdateRealTimeProgVoltage(IReceivedMessage Answer, int generation)
         {
             // The answer is handled on a new thread, and the next query for the same value is sent
             // from there. Each of the four values then polls on its own, independently of the
@@ -491,7 +495,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                     string messageanswer = msg.GetAnswer();
                     if (!string.IsNullOrEmpty(messageanswer))
                     {
-                        if (double.TryParse(messageanswer, out double progVoltage))
+                        if (double.TryParse(messageanswer, NumberStyles.Float, CultureInfo.InvariantCulture, out double progVoltage))
                         {
                             UpdateProgVoltageLines(progVoltage);
                         }
@@ -499,13 +503,13 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                 }
                 // This re-queries only while monitoring is active. Each answer triggers exactly
                 // one new query, so one polling chain runs per value.
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programing.QueryVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeProgVoltage));
+                    Programing.QueryVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgVoltage(answer, generation)));
                 }
             }).Start();
         }
-        private void UpdateRealTimeMeasuredCurrent(IReceivedMessage Answer)
+        private void UpdateRealTimeMeasuredCurrent(IReceivedMessage Answer, int generation)
         {
             new Thread(() =>
             {
@@ -514,19 +518,19 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                     string messageanswer = msg.GetAnswer();
                     if (!string.IsNullOrEmpty(messageanswer))
                     {
-                        if (double.TryParse(messageanswer, out double measuredCurrent))
+                        if (double.TryParse(messageanswer, NumberStyles.Float, CultureInfo.InvariantCulture, out double measuredCurrent))
                         {
                             UpdateMeasuredCurrentLines(measuredCurrent);
                         }
                     }
                 }
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programing.QueryMEASureCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredCurrent));
+                    Programing.QueryMEASureCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredCurrent(answer, generation)));
                 }
             }).Start();
         }
-        private void UpdateRealTimeProgCurrent(IReceivedMessage Answer)
+        private void UpdateRealTimeProgCurrent(IReceivedMessage Answer, int generation)
         {
             new Thread(() =>
             {
@@ -535,19 +539,19 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                     string messageanswer = msg.GetAnswer();
                     if (!string.IsNullOrEmpty(messageanswer))
                     {
-                        if (double.TryParse(messageanswer, out double progCurrent))
+                        if (double.TryParse(messageanswer, NumberStyles.Float, CultureInfo.InvariantCulture, out double progCurrent))
                         {
                             UpdateProgCurrentLines(progCurrent);
                         }
                     }
                 }
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programing.QueryCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeProgCurrent));
+                    Programing.QueryCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgCurrent(answer, generation)));
                 }
             }).Start();
         }
-        private void UpdateRealTimeMeasuredVoltage(IReceivedMessage Answer)
+        private void UpdateRealTimeMeasuredVoltage(IReceivedMessage Answer, int generation)
         {
             new Thread(() =>
             {
@@ -556,15 +560,15 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                     string messageanswer = msg.GetAnswer();
                     if (!string.IsNullOrEmpty(messageanswer))
                     {
-                        if (double.TryParse(messageanswer, out double measuredVoltage))
+                        if (double.TryParse(messageanswer, NumberStyles.Float, CultureInfo.InvariantCulture, out double measuredVoltage))
                         {
                             UpdateMeasuredVoltageLines(measuredVoltage);
                         }
                     }
                 }
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programing.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredVoltage));
+                    Programing.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredVoltage(answer, generation)));
                 }
             }).Start();
 
