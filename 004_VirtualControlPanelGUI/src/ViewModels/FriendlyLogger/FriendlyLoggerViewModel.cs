@@ -454,7 +454,7 @@ namespace VirtualControlPanel.GUI.ViewModels.FriendlyLogger
         }
 
 
-        private void StoreEntries(IEntry entry) => Producer(() =>{AllEntries.Add(entry);});
+        private void StoreEntries(IEntry entry) => Producer(() => { SynchronizeDispatcher.InvokeDispatcher(() => { AllEntries.Add(entry); }); });
 
         /// <summary>
         /// The row is not added here. An action is queued and later runs on the dispatcher, so a
