@@ -37,7 +37,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// Polls every 50 ms until a ScanningStateChangeEvent clears IsScanning; the loop never
         /// ends if that event never arrives with false.
         /// </summary>
-        private async void WaitScanningToStop()
+        private async Task WaitScanningToStop()
         {
             while(IsScanning)
             {
@@ -63,9 +63,8 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 if (await BaseViewModel.NotifyDialogMessageYesNo(UserDialogMessages.ScanRunningTitle, UserDialogMessages.MultiModelWhileScanRunningMessage))
                 {
                     PublishStopScanningEvent();
-                    // Not awaited: async void returns at the first delay, so the tab change goes
-                    // ahead before the scan has actually stopped.
-                    WaitScanningToStop();
+                    // Awaited so the tab change goes ahead only after the scan has actually stopped.
+                    await WaitScanningToStop();
                 }
                 else
                 {
