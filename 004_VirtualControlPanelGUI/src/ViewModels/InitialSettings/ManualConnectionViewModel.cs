@@ -682,9 +682,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         {
                 AvilableDevicesList = new ObservableCollection<string>();
 
-            // An async lambda wrapped in Action behaves like async void. Task.Run completes at its
-            // first await, so the await below does not wait for the VISA dialog or the discovery.
-            var testingAction = new Action(async () =>
+            // The async lambda is wrapped in Func<Task>, so the await below waits for the VISA
+            // dialog and the discovery to finish.
+            var testingAction = new Func<Task>(async () =>
             {
                 IEnumerable<string> Devices = null;
 
@@ -751,7 +751,14 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                     });
             });
 
-            await Task.Run(testingAction); ;
+            try
+            {
+                await Task.Run(testingAction);
+            }
+            catch (Exception ex)
+            {
+                NotifyErrorMessage(ex.Message);
+            }
         }
 
         private ICommand connectCommand;
