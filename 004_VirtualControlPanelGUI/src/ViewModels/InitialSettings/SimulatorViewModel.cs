@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using System.Linq;
+using System.Globalization;
 using System.Threading.Tasks;
 using VirtualControlPanel.GUI.ViewModels.Base;
 using VirtualControlPanel.Products.Products.DC;
@@ -237,8 +238,8 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
                 case ESeries.GenesysPlusDC:
                     // Fills the pattern with voltage, current, a 6-digit and a 5-digit random
                     // number, e.g. 100 V and 10 A give "...,G100-10,123456-54321,...". Formatting
-                    // uses the current culture, so the decimal separator follows it.
-                    return string.Format(GENESYSPlusPattern, ratedVoltage, ratedCurrent, GetRandomNumber(6), GetRandomNumber(5));
+                    // uses the invariant culture, so the decimal separator is always a point.
+                    return string.Format(CultureInfo.InvariantCulture, GENESYSPlusPattern, ratedVoltage, ratedCurrent, GetRandomNumber(6), GetRandomNumber(5));
                 case ESeries.Genesys:
                     break;
                 case ESeries.GenesysPlusAC:
