@@ -189,7 +189,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.Genesys
                 {
                     if (receivedSetMessage.IsCommandAccepted() == true)
                     {
-                        Programming.QueryVOLTagePROTectionLOWDELay(GetNonInteractiveMsgOptin(UpdateProgFoldbackDelay));
+                        Programming.QueryOUTPutPROTectionFOLDbackDELay(GetNonInteractiveMsgOptin(UpdateProgFoldbackDelay));
                     }
                     else
                     {
