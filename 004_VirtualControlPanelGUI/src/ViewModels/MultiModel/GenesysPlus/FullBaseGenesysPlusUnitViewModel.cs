@@ -1185,6 +1185,8 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
 
             await (Task.Run(async () =>
             {
+                InitialClearSystemErrorMembers();
+
                 while (true)
                 {
                     // Reset before each query so the inner wait below ends only on the reply to
@@ -1233,8 +1235,8 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
         }
 
         /// <summary>
-        /// A reply containing "no error" in any letter case marks the queue as empty. An empty or
-        /// null-text reply aborts the drain instead of counting as answered.
+        /// A reply containing "no error" in any letter case marks the queue as empty. An empty,
+        /// null-text, null or non-query reply aborts the drain and counts as answered.
         /// </summary>
         private void QuerySYSTemERRorCallback(IReceivedMessage Answer)
         {
@@ -1258,8 +1260,19 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.GenesysPlus
                     else
                     {
                         AbortSystErrorClear = true;
+                        SystErrorAnswerd = true;
                     }
                 }
+                else
+                {
+                    AbortSystErrorClear = true;
+                    SystErrorAnswerd = true;
+                }
+            }
+            else
+            {
+                AbortSystErrorClear = true;
+                SystErrorAnswerd = true;
             }
 
         }
