@@ -315,8 +315,8 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
             SOPEnable = true;
         }
         /// <summary>
-        /// The answer is compared without regard to case. Any other text changes nothing. Neither
-        /// branch clears the other flag, so both can end up true.
+        /// The answer is compared without regard to case. Any other text changes nothing. Each
+        /// branch clears the other flag.
         /// </summary>
         private void UpdateSOPState(IReceivedMessage Answer)
         {
@@ -328,9 +328,15 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
                 {
                     value = value.ToLower();
                     if (value == NegativePrefix || value == NegativePrefix)
+                    {
                         NEGSOP = true;
+                        POSSOP = false;
+                    }
                     else if (value == PositivePrefix || value == PositivePrefix)
+                    {
                         POSSOP = true;
+                        NEGSOP = false;
+                    }
                 }
             }
         }
@@ -404,9 +410,12 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
                 var value = message.GetAnswer();
                 if (value != null)
                 {
-                    // A reply that is not hex throws here. The int.TryParse that follows cannot
+                    // A reply that is not hex is ignored here. The int.TryParse that follows cannot
                     // fail.
-                    value = int.Parse(value, System.Globalization.NumberStyles.HexNumber).ToString();
+                    int hexValue;
+                    if (!int.TryParse(value, System.Globalization.NumberStyles.HexNumber, null, out hexValue))
+                        return;
+                    value = hexValue.ToString();
                     int intValue;
                     if (int.TryParse(value, out intValue))
                     {
