@@ -258,7 +258,7 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
                 string? decodedAnswer = message.GetAnswer();
                 // An empty or whitespace-only answer is dropped, so the register keeps its last
                 // values.
-                if (!string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
+                if (StatusByteRegister != null && !string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
                     StatusByteRegister.UpdateRegister(decodedAnswer);
                     UpdateRegisterCells(StatusByteRegister, StatusByteRegisterName);
                 }
@@ -268,7 +268,7 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
         private void QuerySTATusQUEStionableCONDitionCallback(IReceivedMessage? receivedMessage) {
             if (receivedMessage is ReceivedQueryMessage message) {
                 string? decodedAnswer = message.GetAnswer();
-                if (!string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
+                if (FaultRegister != null && !string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
                     FaultRegister.UpdateRegister(decodedAnswer);
                     UpdateRegisterCells(FaultRegister, FaultRegisterName);
                 }
@@ -278,7 +278,7 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
         private void QuerySTATusOPERationCONDitionCallback(IReceivedMessage? receivedMessage) {
             if (receivedMessage is ReceivedQueryMessage message) {
                 string? decodedAnswer = message.GetAnswer();
-                if (!string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
+                if (StatusRegister != null && !string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
                     StatusRegister.UpdateRegister(decodedAnswer);
                     UpdateRegisterCells(StatusRegister, StatusRegisterName);
                 }
@@ -288,7 +288,7 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
         private void QueryESRCallback(IReceivedMessage? receivedMessage) {
             if (receivedMessage is ReceivedQueryMessage message) {
                 string? decodedAnswer = message.GetAnswer();
-                if (!string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
+                if (EventRegister != null && !string.IsNullOrEmpty(decodedAnswer) && !string.IsNullOrWhiteSpace(decodedAnswer)) {
                     EventRegister.UpdateRegister(decodedAnswer);
                     UpdateRegisterCells(EventRegister, EventRegisterName);
                 }
