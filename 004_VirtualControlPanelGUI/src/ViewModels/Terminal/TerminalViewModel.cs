@@ -47,12 +47,13 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         }
         /// <summary>
         /// Keeps reading the error queue until the device reports no error, so the queue is empty
-        /// when the tab is left. There is no retry limit; it loops for as long as the answer never
-        /// matches.
+        /// when the tab is left. It also stops when the device gives no answer or repeats the
+        /// same answer twice in a row.
         /// </summary>
         private async Task ClearSystErrQueue()
         {
             bool isCleared = false;
+            string previousSystErr = null;
             while (!isCleared)
             {
                 string receivedSystErr = await ReadSystErrDirectly();
@@ -62,6 +63,12 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
                 {
                     isCleared = true;
                 }
+                else if (string.IsNullOrEmpty(receivedSystErr) || receivedSystErr == previousSystErr)
+                {
+                    // No answer, or the same answer again: the queue is not advancing.
+                    isCleared = true;
+                }
+                previousSystErr = receivedSystErr;
             }
         }
         private void DenySimpleTerminalIfScriptingRunning()
