@@ -298,9 +298,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
         }
         /// <summary>
         /// When the command is accepted, the real state is read back rather than assumed. When it
-        /// is rejected, the toggle is re-enabled right away. A null or non-set answer leaves
-        /// OutputEnable false and IsChangeOutputStateCommandSent true, so background updates stay
-        /// suppressed.
+        /// is rejected, the toggle is re-enabled right away. A null or non-set answer also
+        /// re-enables the toggle and lets background updates resume.
         /// </summary>
         private void IsSetOUTPutAccepted(IReceivedMessage Answer)
         {
@@ -315,6 +314,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                         // earlier is treated as stale in UpdateOutputState.
                         DateTimeFromUI = DateTime.Now;
                         this.Device.Programming.QueryOUTPut(this.GetInteractiveMsgOptin(UpdateOutputStateCallbackFromUI));
+                        return;
                     }
                     else
                     {
@@ -323,6 +323,8 @@ namespace VirtualControlPanel.GUI.ViewModels.Workspace
                     }
                 }
             }
+            OutputEnable = true;
+            IsChangeOutputStateCommandSent = false;
         }
 
         /// <summary>
