@@ -73,7 +73,10 @@ namespace Internal
         /// </summary>
         public bool HasActiveSessions()
         {
-            return this.activeSessions.Any();
+            lock (this.activeSessions)
+            {
+                return this.activeSessions.Any();
+            }
         }
 
         /// <summary>
@@ -83,7 +86,10 @@ namespace Internal
         {
             // Reads only the active list, so it gives the same answer as HasActiveSessions;
             // standby sessions are not counted.
-            return this.activeSessions.Any();
+            lock (this.activeSessions)
+            {
+                return this.activeSessions.Any();
+            }
         }
 
         /// <summary>
@@ -92,7 +98,10 @@ namespace Internal
         /// <param name="channel">Channel</param>
         public bool ContainsActiveSession(ChannelSession channel)
         {
-            return this.activeSessions.Contains(channel);
+            lock (this.activeSessions)
+            {
+                return this.activeSessions.Contains(channel);
+            }
         }
 
         /// <summary>
@@ -112,11 +121,14 @@ namespace Internal
         {
             bool removed = false;
 
-            if (this.activeSessions.Contains(channel))
+            lock (this.activeSessions)
             {
-                // Removes the first matching entry only; a session added twice stays in the list
-                // once.
-                removed = this.activeSessions.Remove(channel);
+                if (this.activeSessions.Contains(channel))
+                {
+                    // Removes the first matching entry only; a session added twice stays in the list
+                    // once.
+                    removed = this.activeSessions.Remove(channel);
+                }
             }
             
             return removed;
@@ -146,7 +158,10 @@ namespace Internal
         {
             // No duplicate check; adding the same session twice makes the alive check visit it
             // twice.
-            this.activeSessions.Add(channel);
+            lock (this.activeSessions)
+            {
+                this.activeSessions.Add(channel);
+            }
         }
         
         /// <summary>
@@ -163,7 +178,10 @@ namespace Internal
         /// </summary>
         /// <param name="channelIdx">Channel index</param>
         public ChannelSession GetActiveSession(int channelIdx){
-            return this.activeSessions[channelIdx];
+            lock (this.activeSessions)
+            {
+                return this.activeSessions[channelIdx];
+            }
         }
 
         /// <summary>
@@ -181,7 +199,10 @@ namespace Internal
         public IEnumerable<ChannelSession> ListActiveSessions()
         {
             // Returns a copy, so callers can enumerate while the timer removes shut-down sessions.
-            return this.activeSessions.ToList();
+            lock (this.activeSessions)
+            {
+                return this.activeSessions.ToList();
+            }
         }
 
         /// <summary>
@@ -197,7 +218,10 @@ namespace Internal
         /// </summary>
         public int CountActiveSessions()
         {
-            return this.activeSessions.Count();
+            lock (this.activeSessions)
+            {
+                return this.activeSessions.Count();
+            }
         }
 
         /// <summary>
@@ -297,13 +321,14 @@ namespace Internal
         /// </summary>
         private void OnAliveTimerElapsed(object source, System.Timers.ElapsedEventArgs e)
         {
-            if (this.activeSessions.Any())
+            if (this.HasActiveSessions())
             {
-                // Walks backwards because ShutDownSession removes the current entry from the list;
-                // removing at i leaves indices below i unchanged.
-                for (int i = this.activeSessions.Count() - 1; i >= 0; i--)
+                // Walks a copy of the list, so ShutDownSession and callers can change the pool
+                // while the check runs.
+                List<ChannelSession> snapshot = this.ListActiveSessions().ToList();
+                for (int i = snapshot.Count - 1; i >= 0; i--)
                 {
-                    ChannelSession channel = this.activeSessions[i];
+                    ChannelSession channel = snapshot[i];
 
                     // SkipFilter must be set before the first tick; a null filter makes Invoke
                     // throw here, outside the try block.
