@@ -377,6 +377,7 @@ namespace VirtualControlPanel.AccessManager
       }
 
       accesses.Clear();
+      mainAccess = null;
 
       #region remove all production from channels
 
