@@ -573,7 +573,7 @@ namespace AutoDetection
                 var tmpDevices = new Dictionary<string, string>();
                 foreach (var device in mdnsAvailableDevices)
                 {
-                    tmpDevices.Add(device.Value, device.Key);
+                    tmpDevices[device.Value] = device.Key;
                 }
                 RaiseMdnsDevicesFound(mdnsAvailableDevices.Values);
                 mdnsAvailableDevices = tmpDevices;
