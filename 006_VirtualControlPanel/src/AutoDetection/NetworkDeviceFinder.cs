@@ -47,9 +47,9 @@ namespace AutoDetection
                         string identity = QueryDeviceIdentity(endPoint.Address.ToString());
                         if (identity != null)
                         {
-                            // Dictionary.Add throws on a duplicate identity; the catch then
-                            // returns the devices found up to that point.
-                            devices.Add(identity, endPoint.Address.ToString());
+                            // Keyed by address, so devices of the same model are all kept and a
+                            // device that answers both probes is listed once.
+                            devices[endPoint.Address.ToString()] = endPoint.Address.ToString();
                         }
                     }
                 }
