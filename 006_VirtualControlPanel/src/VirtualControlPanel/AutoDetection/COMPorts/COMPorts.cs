@@ -53,7 +53,7 @@ namespace VirtualControlPanel.AutoDetection.COMPorts
             List<String> comPorts = new List<string>();
             foreach (string com in rsCom)
             {
-                if (!usbCom.Any(x => x == com))
+                if (usbCom == null || !usbCom.Any(x => x == com))
                 {
                     comPorts.Add(com);
                 }
@@ -126,7 +126,10 @@ namespace VirtualControlPanel.AutoDetection.COMPorts
             // not kept.
             HashSet<string> available = new HashSet<string>(rsCom);
 
-            available.UnionWith(usbCom);
+            if (usbCom != null)
+            {
+                available.UnionWith(usbCom);
+            }
 
             return available.ToArray();
         }
