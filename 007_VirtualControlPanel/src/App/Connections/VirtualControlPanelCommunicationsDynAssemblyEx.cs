@@ -737,7 +737,7 @@ namespace App.Connections
         /// <summary>
         /// The command is "address&lt;sep&gt;count&lt;sep&gt;values...". Writes happen only when at
         /// least one value follows the two header fields. The Modbus error replies caught below are
-        /// reported as success.
+        /// reported as failure.
         /// </summary>
         public bool WriteData(byte[] command)
         {
@@ -800,19 +800,19 @@ namespace App.Connections
             }
             catch (FunctionCodeNotSupportedException)
             {
-                return true;
+                return false;
             }
             catch (QuantityInvalidException)
             {
-                return true;
+                return false;
             }
             catch (StartingAddressInvalidException)
             {
-                return true;
+                return false;
             }
             catch (CRCCheckFailedException)
             {
-                return true;
+                return false;
             }
             catch (Exception ex)
             {
