@@ -146,6 +146,10 @@ namespace VirtualControlPanel.Communications.EtherCAT
                     _libModule = Kernel32.LoadLibrary(StringTable.GetText6());
                     if (_libModule == IntPtr.Zero) throw new Exception();
                 }
+                else
+                {
+                    _libModule = Native.GetModuleHandle(StringTable.GetText6());
+                }
                 _init = GetDelegateForFunctionPointer<InitializeDelegate>(_libModule, StringTable.GetText7());
                 AppLogger.LogInfo(StringTable.GetText8());
                 _setState = GetDelegateForFunctionPointer<SetSlaveStateDelegate>(_libModule, StringTable.GetText9());
@@ -247,7 +251,7 @@ namespace VirtualControlPanel.Communications.EtherCAT
             [DllImport("psapi.dll")]
             public static extern bool EnumProcessModulesEx(
             IntPtr hProcess,//被查询进程句柄
-            [In][Out][MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.U4)] IntPtr[] lphModule,// 指向HMODULE数组的指针
+            [In][Out][MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.SysInt)] IntPtr[] lphModule,// 指向HMODULE数组的指针
             int cb,//数组大小
             [MarshalAs(UnmanagedType.U4)] out int lpcbNeeded,//存放数组所需大小
             uint dwFilterFlag);//模块过滤选项
@@ -258,6 +262,9 @@ namespace VirtualControlPanel.Communications.EtherCAT
             /// <param name="hModule">块句柄</param>
             [DllImport("psapi.dll")]
             public static extern uint GetModuleFileNameEx(IntPtr hProcess, IntPtr hModule, [Out] StringBuilder lpBaseName, [In][MarshalAs(UnmanagedType.U4)] uint nSize);
+
+            [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
+            internal static extern IntPtr GetModuleHandle(string lpModuleName);
 
 
             /// <summary>
