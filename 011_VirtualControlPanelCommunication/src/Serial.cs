@@ -92,11 +92,11 @@ namespace VirtualControlPanel.Communications.Serial
         /// <summary>
         /// Throws TimeoutException when no byte arrives within ReadTimeout.
         /// </summary>
-        public void Read(Byte[] buffer, Int32 offset, Int32 count)
+        public Int32 Read(Byte[] buffer, Int32 offset, Int32 count)
         {
             try
             {
-                Port.Read(buffer, 0, buffer.Length);
+                return Port.Read(buffer, offset, count);
             }
             catch (Exception ex)
             {
@@ -108,7 +108,7 @@ namespace VirtualControlPanel.Communications.Serial
         {
             try
             {
-                Port.Write(buffer, 0, buffer.Length);
+                Port.Write(buffer, offset, count);
             }
             catch (Exception ex)
             {
