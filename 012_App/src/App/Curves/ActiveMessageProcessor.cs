@@ -32,7 +32,7 @@ namespace App.Curves
             var errorMonitor = model as IErrorMonitor;
             // Without a pending error on the monitor, any error in the result is dropped and only
             // its answer is kept.
-            if (!errorMonitor.IsErrorPending())
+            if (result != null && !errorMonitor.IsErrorPending())
             {
                 result = new ProcessResult(result.Answer, null);
             }
