@@ -523,6 +523,8 @@ namespace App.Curves
             reactiveLower = -RangeLimit * Margin;
             apparentUpper = ApparentLimit * Margin;
             apparentLower = 0d;
+            ceilingCap = apparentUpper;
+            floorCap = apparentLower;
             peakLimit = ApparentLimit * Margin * Margin;
             troughLimit = 0d;
             supplyLimit = ApparentLimit / Margin;
@@ -1062,7 +1064,7 @@ namespace App.Curves
                     next = target;
                 }
             }
-            else
+            else if (step < 0d)
             {
                 if (next < target)
                 {
