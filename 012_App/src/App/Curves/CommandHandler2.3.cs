@@ -171,7 +171,7 @@ namespace App.Curves
                 }
                 else if (data == StringTable.StringSlot25())
                 {
-                    firmwareName = 60.ToString();
+                    firmwareName = 5.ToString();
                     return CreateResult(null, null);
                 }
                 else if (data == StringTable.StringSlot14())
@@ -926,8 +926,9 @@ namespace App.Curves
                         // 12.37 becomes 123.7, then 123, then 12.3. The 0–10000 range keeps
                         // newPosition * 10 at or below 100000, well inside int.
                         settings.MinTemperature = (int)(newPosition * 10) / 10d;
+                        return CreateResult(null, null);
                     }
-                    return CreateResult(null, null);
+                    else return CreateResult(null, StringTable.StringSlot87());
                 }
                 else if (data == StringTable.StringSlot24())
                 {
@@ -964,8 +965,9 @@ namespace App.Curves
                         // then 1234, then 123.4. The upper bound is 359.9, so 359.95 fails the
                         // range test.
                         settings.MaxTemperature = (int)(newPosition * 10) / 10d;
+                        return CreateResult(null, null);
                     }
-                    return CreateResult(null, null);
+                    else return CreateResult(null, StringTable.StringSlot87());
                 }
                 else if (data == StringTable.StringSlot24())
                 {
