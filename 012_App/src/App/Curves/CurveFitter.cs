@@ -962,7 +962,7 @@ namespace App.Curves
                         if (actualVoltage < ProgrammingVoltage)
                             actualVoltage = ClampStep(actualVoltage, ProgrammingVoltage, tmr * levelValue);
                         else if (actualVoltage > ProgrammingVoltage)
-                            actualVoltage = ClampStep(actualVoltage, ProgrammingVoltage, tmr * balanceValue);
+                            actualVoltage = ClampStep(actualVoltage, ProgrammingVoltage, -tmr * BaseModel.Absolute(balanceValue));
                         actualCurrent = PresetLevel;
                     }
                     else if (displayMode == StringTable.StringSlot22())
@@ -972,7 +972,7 @@ namespace App.Curves
                         if (actualCurrent < PresetLevel)
                             actualCurrent = ClampStep(actualCurrent, PresetLevel, tmr * currentRiseRate);
                         else if (actualCurrent > PresetLevel)
-                            actualCurrent = ClampStep(actualCurrent, PresetLevel, tmr * currentFallRate);
+                            actualCurrent = ClampStep(actualCurrent, PresetLevel, -tmr * BaseModel.Absolute(currentFallRate));
                         actualVoltage = ProgrammingVoltage;
                     }
                     else if (GetPowerState())
