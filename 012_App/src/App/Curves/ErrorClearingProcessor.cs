@@ -41,7 +41,7 @@ namespace App.Curves
 				for (uint index = 0; (index < flagCount); index++)
 				{
 					result = this.ProcessForChannel(argument, parameterHandler, index, model);
-					if (!result.Succeded)
+					if (result == null || !result.Succeded)
 					{
 						break;
 					}
@@ -49,7 +49,7 @@ namespace App.Curves
 			}
 			App.Curves.IErrorMonitor errorMonitor = model as App.Curves.IErrorMonitor;
 			// When no error is pending, the error text is dropped and only the answer is kept.
-			if (!errorMonitor.IsErrorPending())
+			if (result != null && !errorMonitor.IsErrorPending())
 			{
 				result = new VirtualControlPanel.Communications.Simulator.Models.ProcessResult(result.Answer, null);
 			}
@@ -114,7 +114,7 @@ namespace App.Curves
 
 		private VirtualControlPanel.Communications.Simulator.Models.ProcessResult ApplyStatusFlags(VirtualControlPanel.Communications.Simulator.Models.ProcessResult result, App.Curves.ChillerSimulator device)
 		{
-			if (!device.IsPowered)
+			if (!device.IsPowered && result.Error != null)
 			{
 				// The error text is used as a format string, with StatusFlags filling {0}.
 				string error = string.Format(result.Error, device.StatusFlags);
