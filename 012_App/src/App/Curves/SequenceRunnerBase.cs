@@ -113,6 +113,7 @@ namespace App.Curves
         /// </summary>
         public virtual void Restart()
         {
+            _counter = 0;
             Reset();
         }
 
