@@ -129,9 +129,9 @@ namespace VirtualControlPanel.Communications.Simulator
                         // processing, not the start.
                         _lastProcessed = DateTime.Now;
                     }
-                    catch (Exception ex)
+                    catch (Exception ex) when (!(ex is OperationCanceledException))
                     {
-                        throw ex;
+                        System.Diagnostics.Trace.TraceError($"Failed to process message '{text}': {ex}");
                     }
                 }
                 catch (OperationCanceledException)
