@@ -112,9 +112,14 @@ namespace VirtualControlPanel.Communications.TCP
 
             try
             {
-                // A single Read may return fewer bytes than the buffer holds; the count is not
-                // returned to the caller.
-                tNetworkStream.Read(buffer, offset, buffer.Length);
+                // Reads repeatedly until the buffer is full; returns false if the peer closes first.
+                while (offset < buffer.Length)
+                {
+                    int read = tNetworkStream.Read(buffer, offset, buffer.Length - offset);
+                    if (read == 0)
+                        return false;
+                    offset += read;
+                }
             }
             catch (Exception ex)
             {
