@@ -45,8 +45,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.DeviceTable
                 return false;
             }
 
-            // Throws if MasterInterface or Resource is null on this instance.
-            return MasterInterface.Equals(Info.MasterInterface) && Resource.Equals(Info.Resource);
+            // Compares MasterInterface and Resource by value; either may be null.
+            return string.Equals(MasterInterface, Info.MasterInterface) && string.Equals(Resource, Info.Resource);
         }
 
         public override string ToString()
