@@ -45,8 +45,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
         {
             // Period in ms. Example: 50 Hz gives 20 ms.
             double divisor = SecondToMilliSecond / Frequency;
-            // The degree phase is turned into a time shift in ms; a NaN phase makes the result
-            // NaN.
+            // The degree phase is turned into a time shift in ms; a NaN phase means no offset.
+            if (double.IsNaN(Phase)) Phase = 0;
             Phase = ((Phase / FullPhaseDgree)) * divisor;
 
             // -atan(cot) gives a ramp from -Amplitude to +Amplitude over each period.
@@ -61,6 +61,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
 
             var linear = CreateLinearPointInternal(Start, End, Duration, Time);
             var divisor = SecondToMilliSecond / Frequency;
+            if (double.IsNaN(Phase)) Phase = 0;
             Phase = ((Phase / FullPhaseDgree)) * divisor;
 
             // asin(sin) folds the sine into a triangle that peaks at Amplitude.
@@ -79,7 +80,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
 
         private static WaveformPoint CreateLinearPointInternal(double Start, double End, ulong Duration, ulong Time)
         {
-            // Duration 0 divides by zero and gives infinity or NaN.
+            // Duration 0 is a step straight to End.
+            if (Duration == 0) return new WaveformPoint(Time, End);
             var delta = (End - Start) / Duration;
             var value = Start + delta * Time;
             return new WaveformPoint(Time, value);
@@ -101,6 +103,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
             double period = SecondToMilliSecond / Frequency;
             double dutysection = period * Duty;
 
+            if (double.IsNaN(Phase)) Phase = 0;
             Phase = (Phase / FullPhaseDgree) * period;
             // Drops whole periods so that fractional is the position within the current period.
             ulong fullQuantity = (ulong)(Time / period);
