@@ -279,12 +279,12 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
             ISendMessage queryMessage = null;
             if (mode == EWaveformMode.Voltage)
             {
-                sendMessage = Programming.GetSetVOLTageMessage(value.ToString(), options);
+                sendMessage = Programming.GetSetVOLTageMessage(value.ToString(System.Globalization.CultureInfo.InvariantCulture), options);
                 queryMessage = Programming.GetQueryVOLTageMessage(options);
             }
             else if (mode == EWaveformMode.Current)
             {
-                sendMessage = Programming.GetSetCURRentMessage(value.ToString(), options);
+                sendMessage = Programming.GetSetCURRentMessage(value.ToString(System.Globalization.CultureInfo.InvariantCulture), options);
                 queryMessage = Programming.GetQueryCURRentMessage(options);
             }
             Programming.SetTerminalMessage(sendMessage.GetContent(), options);
