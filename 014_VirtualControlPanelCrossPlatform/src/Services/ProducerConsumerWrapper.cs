@@ -24,9 +24,8 @@ namespace VirtualControlPanel.CrossPlatform.Services
             // The array order sets the consumer's preference: TakeFromAny checks the collections
             // in array order, so express items always go out before high ones and high before low.
             MainBC = new BlockingCollection<T>[] { ExpressBC, HighBC, LowBC };
-            // A timeout of int.MaxValue milliseconds (about 24.8 days) is the largest the
-            // constructor accepts, so in practice cancellation comes only from StopConsumer.
-            CancellationToken = new CancellationTokenSource(int.MaxValue);
+            // No timeout is set, so cancellation comes only from StopConsumer.
+            CancellationToken = new CancellationTokenSource();
         }
 
         private BlockingCollection<T> LowBC { get; }
@@ -63,16 +62,22 @@ namespace VirtualControlPanel.CrossPlatform.Services
         private void AddItems(IEnumerable<T> items, int priority)
         {
             // The mutex is held for the whole loop, so a batch lands in the queue unbroken by
-            // other producers. If enumerating the items throws, the mutex is never released.
+            // other producers. If enumerating the items throws, the mutex is still released.
             mutex.WaitOne();
-            foreach (var item in items)
+            try
             {
-                if (priority != int.MaxValue)
-                    HighBC.Add(item);
-                else
-                    LowBC.Add(item);
+                foreach (var item in items)
+                {
+                    if (priority != int.MaxValue)
+                        HighBC.Add(item);
+                    else
+                        LowBC.Add(item);
+                }
             }
-            mutex.ReleaseMutex();
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         private void AddItem(T item, int priority)
