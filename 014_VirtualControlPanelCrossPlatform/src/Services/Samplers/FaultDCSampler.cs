@@ -41,7 +41,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
             this.Callback = new TimerCallback(this.TimerFunction);
 
             // The fault register is set only for these three series. For any other series Register
-            // stays null, so the SCPI path in FLTCallback would throw.
+            // stays null, so the SCPI path in FLTCallback does not decode the reply.
             if (this.Series == ESeries.Genesys)
             {
                 this.Register = new GenesysGENFaultRegister();
@@ -82,7 +82,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
             if (receivedMessage is ReceivedQueryMessage receivedFLT)
             {
                 string fltResult = receivedFLT.GetAnswer();
-                if(!string.IsNullOrEmpty(fltResult) && !string.IsNullOrWhiteSpace(fltResult))
+                if(this.Register != null && !string.IsNullOrEmpty(fltResult) && !string.IsNullOrWhiteSpace(fltResult))
                 {                    
                     // The register decodes the raw reply into a list of error texts. Blank entries
                     // in that list are skipped.
