@@ -135,7 +135,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Scripting
         private string StripText(string instruction, string text)
         {
             var operand = text;
-            var index = instruction.IndexOf(operand);
+            var index = instruction.IndexOf(operand, StringComparison.InvariantCultureIgnoreCase);
             if (index >= 0)
             {
                 return instruction.Remove(index, operand.Length);
