@@ -679,7 +679,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Scripting
 
         private void DoWork(object sender, DoWorkEventArgs e)
         {
-            ExecuteScript();
+            ExecuteScript().GetAwaiter().GetResult();
         }
 
         private void InitializeToken()
@@ -694,7 +694,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Scripting
         /// Keeps running while auto-repeat is on and the run ended without being cancelled; a stop
         /// returns true and ends the loop. Terminated is published once, after the last run.
         /// </summary>
-        private async void ExecuteScript()
+        private async Task ExecuteScript()
         {
             bool isSuccessful;
             do
