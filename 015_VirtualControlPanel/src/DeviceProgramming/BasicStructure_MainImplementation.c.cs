@@ -790,7 +790,7 @@ namespace DeviceProgramming {
         protected virtual void InvokeCallerCallback(IValidateReceivedMessage ValidationMessage) {
             IReceivedMessage currentReceivedMessage = this.CreateResponse(ValidationMessage);
             IRoutableMessage SetCalledChangeArgs = GetPayload(ValidationMessage);
-            SetCalledChangeArgs.GetCallerCallback()?.Invoke(currentReceivedMessage);
+            SetCalledChangeArgs?.GetCallerCallback()?.Invoke(currentReceivedMessage);
 
         }
 
