@@ -93,6 +93,7 @@ namespace DeviceProgramming
                 if(null != message)
                 {
                     this.SendValidatedMessage(message);
+                    return true;
                 }
             }
             catch(System.NotImplementedException)
@@ -104,7 +105,7 @@ namespace DeviceProgramming
                     this.NotifyQueryFailure(options);
                 }
             }
-            // Always returns false, including after a successful send.
+            // Returns false when nothing was sent or building the message failed.
             return false;
         }
         /// <summary>
