@@ -1481,7 +1481,7 @@ namespace DeviceProgramming
         public override IProgramContent Command169(string value)
         {
             string parameter = Strings.StringTable.GetCachedString606();
-            string parameterValue = ConvertIntParameter(value.ToString());
+            string parameterValue = ConvertIntParameter(value);
             string message = CreateWriteMessage(parameter, parameterValue);
             return message != null ? base.BuildCommand(message) : null;
         }
@@ -1580,11 +1580,11 @@ namespace DeviceProgramming
             if (float.TryParse(value, out number))
             {
                 // Dividing by 10.0 and then multiplying by 10000 scales by 1000 in double
-                // arithmetic, and the int cast truncates toward zero. So 2.5 becomes 2500, 3.7
-                // becomes 3700, and -0.0004 becomes 0. If the scaled result falls outside the int
+                // arithmetic, and the result is rounded to the nearest integer. So 2.5 becomes 2500,
+                // 3.7 becomes 3700, and -0.0004 becomes 0. If the scaled result falls outside the int
                 // range, or the input is NaN or infinity, this unchecked cast gives an unspecified
                 // value.
-                int scaledNumber = (int)(number / 10.0 * 10000);
+                int scaledNumber = (int)Math.Round(number / 10.0 * 10000);
                 string parameterValue = ConvertIntParameter(scaledNumber.ToString());
                 string message = CreateWriteMessage(parameter, parameterValue);
                 return message != null ? base.BuildCommand(message) : null;
