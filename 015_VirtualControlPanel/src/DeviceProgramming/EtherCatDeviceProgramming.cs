@@ -189,11 +189,14 @@ namespace DeviceProgramming
         {
             string[] data = ConvertRegister(num);
 
+            if (data == null)
+                return null;
+
             List<string> list = new List<string>();
 
-            // The loop steps by two and reads data[i + 1], so it relies on the reply holding an
-            // even number of entries.
-            for (int i = 0; i < data.Length; i += 2)
+            // The loop steps by two and reads data[i + 1], so a trailing unpaired entry is
+            // skipped.
+            for (int i = 0; i + 1 < data.Length; i += 2)
             {
                 string temp = string.Join(StringTable.GetCachedString646(), data[i], data[i + 1]);
 
