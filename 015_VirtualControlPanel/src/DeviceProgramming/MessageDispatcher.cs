@@ -94,7 +94,15 @@ namespace DeviceProgramming
             // Takes exclusive port access and clears stale input before the exchange. Access is
             // released on both the success path and the exception path.
             this.ioAccess.AcquireAccess();
-            this.ioAccess.FlushData();
+            try
+            {
+                this.ioAccess.FlushData();
+            }
+            catch
+            {
+                this.ioAccess.LossAccess();
+                throw;
+            }
             IMessageRouter protocolEngine = null;
 
             // An unlisted language leaves protocolEngine null, and the route call then fails with
