@@ -365,9 +365,8 @@ namespace DeviceProgramming
                     }
                     else
                     {
-                        // Throws on a new thread, so the exception cannot be caught here or by the
-                        // caller.
-                        new Thread(() => { throw new CommandException(Strings.StringTable.GetCachedString19()); }).Start();
+                        // Throws on the calling thread, so the caller can catch the exception.
+                        throw new CommandException(Strings.StringTable.GetCachedString19());
                     }
                 }
             }
