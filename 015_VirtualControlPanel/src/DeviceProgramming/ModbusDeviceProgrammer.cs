@@ -1538,7 +1538,7 @@ namespace DeviceProgramming
                 float val;
                 if (float.TryParse(ParameterNRfPlus, out val))
                 {
-                    int intVal = (int)(val * MAX_CURRENT);
+                    int intVal = (int)(val / 10f * MAX_CURRENT);
                     return this.BuildSetMessage(Commands.Command168(intVal.ToString()), new ValidateReceivedMessageCallback(ValidateSetPsokDelayReply), options);
                 }
                 return this.BuildSetMessage(Commands.Command168(null), new ValidateReceivedMessageCallback(ValidateSetPsokDelayReply), options);
@@ -1659,7 +1659,6 @@ namespace DeviceProgramming
                 IProgramContent content = Commands.Command176(ParameterDSC);
                 IStatusReader reader = new MessagePair(false, null, null, new ValidateReceivedMessageCallback(ValidateSetFirstReply), true);
                 ISendMessage message = new SendSetMessage(content, reader, options);
-                this.SendMessage(message);
                 return message;
             }
             catch (NotImplementedException)
