@@ -1494,14 +1494,14 @@ namespace DeviceProgramming
             // false is returned.
             try
             {
-                this.SendSetMessage(Commands.Command148(), ValidateNumberOfPointsQueryReply, options);
+                this.SendQueryMessage(Commands.Command148(), ValidateNumberOfPointsQueryReply, options);
                 return true;
             }
 
             catch (NotImplementedException)
             {
                 // The failure is notified before false is returned.
-                this.NotifySetFailure(options);
+                this.NotifyQueryFailure(options);
                 return false;
             }//end of catch
         }
@@ -1514,12 +1514,12 @@ namespace DeviceProgramming
 
             try
             {
-                return this.BuildSetMessage(Commands.Command148(), ValidateNumberOfPointsQueryReply, options);
+                return this.BuildQueryMessage(Commands.Command148(), ValidateNumberOfPointsQueryReply, options);
             }
             catch (NotImplementedException)
             {
                 // The failure is notified, and then null is returned.
-                this.NotifySetFailure(options);
+                this.NotifyQueryFailure(options);
                 return null;
             }//end of catch
         }
