@@ -899,7 +899,6 @@ namespace DeviceProgramming
                     ValidateSetFirstReply,
                     true);
                 ISendMessage sendMessage = new SendSetMessage(tokens, receiveValidator, options);
-                this.SendMessage(sendMessage);
                 return sendMessage;
             }
             catch (System.NotImplementedException)
