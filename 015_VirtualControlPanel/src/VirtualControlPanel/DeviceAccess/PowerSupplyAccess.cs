@@ -566,6 +566,7 @@ namespace VirtualControlPanel.DeviceAccess
 			var language = Language;
 			// Cleared before sending so an earlier session's result cannot be returned.
 			_communicationIsReady = false;
+			_blockTheThread.Reset();
 
 			if (language == ELanguage.GEN)
 			{
@@ -892,9 +893,8 @@ namespace VirtualControlPanel.DeviceAccess
 		/// </summary>
 		private void WaitResponseOrError()
 		{
-			// Reset happens here, after the start-up messages are queued, so a ready or fatal
-			// signal left over from an earlier session does not release this wait straight away.
-			_blockTheThread.Reset();
+			// Reset happens in StartSession, before the start-up messages are queued, so a ready or
+			// fatal signal left over from an earlier session does not release this wait straight away.
 			DiagnosticLog.LogInfo(StringTable.GetCachedString18());
 			// Blocks until RaiseCommunicationReady, RaiseFatalError or ConnectionFailed sets the
 			// event; there is no timeout, so StartSession completes only once one of them fires.
