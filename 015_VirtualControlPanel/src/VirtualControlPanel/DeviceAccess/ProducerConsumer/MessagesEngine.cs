@@ -449,9 +449,10 @@ namespace VirtualControlPanel.DeviceAccess.ProducerConsumer
                             }
                             catch(Exception exception)
                             {
-                                // Any other exception ends the sending thread, because only
-                                // OperationCanceledException is caught outside.
-                                throw exception;
+                                // Any other exception is logged and ends the sending thread.
+                                DeviceProgramming.DiagnosticLog.LogInfo(exception, exception.Message);
+                                this.fatalErrorCallBack?.Invoke();
+                                return;
                             }
                         }
                     }
