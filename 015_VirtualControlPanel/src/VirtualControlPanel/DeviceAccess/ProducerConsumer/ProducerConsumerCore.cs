@@ -106,13 +106,13 @@ public class ProducerConsumerCore<T> where T : IPCObject
 
         // 删掉该任务Q0
         {
-            // The count is taken once, so exactly that many entries are taken. Entries re-added
+            // The count is taken once, so at most that many entries are taken. Entries re-added
             // below are not scanned a second time.
             var queueCount = this.OriginalQ0.Count;
 
             for (int i = 0; i < queueCount; i++)
             {
-                var item = this.OriginalQ0.Take();
+                if (!this.OriginalQ0.TryTake(out var item)) { break; }
                 // 取出不是目标任务的
                 if (item.Key != key)
                 {
@@ -133,7 +133,7 @@ public class ProducerConsumerCore<T> where T : IPCObject
 
             for (int i = 0; i < queueCount; i++)
             {
-                var item = this.HighPriorityQ1.Take();
+                if (!this.HighPriorityQ1.TryTake(out var item)) { break; }
                 // 取出不是目标任务的
                 if (item.Key != key)
                 {
