@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Resources;
 using VirtualControlPanel.Products.DeviceProperties;
@@ -71,9 +72,9 @@ namespace VirtualControlPanel.Products
         /// </summary>
         public static bool IsLowVoltage(string IDN)
         {
-            // double.TryParse uses the current culture, so in a locale with a comma decimal
-            // separator a dotted value like "12.5" may parse differently.
-            if (double.TryParse(ResolveRatedVoltage(IDN), out var Voltage))
+            // double.TryParse uses the invariant culture, so a dotted value like "12.5" parses
+            // the same in every locale.
+            if (double.TryParse(ResolveRatedVoltage(IDN), NumberStyles.Float, CultureInfo.InvariantCulture, out var Voltage))
             {
                 if (Voltage <= VoltageThreshold)
                 {
@@ -91,7 +92,7 @@ namespace VirtualControlPanel.Products
         }
         public static bool IsHighVoltage(string IDN)
         {
-            if (double.TryParse(ResolveRatedVoltage(IDN), out var Voltage))
+            if (double.TryParse(ResolveRatedVoltage(IDN), NumberStyles.Float, CultureInfo.InvariantCulture, out var Voltage))
             {
                 if (Voltage > VoltageThreshold)
                 {
@@ -329,9 +330,9 @@ namespace VirtualControlPanel.Products
                 {
                     FirmwaresIndex = 1;
                 }
-                // With no colon, Split returns a single element, so ElementAt(1) throws
-                // ArgumentOutOfRangeException; this method has no catch around it.
-                var Firmwares = splittedRevisions.ElementAt(FirmwaresIndex)?.Split(OptionalFirmwaresDelimiter);
+                // With no colon, Split returns a single element, so ElementAtOrDefault gives null
+                // and the method returns false.
+                var Firmwares = splittedRevisions.ElementAtOrDefault(FirmwaresIndex)?.Split(OptionalFirmwaresDelimiter);
                 if (Firmwares != null)
                 {
                     if (Firmwares.Any())
