@@ -923,7 +923,7 @@ namespace AutoDetection
             }
             if (IsUsbEnabled())// if we want to detect USB devices
             {
-                availableDevicesCOMPort = COMPorts.GetUSBCOMPors();
+                availableDevicesCOMPort = COMPorts.GetUSBCOMPors() ?? new string[0];
                 if (availableDevicesCOMPort != null && availableDevicesCOMPort.Count() > 0)
                 {
                     AppLogger.LogInfo(string.Format(EncodedStrings.CachedString34(), availableDevicesCOMPort.Count()) + string.Join(EncodedStrings.CachedString14(), availableDevicesCOMPort));
