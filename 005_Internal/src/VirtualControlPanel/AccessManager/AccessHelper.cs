@@ -383,9 +383,10 @@ namespace VirtualControlPanel.AccessManager
 
       // The loop counts down because each pass removes the current session from the list. Counting
       // up would skip entries after each removal.
-      for (int index = channels.CountActiveSessions() - 1; index >= 0; index--)
+      List<ChannelSession> activeSessions = channels.ListActiveSessions().ToList();
+      for (int index = activeSessions.Count - 1; index >= 0; index--)
       {
-        ChannelSession session = channels.GetActiveSession(index);
+        ChannelSession session = activeSessions[index];
 
         DiagnosticLog.Write(string.Format(Messages.ar.j(), index, FormatSession(session)));
 
