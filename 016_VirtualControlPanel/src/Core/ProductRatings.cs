@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using VirtualControlPanel.Products.Enums;
 
 
@@ -122,7 +123,7 @@ namespace Core
 
             double value;
 
-            parsed = double.TryParse(voltage, out value);
+            parsed = double.TryParse(voltage, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
             if (parsed)
             {
@@ -159,7 +160,7 @@ namespace Core
 
             double value;
 
-            parsed = double.TryParse(current, out value);
+            parsed = double.TryParse(current, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
             if (parsed)
             {
@@ -188,8 +189,8 @@ namespace Core
 
             double currentValue,voltageValue;
 
-            currentParsed = double.TryParse(current, out currentValue);
-            voltageParsed = double.TryParse(voltage, out voltageValue);
+            currentParsed = double.TryParse(current, NumberStyles.Float, CultureInfo.InvariantCulture, out currentValue);
+            voltageParsed = double.TryParse(voltage, NumberStyles.Float, CultureInfo.InvariantCulture, out voltageValue);
 
             if (currentParsed && voltageParsed)
             {
