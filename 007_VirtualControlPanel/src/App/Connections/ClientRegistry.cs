@@ -141,8 +141,11 @@ namespace App.Connections
                     return false;
                 }
 
-                // The session's return value, if any, is discarded.
-                object1.WriteData(command);
+                // A write the session reports as failed is reported as failed here too.
+                if (!object1.WriteData(command))
+                {
+                    return false;
+                }
 
                 // Logged only after a successful write, so a failed write appears solely as the
                 // logged exception.
