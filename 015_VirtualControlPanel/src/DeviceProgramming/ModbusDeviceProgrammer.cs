@@ -1600,7 +1600,7 @@ namespace DeviceProgramming
                 if (float.TryParse(ParameterNRfPlus, out val))
                 {
                     // Trigger delay is sent in thousandths. For example, 0.25 becomes 250.
-                    int intVal = (int)(val*MAX_VOLTAGE);
+                    int intVal = (int)Math.Round(val*MAX_VOLTAGE);
                     this.SendSetMessage(Commands.Command174(intVal.ToString()), new ValidateReceivedMessageCallback(ValidateSetTriggerDelayReply), options);
                     return true;
                 }
@@ -1620,7 +1620,7 @@ namespace DeviceProgramming
                 float val;
                 if (float.TryParse(ParameterNRfPlus, out val))
                 {
-                    int intVal = (int)(val*MAX_VOLTAGE);
+                    int intVal = (int)Math.Round(val*MAX_VOLTAGE);
                     return this.BuildSetMessage(Commands.Command174(intVal.ToString()), new ValidateReceivedMessageCallback(ValidateSetTriggerDelayReply), options);
                 }
                 // Text that does not parse gives null, and NotifySetFailure is not called.
