@@ -215,10 +215,15 @@ namespace DeviceProgramming
         private string ConvertINT16ArrayToFloatArray(string answer)
         {
             string[] items = ConvertRegisterToUINT32Array(answer);
+            if (items == null)
+            {
+                return null;
+            }
             var values = new List<string>();
 
-            // The index steps by two so that each float uses exactly two registers.
-            for (int i = 0; i < items.Length; i += 2)
+            // The index steps by two so that each float uses exactly two registers; a trailing
+            // unpaired item is skipped.
+            for (int i = 0; i + 1 < items.Length; i += 2)
             {
                 string regToStr = String.Join(StringTable.GetCachedString646(), new string[] { items[i], items[i + 1] });
                 string intToStr = ConvertRegisterToFloat(regToStr);
