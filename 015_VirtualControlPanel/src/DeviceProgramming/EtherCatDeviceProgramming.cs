@@ -1752,11 +1752,6 @@ namespace DeviceProgramming
             }
         }
 
-        /// <summary>
-        /// This variant sends the message itself and also returns it, unlike the other
-        /// Get...Message methods, which only build it. A caller that sends the returned message
-        /// again sends the command twice.
-        /// </summary>
         public override ISendMessage GetSetSYSTemFRSTMessage(string ParameterDSC, MessageOptions options)
         {
             try
@@ -1767,7 +1762,6 @@ namespace DeviceProgramming
                     new MessagePair(false, null, null, new ValidateReceivedMessageCallback(ValidateSetFirstReply), true);
 
                 ISendMessage action = new SendSetMessage(message, strategy, options);
-                SendMessage(action);
 
                 return action;
             }
