@@ -112,7 +112,10 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
                     AutoRepeat);
                 if (structure.Count() > 0)
                 {
-                    CreateEXCELFile(Path, structure);
+                    if (!CreateEXCELFile(Path, structure))
+                    {
+                        throw new IOException("Unable to write the waveform file: " + Path);
+                    }
                 }
             }
             else
