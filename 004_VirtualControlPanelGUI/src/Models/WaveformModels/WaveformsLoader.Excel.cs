@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using FenleVik.CoreHelpers.Excel;
 
 namespace VirtualControlPanel.GUI.Models.WaveformModels
@@ -9,8 +10,8 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
     {
         /// <summary>
         /// Reads the sheet row by row under the rules of GetCSVFileRows: cells pair up as key and
-        /// value, a row with an odd cell count stays empty, pairs with a blank key or value are
-        /// skipped, and any failure gives null.
+        /// value, a row with an odd cell count stays empty, a row whose cells are all blank is
+        /// skipped, pairs with a blank key or value are skipped, and any failure gives null.
         /// </summary>
         private IEnumerable<IEnumerable<KeyValuePair<string, string>>> GetEXCELFileRows(string Path)
         {
@@ -19,6 +20,10 @@ namespace VirtualControlPanel.GUI.Models.WaveformModels
                 List<IEnumerable<KeyValuePair<string, string>>> fileRows = new List<IEnumerable<KeyValuePair<string, string>>>();
                 foreach (List<string> cells in ExcelFile.ReadRows(Path))
                 {
+                    if (cells.All(string.IsNullOrWhiteSpace))
+                    {
+                        continue;
+                    }
                     Dictionary<string, string> data = new Dictionary<string, string>();
                     if (cells.Count > 0 && cells.Count % 2 == 0)
                     {
