@@ -390,7 +390,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous
         {
             // The save is sent only when the device error queue is empty after clearing, so the
             // reply is not mixed up with an older error. If it is not empty, no command is sent
-            // and SaveEnabled stays false.
+            // and SaveEnabled is set back to true.
             var IsSystemErrorQueueEmpty = await ClearSystemError(null);
             if (IsSystemErrorQueueEmpty)
             {
@@ -404,12 +404,16 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous
                     Programming.SetSAV(null, GetInteractiveMsgOptin(IsSetSAVAccepted));
                 }
             }
+            else
+            {
+                SaveEnabled = true;
+            }
         }
 
         protected async void SendRestoreCommand(string CellNumber)
         {
             // Same rule as saving: if the error queue is not empty, no recall is sent and
-            // RestoreEnabled stays false.
+            // RestoreEnabled is set back to true.
             var IsSystemErrorQueueEmpty = await ClearSystemError(null);
             if (IsSystemErrorQueueEmpty)
             {
@@ -421,6 +425,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Miscellaneous
                 {
                     Programming.SetRCL(null, GetInteractiveMsgOptin(IsSetRCLAccepted));
                 }
+            }
+            else
+            {
+                RestoreEnabled = true;
             }
         }
         #endregion
