@@ -396,7 +396,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower
                 double ConstantPower = Math.Round(ProgrammedConstantPower, 7);
 
                 // The power line is drawn only for a positive power. Otherwise the previous line
-                // is left as it is.
+                // is cleared.
                 if (ConstantPower > 0 && !double.IsNaN(ProgrammedVoltage) && !double.IsNaN(ProgrammedCurrent))
                 {
                     double programingCurrent = Math.Round(ProgrammedCurrent, 7);
@@ -407,6 +407,12 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower
                     OperatingLineMutex.WaitOne();
                     ClearSeries(ConstantPowerLineTitle);
                     AddSeriesPoints(data, ConstantPowerLineTitle);
+                    OperatingLineMutex.ReleaseMutex();
+                }
+                else
+                {
+                    OperatingLineMutex.WaitOne();
+                    ClearSeries(ConstantPowerLineTitle);
                     OperatingLineMutex.ReleaseMutex();
                 }
                 // The operating point is refreshed even when the line was not redrawn.
