@@ -1362,7 +1362,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             {
                 Range /= 10;
             }
-            return 0.1;
+            return Range;
         }
         /// <summary>
         /// The scale starts at 100 ms per division with voltage zoom selected. Zoom and capture
