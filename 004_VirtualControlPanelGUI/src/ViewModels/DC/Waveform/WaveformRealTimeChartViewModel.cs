@@ -33,6 +33,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         private IDCProgramming Programing;
 
         private Mutex mutex;
+        private bool IsSelectionWindowOpen;
 
         private const int HundredMillePerDevison = 100;
         private const int SeconedPerDevison = 1000;
@@ -611,9 +612,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         {
             // The zero timeout makes a second double-click while the dialog is open do nothing
             // instead of blocking the UI thread.
-            if (mutex.WaitOne(0))
+            if (!IsSelectionWindowOpen && mutex.WaitOne(0))
             {
+                IsSelectionWindowOpen = true;
                 await ShowChangeLoggerSettingsWindow();
+                IsSelectionWindowOpen = false;
                 // The mutex has thread affinity. The release must run on the thread that acquired
                 // it, which holds here because the await resumes on the UI context.
                 mutex.ReleaseMutex();
