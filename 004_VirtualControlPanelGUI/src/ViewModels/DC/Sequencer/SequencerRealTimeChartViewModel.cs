@@ -74,6 +74,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         /// </summary>
         bool IsActivated = false;
         bool IsRealTimeChartRunning = false;
+        int MonitorGeneration = 0;
 
         IDCSeries Product;
         IDCProgramming Programming;
@@ -342,12 +343,13 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             {
                 IsActivated = true;
                 IsRealTimeChartRunning = true;
+                int generation = ++MonitorGeneration;
 
                 if (Product.GetSeries() == ESeries.GenesysPlusDC && Programming.IsProtocolSupportChaining())
                 {
                     // The same option object carries the callback, which re-sends the chain, so
                     // polling continues as long as IsActivated stays true.
-                    var InteractiveCommandsConfig = GetNonInteractiveMsgOptin(UpdateMultiCommands);
+                    var InteractiveCommandsConfig = GetNonInteractiveMsgOptin(answer => UpdateMultiCommands(answer, generation));
 
                     var list = new List<ISendMessage>();
                     list.Add(Programming.GetQueryMEASureVOLTageMessage(InteractiveCommandsConfig));
@@ -359,10 +361,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                 }
                 else
                 {
-                    Programming.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredVoltage));
-                    Programming.QueryVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeProgVoltage));
-                    Programming.QueryMEASureCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredCurrent));
-                    Programming.QueryCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeProgCurrent));
+                    Programming.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredVoltage(answer, generation)));
+                    Programming.QueryVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgVoltage(answer, generation)));
+                    Programming.QueryMEASureCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredCurrent(answer, generation)));
+                    Programming.QueryCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgCurrent(answer, generation)));
                 }
 
                 // The repository is reset to a one-second scale each time monitoring starts.
@@ -414,7 +416,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         /// does not parse is skipped. A reply with fewer fields throws, and that is swallowed by
         /// the catch. The next chain is sent either way.
         /// </summary>
-        private void UpdateMultiCommands(IReceivedMessage Answer)
+        private void UpdateMultiCommands(IReceivedMessage Answer, int generation)
         {           
             if (Answer is ReceivedQueryMessage receivedAnswer)
             {
@@ -455,9 +457,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
 
             // Re-sending from inside the callback makes the polling self-sustaining, one request
             // in flight at a time.
-            if (IsActivated)
+            if (IsActivated && generation == MonitorGeneration)
             {
-                var InteractiveCommandsConfig = GetNonInteractiveMsgOptin(UpdateMultiCommands);
+                var InteractiveCommandsConfig = GetNonInteractiveMsgOptin(answer => UpdateMultiCommands(answer, generation));
 
                 var list = new List<ISendMessage>();
                 list.Add(Programming.GetQueryMEASureVOLTageMessage(InteractiveCommandsConfig));
@@ -473,7 +475,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         /// The work runs on a new thread, so the callback returns before the repository update and
         /// the next query happen.
         /// </summary>
-        private void UpdateRealTimeProgVoltage(IReceivedMessage Answer)
+        private void UpdateRealTimeProgVoltage(IReceivedMessage Answer, int generation)
         {
             Thread demoThread = new Thread(() =>
             {
@@ -490,9 +492,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                     }
                 }
 
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programming.QueryVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeProgVoltage));
+                    Programming.QueryVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgVoltage(answer, generation)));
                 }
             });
 
@@ -514,7 +516,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             }
         }
 
-        private void UpdateRealTimeMeasuredCurrent(IReceivedMessage Answer)
+        private void UpdateRealTimeMeasuredCurrent(IReceivedMessage Answer, int generation)
         {
             Thread demoThread = new Thread(() =>
             {
@@ -531,16 +533,16 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                     }
                 }
 
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programming.QueryMEASureCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredCurrent));
+                    Programming.QueryMEASureCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredCurrent(answer, generation)));
                 }
             });
 
             demoThread.Start();
         }
 
-        private void UpdateRealTimeProgCurrent(IReceivedMessage Answer)
+        private void UpdateRealTimeProgCurrent(IReceivedMessage Answer, int generation)
         {
             Thread demoThread = new Thread(() =>
             {
@@ -557,16 +559,16 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                     }
                 }
 
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programming.QueryCURRent(GetNonInteractiveMsgOptin(UpdateRealTimeProgCurrent));
+                    Programming.QueryCURRent(GetNonInteractiveMsgOptin(answer => UpdateRealTimeProgCurrent(answer, generation)));
                 }
             });
 
             demoThread.Start();
         }
 
-        private void UpdateRealTimeMeasuredVoltage(IReceivedMessage Answer)
+        private void UpdateRealTimeMeasuredVoltage(IReceivedMessage Answer, int generation)
         {
             Thread demoThread = new Thread(() =>
             {
@@ -583,9 +585,9 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                     }
                 }
 
-                if (IsActivated)
+                if (IsActivated && generation == MonitorGeneration)
                 {
-                    Programming.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(UpdateRealTimeMeasuredVoltage));
+                    Programming.QueryMEASureVOLTage(GetNonInteractiveMsgOptin(answer => UpdateRealTimeMeasuredVoltage(answer, generation)));
                 }
             });
 
