@@ -683,8 +683,11 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                     {
                         // GEN answers are hexadecimal and are converted to decimal text so that
                         // one TryParse handles both languages. For example, "1000" becomes "4096".
-                        // Int32.Parse throws here on text that is not hex.
-                        answer = System.Int32.Parse(answer, System.Globalization.NumberStyles.HexNumber).ToString();
+                        // Text that is not hex is ignored here.
+                        int hexValue;
+                        if (!System.Int32.TryParse(answer, System.Globalization.NumberStyles.HexNumber, null, out hexValue))
+                            return;
+                        answer = hexValue.ToString();
                     }
 
                     int val;
