@@ -124,6 +124,29 @@ namespace VirtualControlPanel.Tests
         });
 
         [Fact]
+        public void MdnsScanKeepsTwoInstrumentsOnOneAddress() => InOwnNetworkNamespace(nameof(MdnsScanKeepsTwoInstrumentsOnOneAddress), () =>
+        {
+            string[] fields = Identity.GenesysPlusDC().Split(',');
+            using var announcer = new ServiceDiscovery();
+            foreach (var serial in new[] { "SN1", "SN2" })
+            {
+                var profile = new ServiceProfile("instrument" + serial, "_lxi._tcp", 80, new[] { IPAddress.Loopback });
+                profile.AddProperty("Manufacturer", fields[0]);
+                profile.AddProperty("Model", fields[1]);
+                profile.AddProperty("SerialNumber", serial);
+                profile.AddProperty("FirmwareVersion", fields[3]);
+                announcer.Advertise(profile);
+            }
+
+            var detect = new AutoDetect(LanOptions(mdns: true, vxi: false));
+            IEnumerable<string> mdnsHosts = null;
+            detect.FoundmDNSDevices += (s, e) => mdnsHosts = e.AvailableDevicesIP;
+            Scan(detect);
+
+            Assert.Equal(new[] { "127.0.0.1", "127.0.0.1" }, mdnsHosts);
+        });
+
+        [Fact]
         public void StopCallbackEndsTheScanBeforeAnyProbe() => InOwnNetworkNamespace(nameof(StopCallbackEndsTheScanBeforeAnyProbe), () =>
         {
             using var instrument = new LanInstrumentStandIn(Identity.GenesysPlusDC(), 6);
@@ -134,6 +157,13 @@ namespace VirtualControlPanel.Tests
             Assert.Empty(groups);
             Assert.Equal(0, instrument.ProbeConnections);
         });
+
+        [Fact]
+        public void AllComPortsAreListedWhenTheUsbQueryGivesNothing()
+        {
+            var ports = autodetection::VirtualControlPanel.AutoDetection.COMPorts.COMPorts.GetAllCOMPors();
+            Assert.Equal(System.IO.Ports.SerialPort.GetPortNames().Distinct().OrderBy(p => p), ports.OrderBy(p => p));
+        }
 
         [Fact]
         public void OptionsLimitAddressesAndBaudRates()

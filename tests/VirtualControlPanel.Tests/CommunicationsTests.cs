@@ -88,6 +88,8 @@ namespace VirtualControlPanel.Tests
             reply = Encoding.ASCII.GetBytes(ModbusHelper.CreateReadMessageStructure("199", "5"));
             Assert.True(client.ReadData(ref reply));
             Assert.Null(reply);
+            // A register the device refuses is reported as a failed write.
+            Assert.False(client.WriteData(Encoding.ASCII.GetBytes(ModbusHelper.CreateWriteMessageStructure("250", "42"))));
 
             Assert.True(client.CloseConnection());
             Assert.False(client.IsOpen());

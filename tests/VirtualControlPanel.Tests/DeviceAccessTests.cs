@@ -1,12 +1,18 @@
 extern alias DeviceAccess;
 
+using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using DeviceAccess::DeviceProgramming;
 using VirtualControlPanel.AccessManager;
 using DeviceAccess::VirtualControlPanel.DeviceAccess;
 using DeviceAccess::VirtualControlPanel.DeviceAccess.ProtocolStrategy;
 using DeviceAccess::VirtualControlPanel.DeviceAccess.PublicMessages;
+using DeviceAccess::VirtualControlPanel.DeviceAccess.Events;
+using DeviceAccess::VirtualControlPanel.DeviceAccess.ProducerConsumer;
+using VirtualControlPanel.Communications.EtherCAT;
 using VirtualControlPanel.Products.DeviceProperties;
 using VirtualControlPanel.Products.Enums;
 using Xunit;
@@ -126,6 +132,72 @@ namespace VirtualControlPanel.Tests
             {
                 if (access != null) AccessHelper.Remove(access.Key);
             }
+        }
+
+        private sealed class FlushFailingAccess : IIOAccess
+        {
+            public int Held;
+            public bool WriteData(byte[] command) => true;
+            public bool ReadData(ref byte[] buffer) => true;
+            public void FlushData() => throw new InvalidOperationException();
+            public int GetByteToRead() => 0;
+            public bool AcquireAccess() { Held++; return true; }
+            public void LossAccess() => Held--;
+        }
+
+        private static SendSetMessage AnySet() =>
+            new SendSetMessage(new StandardListings().Command066("5"), new MessagePair(false, null, null, _ => { }, false), null);
+
+        [Fact]
+        public void AFailedFlushStillReleasesThePort()
+        {
+            var io = new FlushFailingAccess();
+
+            Assert.Throws<InvalidOperationException>(() => new MessageDispatcher(io).ProcessMessage(
+                new KeyValuePair<Guid, IRoutableMessage>(Guid.NewGuid(), new SetMessage(AnySet(), 1))));
+            Assert.Equal(0, io.Held);
+        }
+
+        [Fact]
+        public void AnUnexpectedSendFailureReachesTheFatalErrorCallback()
+        {
+            var engine = new MessagesEngine(new FlushFailingAccess(), null);
+            var fatal = new ManualResetEventSlim();
+            engine.SetFatalErrorCallBackFunction(fatal.Set);
+            engine.StartEngine();
+            try
+            {
+                engine.OnMessageReady(this, new ProcessMessagesEventArgs(Guid.NewGuid(), new ISendMessage[] { AnySet() }));
+                Assert.True(fatal.Wait(10000));
+            }
+            finally
+            {
+                engine.StopEngine();
+            }
+        }
+
+        [Fact]
+        public void AnEmptyRetestAnswerThrowsCommandExceptionOnTheSendingThread()
+        {
+            var handler = new AsciiResponseHandler(new FlushFailingAccess());
+            var retest = new RetestMessage((TestMessage)handler.RouteRoutable(new SetMessage(AnySet(), 1)));
+
+            Assert.Throws<CommandException>(() => retest.GetDataCallback()(new byte[0], retest));
+        }
+
+        [Fact]
+        public void AnOddOrMissingEtherCatDwellReplyStillReachesTheCaller()
+        {
+            var programming = new EtherCatDeviceProgramming(new EtherCatDeviceController(), _ => { }, _ => { });
+            var replies = new List<IReceivedMessage>();
+            var query = (SendQueryMessage)programming.GetQueryLISTDWELLMessage(new MessageOptions(replies.Add));
+            var validate = query.GetSourceMessage().CreateValidator();
+            string sep = EtherCATHelper.SeparatorToStr;
+
+            validate(new ReceivedValidation(null, "1" + sep + "2" + sep + "3", new QueryMessage(query, 1)));
+            validate(new ReceivedValidation(null, null, new QueryMessage(query, 2)));
+
+            Assert.Equal(2, replies.Count);
         }
     }
 }

@@ -35,6 +35,7 @@ namespace VirtualControlPanel.Tests
             Assert.Equal(ESeries.NONE, ProductResolver.ResolveESeries("," + foreign));
             Assert.Null(ProductResolver.ResolveFirmwareVersion(Identity.GenesysPlusDC(firmware: "1")));
             Assert.Empty(ProductResolver.ResolveFirmwareVersion(Identity.Maker + "," + GenesysPlusDCProduct.AllModels().First() + "20-10"));
+            Assert.False(ProductResolver.IsGENLanguageCustomDevice("1.2"));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using VirtualControlPanel.Communications.TCP;
 using Xunit;
 
@@ -36,6 +37,32 @@ namespace VirtualControlPanel.Tests
                 Assert.True(tcp.IsOpen());
                 Assert.True(tcp.CloseConnection());
                 Assert.False(tcp.IsOpen());
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void ReadDataWaitsForTheWholeReply()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 8003);
+            listener.Start();
+            try
+            {
+                var tcp = new Tcp("127.0.0.1");
+                Assert.True(tcp.GetConnection());
+                using var peer = listener.AcceptTcpClient();
+                var peerStream = peer.GetStream();
+
+                peerStream.Write(Encoding.ASCII.GetBytes("O"));
+                var rest = Task.Run(() => { Thread.Sleep(200); peerStream.Write(Encoding.ASCII.GetBytes("K\n")); });
+                var reply = new byte[3];
+                Assert.True(tcp.ReadData(ref reply));
+                Assert.Equal("OK\n", Encoding.ASCII.GetString(reply));
+                rest.Wait();
+                Assert.True(tcp.CloseConnection());
             }
             finally
             {
