@@ -49,8 +49,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
         private static double GetInternalSawtoothValue(double Amplitude, double Frequency, double time, double Phase)
         {
             double divisor = SecondToMilliSecond / Frequency;
-            // A NaN phase makes the sawtooth value NaN here, while the sine path treats NaN as
-            // zero.
+            // A NaN phase means no offset, as in the sine path.
+            if (double.IsNaN(Phase)) Phase = 0;
             double periodPhase = ConverDeg2Rad(Phase, divisor);
             return (-2 * Amplitude / Math.PI) * Math.Atan(1 / Math.Tan(Math.PI / divisor * (time + periodPhase)));
         }
@@ -70,6 +70,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
         private static double GetInternalTriangleValue(double Amplitude, double Frequency, double time, double Phase)
         {
             double divisor = SecondToMilliSecond / Frequency;
+            if (double.IsNaN(Phase)) Phase = 0;
             double phase = ((Phase / FullPhaseDegree)) * divisor;
 
             // The result stays within plus or minus Amplitude, since asin returns values in plus
@@ -81,6 +82,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
         {
             double period = SecondToMilliSecond / Frequency;
             double dutysection = period * Duty;
+            if (double.IsNaN(Phase)) Phase = 0;
             double periodPhase = ConverDeg2Rad(Phase, period);
             // For very small Frequency the period is huge, and fullQuantity stays at 0.
             ulong fullQuantity = (ulong)(Time / period);
