@@ -684,9 +684,8 @@ namespace VirtualControlPanel.CrossPlatform.Services.Scripting
 
         private void InitializeToken()
         {
-            // A timeout of Int32.MaxValue milliseconds (about 24.8 days) lets only pause or stop
-            // cancel the token in practice.
-            CancellationToken = new CancellationTokenSource(Int32.MaxValue);
+            // No timeout is set, so only pause or stop cancel the token.
+            CancellationToken = new CancellationTokenSource();
             Token = CancellationToken.Token;
         }
 

@@ -79,9 +79,8 @@ namespace VirtualControlPanel.Communications.Simulator
         private void Initialize()
         {
             _messages = new BlockingCollection<string>();
-            // int.MaxValue milliseconds is about 24.8 days, after which the token cancels by
-            // itself and the processing thread exits.
-            _cancellationTokenSource = new CancellationTokenSource(int.MaxValue);
+            // No timeout is set, so only Stop cancels the token and ends the processing thread.
+            _cancellationTokenSource = new CancellationTokenSource();
             _lastProcessed = DateTime.Now;
         }
 

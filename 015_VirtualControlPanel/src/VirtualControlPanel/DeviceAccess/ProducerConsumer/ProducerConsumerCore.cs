@@ -57,9 +57,8 @@ public class ProducerConsumerCore<T> where T : IPCObject
         // before Q1 before Q0. Reordering the array changes which waiting task is served first.
         this.m_BlockingCollections = new[] { this.HandlerQ2, this.HighPriorityQ1, this.OriginalQ0 };
 
-        // The source cancels itself after int.MaxValue milliseconds, about 24.8 days. After that,
-        // Consume throws OperationCanceledException even if StopConsumer was never called.
-        this.m_CancellationTokenSource = new CancellationTokenSource(int.MaxValue);
+        // No timeout is set, so cancellation comes only from StopConsumer.
+        this.m_CancellationTokenSource = new CancellationTokenSource();
     }
 
     #endregion Constructor
