@@ -234,6 +234,17 @@ namespace VirtualControlPanel.Tests
         }
 
         [Fact]
+        public void ScriptPrefixesAreReadInAnyCase()
+        {
+            var script = new Script(new[] { "Label top", "VOLT 5", "DELAY 100", "Repeat top 2" }, ELanguage.SCPI);
+            Assert.True(script.Build());
+            var instructions = script.GetInstructions().ToList();
+            Assert.Equal("top", instructions[0].Value);
+            Assert.Equal(100, ((DelayInstruction)instructions[2]).Delay);
+            Assert.Equal(2, ((RepeatInstruction)instructions[3]).Repeat);
+        }
+
+        [Fact]
         public void ScriptBuildsLabelsDelaysRepeatsAndDeviceLines()
         {
             var script = new Script(new[]
@@ -333,6 +344,14 @@ namespace VirtualControlPanel.Tests
         }
 
         [Fact]
+        public void WaveformRuntimeValuesWithoutAPhaseOrDurationAreNumbers()
+        {
+            Assert.Equal(4.2, new SawtoothWaveformFunction(EWaveformMode.Voltage, 5, 5, 1, 1000, 1).GetValue(100).Value, 6);
+            Assert.Equal(6, new SquareWaveformFunction(EWaveformMode.Voltage, 5, 5, 1, 1000, 1, 0.25).GetValue(100).Value, 6);
+            Assert.Equal(20, new LinearWaveformFunction(EWaveformMode.Voltage, 0, 20, 0).GetValue(0).Value);
+        }
+
+        [Fact]
         public void WaveformFunctionsGiveTheirPointsForAPeriod()
         {
             var sine = new SineWaveformFunction(EWaveformMode.Voltage, 10, 10, 2, 1000, 1);
@@ -399,6 +418,31 @@ namespace VirtualControlPanel.Tests
             finally
             {
                 ContainerManager.InitializeDynamic(null);
+                if (access != null) AccessHelper.Remove(access.Key);
+            }
+        }
+
+        [Fact]
+        public async Task WaveformManagerSendsADecimalPointUnderACommaCulture()
+        {
+            using var peer = Device();
+            var access = await Connect();
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                var manager = new WaveformManager(new IWaveformFunction[] { new LinearWaveformFunction(EWaveformMode.Voltage, 1.5, 1.5, 100) }, access);
+                var stopped = new TaskCompletionSource<bool>();
+                manager.WaveformStoppedEvent += (s, e) => stopped.TrySetResult(true);
+                manager.StartWaveform();
+                Assert.Same(stopped.Task, await Task.WhenAny(stopped.Task, Task.Delay(20000)));
+                var setPrefix = new StandardListings().Command066("").GetContent().Trim();
+                var line = peer.Lines.First(l => l.StartsWith(setPrefix));
+                Assert.Equal(1.5, double.Parse(line.Substring(setPrefix.Length), System.Globalization.CultureInfo.InvariantCulture));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
                 if (access != null) AccessHelper.Remove(access.Key);
             }
         }

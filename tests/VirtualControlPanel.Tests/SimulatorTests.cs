@@ -91,6 +91,23 @@ namespace VirtualControlPanel.Tests
         }
 
         [Fact]
+        public void DcSequenceRunsItsCycleCountAgainAfterARestart()
+        {
+            var runner = new IndexSequencer(new SequenceData(new[] { new ValuePoint(0.01, 1), new ValuePoint(0.01, 2) }, true, 1));
+            int stops = 0;
+            runner.AddStoppedHandler((s, e) => Interlocked.Increment(ref stops));
+            try
+            {
+                runner.TryAdvance();
+                Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref stops) == 1, 2000));
+                runner.Restart();
+                runner.TryAdvance();
+                Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref stops) == 2, 2000));
+            }
+            finally { runner.Stop(); }
+        }
+
+        [Fact]
         public void DcVoltageListSequenceStepsThroughItsPointsOnEachTrigger()
         {
             string idn = Identity.GenesysPlusDC();
@@ -125,6 +142,16 @@ namespace VirtualControlPanel.Tests
         /// <summary>
         /// The model and its processor are built as SimulatorModel builds them.
         /// </summary>
+        [Fact]
+        public void DcInactiveModelSkipsAQueryInsteadOfThrowing()
+        {
+            var model = new CurveFitter(Identity.GenesysPlusDC(), EInterface.GPIB);
+            IModelBinder processor = new ActiveMessageProcessor(model, model.GetHandlers());
+            processor.Attach(Template(model, "SetBitPosition") + " 7", model);
+            processor.Attach(Template(model, "QueryThreshold"), model);
+            Assert.Equal(0, processor.Count());
+        }
+
         [Fact]
         public void DcSaveAndRecallThroughTheModelsSlotMethods_SlotArgumentsArePlaceholders()
         {
