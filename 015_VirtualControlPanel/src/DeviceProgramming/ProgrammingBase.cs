@@ -92,29 +92,29 @@ namespace DeviceProgramming
         /// Every command is stamped with the language current at build time; a later language
         /// change does not alter already built commands.
         /// </summary>
-        protected IProgramContent CreateCommand(String content, int preDelay, int postDelay)
+        protected IProgramContent CreateCommand(String content, int postDelay, int preDelay)
         {
-            return new Command(content, preDelay, postDelay, GetLanguage());
+            return new Command(content, postDelay, preDelay, GetLanguage());
         }
-        protected IProgramContent CreateLanguageCommand(String content, int preDelay, int postDelay)
+        protected IProgramContent CreateLanguageCommand(String content, int postDelay, int preDelay)
         {
-            return new Command(content, preDelay, postDelay, GetLanguage());
+            return new Command(content, postDelay, preDelay, GetLanguage());
         }
-        protected IProgramContent GetCommand(String content, int preDelay, int postDelay)
+        protected IProgramContent GetCommand(String content, int postDelay, int preDelay)
         {
-            return CreateLanguageCommand(content, preDelay, postDelay);
+            return CreateLanguageCommand(content, postDelay, preDelay);
         }
-        protected IProgramContent GetLegacyCommand(String content, int preDelay, int postDelay)
+        protected IProgramContent GetLegacyCommand(String content, int postDelay, int preDelay)
         {
-            return CreateCommand(content, preDelay, postDelay);
+            return CreateCommand(content, postDelay, preDelay);
         }
-        protected IProgramContent GetLanguageCommand(String content, int preDelay, int postDelay)
+        protected IProgramContent GetLanguageCommand(String content, int postDelay, int preDelay)
         {
-            return CreateLanguageCommand(content, preDelay, postDelay);
+            return CreateLanguageCommand(content, postDelay, preDelay);
         }
-        protected IProgramContent GetLegacyLanguageCommand(String content, int preDelay, int postDelay)
+        protected IProgramContent GetLegacyLanguageCommand(String content, int postDelay, int preDelay)
         {
-            return CreateCommand(content, preDelay, postDelay);
+            return CreateCommand(content, postDelay, preDelay);
         }
         /// <summary>
         /// Null options or an unset PostDelay both give 0, so callers may pass null freely.
