@@ -10,50 +10,50 @@ namespace DeviceProgramming
     internal abstract partial class CommandFactoryBase : ICommandSet
     {
         /// <summary>
-        /// Vendor and model codes are fixed per subclass at construction and passed into every
+        /// Post- and pre-delays are fixed per subclass at construction and passed into every
         /// Command built without an override.
         /// </summary>
-        private readonly Int32 vendorCode;
-        private readonly Int32 modelCode;
+        private readonly Int32 postDelay;
+        private readonly Int32 preDelay;
         private readonly ELanguage language;
 
-        public CommandFactoryBase(ELanguage language, Int32 vendorCode, Int32 modelCode)
+        public CommandFactoryBase(ELanguage language, Int32 postDelay, Int32 preDelay)
         {
-            this.vendorCode = vendorCode;
-            this.modelCode = modelCode;
+            this.postDelay = postDelay;
+            this.preDelay = preDelay;
             this.language = language;
         }
 
         /// <summary>
-        /// Uses the instance vendor and model codes unchanged; the shown body matches BuildCommand
+        /// Uses the instance post- and pre-delays unchanged; the shown body matches BuildCommand
         /// exactly.
         /// </summary>
         protected IProgramContent BuildDefaultCommand(String command)
         {
-            return new Command(command, this.vendorCode, this.modelCode, this.language);
+            return new Command(command, this.postDelay, this.preDelay, this.language);
         }
 
         /// <summary>
-        /// The second argument replaces the instance vendor code in the Command's second slot; the
-        /// model code and language still come from this instance.
+        /// The second argument replaces the instance post-delay in the Command's second slot; the
+        /// pre-delay and language still come from this instance.
         /// </summary>
-        protected IProgramContent BuildCommandWithCount(String command, Int32 vendorCode)
+        protected IProgramContent BuildCommandWithCount(String command, Int32 postDelay)
         {
-            return new Command(command, vendorCode, this.modelCode, this.language);
+            return new Command(command, postDelay, this.preDelay, this.language);
         }
 
         /// <summary>
-        /// Both the vendor and model slots are taken from the arguments, so only the language comes
+        /// Both delay slots are taken from the arguments, so only the language comes
         /// from this instance.
         /// </summary>
-        protected IProgramContent BuildCommandWithValues(String command, Int32 vendorCode, Int32 modelCode)
+        protected IProgramContent BuildCommandWithValues(String command, Int32 postDelay, Int32 preDelay)
         {
-            return new Command(command, vendorCode, modelCode, this.language);
+            return new Command(command, postDelay, preDelay, this.language);
         }
 
         protected IProgramContent BuildCommand(String command)
         {
-            return new Command(command, this.vendorCode, this.modelCode, this.language);
+            return new Command(command, this.postDelay, this.preDelay, this.language);
         }
 
         /// <summary>

@@ -5,16 +5,16 @@ namespace DeviceProgramming
     using VirtualControlPanel.Products.Enums;
 
     /// <summary>
-    /// Dialect with vendor code 50 and model code 0. Each override supplies its own command string,
+    /// Dialect with post-delay 50 and pre-delay 0. Each override supplies its own command string,
     /// and some add the caller's value to the end.
     /// </summary>
     internal class PrimaryCommandSet : CommandFactoryBase
     {
-        private const Int32 VendorCode = 50;
-        private const Int32 ModelCode = 0;
+        private const Int32 PostDelay = 50;
+        private const Int32 PreDelay = 0;
 
         public PrimaryCommandSet()
-            : base(ELanguage.GEN, PrimaryCommandSet.VendorCode, PrimaryCommandSet.ModelCode)
+            : base(ELanguage.GEN, PrimaryCommandSet.PostDelay, PrimaryCommandSet.PreDelay)
         {
         }
 

@@ -5,26 +5,26 @@ namespace DeviceProgramming
     using VirtualControlPanel.Products.Enums;
 
     /// <summary>
-    /// Dialect with vendor code 5. Some commands share their strings with the primary dialect.
+    /// Dialect with post-delay 5. Some commands share their strings with the primary dialect.
     /// Others use their own first code or append a value the primary dialect ignores, and a few
-    /// pass a different number in the vendor slot.
+    /// pass a different number in the post-delay slot.
     /// </summary>
     internal class SecondaryCommandSet : CommandFactoryBase
     {
-        private const Int32 VendorCode = 5;
-        private const Int32 ModelCode = 0;
+        private const Int32 PostDelay = 5;
+        private const Int32 PreDelay = 0;
         /// <summary>
-        /// Passed through BuildCommandWithCount, so it takes the place of the vendor code, 5, in
+        /// Passed through BuildCommandWithCount, so it takes the place of the post-delay, 5, in
         /// the Command it builds.
         /// </summary>
         private const Int32 SetNumber = 250;
         /// <summary>
-        /// Also passed in the vendor slot in place of 5, for the Command032 to Command037 group.
+        /// Also passed in the post-delay slot in place of 5, for the Command032 to Command037 group.
         /// </summary>
         private const Int32 Close_WaitTime = 10;
 
         public SecondaryCommandSet()
-            : base(ELanguage.GEN, SecondaryCommandSet.VendorCode, SecondaryCommandSet.ModelCode)
+            : base(ELanguage.GEN, SecondaryCommandSet.PostDelay, SecondaryCommandSet.PreDelay)
         {
         }
 
@@ -88,7 +88,7 @@ namespace DeviceProgramming
 
         /// <summary>
         /// Different first code from the primary dialect, with the value appended. The Command
-        /// carries Close_WaitTime, 10, instead of vendor code 5.
+        /// carries Close_WaitTime, 10, instead of post-delay 5.
         /// </summary>
         public override IProgramContent Command032(String value)
         {
@@ -97,7 +97,7 @@ namespace DeviceProgramming
         }
 
         /// <summary>
-        /// Same string as the primary dialect, but 10 replaces the vendor code.
+        /// Same string as the primary dialect, but 10 replaces the post-delay.
         /// </summary>
         public override IProgramContent Command033()
         {
@@ -105,7 +105,7 @@ namespace DeviceProgramming
         }
 
         /// <summary>
-        /// Its own string plus the value, built with 10 in the vendor slot.
+        /// Its own string plus the value, built with 10 in the post-delay slot.
         /// </summary>
         public override IProgramContent Command034(String value)
         {
@@ -114,7 +114,7 @@ namespace DeviceProgramming
         }
 
         /// <summary>
-        /// The string matches the primary dialect, but the vendor slot is 10 instead of 5.
+        /// The string matches the primary dialect, but the post-delay slot is 10 instead of 5.
         /// </summary>
         public override IProgramContent Command035(String value)
         {
@@ -393,7 +393,7 @@ namespace DeviceProgramming
         }
 
         /// <summary>
-        /// Value is ignored, and SetNumber, 250, goes in the vendor slot in place of 5.
+        /// Value is ignored, and SetNumber, 250, goes in the post-delay slot in place of 5.
         /// </summary>
         public override IProgramContent Command176(String value)
         {
