@@ -37,7 +37,7 @@ namespace DeviceProgramming
         /// The second argument replaces the instance post-delay in the Command's second slot; the
         /// pre-delay and language still come from this instance.
         /// </summary>
-        protected IProgramContent BuildCommandWithCount(String command, Int32 postDelay)
+        protected IProgramContent BuildCommandWithPostDelay(String command, Int32 postDelay)
         {
             return new Command(command, postDelay, this.preDelay, this.language);
         }
@@ -46,7 +46,7 @@ namespace DeviceProgramming
         /// Both delay slots are taken from the arguments, so only the language comes
         /// from this instance.
         /// </summary>
-        protected IProgramContent BuildCommandWithValues(String command, Int32 postDelay, Int32 preDelay)
+        protected IProgramContent BuildCommandWithDelays(String command, Int32 postDelay, Int32 preDelay)
         {
             return new Command(command, postDelay, preDelay, this.language);
         }

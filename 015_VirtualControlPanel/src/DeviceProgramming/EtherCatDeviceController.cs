@@ -23,7 +23,7 @@ namespace DeviceProgramming
         #region Wait for message times
 
         /// <summary>
-        /// Milliseconds passed to BuildCommandWithCount as the time to wait for the device's
+        /// Milliseconds passed to BuildCommandWithPostDelay as the time to wait for the device's
         /// answer. Reads never pass a wait here; they go through BuildDefaultCommand.
         /// </summary>
         private const int LongWaitTimeInMs = 100;
@@ -180,7 +180,7 @@ namespace DeviceProgramming
             string parameter = Strings.StringTable.GetCachedString524();
             string parameterValue = ConvertIntParameter(value);
             string message = CreateWriteMessage(parameter, parameterValue);
-            return message != null ? BuildCommandWithCount(message, LongWaitTimeInMs) : null;
+            return message != null ? BuildCommandWithPostDelay(message, LongWaitTimeInMs) : null;
         }
 
         public override IProgramContent Command005()
@@ -198,7 +198,7 @@ namespace DeviceProgramming
             string parameter = Strings.StringTable.GetCachedString526();
             string parameterValue = ConvertIntParameter(value);
             string message = CreateWriteMessage(parameter, parameterValue);
-            return BuildCommandWithCount(message, LongWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, LongWaitTimeInMs);
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace DeviceProgramming
         {
             string parameter = Strings.StringTable.GetCachedString531();
             string message = CreateWriteMessage(parameter);
-            return BuildCommandWithCount(message, MediumWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, MediumWaitTimeInMs);
         }
 
         /// <summary>
@@ -658,7 +658,7 @@ namespace DeviceProgramming
             }
             string parameterValue = ConvertIntParameter(value);
             string message = CreateWriteMessage(parameter, parameterValue);
-            return message != null ? BuildCommandWithCount(message, ShortWaitTimeInMs) : null;
+            return message != null ? BuildCommandWithPostDelay(message, ShortWaitTimeInMs) : null;
         }
 
         /// <summary>
@@ -675,7 +675,7 @@ namespace DeviceProgramming
             // same entries both times.
             string count = values != null ? values.Count().ToString() : null;
             string message = CreateWriteMessage(parameter, CreateParameterFromValues(values), count);
-            return BuildCommandWithCount(message, LongWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, LongWaitTimeInMs);
         }
 
         /// <summary>
@@ -694,7 +694,7 @@ namespace DeviceProgramming
             // string. The helper therefore receives "" in this position, whereas the value-list
             // writes pass null.
             string message = CreateWriteMessage(parameter, CreateParameterFromTimes(times), count.ToString());
-            return BuildCommandWithCount(message, LongWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, LongWaitTimeInMs);
         }
 
         /// <summary>
@@ -705,7 +705,7 @@ namespace DeviceProgramming
             string parameter = Strings.StringTable.GetCachedString561();
             string count = values != null ? values.Count().ToString() : null;
             string message = CreateWriteMessage(parameter, CreateParameterFromValues(values), count);
-            return BuildCommandWithCount(message, LongWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, LongWaitTimeInMs);
         }
 
         /// <summary>
@@ -718,7 +718,7 @@ namespace DeviceProgramming
             string message = CreateWriteMessage(parameter, parameterValue);
             // Twice ShortWaitTimeInMs is 20 ms, the same as MediumWaitTimeInMs today. Because it
             // is tied to the short constant, changing the medium wait does not affect it.
-            return message != null ? BuildCommandWithCount(message, ShortWaitTimeInMs * 2) : null;
+            return message != null ? BuildCommandWithPostDelay(message, ShortWaitTimeInMs * 2) : null;
         }
 
         /// <summary>
@@ -749,7 +749,7 @@ namespace DeviceProgramming
             string parameter = Strings.StringTable.GetCachedString564();
             string parameterValue = ConvertIntParameter(value);
             string message = CreateWriteMessage(parameter, parameterValue);
-            return message != null ? BuildCommandWithCount(message, LongWaitTimeInMs) : null;
+            return message != null ? BuildCommandWithPostDelay(message, LongWaitTimeInMs) : null;
         }
 
         /// <summary>
@@ -760,7 +760,7 @@ namespace DeviceProgramming
             string parameter = Strings.StringTable.GetCachedString565();
             string count = values != null ? values.Count().ToString() : null;
             string message = CreateWriteMessage(parameter, CreateParameterFromValues(values), count);
-            return BuildCommandWithCount(message, LongWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, LongWaitTimeInMs);
         }
 
         /// <summary>
@@ -775,7 +775,7 @@ namespace DeviceProgramming
                             ? (int?)null
                             : 2 * times.Count();
             string message = CreateWriteMessage(parameter, CreateParameterFromTimes(times), count.ToString());
-            return BuildCommandWithCount(message, LongWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, LongWaitTimeInMs);
         }
 
         /// <summary>
@@ -786,7 +786,7 @@ namespace DeviceProgramming
             string parameter = Strings.StringTable.GetCachedString567();
             string count = values != null ? values.Count().ToString() : null;
             string message = CreateWriteMessage(parameter, CreateParameterFromValues(values), count);
-            return BuildCommandWithCount(message, LongWaitTimeInMs);
+            return BuildCommandWithPostDelay(message, LongWaitTimeInMs);
         }
 
         /// <summary>
@@ -1404,7 +1404,7 @@ namespace DeviceProgramming
             // longest wait in the class and 2.5 times LongWaitTimeInMs. It is the only command
             // that uses this constant.
             return message != null
-                       ? BuildCommandWithCount(message, PortConfigurationOperationCompleteWaitTimeInMs)
+                       ? BuildCommandWithPostDelay(message, PortConfigurationOperationCompleteWaitTimeInMs)
                        : null;
         }
 

@@ -8,7 +8,7 @@ namespace DeviceProgramming
 {
     /// <summary>
     /// Each public member builds one Modbus request. Reads wrap a read message with
-    /// BuildDefaultCommand. Writes wrap a write message with BuildCommand or BuildCommandWithCount,
+    /// BuildDefaultCommand. Writes wrap a write message with BuildCommand or BuildCommandWithPostDelay,
     /// and most of them return null when no message was built. Register keys, counts and accepted
     /// spellings all come from StringTable, so a write and its read-back stay paired only while
     /// both name the same entry.
@@ -148,7 +148,7 @@ namespace DeviceProgramming
 
             if (writeMessage != null)
             {
-                return BuildCommandWithCount(writeMessage, 100);
+                return BuildCommandWithPostDelay(writeMessage, 100);
             }
             return null;
         }
@@ -165,9 +165,9 @@ namespace DeviceProgramming
             string register = StringTable.GetCachedString302();
             string registerValue = NumConv(value);
             string writeMessage = WriteGeneral(register, registerValue);
-            // The message goes to BuildCommandWithCount even when null, so this method does not
+            // The message goes to BuildCommandWithPostDelay even when null, so this method does not
             // report a missing message as a null command.
-            return BuildCommandWithCount(writeMessage, 100);
+            return BuildCommandWithPostDelay(writeMessage, 100);
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace DeviceProgramming
         {
             string register = StringTable.GetCachedString12();
             string writeMessage = WriteOnlyInt(register);
-            return BuildCommandWithCount(writeMessage, 20);
+            return BuildCommandWithPostDelay(writeMessage, 20);
         }
 
         public override IProgramContent Command012()
@@ -440,7 +440,7 @@ namespace DeviceProgramming
 
             if (writeMessage != null)
             {
-                return BuildCommandWithCount(writeMessage, 10);
+                return BuildCommandWithPostDelay(writeMessage, 10);
             }
             return null;
         }
@@ -463,7 +463,7 @@ namespace DeviceProgramming
 
             if (writeMessage != null)
             {
-                return BuildCommandWithCount(writeMessage, 10);
+                return BuildCommandWithPostDelay(writeMessage, 10);
             }
             return null;
         }
@@ -842,7 +842,7 @@ namespace DeviceProgramming
 
             if (writeMessage != null && registerValue != null)
             {
-                return BuildCommandWithCount(writeMessage, 10);
+                return BuildCommandWithPostDelay(writeMessage, 10);
             }
             return null;
         }
@@ -858,7 +858,7 @@ namespace DeviceProgramming
             string register = StringTable.GetCachedString351();
             string count = values != null ? values.Count().ToString() : null;
             string writeMessage = WriteGeneral(register, DynamicPowerSwitchProfileValues(values), count);
-            return BuildCommandWithCount(writeMessage, 100);
+            return BuildCommandWithPostDelay(writeMessage, 100);
         }
 
         /// <summary>
@@ -875,7 +875,7 @@ namespace DeviceProgramming
             // gives an empty string, so the length argument is then empty text rather than null.
             string length = (count * 2).ToString();
             string writeMessage = WriteGeneral(register, DynamicPowerSwitchProfileTimes(times), length);
-            return BuildCommandWithCount(writeMessage, 100);
+            return BuildCommandWithPostDelay(writeMessage, 100);
         }
 
         /// <summary>
@@ -887,7 +887,7 @@ namespace DeviceProgramming
             string register = StringTable.GetCachedString353();
             string count = values != null ? values.Count().ToString() : null;
             string writeMessage = WriteGeneral(register, DynamicPowerSwitchProfileValues(values), count);
-            return BuildCommandWithCount(writeMessage, 100);
+            return BuildCommandWithPostDelay(writeMessage, 100);
         }
 
         /// <summary>
@@ -901,7 +901,7 @@ namespace DeviceProgramming
 
             if (writeMessage != null)
             {
-                return BuildCommandWithCount(writeMessage, 20);
+                return BuildCommandWithPostDelay(writeMessage, 20);
             }
             return null;
         }
@@ -946,7 +946,7 @@ namespace DeviceProgramming
 
             if (writeMessage != null)
             {
-                return BuildCommandWithCount(writeMessage, 100);
+                return BuildCommandWithPostDelay(writeMessage, 100);
             }
             return null;
         }
@@ -959,7 +959,7 @@ namespace DeviceProgramming
             string register = StringTable.GetCachedString358();
             string count = values != null ? values.Count().ToString() : null;
             string writeMessage = WriteGeneral(register, DynamicPowerSwitchProfileValues(values), count);
-            return BuildCommandWithCount(writeMessage, 100);
+            return BuildCommandWithPostDelay(writeMessage, 100);
         }
 
         /// <summary>
@@ -973,7 +973,7 @@ namespace DeviceProgramming
             int? count = times?.Count();
             string length = (count * 2).ToString();
             string writeMessage = WriteGeneral(register, DynamicPowerSwitchProfileTimes(times), length);
-            return BuildCommandWithCount(writeMessage, 100);
+            return BuildCommandWithPostDelay(writeMessage, 100);
         }
 
         /// <summary>
@@ -984,7 +984,7 @@ namespace DeviceProgramming
             string register = StringTable.GetCachedString360();
             string count = values != null ? values.Count().ToString() : null;
             string writeMessage = WriteGeneral(register, DynamicPowerSwitchProfileValues(values), count);
-            return BuildCommandWithCount(writeMessage, 100);
+            return BuildCommandWithPostDelay(writeMessage, 100);
         }
 
         public override IProgramContent Command114()
@@ -1778,7 +1778,7 @@ namespace DeviceProgramming
 
             if (writeMessage != null)
             {
-                return BuildCommandWithCount(writeMessage, 250);
+                return BuildCommandWithPostDelay(writeMessage, 250);
             }
             return null;
         }

@@ -52,13 +52,13 @@ namespace DeviceProgramming
             string command = Strings.StringTable.GetCachedString497() + value;
             // Unlike the plain BuildCommand calls, this one carries a wait count. The caller waits
             // up to LongWait responses before treating the command as finished.
-            return this.BuildCommandWithCount(command, global::DeviceProgramming.ProductListing.LongWait);
+            return this.BuildCommandWithPostDelay(command, global::DeviceProgramming.ProductListing.LongWait);
         }
 
         public override IProgramContent Command006(string value)
         {
             string command = Strings.StringTable.GetCachedString498() + value;
-            return this.BuildCommandWithCount(command, global::DeviceProgramming.ProductListing.LongWait);
+            return this.BuildCommandWithPostDelay(command, global::DeviceProgramming.ProductListing.LongWait);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace DeviceProgramming
         public override IProgramContent Command032(string value)
         {
             string command = Strings.StringTable.GetCachedString499() + value;
-            return this.BuildCommandWithCount(command, global::DeviceProgramming.ProductListing.LongWait);
+            return this.BuildCommandWithPostDelay(command, global::DeviceProgramming.ProductListing.LongWait);
         }
 
         /// <summary>
@@ -122,13 +122,13 @@ namespace DeviceProgramming
         /// </summary>
         public override IProgramContent Command033()
         {
-            return this.BuildCommandWithCount(Strings.StringTable.GetCachedString455(), 20);
+            return this.BuildCommandWithPostDelay(Strings.StringTable.GetCachedString455(), 20);
         }
 
         public override IProgramContent Command034(string value)
         {
             string command = Strings.StringTable.GetCachedString500() + value;
-            return this.BuildCommandWithCount(command, global::DeviceProgramming.ProductListing.LongWait);
+            return this.BuildCommandWithPostDelay(command, global::DeviceProgramming.ProductListing.LongWait);
         }
 
         /// <summary>
@@ -138,19 +138,19 @@ namespace DeviceProgramming
         public override IProgramContent Command035(string value)
         {
             string command = Strings.StringTable.GetCachedString457() + value;
-            return this.BuildCommandWithCount(command, 20);
+            return this.BuildCommandWithPostDelay(command, 20);
         }
 
         public override IProgramContent Command036(string value)
         {
             string command = Strings.StringTable.GetCachedString458() + value;
-            return this.BuildCommandWithCount(command, 20);
+            return this.BuildCommandWithPostDelay(command, 20);
         }
 
         public override IProgramContent Command037(string value)
         {
             string command = Strings.StringTable.GetCachedString459() + value;
-            return this.BuildCommandWithCount(command, 20);
+            return this.BuildCommandWithPostDelay(command, 20);
         }
 
         public override IProgramContent Command038()

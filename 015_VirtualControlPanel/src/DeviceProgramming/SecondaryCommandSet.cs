@@ -14,7 +14,7 @@ namespace DeviceProgramming
         private const Int32 PostDelay = 5;
         private const Int32 PreDelay = 0;
         /// <summary>
-        /// Passed through BuildCommandWithCount, so it takes the place of the post-delay, 5, in
+        /// Passed through BuildCommandWithPostDelay, so it takes the place of the post-delay, 5, in
         /// the Command it builds.
         /// </summary>
         private const Int32 SetNumber = 250;
@@ -93,7 +93,7 @@ namespace DeviceProgramming
         public override IProgramContent Command032(String value)
         {
             String command = StringTable.GetCachedString499() + value;
-            return this.BuildCommandWithCount(command, SecondaryCommandSet.Close_WaitTime);
+            return this.BuildCommandWithPostDelay(command, SecondaryCommandSet.Close_WaitTime);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace DeviceProgramming
         /// </summary>
         public override IProgramContent Command033()
         {
-            return this.BuildCommandWithCount(StringTable.GetCachedString455(), SecondaryCommandSet.Close_WaitTime);
+            return this.BuildCommandWithPostDelay(StringTable.GetCachedString455(), SecondaryCommandSet.Close_WaitTime);
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace DeviceProgramming
         public override IProgramContent Command034(String value)
         {
             String command = StringTable.GetCachedString500() + value;
-            return this.BuildCommandWithCount(command, SecondaryCommandSet.Close_WaitTime);
+            return this.BuildCommandWithPostDelay(command, SecondaryCommandSet.Close_WaitTime);
         }
 
         /// <summary>
@@ -119,19 +119,19 @@ namespace DeviceProgramming
         public override IProgramContent Command035(String value)
         {
             String command = StringTable.GetCachedString457() + value;
-            return this.BuildCommandWithCount(command, SecondaryCommandSet.Close_WaitTime);
+            return this.BuildCommandWithPostDelay(command, SecondaryCommandSet.Close_WaitTime);
         }
 
         public override IProgramContent Command036(String value)
         {
             String command = StringTable.GetCachedString458() + value;
-            return this.BuildCommandWithCount(command, SecondaryCommandSet.Close_WaitTime);
+            return this.BuildCommandWithPostDelay(command, SecondaryCommandSet.Close_WaitTime);
         }
 
         public override IProgramContent Command037(String value)
         {
             String command = StringTable.GetCachedString459() + value;
-            return this.BuildCommandWithCount(command, SecondaryCommandSet.Close_WaitTime);
+            return this.BuildCommandWithPostDelay(command, SecondaryCommandSet.Close_WaitTime);
         }
 
         public override IProgramContent Command038()
@@ -397,7 +397,7 @@ namespace DeviceProgramming
         /// </summary>
         public override IProgramContent Command176(String value)
         {
-            return this.BuildCommandWithCount(StringTable.GetCachedString515(), SecondaryCommandSet.SetNumber);
+            return this.BuildCommandWithPostDelay(StringTable.GetCachedString515(), SecondaryCommandSet.SetNumber);
         }
 
         /// <summary>
