@@ -469,10 +469,10 @@ namespace DeviceProgramming {
         /// </summary>
         protected virtual void ProcessReceivedText(IValidateReceivedMessage ValidationMessage) {
             if (ValidationMessage != null) {
-                IRoutableMessage SetCalledChangeArgs = GetPayload(ValidationMessage);
+                IRoutableMessage payload = GetPayload(ValidationMessage);
 
-                if (SetCalledChangeArgs != null) {
-                    if (SetCalledChangeArgs.GetStatusReader().IsReady()) {
+                if (payload != null) {
+                    if (payload.GetStatusReader().IsReady()) {
                         string strValidationMessage = ValidationMessage.GetReceivedValidationMessage();
                         if (strValidationMessage != null) {
                             // The text is read again and passed through NormalizeAnswer, so
@@ -767,14 +767,14 @@ namespace DeviceProgramming {
                 else if (sentMessage is QueryMessage) {
                     // For a query, the answer is taken separately from the full reply. Success is
                     // judged only on whether the raw answer has content, not on its value.
-                    string mConfigMessageParam = ValidationMessageExt.GetAnswer();
-                    string mConfigRawMessageParam = ValidationMessageExt.GetOriginalAnswer();
+                    string answer = ValidationMessageExt.GetAnswer();
+                    string rawAnswer = ValidationMessageExt.GetOriginalAnswer();
                     currentReceivedMessage = new ReceivedQueryMessage(
-                      mConfigMessageParam,
-                      mConfigRawMessageParam,
+                      answer,
+                      rawAnswer,
                       receivedMessage,
                       receivedMessageRaw,
-                      this.HasContent(mConfigRawMessageParam),
+                      this.HasContent(rawAnswer),
                         ValidationMessage.GetWriteTime(),
                         ValidationMessage.GetReadTime());
                 }
@@ -789,8 +789,8 @@ namespace DeviceProgramming {
         /// </summary>
         protected virtual void InvokeCallerCallback(IValidateReceivedMessage ValidationMessage) {
             IReceivedMessage currentReceivedMessage = this.CreateResponse(ValidationMessage);
-            IRoutableMessage SetCalledChangeArgs = GetPayload(ValidationMessage);
-            SetCalledChangeArgs?.GetCallerCallback()?.Invoke(currentReceivedMessage);
+            IRoutableMessage payload = GetPayload(ValidationMessage);
+            payload?.GetCallerCallback()?.Invoke(currentReceivedMessage);
 
         }
 
