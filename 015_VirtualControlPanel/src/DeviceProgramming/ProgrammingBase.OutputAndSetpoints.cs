@@ -42,9 +42,9 @@ namespace DeviceProgramming
         /// ProcessValidatedResponse. A derived class can then tighten the check for one command's
         /// reply without touching the others.
         /// </summary>
-        protected virtual void ValidateSetOutputProtectionFoldbackDelayReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetOutputProtectionFoldbackDelayReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -94,9 +94,9 @@ namespace DeviceProgramming
         /// Default handling is shared with every other command. Override it to check relay 1
         /// replies differently.
         /// </summary>
-        protected virtual void ValidateSetOutputRelay1Reply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetOutputRelay1Reply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -133,9 +133,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetOutputRelay2Reply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetOutputRelay2Reply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -172,9 +172,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetOutputTtlTriggerModeReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetOutputTtlTriggerModeReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -211,9 +211,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetOutputReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetOutputReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         #endregion Set
@@ -260,9 +260,9 @@ namespace DeviceProgramming
         /// Query validators are separate from the set validators for the same setting, so a read
         /// reply and a write reply can be handled differently.
         /// </summary>
-        protected virtual void ValidateQueryOutputModeReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputModeReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -299,9 +299,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputEnableReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputEnableReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -337,9 +337,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputEnablePolarityReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputEnablePolarityReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -375,9 +375,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputIlcReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputIlcReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -413,9 +413,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputPowerOnReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputPowerOnReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -452,9 +452,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputProtectionFoldbackDelayReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputProtectionFoldbackDelayReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -491,9 +491,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputProtectionFoldbackDelayMaxReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputProtectionFoldbackDelayMaxReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -529,9 +529,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputProtectionFoldbackDelayMinReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputProtectionFoldbackDelayMinReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -567,9 +567,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputRelay1Reply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputRelay1Reply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -605,9 +605,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputRelay2Reply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputRelay2Reply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -643,9 +643,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputTtlTriggerModeReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputTtlTriggerModeReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -681,9 +681,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryOutputReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryOutputReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         #endregion Query
@@ -727,9 +727,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageProtectionLowLevelReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageProtectionLowLevelReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -765,9 +765,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageProtectionLevelReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageProtectionLevelReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -803,9 +803,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -841,9 +841,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetCurrentReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetCurrentReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -879,9 +879,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetPowerReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetPowerReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -917,9 +917,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetCurrentExternalLimitReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetCurrentExternalLimitReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -956,9 +956,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetCurrentSlewDownReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetCurrentSlewDownReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -995,9 +995,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetCurrentSlewUpReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetCurrentSlewUpReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1033,9 +1033,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetCurrentModeReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetCurrentModeReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1071,9 +1071,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageSlewDownReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageSlewDownReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1109,9 +1109,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageSlewUpReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageSlewUpReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1147,9 +1147,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageModeReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageModeReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1185,9 +1185,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageProtectionLowDelayReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageProtectionLowDelayReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1223,9 +1223,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetPowerStateReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetPowerStateReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1261,9 +1261,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetCurrentExternalModeReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetCurrentExternalModeReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1299,9 +1299,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageExternalModeReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageExternalModeReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1337,9 +1337,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateSetVoltageProtectionLowStateReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateSetVoltageProtectionLowStateReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
         #endregion Set
         #region Query
@@ -1377,9 +1377,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryVoltageProtectionLevelReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryVoltageProtectionLevelReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>
@@ -1415,9 +1415,9 @@ namespace DeviceProgramming
             }
         }
 
-        protected virtual void ValidateQueryVoltageProtectionLevelMaxReply(IValidateReceivedMessage ca)
+        protected virtual void ValidateQueryVoltageProtectionLevelMaxReply(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ca);
+            ProcessValidatedResponse(receivedMessage);
         }
 
         /// <summary>

@@ -505,8 +505,8 @@ namespace DeviceProgramming {
         /// null.
         /// </summary>
         protected IRoutableMessage GetPayload(IValidateReceivedMessage ValidationMessage) {
-            if (ValidationMessage is ReceivedValidation tva) {
-                return tva.GetMessage();
+            if (ValidationMessage is ReceivedValidation validation) {
+                return validation.GetMessage();
             }
             return null;
         }

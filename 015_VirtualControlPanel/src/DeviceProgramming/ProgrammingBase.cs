@@ -182,13 +182,13 @@ namespace DeviceProgramming
         private String GetAnswerText(IValidateReceivedMessage rmsg)
         {
             // Any other IValidateReceivedMessage type yields null rather than throwing.
-            if (rmsg is ReceivedValidation dan)
+            if (rmsg is ReceivedValidation validation)
             {
                 if (language == ELanguage.Registers || language == ELanguage.SDOPDO)
                 {
-                    return dan.GetOriginalAnswer();
+                    return validation.GetOriginalAnswer();
                 }
-                return dan.GetAnswer();
+                return validation.GetAnswer();
             }
             return null;
         }
@@ -261,9 +261,9 @@ namespace DeviceProgramming
                 return null;
             }
         }
-        private void ProcessSetResponse(IValidateReceivedMessage cons)
+        private void ProcessSetResponse(IValidateReceivedMessage receivedMessage)
         {
-            CompleteValidation(cons);
+            CompleteValidation(receivedMessage);
         }
         /// <summary>
         /// Unlike the set path, a null options is replaced before the suppressed flag is set, so
@@ -390,13 +390,13 @@ namespace DeviceProgramming
         /// A null result skips event reporting and the caller callback and only passes null to
         /// OnTextReceived, so text handlers must accept null.
         /// </summary>
-        protected virtual void ProcessValidatedSetResponse(IValidateReceivedMessage ob)
+        protected virtual void ProcessValidatedSetResponse(IValidateReceivedMessage receivedMessage)
         {
-            if (ob != null)
+            if (receivedMessage != null)
             {
                 // Listeners are told about the exchange before the caller's own callback runs.
-                HandleReceivedMessage(ob);
-                InvokeCallerCallback(ob);
+                HandleReceivedMessage(receivedMessage);
+                InvokeCallerCallback(receivedMessage);
             }
             else
             {
@@ -455,12 +455,12 @@ namespace DeviceProgramming
             {
                 // On failure every message in the batch gets its own failure notification, even
                 // ones that may already have been handed over.
-                foreach (var ISendMessage in messages)
+                foreach (var message in messages)
                 {
                     MessageOptions options = CreateMessageOptions();
                     // A null entry yields a null callback instead of throwing, so the loop still
                     // reaches the remaining messages.
-                    options.Callback = ISendMessage?.GetCallerCallback();
+                    options.Callback = message?.GetCallerCallback();
                     NotifyQueryFailure(options);
                 }
                 return false;
@@ -845,9 +845,9 @@ namespace DeviceProgramming
                 return null;
             }
         }
-        protected virtual void ProcessQueryEseResponse(IValidateReceivedMessage ob)
+        protected virtual void ProcessQueryEseResponse(IValidateReceivedMessage receivedMessage)
         {
-            ProcessValidatedResponse(ob);
+            ProcessValidatedResponse(receivedMessage);
         }
         public virtual bool QueryESR(MessageOptions options)
         {
