@@ -1964,7 +1964,7 @@ namespace DeviceProgramming
                 double value = double.NaN;
                 if (int.TryParse(temp, out var output))
                 {
-                    value = (double) (output / (double) 10000) * 10;
+                    value = (output / (double) 10000) * 10;
                 }
 
                 if (!double.IsNaN(value))
@@ -1989,7 +1989,7 @@ namespace DeviceProgramming
 
                 if (int.TryParse(temp, out var output))
                 {
-                    temp = ((double) (output / (double) 1000)).ToString();
+                    temp = (output / (double) 1000).ToString();
                 }
 
                 receivedMessage.SetAnswer(temp);
@@ -2065,7 +2065,7 @@ namespace DeviceProgramming
                 double value = double.NaN;
                 if (int.TryParse(temp, out var output))
                 {
-                    value = (double) (output / (double) 1000);
+                    value = output / (double) 1000;
                 }
 
                 if (!double.IsNaN(value))
