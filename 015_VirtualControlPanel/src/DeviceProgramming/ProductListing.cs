@@ -7,19 +7,18 @@ namespace DeviceProgramming
     internal class ProductListing : CommandFactoryBase
     {
         /// <summary>
-        /// Kept equal to the 5 passed to the base constructor. The constructor uses the literal, so
-        /// changing one of them alone makes the two disagree.
+        /// Passed to the base constructor as the post-delay.
         /// </summary>
         private const int BaseDelay = 5;
 
         /// <summary>
-        /// Matches the 0 offset given to the base constructor. Keep both in step if either changes.
+        /// Passed to the base constructor as the pre-delay.
         /// </summary>
         private const int BaseOffset = 0;
 
         /// <summary>
-        /// Same value as the literal 20 that Command033, Command035, Command036 and Command037 pass
-        /// as their wait count. Editing this constant does not change those methods.
+        /// The wait that Command033, Command035, Command036 and Command037 pass. Changing it affects
+        /// all four at once.
         /// </summary>
         private const int ShortWait = 20;
 
@@ -38,7 +37,7 @@ namespace DeviceProgramming
         <summary>Creator</summary>
         */
         public ProductListing() : 
-                base(ELanguage.GEN, 5, 0)
+                base(ELanguage.GEN, BaseDelay, BaseOffset)
         {
         }
 
@@ -117,12 +116,12 @@ namespace DeviceProgramming
         }
 
         /// <summary>
-        /// This query uses the short count 20 as a literal rather than LongWait. Its wait is
-        /// unaffected when LongWait changes.
+        /// This query uses ShortWait rather than LongWait. Its wait is unaffected when LongWait
+        /// changes.
         /// </summary>
         public override IProgramContent Command033()
         {
-            return this.BuildCommandWithPostDelay(Strings.StringTable.GetCachedString455(), 20);
+            return this.BuildCommandWithPostDelay(Strings.StringTable.GetCachedString455(), ShortWait);
         }
 
         public override IProgramContent Command034(string value)
@@ -138,19 +137,19 @@ namespace DeviceProgramming
         public override IProgramContent Command035(string value)
         {
             string command = Strings.StringTable.GetCachedString457() + value;
-            return this.BuildCommandWithPostDelay(command, 20);
+            return this.BuildCommandWithPostDelay(command, ShortWait);
         }
 
         public override IProgramContent Command036(string value)
         {
             string command = Strings.StringTable.GetCachedString458() + value;
-            return this.BuildCommandWithPostDelay(command, 20);
+            return this.BuildCommandWithPostDelay(command, ShortWait);
         }
 
         public override IProgramContent Command037(string value)
         {
             string command = Strings.StringTable.GetCachedString459() + value;
-            return this.BuildCommandWithPostDelay(command, 20);
+            return this.BuildCommandWithPostDelay(command, ShortWait);
         }
 
         public override IProgramContent Command038()

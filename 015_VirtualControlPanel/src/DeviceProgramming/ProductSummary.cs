@@ -7,7 +7,7 @@ namespace DeviceProgramming
     internal class ProductSummary : CommandFactoryBase
     {
         /// <summary>
-        /// Equals the 200 passed to the base constructor. Both must change together.
+        /// Passed to the base constructor as the post-delay.
         /// </summary>
         private const int BaseDelay = 200;
 
@@ -17,7 +17,7 @@ namespace DeviceProgramming
         <summary>Creator</summary>
         */
         public ProductSummary() : 
-                base(ELanguage.GEN, 200, 0)
+                base(ELanguage.GEN, BaseDelay, BaseOffset)
         {
         }
 
