@@ -147,9 +147,9 @@ namespace VirtualControlPanel.Tests
         {
             var model = new CurveFitter(Identity.GenesysPlusDC(), EInterface.GPIB);
             IModelBinder processor = new ActiveMessageProcessor(model, model.GetHandlers());
-            processor.Attach(Template(model, "SetBitPosition") + " 7", model);
-            processor.Attach(Template(model, "QueryThreshold"), model);
-            Assert.Equal(0, processor.Count());
+            processor.ProcessMessage(Template(model, "SetBitPosition") + " 7", model);
+            processor.ProcessMessage(Template(model, "QueryThreshold"), model);
+            Assert.Equal(0, processor.GetBytesToRead());
         }
 
         [Fact]
@@ -159,13 +159,13 @@ namespace VirtualControlPanel.Tests
             IModelBinder processor = new ActiveMessageProcessor(model, model.GetHandlers());
             string setVoltage = Template(model, "SetSetpoint");
 
-            processor.Attach(setVoltage + " 5", model);
+            processor.ProcessMessage(setVoltage + " 5", model);
             CallPrivate(model, "SaveConfiguration", 2);
-            processor.Attach(setVoltage + " 7", model);
+            processor.ProcessMessage(setVoltage + " 7", model);
             Assert.False((bool)CallPrivate(model, "LoadConfiguration", 3));
             Assert.True((bool)CallPrivate(model, "LoadConfiguration", 2));
-            processor.Attach(Template(model, "QueryThreshold"), model);
-            Assert.Equal("5" + Terminator, processor.Name());
+            processor.ProcessMessage(Template(model, "QueryThreshold"), model);
+            Assert.Equal("5" + Terminator, processor.PollAvailableAnswer());
         }
 
         [Fact]
@@ -176,16 +176,16 @@ namespace VirtualControlPanel.Tests
             string measured = Template(model, "ReportAutoValueShort");
             typeof(CurveFitter).GetField("AutoMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(model, true);
 
-            processor.Attach(Template(model, "SetSetpoint") + " 5", model);
-            processor.Attach(measured, model);
-            Assert.Equal("0" + Terminator, processor.Name());
+            processor.ProcessMessage(Template(model, "SetSetpoint") + " 5", model);
+            processor.ProcessMessage(measured, model);
+            Assert.Equal("0" + Terminator, processor.PollAvailableAnswer());
             model.StartSimulation();
             try
             {
                 Assert.True(SpinWait.SpinUntil(() =>
                 {
-                    processor.Attach(measured, model);
-                    return processor.Name() == "5" + Terminator;
+                    processor.ProcessMessage(measured, model);
+                    return processor.PollAvailableAnswer() == "5" + Terminator;
                 }, 2000));
             }
             finally
@@ -204,13 +204,13 @@ namespace VirtualControlPanel.Tests
             var model = new CommandHandler2(Identity.GenesysPlusAC(), EInterface.GPIB);
             IModelBinder processor = new ErrorClearingProcessor(model, model.GetHandlers());
 
-            processor.Attach(Template(model, "SetLevel") + " 42", model);
-            Assert.Equal(0, processor.Count());
-            processor.Attach(Template(model, "QueryLevel2"), model);
+            processor.ProcessMessage(Template(model, "SetLevel") + " 42", model);
+            Assert.Equal(0, processor.GetBytesToRead());
+            processor.ProcessMessage(Template(model, "QueryLevel2"), model);
             string answer = "42" + Terminator;
-            Assert.Equal(answer.Length, processor.Count());
-            Assert.Equal(answer, processor.Name());
-            Assert.Null(processor.Name());
+            Assert.Equal(answer.Length, processor.GetBytesToRead());
+            Assert.Equal(answer, processor.PollAvailableAnswer());
+            Assert.Null(processor.PollAvailableAnswer());
         }
     }
 }

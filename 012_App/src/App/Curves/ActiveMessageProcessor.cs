@@ -45,9 +45,9 @@ namespace App.Curves
             return result;
         }
 
-        public override void Attach(string expression, IModel model)
+        public override void ProcessMessage(string expression, IModel model)
         {
-            base.Attach(expression, model);
+            base.ProcessMessage(expression, model);
         }
 
         private ProcessResult ExecuteQueryAction(string expression, ParameterMessageHandler messageHandler)

@@ -30,7 +30,7 @@ namespace App.Curves
 			return this.responses;
 		}
 
-		public virtual void Attach(string message, VirtualControlPanel.Communications.Simulator.Interfaces.IModel model)
+		public virtual void ProcessMessage(string message, VirtualControlPanel.Communications.Simulator.Interfaces.IModel model)
 		{
 		}
 
@@ -61,7 +61,7 @@ namespace App.Curves
 		/// Returns the total characters queued, including the appended terminators, not the number
 		/// of responses.
 		/// </summary>
-		public int Count()
+		public int GetBytesToRead()
 		{
 			int total = 0;
 			this.StateLock.WaitOne();
@@ -108,7 +108,7 @@ namespace App.Curves
 		/// <summary>
 		/// Every call removes the response it returns.
 		/// </summary>
-		public string Name()
+		public string PollAvailableAnswer()
 		{
 			return this.DequeueResponse();
 		}

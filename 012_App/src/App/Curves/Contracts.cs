@@ -22,11 +22,11 @@ namespace App.Curves
 
     internal interface IModelBinder
     {
-        void Attach(string name, IModel model);
+        void ProcessMessage(string message, IModel model);
 
-        int Count();
+        int GetBytesToRead();
 
-        string Name();
+        string PollAvailableAnswer();
     }
 
     /// <summary>

@@ -99,7 +99,7 @@ namespace App.Curves
         /// Replies only when the model asks for it; status bits are refreshed before and after so
         /// they reflect the queue both on entry and after any new error.
         /// </summary>
-        public override void Attach(string expression, IModel model)
+        public override void ProcessMessage(string expression, IModel model)
         {
             if (!model.ShouldRespond)
             {

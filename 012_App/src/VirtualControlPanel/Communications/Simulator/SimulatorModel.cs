@@ -84,14 +84,14 @@ namespace VirtualControlPanel.Communications.Simulator
             _lastProcessed = DateTime.Now;
         }
 
-        public int GetBytesToRead() => _processor.Count();
+        public int GetBytesToRead() => _processor.GetBytesToRead();
 
         /// <summary>
         /// Drains answers by polling until the processor reports none; it spins without waiting.
         /// </summary>
-        public void Flush() { while (_processor.Name() != null) { } }
+        public void Flush() { while (_processor.PollAvailableAnswer() != null) { } }
 
-        public string PollAvailableAnswer() => _processor.Name();
+        public string PollAvailableAnswer() => _processor.PollAvailableAnswer();
 
         /// <summary>
         /// Adds a message to the simulator by the queue.
@@ -123,8 +123,8 @@ namespace VirtualControlPanel.Communications.Simulator
                         int num = 10 - (int)(DateTime.Now - _lastProcessed).TotalMilliseconds;
                         if (num > 0)
                             await Task.Delay(num);
-                        _processor.Attach(text, _model);
-                        // Taken after Attach returns, so the gap counts from the end of
+                        _processor.ProcessMessage(text, _model);
+                        // Taken after ProcessMessage returns, so the gap counts from the end of
                         // processing, not the start.
                         _lastProcessed = DateTime.Now;
                     }
