@@ -37,7 +37,7 @@ namespace App.Curves
                 result = new ProcessResult(result.Answer, null);
             }
             // A null result here means no action ran, because the model was inactive, and the
-            // monitor is then reset or acknowledged.
+            // monitor then gets a query or command error.
             if (result == null)
             {
                 base.NotifyModelOfHandler(model, mesasgeHandler);

@@ -64,19 +64,19 @@ namespace App.Curves
         }
 
         /// <summary>Sets bit 2 of each channel's status byte.</summary>
-        public override void Reset() => SetStatusBit(true, 2);
+        public override void SetQueryError() => SetStatusBit(true, 2);
 
         /// <summary>Sets bit 5 of each channel's status byte.</summary>
-        public override void Acknowledge() => SetStatusBit(true, 5);
+        public override void SetCommandError() => SetStatusBit(true, 5);
 
         /// <summary>Sets or clears bit 0 of each channel's status byte.</summary>
         public override void SetEnabled(bool enabled) => SetStatusBit(enabled, 0);
 
         /// <summary>Bit 2 of each channel's status byte is set while errors are queued.</summary>
-        public override void SetLevel(int level) => SetStatusBit(level > 0, 2);
+        public override void SetErrorQueueLength(int length) => SetStatusBit(length > 0, 2);
 
         /// <summary>Bit 4 of each channel's status byte is set while answers are queued.</summary>
-        public override void SetVisible(bool visible) => SetStatusBit(visible, 4);
+        public override void SetMessageAvailable(bool available) => SetStatusBit(available, 4);
 
         /// <summary>
         /// The number of channels.

@@ -69,13 +69,13 @@ namespace App.Curves
     {
         void SetEnabled(bool enabled);
 
-        void SetLevel(int level);
+        void SetErrorQueueLength(int length);
 
-        void SetVisible(bool visible);
+        void SetMessageAvailable(bool available);
 
-        void Reset();
+        void SetQueryError();
 
-        void Acknowledge();
+        void SetCommandError();
 
         void SubscribeClearErrors(ClearErrorsEventHandler handler);
 

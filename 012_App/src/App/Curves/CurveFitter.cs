@@ -653,10 +653,10 @@ namespace App.Curves
         }
 
         /// <summary>Sets or clears bit 4 of the operation register.</summary>
-        /// <param name="enabled">The enabled.</param>
-        public override void SetVisible(bool enabled)
+        /// <param name="available">Whether answers are queued.</param>
+        public override void SetMessageAvailable(bool available)
         {
-            if (enabled)
+            if (available)
                 SetOperationRegister(AddRegisterBit(GetOperationRegister(), 4));
             else
                 SetOperationRegister(RemoveRegisterBit(GetOperationRegister(), 4));
@@ -1491,11 +1491,11 @@ namespace App.Curves
         }
 
         /// <summary>Sets or clears bit 2 of the operation register.</summary>
-        /// <param name="cellId">The cell identifier.</param>
-        public override void SetLevel(int cellId)
+        /// <param name="length">The number of queued errors.</param>
+        public override void SetErrorQueueLength(int length)
         {
-            // Any positive cell id sets bit 2. Zero and negative ids clear it.
-            if (cellId > 0)
+            // Any positive length sets bit 2. Zero and negative lengths clear it.
+            if (length > 0)
             {
                 SetOperationRegister(AddRegisterBit(GetOperationRegister(), 2));
             }
@@ -1506,13 +1506,13 @@ namespace App.Curves
         }
 
         /// <summary>Sets bit 2 of the status byte.</summary>
-        public override void Reset()
+        public override void SetQueryError()
         {
             SetStatusByte(AddRegisterBit(GetStatusByte(), 2));
         }
 
         /// <summary>Sets bit 5 of the status byte.</summary>
-        public override void Acknowledge()
+        public override void SetCommandError()
         {
             SetStatusByte(AddRegisterBit(GetStatusByte(), 5));
         }

@@ -66,11 +66,11 @@ namespace App.Curves
         protected void SetErrorState(bool isErrorPending) => _isErrorPending = isErrorPending;
 
         public abstract void Run();
-        public abstract void Reset();
-        public abstract void Acknowledge();
+        public abstract void SetQueryError();
+        public abstract void SetCommandError();
         public abstract void SetEnabled(bool enabled);
-        public abstract void SetLevel(int level);
-        public abstract void SetVisible(bool visible);
+        public abstract void SetErrorQueueLength(int length);
+        public abstract void SetMessageAvailable(bool available);
     }
 
 }

@@ -46,7 +46,7 @@ namespace App.Curves
         }
 
         /// <summary>
-        /// A query resets the error monitor and a command acknowledges it; the model is expected to
+        /// A query sets the monitor's query error and a command its command error; the model is expected to
         /// implement IErrorMonitor.
         /// </summary>
         protected void NotifyModelOfHandler(IModel model, MessageHandler messageHandler)
@@ -54,11 +54,11 @@ namespace App.Curves
             var errorMonitor = model as IErrorMonitor;
             if (messageHandler.IsQuery)
             {
-                errorMonitor.Reset();
+                errorMonitor.SetQueryError();
             }
             else
             {
-                errorMonitor.Acknowledge();
+                errorMonitor.SetCommandError();
             }
         }
 
@@ -213,14 +213,14 @@ namespace App.Curves
             this._errorMutex.ReleaseMutex();
         }
         /// <summary>
-        /// Visible tracks pending messages in the base, level is the current queue size, and
+        /// Message-available tracks pending answers in the base, the error queue length is the current queue size, and
         /// enabled is always cleared.
         /// </summary>
         private void VerifyErrorAndAlarmStatus(IModel model)
         {
             var errorMonitor = model as IErrorMonitor;
-            errorMonitor.SetVisible(base.CountResponses() > 0);
-            errorMonitor.SetLevel(this.GetErrorQueueSize());
+            errorMonitor.SetMessageAvailable(base.CountResponses() > 0);
+            errorMonitor.SetErrorQueueLength(this.GetErrorQueueSize());
             errorMonitor.SetEnabled(false);
         }
         #endregion
