@@ -150,7 +150,7 @@ namespace App.Curves
 
         public PollingTimer Controls;
 
-        public uint TickCount { get; private set; }
+        public uint ChannelNumber { get; private set; }
 
         private const int SampleCount = 4096;
 
@@ -370,9 +370,9 @@ namespace App.Curves
 
         private System.Threading.Timer timer;
 
-        public ChillerSimulator(uint tickCount)
+        public ChillerSimulator(uint channelNumber)
         {
-            TickCount = tickCount;
+            ChannelNumber = channelNumber;
             // The lock object is created before any timer can be started, because OnTimerTick
             // locks on it.
             syncRoot = new object();

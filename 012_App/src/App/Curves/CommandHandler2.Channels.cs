@@ -29,7 +29,7 @@ namespace App.Curves
                 channel.LoadSamples(SineWindow());
                 channels.Add(channel);
             }
-            Handlers = channels;
+            Channels = channels;
             ShouldRespond = true;
         }
 
@@ -49,7 +49,7 @@ namespace App.Curves
         /// </summary>
         public override void Run()
         {
-            foreach (ChillerSimulator channel in Handlers)
+            foreach (ChillerSimulator channel in Channels)
             {
                 channel.Tick();
             }
@@ -57,7 +57,7 @@ namespace App.Curves
 
         private void SetStatusBit(bool on, int bit)
         {
-            foreach (ChillerSimulator channel in Handlers)
+            foreach (ChillerSimulator channel in Channels)
             {
                 channel.SetStatusBit(on, bit);
             }
@@ -81,17 +81,17 @@ namespace App.Curves
         /// <summary>
         /// The number of channels.
         /// </summary>
-        public uint GetFlags() => (uint)Handlers.Count();
+        public uint GetChannelCount() => (uint)Channels.Count();
 
         /// <summary>
         /// A channel code is accepted when a channel has that number.
         /// </summary>
-        public bool CheckFlag(uint flag) => Handlers.Any(channel => channel.TickCount == flag);
+        public bool HasChannel(uint channel) => Channels.Any(candidate => candidate.ChannelNumber == channel);
 
         /// <summary>
         /// The error for a channel code that no channel has.
         /// </summary>
-        public string Label() => string.Format(DataOutOfRangeFormat, LocalAddress);
+        public string UnknownChannelError() => string.Format(DataOutOfRangeFormat, LocalAddress);
 
         private double Value() => SampleLimit;
 

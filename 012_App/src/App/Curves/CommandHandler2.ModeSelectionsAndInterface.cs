@@ -733,8 +733,8 @@ namespace App.Curves
                 // This is a plain string comparison against the decimal count, so leading zeros, a
                 // sign or spaces never match. With seven handlers, "7" matches and "07" does not.
                 // A mismatch is not reported as an error: StringSlot483 goes back as the reply
-                // text. Handlers is counted afresh on every call.
-                if (argument != Handlers.Count().ToString())
+                // text. Channels is counted afresh on every call.
+                if (argument != Channels.Count().ToString())
                     return                                                                               CreateResult(StringTable.StringSlot483(), null);
                 else
                     return                                                                               CreateResult(null, null);

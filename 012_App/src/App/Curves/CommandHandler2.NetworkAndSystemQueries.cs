@@ -218,9 +218,9 @@ namespace App.Curves
 		{
 			if (VirtualControlPanel.Communications.Simulator.Models.BaseModel.IsEmpty(argument))
 			{
-				// Handlers is enumerated again on every call, so the count follows the current
+				// Channels is enumerated again on every call, so the count follows the current
 				// handler set.
-				return this.CreateResult(System.Linq.Enumerable.Count(this.Handlers).ToString(), null);
+				return this.CreateResult(System.Linq.Enumerable.Count(this.Channels).ToString(), null);
 			}
 			return this.CreateResult(null, Localization.StringTable.StringSlot52());
 		}

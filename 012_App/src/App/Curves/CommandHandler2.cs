@@ -293,7 +293,7 @@ namespace App.Curves
         private const double MaxFrequency = 10000;
         private const double MinFrequency = 0;
 
-        private IEnumerable<ChillerSimulator> handlerList;
+        private IEnumerable<ChillerSimulator> channelList;
         private DateTime StartTime;
         private DateTime SessionStart;
         private CodeBook _context;
@@ -374,12 +374,12 @@ namespace App.Curves
 
         #region Local Methods
         /// <summary>
-        /// FindHandler enumerates this, so it must be assigned before any lookup.
+        /// FindChannel enumerates this, so it must be assigned before any lookup.
         /// </summary>
-        private IEnumerable<ChillerSimulator> Handlers
+        private IEnumerable<ChillerSimulator> Channels
         {
-            get => handlerList;
-            set => handlerList = value;
+            get => channelList;
+            set => channelList = value;
         }
 
         /// <summary>
@@ -473,18 +473,18 @@ namespace App.Curves
         /// <returns>
         /// ChillerSimulator
         /// </returns>
-        public ChillerSimulator FindHandler(uint index)
+        public ChillerSimulator FindChannel(uint index)
         {
             // check for null message
             if (index == uint.MaxValue)
             { return null; }
 
             // Returns the message at the index
-            foreach (var command in Handlers)
+            foreach (var command in Channels)
             {
-                // The first handler whose TickCount equals index wins. Later handlers with the
-                // same TickCount are never reached.
-                if (index == command.TickCount)
+                // The first channel whose ChannelNumber equals index wins. Later channels with the
+                // same ChannelNumber are never reached.
+                if (index == command.ChannelNumber)
                     return command;
             }
 

@@ -13,11 +13,11 @@ namespace App.Curves
 
     internal interface IFlagStore
     {
-        uint GetFlags();
+        uint GetChannelCount();
 
-        string Label();
+        string UnknownChannelError();
 
-        bool CheckFlag(uint flag);
+        bool HasChannel(uint channel);
     }
 
     internal interface IModelBinder

@@ -18,27 +18,27 @@ namespace App.Curves
 			// The argument is upper-cased once for all channels. A missing argument stays null.
 			argument = argument?.ToUpper();
 			App.Curves.IFlagStore flagStore = model as App.Curves.IFlagStore;
-			uint flagCount = flagStore.GetFlags();
+			uint channelCount = flagStore.GetChannelCount();
 			// When the message carries a code, only that channel runs, and only if the flag store
-			// accepts it. Otherwise the store's Label becomes the error.
-			System.Nullable<uint> errorCode = this.ParseErrorCode(message);
-			if (errorCode.HasValue)
+			// has it. Otherwise the store's UnknownChannelError becomes the error.
+			System.Nullable<uint> channelNumber = this.ParseChannelNumber(message);
+			if (channelNumber.HasValue)
 			{
-				if (flagStore.CheckFlag(errorCode.Value))
+				if (flagStore.HasChannel(channelNumber.Value))
 				{
-					result = this.ProcessForChannel(argument, parameterHandler, errorCode.Value, model);
+					result = this.ProcessForChannel(argument, parameterHandler, channelNumber.Value, model);
 				}
 				else
 				{
-					result = new VirtualControlPanel.Communications.Simulator.Models.ProcessResult(null, flagStore.Label());
+					result = new VirtualControlPanel.Communications.Simulator.Models.ProcessResult(null, flagStore.UnknownChannelError());
 				}
 			}
 			else
 			{
-				// Without a code, channels 0 to flagCount-1 run in order and stop at the first
+				// Without a code, channels 0 to channelCount-1 run in order and stop at the first
 				// failure. The reply is from the last channel run. With zero channels, result
 				// stays null.
-				for (uint index = 0; (index < flagCount); index++)
+				for (uint index = 0; (index < channelCount); index++)
 				{
 					result = this.ProcessForChannel(argument, parameterHandler, index, model);
 					if (result == null || !result.Succeded)
@@ -78,7 +78,7 @@ namespace App.Curves
 		private VirtualControlPanel.Communications.Simulator.Models.ProcessResult ProcessForChannel(string argument, App.Curves.ParameterMessageHandler handler, uint channel, VirtualControlPanel.Communications.Simulator.Interfaces.IModel model)
 		{
 			// The model must be a CommandHandler2.
-			App.Curves.ChillerSimulator device = (model as App.Curves.CommandHandler2).FindHandler(channel);
+			App.Curves.ChillerSimulator device = (model as App.Curves.CommandHandler2).FindChannel(channel);
 			VirtualControlPanel.Communications.Simulator.Models.ProcessResult result = null;
 			if (handler.IsQuery)
 			{

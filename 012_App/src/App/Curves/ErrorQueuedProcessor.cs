@@ -66,7 +66,7 @@ namespace App.Curves
         /// Returns only the last character of the first separated value as a single digit, so "12"
         /// gives 2; empty, blank or non-digit input gives null.
         /// </summary>
-        protected uint? ParseErrorCode(string callValue)
+        protected uint? ParseChannelNumber(string callValue)
         {
             var callCommnads = callValue.Split(separators);
             if(callCommnads.Length != 0)
