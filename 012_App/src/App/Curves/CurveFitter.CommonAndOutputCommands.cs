@@ -550,9 +550,9 @@ namespace App.Curves
         {
             if (BaseModel.IsEmpty(data))
             {
-                // Order matters: the lock is checked first, then smoothing, secondary mode and
-                // CanFit. Only the first condition that holds picks the error.
-                if (IsLocked())
+                // Order matters: internal resistance is checked first, then smoothing, secondary
+                // mode and constant power. Only the first condition that holds picks the error.
+                if (IsInternalResistanceOn())
                 {
                     return BuildProcessResult(null, StringTable.StringSlot72());
                 }
@@ -564,17 +564,17 @@ namespace App.Curves
                 {
                     return BuildProcessResult(null, StringTable.StringSlot74());
                 }
-                else if (CanFit())
+                else if (IsConstantPowerOn())
                 {
                     return BuildProcessResult(null, StringTable.StringSlot75());
                 }
                 else
                 {
                     // When busy, the command still succeeds but does nothing. The trigger is armed
-                    // only when TryFit returns true.
+                    // only when TryStartSequence returns true.
                     if (!GetTriggerArmed())
                     {
-                        bool fitted = TryFit();
+                        bool fitted = TryStartSequence();
                         if (fitted)
                         {
                             SetTriggerArmed(true);
@@ -782,9 +782,9 @@ namespace App.Curves
             {
                 if (double.TryParse(data, out double value))
                 {
-                    // The upper bound comes from OffsetValue() each time this runs, so the valid
+                    // The upper bound comes from MaxProgrammableCurrent() each time this runs, so the valid
                     // range follows the current offset. A value of exactly 0 is allowed.
-                    if (value >= 0 && value <= OffsetValue())
+                    if (value >= 0 && value <= MaxProgrammableCurrent())
                     {
                         PresetLevel = value;
                         return BuildProcessResult(null, null);
@@ -817,9 +817,9 @@ namespace App.Curves
                 data = data.ToUpper();
                 if (double.TryParse(data, out double value))
                 {
-                    // The test needs value <= MinimumLimit() and value >= MaximumLimit(). It can
-                    // only pass when MaximumLimit() is no greater than MinimumLimit().
-                    if (value <= MinimumLimit() && value >= MaximumLimit())
+                    // The test needs value <= MaxProgrammableVoltage() and value >= MinProgrammableVoltage(). It can
+                    // only pass when MinProgrammableVoltage() is no greater than MaxProgrammableVoltage().
+                    if (value <= MaxProgrammableVoltage() && value >= MinProgrammableVoltage())
                     {
                         ProgrammingVoltage = value;
                         return BuildProcessResult(null, null);
@@ -831,12 +831,12 @@ namespace App.Curves
                 }
                 else if (data == StringTable.StringSlot24())
                 {
-                    ProgrammingVoltage = MinimumLimit();
+                    ProgrammingVoltage = MaxProgrammableVoltage();
                     return BuildProcessResult(null, null);
                 }
                 else if (data == StringTable.StringSlot25())
                 {
-                    ProgrammingVoltage = MaximumLimit();
+                    ProgrammingVoltage = MinProgrammableVoltage();
                     return BuildProcessResult(null, null);
                 }
                 else

@@ -135,11 +135,11 @@ namespace App.Curves
             }
             if (requestData == Localization.StringTable.StringSlot24())
             {
-                return new ProcessResult(BaseModel.Round(this.OffsetValue(), 3).ToString());
+                return new ProcessResult(BaseModel.Round(this.MaxProgrammableCurrent(), 3).ToString());
             }
             if (requestData == Localization.StringTable.StringSlot25())
             {
-                return new ProcessResult(BaseModel.Round(this.BaseValue(), 3).ToString());
+                return new ProcessResult(BaseModel.Round(this.MinProgrammableCurrent(), 3).ToString());
             }
             return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
@@ -293,11 +293,11 @@ namespace App.Curves
             }
             if (requestData == Localization.StringTable.StringSlot24())
             {
-                return new ProcessResult(BaseModel.Round(this.MinimumLimit(), 3).ToString());
+                return new ProcessResult(BaseModel.Round(this.MaxProgrammableVoltage(), 3).ToString());
             }
             if (requestData == Localization.StringTable.StringSlot25())
             {
-                return new ProcessResult(BaseModel.Round(this.MaximumLimit(), 3).ToString());
+                return new ProcessResult(BaseModel.Round(this.MinProgrammableVoltage(), 3).ToString());
             }
             return new ProcessResult(error: Localization.StringTable.StringSlot41());
         }
@@ -1090,7 +1090,7 @@ namespace App.Curves
                     // The checks run in order, and the first condition that holds picks the
                     // rejection message, so reordering them changes which message is sent. Turning
                     // the output off goes through no such checks.
-                    if (CanFit())
+                    if (IsConstantPowerOn())
                     {
                         return new ProcessResult(error: Localization.StringTable.StringSlot75());
                     }
@@ -1102,7 +1102,7 @@ namespace App.Curves
                     {
                         return new ProcessResult(error: Localization.StringTable.StringSlot74());
                     }
-                    if (IsComplete())
+                    if (IsStepEnabled())
                     {
                         return new ProcessResult(error: Localization.StringTable.StringSlot145());
                     }

@@ -11,7 +11,7 @@ namespace App.Curves
         /// Picks a direction from the primary or current mode, pairs the value and time points, and
         /// starts the resulting sequence. Returns true only when a sequence was started.
         /// </summary>
-        private bool TryFit()
+        private bool TryStartSequence()
         {
             IEnumerable<double> filteredD1 = null, filteredD2 = null;
 
@@ -79,7 +79,7 @@ namespace App.Curves
             if (filteredD1 != null && filteredD2 != null
                 && filteredD2.Count() == filteredD1.Count())
             {
-                SequenceData trackModel = this.BuildResult(filteredD1, filteredD2, StepMode == Localization.StringTable.StringSlot17(), Counter);
+                SequenceData trackModel = this.BuildSequenceData(filteredD1, filteredD2, StepMode == Localization.StringTable.StringSlot17(), Counter);
 
                 if (trackModel != null)
                 {
@@ -96,7 +96,7 @@ namespace App.Curves
         /// both sequences have equal length. ElementAt on an IEnumerable may rescan for each index,
         /// so the cost can grow quadratically with long inputs.
         /// </summary>
-        private SequenceData BuildResult(IEnumerable<double> ss, IEnumerable<double> ds, bool stepMode, int counter)
+        private SequenceData BuildSequenceData(IEnumerable<double> ss, IEnumerable<double> ds, bool stepMode, int counter)
         {
             List<ValuePoint> ms = new List<ValuePoint>();
 
@@ -109,10 +109,10 @@ namespace App.Curves
             }
             return new SequenceData(ms, stepMode, counter);
         }
-        private double MinimumLimit() => System.Math.Min(this.OvpLimit, this.MaxVoltage);
-        private double OffsetValue() => this.MaxCurrent;
-        private double MaximumLimit() => System.Math.Max(this.UvpLimit, this.minFloor);
-        private double BaseValue() => this.baseLevel;
+        private double MaxProgrammableVoltage() => System.Math.Min(this.OvpLimit, this.MaxVoltage);
+        private double MaxProgrammableCurrent() => this.MaxCurrent;
+        private double MinProgrammableVoltage() => System.Math.Max(this.UvpLimit, this.minFloor);
+        private double MinProgrammableCurrent() => this.baseLevel;
         /// <summary>
         /// The ceiling is 5% above the programming voltage, capped by TableVoltageStep and rounded
         /// to 3 decimals; for example, 10 V gives min(10.5, step).
@@ -125,9 +125,9 @@ namespace App.Curves
         /// TableVoltageLimit; for example, 10.5 V gives max(limit, 10).
         /// </summary>
         private double ScaledFloor() => System.Math.Max(this.TableVoltageLimit, this.ProgrammingVoltage / 1.05);
-        private bool CanFit() => this.GetPowerState();
-        private bool IsComplete() => this.GetStepEnabled();
-        private bool IsLocked() => this.InternalResistanceState;
+        private bool IsConstantPowerOn() => this.GetPowerState();
+        private bool IsStepEnabled() => this.GetStepEnabled();
+        private bool IsInternalResistanceOn() => this.InternalResistanceState;
         private bool IsSmoothingMode() => this.displayMode == Localization.StringTable.StringSlot21() || this.displayMode == Localization.StringTable.StringSlot11() || this.displayMode == Localization.StringTable.StringSlot22() || this.displayMode == Localization.StringTable.StringSlot20();
 
         private bool IsSecondaryMode() => this.currentTriggerMode == Localization.StringTable.StringSlot38() || this.currentTriggerMode == Localization.StringTable.StringSlot11() || this.currentTriggerMode == Localization.StringTable.StringSlot39() || this.currentTriggerMode == Localization.StringTable.StringSlot20() ||

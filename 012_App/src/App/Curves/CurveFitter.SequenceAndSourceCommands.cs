@@ -121,7 +121,7 @@ namespace App.Curves
         /// <summary>
         /// Stores a list of sequence points. GetAlarmActive is checked before any parsing, so a failed
         /// state returns its own error even when the text is malformed. Each point must lie between
-        /// BaseValue() and OffsetValue(), and the list must hold 1 to 100 points.
+        /// MinProgrammableCurrent() and MaxProgrammableCurrent(), and the list must hold 1 to 100 points.
         /// </summary>
         private M.ProcessResult ApplyRangedSamples(string command)
         {
@@ -133,7 +133,7 @@ namespace App.Curves
                 }
                 // ParseValuePoints receives the same bounds that the loop below checks. A null
                 // result means the text could not be parsed and maps to the syntax error.
-                IList<double> values = this.ParseValuePoints(command, OffsetValue(), this.BaseValue());
+                IList<double> values = this.ParseValuePoints(command, MaxProgrammableCurrent(), this.MinProgrammableCurrent());
 
                 if (values == null)
                 {
@@ -146,7 +146,7 @@ namespace App.Curves
                         // The whole list is checked before anything is stored. One point out of
                         // range rejects the whole command and leaves the previously stored points
                         // unchanged.
-                        if (value > OffsetValue() || value < this.BaseValue())
+                        if (value > MaxProgrammableCurrent() || value < this.MinProgrammableCurrent())
                         {
                             return this.BuildProcessResult(null, StringTable.StringSlot87());
                         }
@@ -359,7 +359,7 @@ namespace App.Curves
                 {
                     return this.BuildProcessResult(null, StringTable.StringSlot125());
                 }
-                IList<double> values = this.ParseValuePoints(command, OffsetValue(), this.BaseValue());
+                IList<double> values = this.ParseValuePoints(command, MaxProgrammableCurrent(), this.MinProgrammableCurrent());
 
                 if (values == null)
                 {
@@ -369,7 +369,7 @@ namespace App.Curves
                 {
                     foreach (double value in values)
                     {
-                        if (value > OffsetValue() || value < this.BaseValue())
+                        if (value > MaxProgrammableCurrent() || value < this.MinProgrammableCurrent())
                         {
                             return this.BuildProcessResult(null, StringTable.StringSlot87());
                         }
@@ -697,14 +697,14 @@ namespace App.Curves
                 }
                 else if (command == StringTable.StringSlot38() || command == StringTable.StringSlot11())
                 {
-                    // Turning it on is checked in a fixed order: locked, complete, smoothing, then
-                    // CanFit. When several conditions hold, only the first one's error is
+                    // Turning it on is checked in a fixed order: internal resistance, step, smoothing,
+                    // then constant power. When several conditions hold, only the first one's error is
                     // returned, so changing the order changes which error the caller sees.
-                    if (this.IsLocked())
+                    if (this.IsInternalResistanceOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot72());
                     }
-                    else if (this.IsComplete())
+                    else if (this.IsStepEnabled())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot145());
                     }
@@ -712,7 +712,7 @@ namespace App.Curves
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot73());
                     }
-                    else if (this.CanFit())
+                    else if (this.IsConstantPowerOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot75());
                     }
@@ -727,11 +727,11 @@ namespace App.Curves
                 }
                 else if (command == StringTable.StringSlot39() || command == StringTable.StringSlot20())
                 {
-                    if (this.IsLocked())
+                    if (this.IsInternalResistanceOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot72());
                     }
-                    else if (this.IsComplete())
+                    else if (this.IsStepEnabled())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot145());
                     }
@@ -739,7 +739,7 @@ namespace App.Curves
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot73());
                     }
-                    else if (this.CanFit())
+                    else if (this.IsConstantPowerOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot75());
                     }
@@ -764,7 +764,7 @@ namespace App.Curves
         }
 
         /// <summary>
-        /// Accepts a number in the BaseValue() to OffsetValue() range. The two keywords select
+        /// Accepts a number in the MinProgrammableCurrent() to MaxProgrammableCurrent() range. The two keywords select
         /// MaxCurrent and baseLevel, not those bounds. Numeric parsing is tried first, so a keyword
         /// is recognised only when it is not a number.
         /// </summary>
@@ -778,7 +778,7 @@ namespace App.Curves
                 // follows the culture the process runs under.
                 if (double.TryParse(command, out value))
                 {
-                    if (value <= OffsetValue() && value >= this.BaseValue())
+                    if (value <= MaxProgrammableCurrent() && value >= this.MinProgrammableCurrent())
                     {
                         PresetLevel = value;
                         return this.BuildProcessResult(null, null);
@@ -940,11 +940,11 @@ namespace App.Curves
                 }
                 else if (command == StringTable.StringSlot38() || command == StringTable.StringSlot11())
                 {
-                    if (this.IsLocked())
+                    if (this.IsInternalResistanceOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot72());
                     }
-                    else if (this.IsComplete())
+                    else if (this.IsStepEnabled())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot145());
                     }
@@ -952,7 +952,7 @@ namespace App.Curves
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot73());
                     }
-                    else if (this.CanFit())
+                    else if (this.IsConstantPowerOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot75());
                     }
@@ -965,11 +965,11 @@ namespace App.Curves
                 }
                 else if (command == StringTable.StringSlot39() || command == StringTable.StringSlot20())
                 {
-                    if (this.IsLocked())
+                    if (this.IsInternalResistanceOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot72());
                     }
-                    else if (this.IsComplete())
+                    else if (this.IsStepEnabled())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot145());
                     }
@@ -977,7 +977,7 @@ namespace App.Curves
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot73());
                     }
-                    else if (this.CanFit())
+                    else if (this.IsConstantPowerOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot75());
                     }
@@ -1002,7 +1002,7 @@ namespace App.Curves
         }
 
         /// <summary>
-        /// The upper bound is MinimumLimit() and the lower bound is MaximumLimit(). The same
+        /// The upper bound is MaxProgrammableVoltage() and the lower bound is MinProgrammableVoltage(). The same
         /// pairing is used by both keywords below, so the stored value stays consistent with the
         /// check.
         /// </summary>
@@ -1014,7 +1014,7 @@ namespace App.Curves
                 double value;
                 if (double.TryParse(command, out value))
                 {
-                    if (value <= this.MinimumLimit() && value >= this.MaximumLimit())
+                    if (value <= this.MaxProgrammableVoltage() && value >= this.MinProgrammableVoltage())
                     {
                         ProgrammingVoltage = value;
                         return this.BuildProcessResult(null, null);
@@ -1023,12 +1023,12 @@ namespace App.Curves
                 }
                 else if (command == StringTable.StringSlot24())
                 {
-                    ProgrammingVoltage = this.MinimumLimit();
+                    ProgrammingVoltage = this.MaxProgrammableVoltage();
                     return this.BuildProcessResult(null, null);
                 }
                 else if (command == StringTable.StringSlot25())
                 {
-                    ProgrammingVoltage = this.MaximumLimit();
+                    ProgrammingVoltage = this.MinProgrammableVoltage();
                     return this.BuildProcessResult(null, null);
                 }
                 return this.BuildProcessResult(null, StringTable.StringSlot41());
@@ -1312,7 +1312,7 @@ namespace App.Curves
                 command = command.ToUpper();
                 if (command == StringTable.StringSlot13() || command == StringTable.StringSlot11())
                 {
-                    if (this.IsLocked())
+                    if (this.IsInternalResistanceOn())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot72());
                     }
@@ -1324,7 +1324,7 @@ namespace App.Curves
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot74());
                     }
-                    else if (this.IsComplete())
+                    else if (this.IsStepEnabled())
                     {
                         return this.BuildProcessResult(null, StringTable.StringSlot145());
                     }

@@ -38,11 +38,11 @@ namespace App.Curves
                     // The guards run in a fixed order and the first match decides the error, so a
                     // locked unit reports the lock even when it is also complete or in secondary
                     // mode.
-                    if (IsLocked())
+                    if (IsInternalResistanceOn())
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot72());
                     }
-                    else if (IsComplete())
+                    else if (IsStepEnabled())
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot145());
                     }
@@ -50,7 +50,7 @@ namespace App.Curves
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot74());
                     }
-                    else if (CanFit())
+                    else if (IsConstantPowerOn())
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot75());
                     }
@@ -63,11 +63,11 @@ namespace App.Curves
                 }
                 else if (Data == Localization.StringTable.StringSlot22() || Data == Localization.StringTable.StringSlot20())
                 {
-                    if (IsLocked())
+                    if (IsInternalResistanceOn())
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot72());
                     }
-                    else if (IsComplete())
+                    else if (IsStepEnabled())
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot145());
                     }
@@ -75,7 +75,7 @@ namespace App.Curves
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot74());
                     }
-                    else if (CanFit())
+                    else if (IsConstantPowerOn())
                     {
                         return BuildProcessResult(null, Localization.StringTable.StringSlot75());
                     }

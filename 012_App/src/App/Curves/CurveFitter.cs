@@ -984,7 +984,7 @@ namespace App.Curves
                         if (DefaultLabel == StringTable.StringSlot23())
                             actualVoltage = currentValue / PresetLevel;
                     }
-                    else if (IsLocked())
+                    else if (IsInternalResistanceOn())
                     {
                         actualCurrent = PresetLevel;
                         // The output drops by the resistance times the current. For example, 30 -
@@ -1380,13 +1380,12 @@ namespace App.Curves
                 // the step drive the current.
                 if (primaryMode != StringTable.StringSlot12() && primaryMode != StringTable.StringSlot37())
                 {
-                    // The greater-than test clamps to MinimumLimit and the less-than test to
-                    // MaximumLimit, exactly as named. The range rule therefore depends on what
-                    // those two methods return.
-                    if (value > MinimumLimit())
-                        value = MinimumLimit();
-                    else if (value < MaximumLimit())
-                        value = MaximumLimit();
+                    // The greater-than test clamps to MaxProgrammableVoltage and the less-than test
+                    // to MinProgrammableVoltage.
+                    if (value > MaxProgrammableVoltage())
+                        value = MaxProgrammableVoltage();
+                    else if (value < MinProgrammableVoltage())
+                        value = MinProgrammableVoltage();
                     ProgrammingVoltage = value;
                     // The actual value is set at once, with no ramp, so each sequence step shows
                     // immediately.
@@ -1394,10 +1393,10 @@ namespace App.Curves
                 }
                 else if (currentMode != StringTable.StringSlot12() && currentMode != StringTable.StringSlot37())
                 {
-                    if (value > OffsetValue())
-                        value = OffsetValue();
-                    else if (value < BaseValue())
-                        value = BaseValue();
+                    if (value > MaxProgrammableCurrent())
+                        value = MaxProgrammableCurrent();
+                    else if (value < MinProgrammableCurrent())
+                        value = MinProgrammableCurrent();
                     PresetLevel = value;
                     actualCurrent = PresetLevel;
                 }
