@@ -9,7 +9,7 @@ namespace App.Curves
     {
         #region Methods
 
-        private string PrimaryCountTag()
+        private string EventEnableMaskTag()
         {
             return StringTable.StringSlot40();
         }
@@ -154,12 +154,12 @@ namespace App.Curves
             return BuildProcessResult(null, StringTable.StringSlot41());
         }
 
-        private string SecondaryCountTag()
+        private string ServiceRequestEnableMaskTag()
         {
             return StringTable.StringSlot50();
         }
 
-        private ProcessResult SetSecondaryCount(string data)
+        private ProcessResult SetServiceRequestEnableMask(string data)
         {
             // Every path that reaches the final return has assigned this first.
             string parse_result;
@@ -168,7 +168,7 @@ namespace App.Curves
                 // Same rule as the event enable mask: a single power of two, but never 2 or 64.
                 if (BaseModel.IsPowerOfTwo(value) && value != 2 && !(value == Math.Pow(2, 6)))
                 {
-                    SecondaryCount = value;
+                    ServiceRequestEnableMask = value;
                     return BuildProcessResult(null, null);
                 }
                 else
@@ -256,22 +256,21 @@ namespace App.Curves
             // command cannot fail.
             ClearQuestionableRegisterA();
             ClearQuestionableRegisterB();
-            ClearRegisterA();
-            ClearOperationRegister();
+            ClearStandardEventStatus();
+            ClearStatusByte();
             ClearBaseRegisters();
             return BuildProcessResult(null, null);
         }
 
-        private string PrimaryReadTag()
+        private string EventEnableMaskQueryTag()
         {
             return StringTable.StringSlot56();
         }
 
-        private ProcessResult ReadPrimaryCount(string data)
+        private ProcessResult ReadEventEnableMask(string data)
         {
             if (BaseModel.IsEmpty(data))
             {
-                // Despite the handler's name, this replies with EventEnableMask.
                 return BuildProcessResult(EventEnableMask.ToString(), null);
             }
             else
@@ -280,19 +279,19 @@ namespace App.Curves
             }
         }
 
-        private string SecondaryReadTag()
+        private string StandardEventStatusQueryTag()
         {
             return StringTable.StringSlot57();
         }
 
-        private ProcessResult ReadSecondaryCount(string data)
+        private ProcessResult ReadAndClearStandardEventStatus(string data)
         {
             if (BaseModel.IsEmpty(data))
             {
-                // A read that also clears: the value is taken first and the status byte is zeroed
+                // A read that also clears: the value is taken first and the register is zeroed
                 // after, so the reply holds the state from before the clear.
-                uint value = GetStatusByte();
-                SetStatusByte(0);
+                uint value = GetStandardEventStatus();
+                SetStandardEventStatus(0);
                 return BuildProcessResult(value.ToString(), null);
             }
             else
@@ -375,17 +374,17 @@ namespace App.Curves
             }
         }
 
-        private string SecondaryValueTag()
+        private string ServiceRequestEnableMaskQueryTag()
         {
             return StringTable.StringSlot63();
         }
 
-        private ProcessResult ReadSecondaryValue(string data)
+        private ProcessResult ReadServiceRequestEnableMask(string data)
         {
             if (BaseModel.IsEmpty(data))
             {
-                // Replies with the value stored by SetSecondaryCount.
-                return BuildProcessResult(SecondaryCount.ToString(), null);
+                // Replies with the value stored by SetServiceRequestEnableMask.
+                return BuildProcessResult(ServiceRequestEnableMask.ToString(), null);
             }
             else
             {
@@ -393,19 +392,19 @@ namespace App.Curves
             }
         }
 
-        private string ClearCountTag()
+        private string StatusByteQueryTag()
         {
             return StringTable.StringSlot64();
         }
 
-        private ProcessResult ReadAndClearCount(string data)
+        private ProcessResult ReadAndClearStatusByte(string data)
         {
             if (BaseModel.IsEmpty(data))
             {
                 // The register is read before it is zeroed, so the reply holds the value from
                 // before the reset.
-                uint value = GetOperationRegister();
-                SetOperationRegister(0);
+                uint value = GetStatusByte();
+                SetStatusByte(0);
                 return BuildProcessResult(value.ToString(), null);
             }
             else

@@ -198,8 +198,8 @@ namespace App.Curves
         #region Private fields
 
         private uint EventEnableMask;
-        private uint StatusByte;
-        private uint SecondaryCount;
+        private uint StandardEventStatus;
+        private uint ServiceRequestEnableMask;
         private bool outputEnabled;
         private bool OutputFlag;
         private bool FanFlag;
@@ -255,7 +255,7 @@ namespace App.Curves
         private IList<double> ValuePoints;
         private IList<double> TimePoints;
         private SequenceRunnerBase activeSequenceRunner;
-        private uint operationRegister;
+        private uint statusByte;
         private uint pulseCount;
         private uint bufferSize;
         private uint historyDepth;
@@ -385,28 +385,28 @@ namespace App.Curves
 
         #region Private Methods
 
-        /// <summary>Gets the status byte.</summary>
-        /// <returns>The status byte from register.</returns>
-        private uint GetStatusByte()
+        /// <summary>Gets the standard event status register.</summary>
+        /// <returns>The standard event status register.</returns>
+        private uint GetStandardEventStatus()
         {
-            return StatusByte;
+            return StandardEventStatus;
         }
 
-        /// <summary>Sets the status byte.</summary>
-        /// <param name="statusByte">The new status byte.</param>
-        private void SetStatusByte(uint statusByte)
+        /// <summary>Sets the standard event status register.</summary>
+        /// <param name="value">The new register value.</param>
+        private void SetStandardEventStatus(uint value)
         {
-            StatusByte = statusByte;
-            // Bit 5 of the operation register follows whether any status-byte bit is also set in
+            StandardEventStatus = value;
+            // Bit 5 of the status byte follows whether any event status bit is also set in
             // EventEnableMask. It must be recomputed on every status change, or the summary bit
             // goes stale.
-            if ((statusByte & EventEnableMask) != 0)
+            if ((value & EventEnableMask) != 0)
             {
-                SetOperationRegister(AddRegisterBit(GetOperationRegister(), 5));
+                SetStatusByte(AddRegisterBit(GetStatusByte(), 5));
             }
             else
             {
-                SetOperationRegister(RemoveRegisterBit(GetOperationRegister(), 5));
+                SetStatusByte(RemoveRegisterBit(GetStatusByte(), 5));
             }
         }
 
@@ -425,13 +425,13 @@ namespace App.Curves
 
             if (enabled == false)
             {
-                // The status byte bit 0 is inverted relative to the output: it is set while the
+                // The event status bit 0 is inverted relative to the output: it is set while the
                 // output is off and cleared while the output is on.
-                SetStatusByte(AddRegisterBit(GetStatusByte(), 0));
+                SetStandardEventStatus(AddRegisterBit(GetStandardEventStatus(), 0));
             }
             else
             {
-                SetStatusByte(RemoveRegisterBit(GetStatusByte(), 0));
+                SetStandardEventStatus(RemoveRegisterBit(GetStandardEventStatus(), 0));
             }
         }
 
@@ -576,24 +576,24 @@ namespace App.Curves
             }
         }
 
-        /// <summary>Gets the operation register value.</summary>
-        /// <returns>Operation register</returns>
-        private uint GetOperationRegister()
+        /// <summary>Gets the status byte.</summary>
+        /// <returns>Status byte</returns>
+        private uint GetStatusByte()
         {
-            return operationRegister;
+            return statusByte;
         }
 
         /// <summary>
-        /// Sets the operation register.
+        /// Sets the status byte.
         /// </summary>
         /// <param name="register">The register value to be set.</param>
-        private void SetOperationRegister(uint register)
+        private void SetStatusByte(uint register)
         {
             // Any nonzero value also sets bit 6 as a summary bit. It is only added, never removed
             // here, but a value of zero clears it along with everything else.
-            operationRegister = register;
-            if (operationRegister != 0)
-                operationRegister = AddRegisterBit(operationRegister, 6);
+            statusByte = register;
+            if (statusByte != 0)
+                statusByte = AddRegisterBit(statusByte, 6);
         }
 
         /// <summary>Gets the sound enabled status.</summary>
@@ -652,14 +652,14 @@ namespace App.Curves
             return new ProcessResult(null, null);
         }
 
-        /// <summary>Sets or clears bit 4 of the operation register.</summary>
+        /// <summary>Sets or clears bit 4 of the status byte.</summary>
         /// <param name="available">Whether answers are queued.</param>
         public override void SetMessageAvailable(bool available)
         {
             if (available)
-                SetOperationRegister(AddRegisterBit(GetOperationRegister(), 4));
+                SetStatusByte(AddRegisterBit(GetStatusByte(), 4));
             else
-                SetOperationRegister(RemoveRegisterBit(GetOperationRegister(), 4));
+                SetStatusByte(RemoveRegisterBit(GetStatusByte(), 4));
         }
 
         #region Protected methods
@@ -1177,14 +1177,14 @@ namespace App.Curves
             UpdateQuestionableRegister(true, 2);
             UpdateQuestionableRegister(true, 7);
             EventEnableMask = 0;
-            SecondaryCount = 0;
+            ServiceRequestEnableMask = 0;
             historyDepth = 0;
             frameSize = 0;
-            // The status byte and operation register are cleared last among the registers, after
-            // the questionable setters have already set operation bit 7. As a result the operation
-            // register ends at zero even though questionable bits remain set.
+            // The event status register and status byte are cleared last among the registers, after
+            // the questionable setters have already set status byte bit 7. As a result the status
+            // byte ends at zero even though questionable bits remain set.
+            SetStandardEventStatus(0);
             SetStatusByte(0);
-            SetOperationRegister(0);
             alarmEnabled = false;
             sequenceSpeed = 1.0;
             InvertedFlag = true;
@@ -1235,8 +1235,8 @@ namespace App.Curves
             lastError = StringTable.StringSlot28();
             historyDepth = 0;
             frameSize = 0;
+            SetStandardEventStatus(0);
             SetStatusByte(0);
-            SetOperationRegister(0);
             InvertedFlag = true;
         }
 
@@ -1245,14 +1245,14 @@ namespace App.Curves
             base.RaiseClearErrors();
         }
 
-        private void ClearRegisterA()
+        private void ClearStandardEventStatus()
         {
-            SetStatusByte(0);
+            SetStandardEventStatus(0);
         }
 
-        private void ClearOperationRegister()
+        private void ClearStatusByte()
         {
-            SetOperationRegister(0);
+            SetStatusByte(0);
         }
 
         private void ClearQuestionableRegisterA()
@@ -1332,12 +1332,12 @@ namespace App.Curves
                 frameSize = RemoveRegisterBit(frameSize, bit);
             }
 
-            // Operation bit 3 summarises the latched operation events. Questionable bit 2 is set
+            // Status byte bit 3 summarises the latched operation events. Questionable bit 2 is set
             // exactly when no operation event bit is latched.
             if (frameSize != 0)
-                SetOperationRegister(AddRegisterBit(GetOperationRegister(), 3));
+                SetStatusByte(AddRegisterBit(GetStatusByte(), 3));
             else
-                SetOperationRegister(RemoveRegisterBit(GetOperationRegister(), 3));
+                SetStatusByte(RemoveRegisterBit(GetStatusByte(), 3));
 
             if (frameSize != 0)
                 UpdateQuestionableRegister(false, 2);
@@ -1351,7 +1351,7 @@ namespace App.Curves
             {
                 pulseCount = AddRegisterBit(pulseCount, bit);
                 // The latched questionable copy depends on bufferSize as an enable value.
-                // Operation bit 7 summarises it below.
+                // Status byte bit 7 summarises it below.
                 historyDepth = AddRegisterBit(historyDepth, bufferSize, bit);
             }
             else
@@ -1361,9 +1361,9 @@ namespace App.Curves
             }
 
             if (historyDepth != 0)
-                SetOperationRegister(AddRegisterBit(GetOperationRegister(), 7));
+                SetStatusByte(AddRegisterBit(GetStatusByte(), 7));
             else
-                SetOperationRegister(RemoveRegisterBit(GetOperationRegister(), 7));
+                SetStatusByte(RemoveRegisterBit(GetStatusByte(), 7));
         }
 
         private void OnSequenceStep(object sender, CompletedEventArgs e)
@@ -1475,45 +1475,45 @@ namespace App.Curves
         }
 
 
-        /// <summary>Sets or clears bit 0 of the operation register.</summary>
+        /// <summary>Sets or clears bit 0 of the status byte.</summary>
         /// <param name="newBit">The new bit.</param>
         public override void SetEnabled(bool newBit)
         {
             if (newBit)
             {
-                SetOperationRegister(AddRegisterBit(GetOperationRegister(), 0));
+                SetStatusByte(AddRegisterBit(GetStatusByte(), 0));
             }
             else
             {
-                SetOperationRegister(RemoveRegisterBit(GetOperationRegister(), 0));
+                SetStatusByte(RemoveRegisterBit(GetStatusByte(), 0));
             }
         }
 
-        /// <summary>Sets or clears bit 2 of the operation register.</summary>
+        /// <summary>Sets or clears bit 2 of the status byte.</summary>
         /// <param name="length">The number of queued errors.</param>
         public override void SetErrorQueueLength(int length)
         {
             // Any positive length sets bit 2. Zero and negative lengths clear it.
             if (length > 0)
             {
-                SetOperationRegister(AddRegisterBit(GetOperationRegister(), 2));
+                SetStatusByte(AddRegisterBit(GetStatusByte(), 2));
             }
             else
             {
-                SetOperationRegister(RemoveRegisterBit(GetOperationRegister(), 2));
+                SetStatusByte(RemoveRegisterBit(GetStatusByte(), 2));
             }
         }
 
-        /// <summary>Sets bit 2 of the status byte.</summary>
+        /// <summary>Sets bit 2 of the standard event status register.</summary>
         public override void SetQueryError()
         {
-            SetStatusByte(AddRegisterBit(GetStatusByte(), 2));
+            SetStandardEventStatus(AddRegisterBit(GetStandardEventStatus(), 2));
         }
 
-        /// <summary>Sets bit 5 of the status byte.</summary>
+        /// <summary>Sets bit 5 of the standard event status register.</summary>
         public override void SetCommandError()
         {
-            SetStatusByte(AddRegisterBit(GetStatusByte(), 5));
+            SetStandardEventStatus(AddRegisterBit(GetStandardEventStatus(), 5));
         }
 
         /// <summary>Resets the last error.</summary>
