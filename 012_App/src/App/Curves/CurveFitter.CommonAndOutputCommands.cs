@@ -86,12 +86,12 @@ namespace App.Curves
             return BuildProcessResult(null, StringTable.StringSlot41());
         }
 
-        private string PresetLevelTag()
+        private string RecallConfigurationTag()
         {
             return StringTable.StringSlot44();
         }
 
-        private ProcessResult SetPresetLevel(string data)
+        private ProcessResult RecallConfiguration(string data)
         {
             if (!BaseModel.IsEmpty(data))
             {
@@ -134,16 +134,16 @@ namespace App.Curves
             }
         }
 
-        private string TimerLevelTag()
+        private string StoreConfigurationTag()
         {
             return StringTable.StringSlot49();
         }
 
-        private ProcessResult SetTimerLevel(string data)
+        private ProcessResult StoreConfiguration(string data)
         {
             if (!BaseModel.IsEmpty(data))
             {
-                // Same four accepted strings as SetPresetLevel. The save result is not checked, so
+                // Same four accepted strings as RecallConfiguration. The save result is not checked, so
                 // this command only fails on a bad argument.
                 if (data == StringTable.StringSlot11() || data == StringTable.StringSlot20() || data == StringTable.StringSlot45() || data == StringTable.StringSlot46())
                 {
@@ -725,7 +725,7 @@ namespace App.Curves
                     }
                     else
                     {
-                        // Unlike SetPresetLevel, a failed load is sent back as reply text with no
+                        // Unlike RecallConfiguration, a failed load is sent back as reply text with no
                         // error set.
                         return BuildProcessResult(StringTable.StringSlot47(), null);
                     }

@@ -636,18 +636,18 @@ namespace App.Curves
             }
         }
 
-        private ProcessResult BuildProcessResult(string text = null, string statusByteText = null)
+        private ProcessResult BuildProcessResult(string text = null, string error = null)
         {
             // Only the instance whose DeviceAddress matches ActiveState answers. Every other
             // instance returns an empty result, so a shared bus gets one reply.
             if (DeviceAddress == ActiveState)
             {
                 // The second check already covers empty text, so the first one is redundant but
-                // harmless. A null or blank status text is passed through unformatted.
-                if (!string.IsNullOrEmpty(statusByteText) && !string.IsNullOrWhiteSpace(statusByteText))
-                    statusByteText = base.FormatMessage(statusByteText, ActiveState);
+                // harmless. A null or blank error is passed through unformatted.
+                if (!string.IsNullOrEmpty(error) && !string.IsNullOrWhiteSpace(error))
+                    error = base.FormatMessage(error, ActiveState);
 
-                return new ProcessResult(text, statusByteText);
+                return new ProcessResult(text, error);
             }
             return new ProcessResult(null, null);
         }
