@@ -1319,9 +1319,9 @@ namespace App.Curves
         double value;
         if (double.TryParse(parameter, out value))
         {
-          // The upper bound comes from Value(), the lower bound is 1, and both ends are inclusive.
+          // The upper bound comes from MaxAveragingWindow(), the lower bound is 1, and both ends are inclusive.
           // A parsed number outside them gives StringSlot87.
-          if (value <= Value() && value >= 1d)
+          if (value <= MaxAveragingWindow() && value >= 1d)
           {
             // Truncation runs after the check. The stored value therefore never exceeds the
             // checked one, and it never drops below 1 for an accepted input. For example, 7.89 is
@@ -1336,7 +1336,7 @@ namespace App.Curves
         }
         else if (parameter == StringTable.StringSlot24())
         {
-          simulator.SetAveragingWindow(Value());
+          simulator.SetAveragingWindow(MaxAveragingWindow());
           return CreateResult(null, null);
         }
         else if (parameter == StringTable.StringSlot25())

@@ -93,11 +93,11 @@ namespace App.Curves
         /// </summary>
         public string UnknownChannelError() => string.Format(DataOutOfRangeFormat, LocalAddress);
 
-        private double Value() => SampleLimit;
+        private double MaxAveragingWindow() => SampleLimit;
 
-        private double ItemCount() => PercentLimit;
+        private double MaxPercent() => PercentLimit;
 
-        private double Index() => PercentMin;
+        private double MinPercent() => PercentMin;
 
         /// <summary>
         /// Takes no argument: turns the channel's output off and clears its stages.

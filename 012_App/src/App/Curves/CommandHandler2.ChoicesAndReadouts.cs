@@ -868,7 +868,7 @@ namespace App.Curves
 
         #region RoundedAi
         /// <summary>
-        /// The upper limit is taken from Value() at the time of the call, unrounded. The lower
+        /// The upper limit is taken from MaxAveragingWindow() at the time of the call, unrounded. The lower
         /// limit is fixed at 1.
         /// </summary>
         private ProcessResult ReadRoundedAi(string s, ChillerSimulator simulator)
@@ -876,7 +876,7 @@ namespace App.Curves
             if (BaseModel.IsEmpty(s)) return CreateResult(BaseModel.Round(simulator.GetValueAi(), 3).ToString(), null);
             s = s.ToUpper();
 
-            if      (s == StringTable.StringSlot24())   return CreateResult(Value().ToString(), null);
+            if      (s == StringTable.StringSlot24())   return CreateResult(MaxAveragingWindow().ToString(), null);
             else if (s == StringTable.StringSlot25())   return CreateResult(1d.ToString(), null);
             else                                        return CreateResult(null, StringTable.StringSlot41());
         }

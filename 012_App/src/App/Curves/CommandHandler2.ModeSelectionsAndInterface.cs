@@ -176,10 +176,10 @@ namespace App.Curves
             if (BaseModel.IsEmpty(argument))
                 return                                                                                   CreateResult(BaseModel.Round(device.GetValueW(), 3).ToString(), null);
             argument = argument.ToUpper();
-            // For this value, the two limits come from ItemCount() and Index() on this handler,
+            // For this value, the two limits come from MaxPercent() and MinPercent() on this handler,
             // not from the device.
-            if (argument == StringTable.StringSlot24())                                                  return CreateResult(BaseModel.Round(ItemCount(), 3).ToString(), null);
-            if (argument == StringTable.StringSlot25())                                                  return CreateResult(BaseModel.Round(Index(), 3).ToString(), null);
+            if (argument == StringTable.StringSlot24())                                                  return CreateResult(BaseModel.Round(MaxPercent(), 3).ToString(), null);
+            if (argument == StringTable.StringSlot25())                                                  return CreateResult(BaseModel.Round(MinPercent(), 3).ToString(), null);
             return                                                                                       CreateResult(null, StringTable.StringSlot41());
         }
 
