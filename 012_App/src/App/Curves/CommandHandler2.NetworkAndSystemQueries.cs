@@ -561,7 +561,7 @@ namespace App.Curves
 			if (VirtualControlPanel.Communications.Simulator.Models.BaseModel.IsEmpty(argument))
 			{
 				// MinTemperature is held in thousandths, so 2567 replies "2.567".
-				return this.CreateResult(VirtualControlPanel.Communications.Simulator.Models.BaseModel.Round((double)device.MinTemperature / 1000, 3).ToString(), null);
+				return this.CreateResult(VirtualControlPanel.Communications.Simulator.Models.BaseModel.Round(device.MinTemperature / 1000, 3).ToString(), null);
 			}
 			if ((argument == Localization.StringTable.StringSlot24()))
 			{

@@ -458,9 +458,7 @@ namespace App.Curves
 
             if (input.Any())
             {
-                var command = input[0];
-
-                return command;
+                return input[0];
             }
 
             return null;

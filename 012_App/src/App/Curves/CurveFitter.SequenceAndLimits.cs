@@ -117,14 +117,14 @@ namespace App.Curves
         /// The ceiling is 5% above the programming voltage, capped by TableVoltageStep and rounded
         /// to 3 decimals; for example, 10 V gives min(10.5, step).
         /// </summary>
-        private double ScaledCeiling() => VirtualControlPanel.Communications.Simulator.Models.BaseModel.Round(System.Math.Min(this.ProgrammingVoltage * 1.05, this.TableVoltageStep), 3);
+        private double ScaledCeiling() => VirtualControlPanel.Communications.Simulator.Models.BaseModel.Round(System.Math.Min(this.ProgrammingVoltage * UpperVoltageMargin, this.TableVoltageStep), 3);
         private double TopValue() => this.MaxOvp;
         private double StepValue() => this.minOvp;
         /// <summary>
         /// The floor is the programming voltage divided by 1.05, raised to at least
         /// TableVoltageLimit; for example, 10.5 V gives max(limit, 10).
         /// </summary>
-        private double ScaledFloor() => System.Math.Max(this.TableVoltageLimit, this.ProgrammingVoltage / 1.05);
+        private double ScaledFloor() => System.Math.Max(this.TableVoltageLimit, this.ProgrammingVoltage / UpperVoltageMargin);
         private bool IsConstantPowerOn() => this.GetPowerState();
         private bool IsStepEnabled() => this.GetStepEnabled();
         private bool IsInternalResistanceOn() => this.InternalResistanceState;

@@ -669,9 +669,7 @@ namespace App.Curves
         /// <returns>The value.</returns>
         private double AddZeroOffset(double value)
         {
-            var rounding = 0.0;
-
-            return value + rounding;
+            return value + 0.0;
         }
 
         /// <summary>Convert value array to string with separator.</summary>
