@@ -1304,13 +1304,13 @@ namespace App.Curves
             else
                 throw new Exception(StringTable.StringSlot36());
 
-            activeSequenceRunner.AddCompletedHandler(new ErrorOccurredHandler(OnSequenceStep));
-            activeSequenceRunner.AddIdleHandler(new ProgressHandler(OnSequenceComplete));
-            activeSequenceRunner.AddStoppedHandler(new DataReceivedHandler(OnSequenceTrigger));
-            activeSequenceRunner.AddSteppedHandler(new StateChangedHandler(OnValueChanged));
+            activeSequenceRunner.AddCompletedHandler(new ErrorOccurredHandler(OnSequenceCompleted));
+            activeSequenceRunner.AddIdleHandler(new ProgressHandler(OnSequenceIdle));
+            activeSequenceRunner.AddStoppedHandler(new DataReceivedHandler(OnSequenceStopped));
+            activeSequenceRunner.AddSteppedHandler(new StateChangedHandler(OnSequenceStepped));
         }
 
-        private void OnSequenceComplete(object sender, IdleEventArgs e)
+        private void OnSequenceIdle(object sender, IdleEventArgs e)
         {
             SetSoundEnabled(true);
         }
@@ -1364,12 +1364,12 @@ namespace App.Curves
                 SetStatusByte(RemoveRegisterBit(GetStatusByte(), 7));
         }
 
-        private void OnSequenceStep(object sender, CompletedEventArgs e)
+        private void OnSequenceCompleted(object sender, CompletedEventArgs e)
         {
             UpdateQuestionableRegister(true, 6);
         }
 
-        private void OnValueChanged(object sender, StepEventArgs e)
+        private void OnSequenceStepped(object sender, StepEventArgs e)
         {
             lock (syncLock)
             {
@@ -1401,7 +1401,7 @@ namespace App.Curves
             }
         }
 
-        private void OnSequenceTrigger(object sender, StoppedEventArgs e)
+        private void OnSequenceStopped(object sender, StoppedEventArgs e)
         {
             // In continuous mode the runner only restarts while the trigger is armed. Otherwise
             // the sequence ends, it is released, and questionable bit 6 is cleared.
