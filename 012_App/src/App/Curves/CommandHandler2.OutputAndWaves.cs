@@ -21,9 +21,9 @@ namespace App.Curves
         {
             // Only a value that parses as a uint and passes IsPowerOfTwo is stored. Anything else,
             // including empty text, leaves ActiveMask unchanged.
-            if (uint.TryParse(data, out uint findCenterModulation) && IsPowerOfTwo(findCenterModulation))
+            if (uint.TryParse(data, out uint mask) && IsPowerOfTwo(mask))
             {
-                settings.ActiveMask = findCenterModulation;
+                settings.ActiveMask = mask;
                 return CreateResult(null, null);
             }
             else
@@ -316,35 +316,35 @@ namespace App.Curves
                     return CreateResult(null, StringTable.StringSlot41());
                 }
 
-                bool ize = true;
+                bool isValid = true;
                 if (p >= 2)
                 {
-                    uint firstTwo = uint.Parse(data[0].ToString());
-                    uint secondTwo = uint.Parse(data[1].ToString());
-                    if (firstTwo > 127 || secondTwo > 479)
+                    uint firstDigit = uint.Parse(data[0].ToString());
+                    uint secondDigit = uint.Parse(data[1].ToString());
+                    if (firstDigit > 127 || secondDigit > 479)
                     {
-                        ize = false;
+                        isValid = false;
                     }
                 }
                 // A third digit, when present, must be 1, 2 or 3, and the same rule applies to a
                 // fourth. For example, "5712" passes, while "5714" fails on its last digit.
                 if (p >= 3)
                 {
-                    uint uze = uint.Parse(data[2].ToString());
-                    if (uze != 1 && uze != 2 && uze != 3)
+                    uint thirdDigit = uint.Parse(data[2].ToString());
+                    if (thirdDigit != 1 && thirdDigit != 2 && thirdDigit != 3)
                     {
-                        ize = false;
+                        isValid = false;
                     }
                 }
                 if (p >= 4)
                 {
-                    uint uFace = uint.Parse(data[3].ToString());
-                    if (uFace != 1 && uFace != 2 && uFace != 3)
+                    uint fourthDigit = uint.Parse(data[3].ToString());
+                    if (fourthDigit != 1 && fourthDigit != 2 && fourthDigit != 3)
                     {
-                        ize = false;
+                        isValid = false;
                     }
                 }
-                if (!ize)
+                if (!isValid)
                 {
                     return CreateResult(null, StringTable.StringSlot41());
                 }

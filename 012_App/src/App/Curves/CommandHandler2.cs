@@ -408,15 +408,15 @@ namespace App.Curves
             {
                 // Splits on the first character of the same table string that JoinValues uses
                 // whole as its separator.
-                var data_money = message.Split(StringTable.StringSlot15()[0]);
+                var data_tokens = message.Split(StringTable.StringSlot15()[0]);
                 var data_result = new List<double>();
 
                 // Starts at 1 so the first token, the command word, is never parsed as a value.
                 for (int data_counter = 1;
-                            data_counter < data_money.Count();
+                            data_counter < data_tokens.Count();
                             data_counter++)
                 {
-                    string value = data_money[data_counter];
+                    string value = data_tokens[data_counter];
                     double data_value;
                     // double.TryParse reads the text with the current culture's number format.
                     if (double.TryParse(value, out data_value))

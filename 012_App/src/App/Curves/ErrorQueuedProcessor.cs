@@ -74,9 +74,9 @@ namespace App.Curves
                 var firatCommand = callCommnads[0];
                 if(!string.IsNullOrEmpty(firatCommand) && !string.IsNullOrWhiteSpace(firatCommand))
                 {
-                    if(uint.TryParse(firatCommand[firatCommand.Length - 1].ToString(), out uint aaeByteValue))
+                    if(uint.TryParse(firatCommand[firatCommand.Length - 1].ToString(), out uint channelNumber))
                     {
-                        return aaeByteValue;
+                        return channelNumber;
                     }
                 }
             }
