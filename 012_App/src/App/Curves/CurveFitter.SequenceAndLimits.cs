@@ -13,10 +13,10 @@ namespace App.Curves
         /// </summary>
         private bool TryStartSequence()
         {
-            IEnumerable<double> filteredD1 = null, filteredD2 = null;
+            IEnumerable<double> values = null, times = null;
 
-            bool moveDownwards = false;
-            bool moveUpwards = false;
+            bool interpolate = false;
+            bool indexed = false;
 
             // The primary mode is checked before the current mode; once a primary branch matches,
             // the current mode is never checked, even if that branch does nothing because a point
@@ -30,9 +30,9 @@ namespace App.Curves
                     // the same length before they are paired.
                     ValuePoints = this.PadShorter(ValuePoints, TimePoints);
                     TimePoints = this.PadLonger(ValuePoints, TimePoints, 0.001);
-                    filteredD1 = ValuePoints;
-                    filteredD2 = TimePoints;
-                    moveUpwards = true;
+                    values = ValuePoints;
+                    times = TimePoints;
+                    indexed = true;
                 }
             }
             else if (primaryMode == Localization.StringTable.StringSlot19() || primaryMode == Localization.StringTable.StringSlot20())
@@ -41,9 +41,9 @@ namespace App.Curves
                 {
                     ValuePoints = this.PadShorter(ValuePoints, TimePoints);
                     TimePoints = this.PadLonger(ValuePoints, TimePoints, 0.001);
-                    filteredD1 = ValuePoints;
-                    filteredD2 = TimePoints;
-                    moveDownwards = true;
+                    values = ValuePoints;
+                    times = TimePoints;
+                    interpolate = true;
                 }
             }
             else if (currentMode == Localization.StringTable.StringSlot18() || currentMode == Localization.StringTable.StringSlot11())
@@ -52,9 +52,9 @@ namespace App.Curves
                 {
                     ValuePoints = this.PadShorter(ValuePoints, TimePoints);
                     TimePoints = this.PadLonger(ValuePoints, TimePoints, 0.001);
-                    filteredD1 = ValuePoints;
-                    filteredD2 = TimePoints;
-                    moveUpwards = true;
+                    values = ValuePoints;
+                    times = TimePoints;
+                    indexed = true;
                 }
             }
             else if (currentMode == Localization.StringTable.StringSlot19() || currentMode == Localization.StringTable.StringSlot20())
@@ -63,9 +63,9 @@ namespace App.Curves
                 {
                     ValuePoints = this.PadShorter(ValuePoints, TimePoints);
                     TimePoints = this.PadLonger(ValuePoints, TimePoints, 0.001);
-                    filteredD1 = ValuePoints;
-                    filteredD2 = TimePoints;
-                    moveDownwards = true;
+                    values = ValuePoints;
+                    times = TimePoints;
+                    interpolate = true;
                 }
 
             }
@@ -76,14 +76,14 @@ namespace App.Curves
 
             // Only a matched pair of sequences is turned into a sequence; unequal counts after
             // padding, or no matching mode branch, return false with no runner active.
-            if (filteredD1 != null && filteredD2 != null
-                && filteredD2.Count() == filteredD1.Count())
+            if (values != null && times != null
+                && times.Count() == values.Count())
             {
-                SequenceData trackModel = this.BuildSequenceData(filteredD1, filteredD2, StepMode == Localization.StringTable.StringSlot17(), Counter);
+                SequenceData data = this.BuildSequenceData(values, times, StepMode == Localization.StringTable.StringSlot17(), Counter);
 
-                if (trackModel != null)
+                if (data != null)
                 {
-                    this.StartSequence(trackModel, moveDownwards, moveUpwards);
+                    this.StartSequence(data, interpolate, indexed);
                     return true;
                 }
             }
