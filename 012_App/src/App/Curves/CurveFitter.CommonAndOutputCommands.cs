@@ -1092,12 +1092,12 @@ namespace App.Curves
                 // Each state accepts a third spelling besides the usual two on/off forms.
                 if (data == StringTable.StringSlot11() || data == StringTable.StringSlot13() || data == StringTable.StringSlot17())
                 {
-                    SetOverVoltageActive(true);
+                    SetAutoStart(true);
                     return BuildProcessResult(null, null);
                 }
                 else if (data == StringTable.StringSlot12() || data == StringTable.StringSlot14() || data == StringTable.StringSlot100())
                 {
-                    SetOverVoltageActive(false);
+                    SetAutoStart(false);
                     return BuildProcessResult(null, null);
                 }
                 else
@@ -1426,7 +1426,7 @@ namespace App.Curves
         {
             if (BaseModel.IsEmpty(data))
             {
-                return BuildProcessResult(GetModeText(GetOverVoltageActive()), null);
+                return BuildProcessResult(GetModeText(GetAutoStart()), null);
             }
             else
             {

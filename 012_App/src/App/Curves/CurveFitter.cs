@@ -226,7 +226,7 @@ namespace App.Curves
         private string Mode;
         private bool alarmActive;
         private bool TimerFlag;
-        private bool overVoltageActive;
+        private bool autoStart;
         private double MaxPower;
         private double minLimit;
         private double RatedPower;
@@ -510,18 +510,18 @@ namespace App.Curves
             }
         }
 
-        /// <summary>Gets the over voltage active status.</summary>
-        /// <returns>True if over voltage is active, otherwise False.</returns>
-        private bool GetOverVoltageActive()
+        /// <summary>Gets the auto start status.</summary>
+        /// <returns>True if auto start is on, otherwise False.</returns>
+        private bool GetAutoStart()
         {
-            return overVoltageActive;
+            return autoStart;
         }
 
-        /// <summary>Sets the over voltage active status.</summary>
+        /// <summary>Sets the auto start status.</summary>
         /// <param name="status">if set to <c>true</c>, [status].</param>
-        private void SetOverVoltageActive(bool status)
+        private void SetAutoStart(bool status)
         {
-            overVoltageActive = status;
+            autoStart = status;
             if (status)
             {
                 UpdateQuestionableRegister(true, 4);
@@ -716,7 +716,7 @@ namespace App.Curves
 
                 // This field pairing mirrors SaveConfiguration, so a recall restores exactly what
                 // was saved, including the register side effects of the setters.
-                SetOverVoltageActive(item.AutoStart);
+                SetAutoStart(item.AutoStart);
                 // Voltage
                 ProgrammingVoltage = item.ProgrammingVoltage;
                 // Current
@@ -761,7 +761,7 @@ namespace App.Curves
             AutoMode = false;
             GenesysPlusConfiguration item = new GenesysPlusConfiguration(cellId)
             {
-                AutoStart = GetOverVoltageActive(),
+                AutoStart = GetAutoStart(),
                 ProgrammingVoltage = ProgrammingVoltage,
                 ProgrammingCurrent = PresetLevel,
                 OVP = OvpLimit,
@@ -1126,7 +1126,7 @@ namespace App.Curves
         /// <summary>Restores the default settings.</summary>
         private void ResetDefaults()
         {
-            SetOverVoltageActive(false);
+            SetAutoStart(false);
             AutoMode = false;
             ProgrammingVoltage = 0.0;
             // After a full reset the current is programmed to its maximum while the voltage is
@@ -1209,7 +1209,7 @@ namespace App.Curves
         /// <summary>Restores the default settings used by the sequencer.</summary>
         private void ResetSequencerDefaults()
         {
-            SetOverVoltageActive(false);
+            SetAutoStart(false);
             AutoMode = false;
             ProgrammingVoltage = 0.0;
             PresetLevel = 0.0;
