@@ -788,7 +788,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         private bool EnableConnectButton()
         {
             bool enable = false;
-            if (IsFieldInitialized(IsInterfaceSelected))
+            if (IsFieldInitialized(IsInterfaceEmpty))
             {
                 if (InterfaceSelectedItem == Enum.GetName(typeof(EInterface), EInterface.LAN))
                 {
@@ -866,10 +866,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
         public delegate bool DelegateIsInitialized();
 
-        /// <summary>
-        /// Despite its name, this returns true when no interface is selected.
-        /// </summary>
-        private bool IsInterfaceSelected()
+        private bool IsInterfaceEmpty()
         {
             return IntefaceSelectedIndex == IsEmpty;
         }
