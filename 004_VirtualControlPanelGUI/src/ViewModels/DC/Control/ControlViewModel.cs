@@ -908,10 +908,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                                                                                     ProgramingVoltageSeriesChecked, ProgramingCurrentSeriesChecked);
             // Restart the chart timer so the new series selection is drawn on the next tick.
             StopUpdateChart();
-            // This local hides the TimerDelay constant. It holds the refresh period, not the start
-            // delay.
-            int TimerDelay = CalculatTimerInterval();
-            StartUpdateChart(TimerDelay);
+            int RefreshIntervalTime = CalculatTimerInterval();
+            StartUpdateChart(RefreshIntervalTime);
         }
 
         public ICommand ChartFreezeChangedCommand
@@ -1868,8 +1866,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             if (ActivatedState)
             {
                 StartSyncData();
-                int TimeDelay = CalculatTimerInterval();
-                this.StartUpdateChart(TimeDelay);
+                int RefreshIntervalTime = CalculatTimerInterval();
+                this.StartUpdateChart(RefreshIntervalTime);
                 // One chained request replaces four separate loops, used only on GenesysPlusDC series when
                 // the protocol supports chaining.
                 if (ControlViewModel.Product.GetSeries() == ESeries.GenesysPlusDC && Programming.IsProtocolSupportChaining())
