@@ -91,13 +91,13 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         private ICommand iLCCommand;
 
         /// <summary>
-        /// Backs IgnoreLOCCommand despite its name.
+        /// Backs IgnoreLOCCommand.
         /// </summary>
-        private ICommand ignoreLOCOnCommand;
+        private ICommand ignoreLOCCommand;
         /// <summary>
-        /// Backs IgnoreREMCommand despite its name.
+        /// Backs IgnoreREMCommand.
         /// </summary>
-        private ICommand ignoreLOCOffCommand;
+        private ICommand ignoreREMCommand;
 
         #region ctor
 
@@ -502,12 +502,12 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         {
             get
             {
-                if (this.ignoreLOCOnCommand == null)
+                if (this.ignoreLOCCommand == null)
                 {
-                    this.ignoreLOCOnCommand = new RelayCommand(this.IgnoreLOCExecute);
+                    this.ignoreLOCCommand = new RelayCommand(this.IgnoreLOCExecute);
                 }
 
-                return this.ignoreLOCOnCommand;
+                return this.ignoreLOCCommand;
             }
         }
 
@@ -523,12 +523,12 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
         {
             get
             {
-                if (this.ignoreLOCOffCommand == null)
+                if (this.ignoreREMCommand == null)
                 {
-                    this.ignoreLOCOffCommand = new RelayCommand(this.IgnoreREMExecute);
+                    this.ignoreREMCommand = new RelayCommand(this.IgnoreREMExecute);
                 }
 
-                return this.ignoreLOCOffCommand;
+                return this.ignoreREMCommand;
             }
         }
 

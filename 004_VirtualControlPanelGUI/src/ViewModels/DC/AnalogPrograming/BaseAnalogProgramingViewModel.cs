@@ -273,8 +273,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming
             ILCEnable = true;
         }
 
-        private ICommand ignoreLOCOnCommand;
-        public ICommand IgnoreLOCCommand => ignoreLOCOnCommand ?? (ignoreLOCOnCommand = new RelayCommand(IgnoreLOCExecute));
+        private ICommand ignoreLOCCommand;
+        public ICommand IgnoreLOCCommand => ignoreLOCCommand ?? (ignoreLOCCommand = new RelayCommand(IgnoreLOCExecute));
         /// <summary>
         /// Both assignments write the current values back, so the only effect is a change
         /// notification for LOC and REM. That makes the bound controls show the device state again
@@ -286,8 +286,8 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.AnalogPrograming
             REM = REM;
         }
 
-        private ICommand ignoreLOCOffCommand;
-        public ICommand IgnoreREMCommand => ignoreLOCOffCommand ?? (ignoreLOCOffCommand = new RelayCommand(IgnoreREMExecute));
+        private ICommand ignoreREMCommand;
+        public ICommand IgnoreREMCommand => ignoreREMCommand ?? (ignoreREMCommand = new RelayCommand(IgnoreREMExecute));
         void IgnoreREMExecute(object a)
         {
             REM = REM;
