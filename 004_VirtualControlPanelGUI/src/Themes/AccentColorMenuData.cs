@@ -43,10 +43,10 @@ namespace VirtualControlPanel.GUI.Themes
 
         public ICommand ChangeAccentCommand
         {
-            get { return changeAccentCommand ?? (changeAccentCommand = new RelayCommand(ChangeThemeExecute)); }
+            get { return changeAccentCommand ?? (changeAccentCommand = new RelayCommand(ChangeAccentExecute)); }
         }
 
-        private void ChangeThemeExecute(object a)
+        private void ChangeAccentExecute(object a)
         {
             ThemesResolver.SetAccentColor(Name);
             // The event must fire before checking this entry, because its own handler would
