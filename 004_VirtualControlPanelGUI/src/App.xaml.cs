@@ -196,10 +196,10 @@ namespace VirtualControlPanel.GUI
             {
                 // Creating a counter can throw when performance counters are unavailable or
                 // unreadable for this user.
-                PerformanceCounter performanceCounter1 = new PerformanceCounter("Processor", "% Processor Time", "_Total");
-                PerformanceCounter performanceCounter2 = new PerformanceCounter("Memory", "Available MBytes");
-                GUILogger.LogToFile(string.Format("CPU usage in percentage {0}", performanceCounter1.NextValue().ToString() + "%"));
-                GUILogger.LogToFile(string.Format("CPU usage in size {0}", performanceCounter2.NextValue().ToString() + "MB"));
+                PerformanceCounter cpuCounter = new PerformanceCounter("Processor", "% Processor Time", "_Total");
+                PerformanceCounter availableMemoryCounter = new PerformanceCounter("Memory", "Available MBytes");
+                GUILogger.LogToFile(string.Format("CPU usage in percentage {0}", cpuCounter.NextValue().ToString() + "%"));
+                GUILogger.LogToFile(string.Format("CPU usage in size {0}", availableMemoryCounter.NextValue().ToString() + "MB"));
             }
             catch(Exception ex)
             {

@@ -40,7 +40,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Base
         protected string MinParameterPrefix = "min";
 
         private System.Threading.Timer RoutineInterval;
-        protected delegate void TimerCallBack(Object p0);
+        protected delegate void TimerCallBack(Object state);
         protected TimerCallBack OnTimerElapsed;
 
         protected bool akf = false;

@@ -1189,7 +1189,7 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
         /// with no automatic reconnect. Otherwise, everything is disconnected and a reconnect to
         /// LastDevice starts after the user dismisses the error.
         /// </summary>
-        void FireOnDeviceNotResponse(object _1, VirtualControlPanel.DeviceAccess.Events.FatalErrorEvent _2)
+        void FireOnDeviceNotResponse(object sender, VirtualControlPanel.DeviceAccess.Events.FatalErrorEvent e)
         {
             GUILogger.LogToFile("Invoke FireOnDeviceNotResponse method on Device table");
 
@@ -1208,9 +1208,9 @@ namespace VirtualControlPanel.GUI.ViewModels.InitialSettings
 
                 // An empty message from the device falls back to the generic test-failure text so
                 // the log and dialog are never blank.
-                if (!String.IsNullOrEmpty(_2.Message))
+                if (!String.IsNullOrEmpty(e.Message))
                 {
-                    errorMessage = _2.Message;
+                    errorMessage = e.Message;
                 }
                 else
                 {

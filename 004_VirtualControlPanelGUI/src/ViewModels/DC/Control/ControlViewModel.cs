@@ -1488,7 +1488,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             // IntervalTime ms on a thread-pool thread.
             UpdateChartTimer = new Timer(UpdateChartCallback, null, TimerDelay, IntervalTime);
         }
-        private void UpdateChartCallback(Object object1)
+        private void UpdateChartCallback(Object state)
         {
             UpdateChart();
         }

@@ -930,11 +930,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
 
         #region Private Methods for Help To Inner Logic
 
-        Visibility GetFrequencyVisibilityState(Visibility asda)
+        Visibility GetFrequencyVisibilityState(Visibility requestedVisibility)
         {
             // Sequencer mode overrides the requested visibility, so frequency stays hidden
             // whatever the shape.
-            return FrequencyParamVisibility == Visibility.Collapsed ? Visibility.Collapsed : asda;
+            return FrequencyParamVisibility == Visibility.Collapsed ? Visibility.Collapsed : requestedVisibility;
         }
         void VisibleSquareOnlyParameters()
         {
