@@ -117,10 +117,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         /// X comes from the first argument. This is why AddMiddlePoint passes the points in swapped
         /// order for the right segment.
         /// </summary>
-        private DataPoint CreateMiddlePoint(DataPoint leftPoint, DataPoint rightPoint)
+        private DataPoint CreateMiddlePoint(DataPoint ownPoint, DataPoint facingPoint)
         {
-            var y = (leftPoint.Y + rightPoint.Y) / 2;
-            var point = new DataPoint(leftPoint.X, y);
+            var y = (ownPoint.Y + facingPoint.Y) / 2;
+            var point = new DataPoint(ownPoint.X, y);
             return point;
         }
         private void AddLastPoint(int index, DataPoint point)
