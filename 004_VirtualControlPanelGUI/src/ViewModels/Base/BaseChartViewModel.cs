@@ -327,7 +327,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Base
         {
             // Compares by reference, so the tag must be the same string instance stored on the
             // series; an equal string built elsewhere does not match.
-            LineSeries lineSeries = (LineSeries)this.PlotModel.Series.Where<OxyPlot.Series.Series>(series => (object)series.Tag == (object)SeriesTag).FirstOrDefault();
+            LineSeries lineSeries = (LineSeries)this.PlotModel.Series.Where<OxyPlot.Series.Series>(series => series.Tag == (object)SeriesTag).FirstOrDefault();
 
             return lineSeries.Points;
         }

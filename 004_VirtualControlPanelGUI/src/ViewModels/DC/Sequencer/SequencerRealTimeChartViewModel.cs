@@ -422,7 +422,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             {
                 try
                 {
-                    var Msg = receivedAnswer.GetAnswer() as string;
+                    var Msg = receivedAnswer.GetAnswer();
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
@@ -481,7 +481,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             {
                 if (Answer is ReceivedQueryMessage receivedAnswer)
                 {
-                    var Msg = receivedAnswer.GetAnswer() as string;
+                    var Msg = receivedAnswer.GetAnswer();
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
@@ -505,7 +505,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         {
             if (Answer is ReceivedQueryMessage receivedAnswer)
             {
-                var Msg = receivedAnswer.GetAnswer() as string;
+                var Msg = receivedAnswer.GetAnswer();
 
                 if (!String.IsNullOrEmpty(Msg))
                 {
@@ -522,7 +522,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             {
                 if (Answer is ReceivedQueryMessage receivedAnswer)
                 {
-                    var Msg = receivedAnswer.GetAnswer() as string;
+                    var Msg = receivedAnswer.GetAnswer();
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
@@ -548,7 +548,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             {
                 if (Answer is ReceivedQueryMessage receivedAnswer)
                 {
-                    var Msg = receivedAnswer.GetAnswer() as string;
+                    var Msg = receivedAnswer.GetAnswer();
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
@@ -574,7 +574,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             {
                 if (Answer is ReceivedQueryMessage receivedAnswer)
                 {
-                    var Msg = receivedAnswer.GetAnswer() as string;
+                    var Msg = receivedAnswer.GetAnswer();
 
                     if (!String.IsNullOrEmpty(Msg))
                     {
@@ -658,7 +658,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                 chartSelectionViewModel.SetEntries(CreateChartSelectionModel());
             }
 
-            await ChildWindowManager.ShowChildWindowAsync((Window)Application.Current.MainWindow, chartSelectionView, ChildWindowManager.OverlayFillBehavior.FullWindow);
+            await ChildWindowManager.ShowChildWindowAsync(Application.Current.MainWindow, chartSelectionView, ChildWindowManager.OverlayFillBehavior.FullWindow);
 
             vm = chartSelectionView.DataContext;
 
