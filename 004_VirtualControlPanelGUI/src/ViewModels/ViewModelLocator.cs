@@ -166,8 +166,7 @@ namespace VirtualControlPanel.GUI.ViewModels
         {
             // The view model comes from the shared container, so its lifetime is set by how the
             // type was registered there.
-            object viewModel = BootstrapCore.ContainerManager.Resolve(viewModelType);
-            return viewModel;
+            return BootstrapCore.ContainerManager.Resolve(viewModelType);
         }
         private static Type GetViewModelTypeDependSeriesAndLanguage(string viewName, string viewAssemblyName,
                                                                     string series, string language)

@@ -183,8 +183,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Base
                 Width = ImageWidth,
                 Background = this.PlotModel.Background
             };
-            var bitmapSource = exporter.ExportToBitmap(PlotModel);
-            return bitmapSource;
+            return exporter.ExportToBitmap(PlotModel);
         }
 
         public void SatckTrackerState(bool state)

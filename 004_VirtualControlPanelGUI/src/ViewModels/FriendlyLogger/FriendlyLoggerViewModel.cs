@@ -222,8 +222,7 @@ namespace VirtualControlPanel.GUI.ViewModels.FriendlyLogger
         private void Producer(System.Action action) => LoggerActions.Producer(action);
         private System.Action Consume(ProducerConsumerWrapper<System.Action> producerConsumerWrapper)
         {
-            System.Action action = producerConsumerWrapper.Consume();
-            return action;
+            return producerConsumerWrapper.Consume();
         }
         private bool IsAnsweringMessagesPCCanceled() => LoggerActions.IsCanceled();
         /// <summary>

@@ -1360,8 +1360,7 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
 
         private Script CreateScript(IEnumerable<string> instructions)
         {
-            var script = new Script(instructions, Language);
-            return script;
+            return new Script(instructions, Language);
         }
 
         private void InternalLoadScript(Script script)
@@ -1478,15 +1477,12 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
         private Script GetScript()
         {
             IEnumerable<string> instructions = GetDataLines(Instructions);
-            var script = new Script(instructions, Language);
-
-            return script;
+            return new Script(instructions, Language);
         }
 
         private IEnumerable<string> GetDataLines(IEnumerable<ScriptStepModel> scriptStepModels)
         {
-            IEnumerable<string> data = scriptStepModels.Select(scriptModel => scriptModel.OriginalInstruction);
-            return data;
+            return scriptStepModels.Select(scriptModel => scriptModel.OriginalInstruction);
         }
 
         #endregion

@@ -5226,8 +5226,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
                 string[] Separator = new string[1] { Environment.NewLine };
                 // Splits only on the platform newline. A file with bare "\n" endings arrives as
                 // one row and fails parsing.
-                string[] rows = text.Split(Separator, System.StringSplitOptions.None);
-                return rows;
+                return text.Split(Separator, System.StringSplitOptions.None);
             }
             catch (Exception)
             {

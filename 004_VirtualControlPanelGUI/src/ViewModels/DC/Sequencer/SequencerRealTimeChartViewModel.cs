@@ -202,9 +202,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
 
         private string GetTimeTiltle(string TimeUnits)
         {
-            var Result = TimeAxisTitlePrefix + String.Format(" [1 unit = {0}]", TimeUnits);
-
-            return Result;
+            return TimeAxisTitlePrefix + String.Format(" [1 unit = {0}]", TimeUnits);
         }
 
         /// <summary>

@@ -60,8 +60,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             {
                 if (PlotModel.Series[seriesIndex] is LineSeries series)
                 {
-                    var point = series.Points.LastOrDefault();
-                    return point;
+                    return series.Points.LastOrDefault();
                 }
             }
             return null;
@@ -72,8 +71,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             {
                 if (PlotModel.Series[seriesIndex] is LineSeries series)
                 {
-                    var point = series.Points.FirstOrDefault();
-                    return point;
+                    return series.Points.FirstOrDefault();
                 }
             }
             return null;
@@ -120,8 +118,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
         private DataPoint CreateMiddlePoint(DataPoint ownPoint, DataPoint facingPoint)
         {
             var y = (ownPoint.Y + facingPoint.Y) / 2;
-            var point = new DataPoint(ownPoint.X, y);
-            return point;
+            return new DataPoint(ownPoint.X, y);
         }
         private void AddLastPoint(int index, DataPoint point)
         {
