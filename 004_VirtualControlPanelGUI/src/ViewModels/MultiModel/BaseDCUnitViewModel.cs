@@ -2100,7 +2100,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                             FoldbackCCMode = true;
                         }
                     }
-                    else if (Value == FoldbackCVModeByTxt.ToLower() || Value == "2")
+                    else if (Value == FoldbackCVModeByTxt.ToLower() || Value == FoldbackCVModeByInt)
                     {
                         if (!FoldbackCVMode)
                         {

@@ -856,7 +856,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
             }
             else
             {
-                Programming.SetOUTPut("off", MessageConfiguration);
+                Programming.SetOUTPut(Off, MessageConfiguration);
             }
         }
 
@@ -1734,7 +1734,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                                 case "1":
                                     Output = true;
                                     break;
-                                case "off":
+                                case Off:
                                 case "0":
                                     {
                                         Output = false;
@@ -1762,7 +1762,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                                 Output = true;
                                 break;
                             }
-                        case "off":
+                        case Off:
                         case "0":
                             {
                                 Output = false;

@@ -751,7 +751,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
                 {
                     var squareWaveFormFunction = new SquareWaveformFunction(GetMode(),
                         start, end, amplitude, duration,
-                        frequency, dutyCycle / 100, phase, GetMaxValue());
+                        frequency, dutyCycle / FullPercentagesScale, phase, GetMaxValue());
 
                     return squareWaveFormFunction;
                 }
