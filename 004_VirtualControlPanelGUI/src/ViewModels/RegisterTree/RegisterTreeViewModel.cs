@@ -88,8 +88,8 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
                         // SingleOrDefault returns null and the handler subscription below throws,
                         // which the catch logs.
                         flyout = window.Flyouts?.Items.Cast<Flyout>().Where(item => item.Name == "registerTree").SingleOrDefault();
-                        flyout.ClosingFinished += FriendlyLoggerClosingFinished;
-                        flyout.OpeningFinished += FriendlyLoggerOpeningFinished;
+                        flyout.ClosingFinished += RegisterTreeClosingFinished;
+                        flyout.OpeningFinished += RegisterTreeOpeningFinished;
                     }
                     this.ShowIcon = showIcon;
                     // The panel starts hidden with its icon off until a connection turns it on.
@@ -298,14 +298,14 @@ namespace VirtualControlPanel.GUI.ViewModels.RegisterTree {
         /// <summary>
         /// Polling starts only after the opening animation has finished.
         /// </summary>
-        private void FriendlyLoggerOpeningFinished(object sender, System.Windows.RoutedEventArgs e) {
+        private void RegisterTreeOpeningFinished(object sender, System.Windows.RoutedEventArgs e) {
             Show();
         }
 
         /// <summary>
         /// Polling stops once the closing animation has finished.
         /// </summary>
-        private void FriendlyLoggerClosingFinished(object sender, System.Windows.RoutedEventArgs e) {
+        private void RegisterTreeClosingFinished(object sender, System.Windows.RoutedEventArgs e) {
             Hide();
         }
 
