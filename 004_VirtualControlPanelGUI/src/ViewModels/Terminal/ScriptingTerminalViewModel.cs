@@ -578,13 +578,13 @@ namespace VirtualControlPanel.GUI.ViewModels.Terminal
             {
                 if (this.saveScriptToFileCommand == null)
                 {
-                    this.saveScriptToFileCommand = new RelayCommand(SaveScriptFromFileExecute);
+                    this.saveScriptToFileCommand = new RelayCommand(SaveScriptToFileExecute);
                 }
 
                 return this.saveScriptToFileCommand;
             }
         }
-        private void SaveScriptFromFileExecute()
+        private void SaveScriptToFileExecute()
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog
             {

@@ -2545,7 +2545,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
             {
                 if (saveWaveToFileCommand == null)
                 {
-                    saveWaveToFileCommand = new RelayCommand(SaveWaveFromFileExecute);
+                    saveWaveToFileCommand = new RelayCommand(SaveWaveToFileExecute);
                 }
 
                 return saveWaveToFileCommand;
@@ -2553,10 +2553,10 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Sequencer
         }
 
         /// <summary>
-        /// Saves the wave from file execute.
+        /// Saves the wave to file execute.
         /// </summary>
         /// <param name="a">a.</param>
-        private void SaveWaveFromFileExecute(object a)
+        private void SaveWaveToFileExecute(object a)
         {
             try
             {

@@ -795,13 +795,13 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             {
                 if (saveWaveToFileCommand == null)
                 {
-                    saveWaveToFileCommand = new RelayCommand(SaveWaveFromFileExecute);
+                    saveWaveToFileCommand = new RelayCommand(SaveWaveToFileExecute);
                 }
 
                 return saveWaveToFileCommand;
             }
         }
-        private void SaveWaveFromFileExecute()
+        private void SaveWaveToFileExecute()
         {
             try
             {
