@@ -858,7 +858,7 @@ namespace AutoDetection
             return _onProgress;
         }
 
-        public void SetDevicesFoundNotifier(Action<int> value)
+        public void SetProgressReporter(Action<int> value)
         {
             _onProgress = value;
         }
@@ -868,7 +868,7 @@ namespace AutoDetection
             return _onNofity;
         }
 
-        public void SetDevicesFoundNotifier(Action<bool> value)
+        public void SetScanStateNotifier(Action<bool> value)
         {
             _onNofity = value;
         }

@@ -62,8 +62,8 @@ namespace VirtualControlPanel.AutoDetection
             // across scans. Calling this again while a scan runs starts a second, independent scan
             // over the same Options instance.
             DeviceScanner scan = new DeviceScanner(Options);
-            scan.SetDevicesFoundNotifier(scan.GetProgressReporter() + UpdateProgressValue);
-            scan.SetDevicesFoundNotifier(scan.GetScanStateNotifier() + UpdateProgressVisibility);
+            scan.SetProgressReporter(scan.GetProgressReporter() + UpdateProgressValue);
+            scan.SetScanStateNotifier(scan.GetScanStateNotifier() + UpdateProgressVisibility);
             // HasToStop is read once here and combined into the scanner's delegate, so replacing
             // it later does not reach the running scan.
             scan.SetContinuousScanner(scan.GetContinuousScanner() + HasToStop);
