@@ -1057,10 +1057,10 @@ namespace AutoDetection
 
         private void SetPathEnd()
         {
-            // Null values mean "no current item" to subscribers. Both RaiseInterfaceChanged
-            // overloads are needed, one clearing the language and one clearing the interface.
+            // Null values mean "no current item" to subscribers: RaiseLanguageChanged clears the
+            // language and RaiseInterfaceChanged the interface.
             RaiseAddressChanged(null);
-            RaiseInterfaceChanged((ELanguage?)null);
+            RaiseLanguageChanged((ELanguage?)null);
             RaiseInterfaceChanged((EInterface?)null);
         }
 
@@ -2079,10 +2079,9 @@ namespace AutoDetection
         }
 
         /// <summary>
-        /// This overload of RaiseInterfaceChanged raises the language event, not the interface
-        /// event. A null argument clears the displayed language.
+        /// Raises the language event. A null argument clears the displayed language.
         /// </summary>
-        protected void RaiseInterfaceChanged(ELanguage? oAD_Language)
+        protected void RaiseLanguageChanged(ELanguage? oAD_Language)
         {
             _languageChangedEvent?.Invoke(this, new LanguageChangedEvent(oAD_Language));
         }

@@ -90,7 +90,7 @@ namespace AutoDetection
                 // Because the language is preset, DetectLanguage only tests SCPI here and never
                 // falls through to GEN or Modbus.
                 ELanguage? language = ELanguage.SCPI;
-                base.RaiseInterfaceChanged(language);
+                base.RaiseLanguageChanged(language);
                 EInterface interfaceType = EInterface.LAN;
                 string interfaceName = Enum.GetName(typeof(EInterface), interfaceType);
 
@@ -313,7 +313,7 @@ namespace AutoDetection
 
             AppLogger.LogInfo(EncodedStrings.CachedString115() + resource);
             ELanguage? language = null;
-            base.RaiseInterfaceChanged(ELanguage.SCPI);
+            base.RaiseLanguageChanged(ELanguage.SCPI);
             EInterface interfaceType = EInterface.GPIB;
             string interfaceName = Enum.GetName(typeof(EInterface), interfaceType);
 
@@ -437,7 +437,7 @@ namespace AutoDetection
                 {
                     language = ELanguage.SCPI;
                     AppLogger.LogInfo(EncodedStrings.CachedString116());
-                    base.RaiseInterfaceChanged(language);
+                    base.RaiseLanguageChanged(language);
                     return true;
                 }
 
@@ -445,7 +445,7 @@ namespace AutoDetection
                 {
                     language = ELanguage.GEN;
                     AppLogger.LogInfo(EncodedStrings.CachedString117());
-                    base.RaiseInterfaceChanged(language);
+                    base.RaiseLanguageChanged(language);
                     return true;
                 }
 
@@ -454,7 +454,7 @@ namespace AutoDetection
                 {
                     language = ELanguage.Registers;
                     AppLogger.LogInfo(EncodedStrings.CachedString118());
-                    base.RaiseInterfaceChanged(language);
+                    base.RaiseLanguageChanged(language);
                     return true;
                 }
                 return false;
