@@ -1466,9 +1466,7 @@ namespace AutoDetection
                 if (devicesChain.Count() > 0)
                 {
                     GetDeviceGroups().Add(devicesChain);
-                    // Despite its name, this overload only raises DeviceFound with the group. It
-                    // does not probe LAN.
-                    ProbeLanDevices(devicesChain);
+                    RaiseDeviceFound(devicesChain);
                 }
 
                 // EtherCAT progress moves by a fixed ProgressStep per interface, not per slave, so
@@ -1633,7 +1631,7 @@ namespace AutoDetection
                 if (devicesChain.Count() > 0)
                 {
                     AppLogger.LogInfo(string.Format(EncodedStrings.CachedString83(), devicesChain.Count(), resource));
-                    ProbeLanDevices(devicesChain);
+                    RaiseDeviceFound(devicesChain);
                     foreach (var device in devicesChain)
                     {
                         AppLogger.LogInfo(string.Format(EncodedStrings.CachedString84(), resource, device.Item2, device.Item3));
@@ -2468,7 +2466,7 @@ namespace AutoDetection
                 RemoveDeviceFoundHandler(value);
         }
 
-        protected void ProbeLanDevices(IEnumerable<Tuple<IDeviceProp, string, int>> devicesChain)
+        protected void RaiseDeviceFound(IEnumerable<Tuple<IDeviceProp, string, int>> devicesChain)
         {
             _deviceFoundEvent?.Invoke(this, new DeviceFoundEvent(devicesChain));
         }
