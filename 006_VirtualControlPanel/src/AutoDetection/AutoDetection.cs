@@ -1,18 +1,19 @@
 namespace AutoDetection
 {
 	/// <summary>
-	/// Eight members, 0 to 7, the values a three-bit field can hold.
+	/// The stage a scan is in: discovery, then one probing stage per interface; the reads and
+	/// checks branch on it. Value1 is set nowhere.
 	/// </summary>
-	internal enum Tribit
+	internal enum ScanStage
 	{
-		Value0 = 0,
+		Discovery = 0,
 		Value1 = 1,
-		Value2 = 2,
-		Value3 = 3,
-		Value4 = 4,
-		Value5 = 5,
-		Value6 = 6,
-		Value7 = 7
+		Lan = 2,
+		Usb = 3,
+		Rs = 4,
+		Ieee = 5,
+		EtherCat = 6,
+		Modbus = 7
 	}
 	/// <summary>
 	/// Sixteen members, 0 to 15; casting any other int still yields an unnamed value.

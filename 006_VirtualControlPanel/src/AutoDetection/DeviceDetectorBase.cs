@@ -88,7 +88,7 @@ namespace AutoDetection
         protected int RsWeight;
         protected int UsbWeight;
         protected double ProgressStep;
-        protected Tribit CurrentStage;
+        protected ScanStage CurrentStage;
         protected IBaseDeviceAccess ActiveAccess;
 
         private ContinuousScaaning _abord;
@@ -483,10 +483,10 @@ namespace AutoDetection
                     totalData += Encoding.ASCII.GetString(data);
 
                     // A reply is complete once it ends in CR or LF. In the IEEE stage
-                    // (Tribit.Value5) the first non-empty chunk is returned as is, because a GPIB
+                    // (ScanStage.Ieee) the first non-empty chunk is returned as is, because a GPIB
                     // read may not carry a line ending.
                     if (totalData[totalData.Length - 1] == '\r' || totalData[totalData.Length - 1] == '\n' ||
-                        CurrentStage == Tribit.Value5)
+                        CurrentStage == ScanStage.Ieee)
                     {
                         data = Encoding.ASCII.GetBytes(totalData);
                         return data;
@@ -896,7 +896,7 @@ namespace AutoDetection
         {
             AppLogger.LogInfo(EncodedStrings.CachedString32());
 
-            CurrentStage = Tribit.Value0;
+            CurrentStage = ScanStage.Discovery;
             ProgressPercent = 0;
             ReportProgress(ProgressPercent);
 
@@ -1074,12 +1074,12 @@ namespace AutoDetection
 
             WriteAscii(strCmd);
             // On GPIB the 10 ms pause lets the select command settle before the next write.
-            if (CurrentStage == Tribit.Value5)
+            if (CurrentStage == ScanStage.Ieee)
                 System.Threading.Thread.Sleep(10);
 
             strCmd = EncodedStrings.CachedString44();
             WriteAscii(strCmd);
-            if (CurrentStage == Tribit.Value5)
+            if (CurrentStage == ScanStage.Ieee)
                 System.Threading.Thread.Sleep(10);
 
             byte[] readdata = ReadResponse(ReadTimeout);
@@ -1167,11 +1167,11 @@ namespace AutoDetection
             WaitMilliseconds(SettleDelay);
             ActiveAccess.IOAccess.FlushData();
             string query = null;
-            // In any stage other than Value6 or Value7 no query is built, and the method returns
+            // In any stage other than EtherCat or Modbus no query is built, and the method returns
             // null without I/O.
-            if (CurrentStage == Tribit.Value6)
+            if (CurrentStage == ScanStage.EtherCat)
                 query = VirtualControlPanel.Communications.EtherCAT.EtherCATHelper.CreateReadMessageStructure(currentMachineID, EncodedStrings.CachedString53()) + EncodedStrings.CachedString4();
-            else if (CurrentStage == Tribit.Value7)
+            else if (CurrentStage == ScanStage.Modbus)
                 query = VirtualControlPanel.Communications.Modbus.ModbusHelper.CreateReadMessageStructure(currentMachineID, EncodedStrings.CachedString53()) + EncodedStrings.CachedString4();
 
             if (query != null)
@@ -1241,7 +1241,7 @@ namespace AutoDetection
         {
             // The stage is set before the enabled check. ReadResponse and TryCheckDevice branch on
             // CurrentStage, so it must be right before any I/O.
-            CurrentStage = Tribit.Value2;
+            CurrentStage = ScanStage.Lan;
             if (!IsLanEnabled())
                 return;
 
@@ -1255,7 +1255,7 @@ namespace AutoDetection
 
         protected void ProbeRsDevices(IEnumerable<string> availableDevicesRS232Port)
         {
-            CurrentStage = Tribit.Value4;
+            CurrentStage = ScanStage.Rs;
             if (IsRsEnabled() && availableDevicesRS232Port.Count() > 0)
             {
                 RaiseInterfaceChanged(EInterface.RS);
@@ -1268,7 +1268,7 @@ namespace AutoDetection
 
         protected void ProbeUsbDevices(IEnumerable<string> availableDevicesCOMPort)
         {
-            CurrentStage = Tribit.Value3;
+            CurrentStage = ScanStage.Usb;
             if (IsUsbEnabled() && availableDevicesCOMPort.Count() > 0)
             {
                 RaiseInterfaceChanged(EInterface.USB);
@@ -1279,9 +1279,9 @@ namespace AutoDetection
 
         protected void ProbeIeeeDevices(IEnumerable<string> availableResources)
         {
-            // Value5 marks the IEEE stage. It changes how ReadResponse decides a reply is complete
+            // The IEEE stage changes how ReadResponse decides a reply is complete
             // and adds pauses between writes in TryCheckDevice.
-            CurrentStage = Tribit.Value5;
+            CurrentStage = ScanStage.Ieee;
             if (IsIeeeEnabled() && availableResources.Count() > 0)
             {
                 RaiseInterfaceChanged(EInterface.GPIB);
@@ -1292,7 +1292,7 @@ namespace AutoDetection
 
         protected void ProbeModbusDevices(IEnumerable<string> modbusAvailableResources)
         {
-            CurrentStage = Tribit.Value7;
+            CurrentStage = ScanStage.Modbus;
             if (IsModbusEnabled() && modbusAvailableResources.Count() > 0)
             {
                 RaiseInterfaceChanged(EInterface.Modbus);
@@ -1305,9 +1305,9 @@ namespace AutoDetection
 
         protected void ProbeEtherCatDevices(Dictionary<string, IEnumerable<string>> dictionaryOfEtherCATAvailableResources)
         {
-            // Value6 tells ReadRegisterString to build an EtherCAT read. Value7 in the Modbus
+            // The EtherCAT stage tells ReadRegisterString to build an EtherCAT read. The Modbus
             // stage selects a Modbus read.
-            CurrentStage = Tribit.Value6;
+            CurrentStage = ScanStage.EtherCat;
             if (IsEtherCatEnabled() && dictionaryOfEtherCATAvailableResources.Count() > 0)
             {
                 RaiseInterfaceChanged(EInterface.EtherCAT);

@@ -449,8 +449,8 @@ namespace AutoDetection
                     return true;
                 }
 
-                // Modbus is tried during auto-detection only at this stage value.
-                if (this.CurrentStage == Tribit.Value7 && this.IsModbusEnabled() && this.TryCheckModbusRegister(address))
+                // Modbus is tried during auto-detection only in the Modbus stage.
+                if (this.CurrentStage == ScanStage.Modbus && this.IsModbusEnabled() && this.TryCheckModbusRegister(address))
                 {
                     language = ELanguage.Registers;
                     AppLogger.LogInfo(EncodedStrings.CachedString118());
