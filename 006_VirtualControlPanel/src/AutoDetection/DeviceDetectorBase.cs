@@ -22,7 +22,7 @@ using VirtualControlPanel.Products.Products.DC;
 namespace AutoDetection
 {
     /// <summary>
-    /// Base class for a background scan. Derived classes supply the per-interface terminator
+    /// Base class for a background scan. Derived classes supply the per-interface read timeout
     /// read/write and the address sweep for each transport, while this class orders the stages,
     /// weights the progress and raises the events.
     /// </summary>
@@ -131,21 +131,21 @@ namespace AutoDetection
 
         #region Abstract Methods
 
-        protected abstract int ReadLanTerminator();
+        protected abstract int GetLanReadTimeout();
 
-        protected abstract void WriteLanTerminator(int value);
+        protected abstract void SetLanReadTimeout(int value);
 
-        protected abstract int ReadRsTerminator();
+        protected abstract int GetRsReadTimeout();
 
-        protected abstract void WriteRsTerminator(int value);
+        protected abstract void SetRsReadTimeout(int value);
 
-        protected abstract int ReadUsbTerminator();
+        protected abstract int GetUsbReadTimeout();
 
-        protected abstract void WriteUsbTerminator(int value);
+        protected abstract void SetUsbReadTimeout(int value);
 
-        protected abstract int ReadIeeeTerminator();
+        protected abstract int GetIeeeReadTimeout();
 
-        protected abstract void WriteIeeeTerminator(int value);
+        protected abstract void SetIeeeReadTimeout(int value);
 
         protected abstract IEnumerable<Tuple<IDeviceProp, string, int>> DiscoverLanDevices(IEnumerable<int> AddressesArray, string AliasDevice);
 
@@ -736,21 +736,21 @@ namespace AutoDetection
         {
             if (method == EInterface.LAN)
             {
-                ReadTimeout = ReadLanTerminator();
+                ReadTimeout = GetLanReadTimeout();
             }
             else if (method == EInterface.RS)
             {
-                ReadTimeout = ReadRsTerminator();
+                ReadTimeout = GetRsReadTimeout();
             }
             else if (method == EInterface.USB)
             {
-                ReadTimeout = ReadUsbTerminator();
+                ReadTimeout = GetUsbReadTimeout();
             }
         }
 
-        protected void ApplyIeeeTerminator()
+        protected void ApplyIeeeReadTimeout()
         {
-            ReadTimeout = ReadIeeeTerminator();
+            ReadTimeout = GetIeeeReadTimeout();
         }
 
         /// <summary>

@@ -20,50 +20,50 @@ namespace AutoDetection
         private const int SlowResponseTimeout = 500;
         private const int FastResponseTimeout = 200;
         /// <summary>
-        /// Per-link terminator values kept here and read or written by the base class through the
+        /// Per-link read timeouts kept here and read or written by the base class through the
         /// overrides below.
         /// </summary>
-        private int lanTerminator = 250, rsTerminator = 250, usbTerminator = 150, ieeeTerminator = 2000;
+        private int lanReadTimeout = 250, rsReadTimeout = 250, usbReadTimeout = 150, ieeeReadTimeout = 2000;
 
         public DeviceScanner(AutoDetectOptions options) : base(options)
         {
             AppLogger.LogInfo(EncodedStrings.CachedString109());
-            // ReadTimeout starts at the LAN terminator value and is then overwritten by
+            // ReadTimeout starts at the LAN read timeout and is then overwritten by
             // ConfigureTimeouts, so the series settings win.
-            ReadTimeout = ReadLanTerminator();
+            ReadTimeout = GetLanReadTimeout();
             ConfigureTimeouts();
         }
-        protected sealed override int ReadLanTerminator()
+        protected sealed override int GetLanReadTimeout()
         {
-            return lanTerminator;
+            return lanReadTimeout;
         }
-        protected sealed override void WriteLanTerminator(int value)
+        protected sealed override void SetLanReadTimeout(int value)
         {
-            lanTerminator = value;
+            lanReadTimeout = value;
         }
-        protected sealed override int ReadRsTerminator()
+        protected sealed override int GetRsReadTimeout()
         {
-            return rsTerminator;
+            return rsReadTimeout;
         }
-        protected sealed override void WriteRsTerminator(int value)
+        protected sealed override void SetRsReadTimeout(int value)
         {
-            rsTerminator = value;
+            rsReadTimeout = value;
         }
-        protected sealed override int ReadUsbTerminator()
+        protected sealed override int GetUsbReadTimeout()
         {
-            return usbTerminator;
+            return usbReadTimeout;
         }
-        protected sealed override void WriteUsbTerminator(int value)
+        protected sealed override void SetUsbReadTimeout(int value)
         {
-            usbTerminator = value;
+            usbReadTimeout = value;
         }
-        protected sealed override int ReadIeeeTerminator()
+        protected sealed override int GetIeeeReadTimeout()
         {
-            return ieeeTerminator;
+            return ieeeReadTimeout;
         }
-        protected sealed override void WriteIeeeTerminator(int value)
+        protected sealed override void SetIeeeReadTimeout(int value)
         {
-            ieeeTerminator = value;
+            ieeeReadTimeout = value;
         }
 
         /// <summary>
