@@ -73,9 +73,9 @@ namespace AutoDetection
         protected Dictionary<int, bool> AddressStatus;
         protected List<IEnumerable<Tuple<IDeviceProp, string, int>>> DeviceGroups;
         protected int ReadTimeout;
-        protected int SpareTimeout;
+        protected int IdnTimeout;
         protected int QueryTimeout;
-        protected int RetryCount;
+        protected int ProbeDelay;
         protected int SettleDelay;
         protected BackgroundWorker ScanWorker;
         protected VxiDiscovery CurrentScanState;

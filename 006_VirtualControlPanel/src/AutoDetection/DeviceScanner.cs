@@ -428,7 +428,7 @@ namespace AutoDetection
         /// </summary>
         private bool DetectLanguage(string address, EInterface interfaceType, ref ELanguage? language)
         {
-            this.WaitMilliseconds(RetryCount);
+            this.WaitMilliseconds(ProbeDelay);
             this.ActiveAccess.IOAccess.FlushData();
 
             if (!language.HasValue)
@@ -488,9 +488,9 @@ namespace AutoDetection
             this.ActiveAccess.IOAccess.FlushData();
 
             // SetLanguage is expected to issue the identity query whose reply is read next with
-            // SpareTimeout.
+            // IdnTimeout.
             base.SetLanguage(language);
-            byte[] response = this.ReadResponse(SpareTimeout);
+            byte[] response = this.ReadResponse(IdnTimeout);
             if (response != null)
             {
                 string idn = Encoding.ASCII.GetString(response);
@@ -513,25 +513,25 @@ namespace AutoDetection
             if (this.IsGenesysEnabled())
             {
                 this.ReadTimeout = LongDelay;
-                this.SpareTimeout = SlowResponseTimeout;
+                this.IdnTimeout = SlowResponseTimeout;
                 this.QueryTimeout = SlowResponseTimeout;
-                this.RetryCount = LongDelay;
+                this.ProbeDelay = LongDelay;
                 this.SettleDelay = LongDelay;
             }
             else if (this.IsZPlusEnabled())
             {
                 this.ReadTimeout = SlowResponseTimeout;
-                this.SpareTimeout = FastResponseTimeout;
+                this.IdnTimeout = FastResponseTimeout;
                 this.QueryTimeout = FastResponseTimeout;
-                this.RetryCount = 50;
+                this.ProbeDelay = 50;
                 this.SettleDelay = LongDelay;
             }
             else
             {
                 this.ReadTimeout = DefaultReadTimeout;
-                this.SpareTimeout = FastResponseTimeout;
+                this.IdnTimeout = FastResponseTimeout;
                 this.QueryTimeout = FastResponseTimeout;
-                this.RetryCount = 50;
+                this.ProbeDelay = 50;
                 this.SettleDelay = ShortDelay;
             }
         }
