@@ -1075,12 +1075,12 @@ namespace AutoDetection
             WriteAscii(strCmd);
             // On GPIB the 10 ms pause lets the select command settle before the next write.
             if (CurrentStage == ScanStage.Ieee)
-                System.Threading.Thread.Sleep(10);
+                System.Threading.Thread.Sleep(ShortDelayMs);
 
             strCmd = EncodedStrings.CachedString44();
             WriteAscii(strCmd);
             if (CurrentStage == ScanStage.Ieee)
-                System.Threading.Thread.Sleep(10);
+                System.Threading.Thread.Sleep(ShortDelayMs);
 
             byte[] readdata = ReadResponse(ReadTimeout);
 

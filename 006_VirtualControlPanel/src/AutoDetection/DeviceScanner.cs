@@ -523,7 +523,7 @@ namespace AutoDetection
                 this.ReadTimeout = SlowResponseTimeout;
                 this.IdnTimeout = FastResponseTimeout;
                 this.QueryTimeout = FastResponseTimeout;
-                this.ProbeDelay = 50;
+                this.ProbeDelay = ShortDelay;
                 this.SettleDelay = LongDelay;
             }
             else
@@ -531,7 +531,7 @@ namespace AutoDetection
                 this.ReadTimeout = DefaultReadTimeout;
                 this.IdnTimeout = FastResponseTimeout;
                 this.QueryTimeout = FastResponseTimeout;
-                this.ProbeDelay = 50;
+                this.ProbeDelay = ShortDelay;
                 this.SettleDelay = ShortDelay;
             }
         }
