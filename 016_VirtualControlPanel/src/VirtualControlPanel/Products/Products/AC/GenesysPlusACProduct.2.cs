@@ -8,23 +8,23 @@ namespace VirtualControlPanel.Products.Products.AC
     {
         public string GetMaxRMSACVoltage()
         {
-            return this.instance.GetMaxVoltage();
+            return this.ratings.GetMaxVoltage();
         }
         public string GetMaxRMSDCVoltage()
         {
-            return this.instance.GetMaxVoltage();
+            return this.ratings.GetMaxVoltage();
         }
         public string GetMaxRMSCurrent()
         {
-            return this.instance.GetMaxCurrent();
+            return this.ratings.GetMaxCurrent();
         }
         public string GetMaxRMSDCOVP()
         {
-            return this.instance.GetMaxOvp();
+            return this.ratings.GetMaxOvp();
         }
         public string GetMaxRMSOVP()
         {
-            return this.instance.GetMaxOvp();
+            return this.ratings.GetMaxOvp();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace VirtualControlPanel.Products.Products.AC
         /// Ratings and the current model name are held here; the model accessors below delegate to
         /// it.
         /// </summary>
-        private readonly ProductRatings instance;
+        private readonly ProductRatings ratings;
         
         /// <summary>
         /// Stores the rated voltage, rated current and model as strings, so no numeric parsing
@@ -23,7 +23,7 @@ namespace VirtualControlPanel.Products.Products.AC
             string RatedCurrent,
             string Model)
         {
-            this.instance = new ProductRatings(
+            this.ratings = new ProductRatings(
                 RatedVoltage,
                 RatedCurrent,
                 Model);
@@ -34,7 +34,7 @@ namespace VirtualControlPanel.Products.Products.AC
         /// </summary>
         public GenesysPlusACProduct()
         {
-            this.instance = new ProductRatings();
+            this.ratings = new ProductRatings();
         }
         
         Dictionary<ELanguage, List<EBaudRate>> usbBaudRates;
@@ -159,11 +159,11 @@ namespace VirtualControlPanel.Products.Products.AC
         }
         public string GetModel()
         {
-            return this.instance.GetModel();
+            return this.ratings.GetModel();
         }
         public void SetModel(string Model)
         {
-            this.instance.SetModel(Model);
+            this.ratings.SetModel(Model);
         }
         /// <summary>
         /// All three speed getters convert their per-language table into plain integer speeds
@@ -171,15 +171,15 @@ namespace VirtualControlPanel.Products.Products.AC
         /// </summary>
         public IEnumerable<int> GetLANBaudRates()
         {
-            return instance.ToLanBaudRateValues(this._LanBaudRates());
+            return ratings.ToLanBaudRateValues(this._LanBaudRates());
         }
         public IEnumerable<int> GetUSBBaudRates()
         {
-            return instance.ToLanBaudRateValues(this._UsbBaudRates());
+            return ratings.ToLanBaudRateValues(this._UsbBaudRates());
         }
         public IEnumerable<int> GetRSBaudRates()
         {
-            return instance.ToLanBaudRateValues(this._RsBaudRates());
+            return ratings.ToLanBaudRateValues(this._RsBaudRates());
         }
         /// <summary>
         /// Fixed for this class whatever model is set.
