@@ -100,8 +100,8 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.ReadDataFunction(), Resources.MessageCatalog.CommCallFailed()));
                     return false;
@@ -113,7 +113,7 @@ namespace App.Connections
 
                 // The session may replace the array through ref, so the second log shows whatever
                 // buffer it left behind.
-                object1.ReadData(ref buffer);
+                session.ReadData(ref buffer);
 
                 LogHelper.LogBytes(PackMessage(clientKey, Resources.MessageCatalog.ReadDataFunction()), buffer);
 
@@ -134,15 +134,15 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.WriteDataFunction(), Resources.MessageCatalog.CommCallFailed()));
                     return false;
                 }
 
                 // A write the session reports as failed is reported as failed here too.
-                if (!object1.WriteData(command))
+                if (!session.WriteData(command))
                 {
                     return false;
                 }
@@ -163,8 +163,8 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.KeepAliveFunction(), Resources.MessageCatalog.CommCallFailed()));
                     return false;
@@ -172,7 +172,7 @@ namespace App.Connections
 
                 // The buffer is logged after the call, so it shows any reply the session wrote
                 // into it.
-                bool result = object1.KeepAlive(buffer);
+                bool result = session.KeepAlive(buffer);
 
                 LogHelper.LogBytes(PackMessage(clientKey, Resources.MessageCatalog.KeepAliveFunction()), buffer);
 
@@ -195,15 +195,15 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.FlushDataFunction(), Resources.MessageCatalog.CommCallFailed()));
                     return;
                 }
 
                 // Flush failures are only logged, and the caller cannot detect them.
-                object1.FlushData();
+                session.FlushData();
             }
             catch (Exception ex)
             {
@@ -221,14 +221,14 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     // A missing session is not logged here, unlike in the other lookups.
                     return 0;
                 }
 
-                return object1.GetByteToRead();
+                return session.GetByteToRead();
             }
             catch (Exception ex)
             {
@@ -246,15 +246,15 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.CloseConnectionFunction(), Resources.MessageCatalog.CommCallFailed()));
                     return false;
                 }
 
                 // The entry stays in the dictionary; only ReleaseClient removes it.
-                object1.CloseConnection();
+                session.CloseConnection();
 
                 LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.ClientClosed()));
                 return true;
@@ -275,14 +275,14 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.IsOpenFunction(), Resources.MessageCatalog.CommCallFailed()));
                     return false;
                 }
 
-                bool result = object1.IsOpen();
+                bool result = session.IsOpen();
 
                 if (result)
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.ClientOpen()));
@@ -307,14 +307,14 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1 = GetCommFromDictionary(clientKey);
-                if (object1 == null)
+                ClientSession session = GetCommFromDictionary(clientKey);
+                if (session == null)
                 {
                     LogHelper.LogInfo(PackMessage(clientKey, Resources.MessageCatalog.GetConnectionFunction(), Resources.MessageCatalog.CommCallFailed()));
                     return false;
                 }
 
-                bool result = object1.GetConnection();
+                bool result = session.GetConnection();
 
                 // Both branches log the same ConnectionState text; only the message layout
                 // differs, MsgEnd versus FunctionEnd.
@@ -665,11 +665,11 @@ namespace App.Connections
         {
             try
             {
-                ClientSession object1;
+                ClientSession session;
 
                 // A null key throws here and is logged, and false is returned. Because the
                 // destructors call this, even a finalizer-time failure is absorbed.
-                if (Communications.TryGetValue(clientKey, out object1))
+                if (Communications.TryGetValue(clientKey, out session))
                 {
                     // Does not close the session; a session still open when removed can no longer
                     // be reached to close it.
