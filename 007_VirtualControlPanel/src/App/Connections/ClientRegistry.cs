@@ -408,7 +408,7 @@ namespace App.Connections
         /// </summary>
         /// <param name="clientKey"></param>
         /// <returns></returns>
-        public static UInt32 EtherCatSession(string clientKey)
+        public static UInt32 GetEtherCatAddress(string clientKey)
         {
             try
             {
@@ -523,10 +523,9 @@ namespace App.Connections
         }
 
         /// <summary>
-        /// Despite the name, this calls Reconfig on an EtherCAT session; it does nothing for Modbus
-        /// sessions.
+        /// Calls Reconfig on an EtherCAT session; it does nothing for other sessions.
         /// </summary>
-        public static int ModbusSession(string clientKey)
+        public static int ReconfigEtherCat(string clientKey)
         {
             try
             {

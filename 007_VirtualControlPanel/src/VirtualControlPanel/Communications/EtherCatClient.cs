@@ -57,7 +57,7 @@ namespace VirtualControlPanel.Communications
         /// </summary>
         public uint GetEtherCATAddress()
         {
-            return (ClientRegistry.EtherCatSession(ClientKey));
+            return (ClientRegistry.GetEtherCatAddress(ClientKey));
         }
 
         public bool SetEtherCATAddress(uint address)
@@ -82,12 +82,12 @@ namespace VirtualControlPanel.Communications
         }
 
         /// <summary>
-        /// Routed through ClientRegistry.ModbusSession, which calls Reconfig on the stored session;
+        /// Routed through ClientRegistry.ReconfigEtherCat, which calls Reconfig on the stored session;
         /// -1 means the session was missing or not EtherCAT-capable.
         /// </summary>
         public int Reconfig()
         {
-            return (ClientRegistry.ModbusSession(ClientKey));
+            return (ClientRegistry.ReconfigEtherCat(ClientKey));
         }
 
         /// <summary>
