@@ -25,7 +25,7 @@ namespace App.Connections
         private EtherCATWrapper wrapper;
 
         private const int CONNECTIONTIMEOUT = 2000, RESPONSETIMEOUT = 2000;
-        private uint nModbusAddress;
+        private uint nEtherCATAddress;
         private readonly string strDeviceName;
 
         // Constructor to initialise private fields.
@@ -191,7 +191,7 @@ namespace App.Connections
                         {
                             int pdoSize = 2; //2 bytes
                             byte[] valueAsBytes = new byte[pdoSize];
-                            int value = wrapper.Read(strDeviceName, (uint)nModbusAddress, firstAddress + currentRegister, ref pdoSize, valueAsBytes);
+                            int value = wrapper.Read(strDeviceName, (uint)nEtherCATAddress, firstAddress + currentRegister, ref pdoSize, valueAsBytes);
                             // A zero result from the wrapper means the read failed. The exception
                             // ends the loop, and nothing read so far is returned.
                             if (value == 0)
@@ -264,11 +264,11 @@ namespace App.Connections
 
                             int pdoSize = 2; //2 bytes
                             byte[] firstDword = new byte[] { array[0], array[1] };
-                            wrapper.Write(strDeviceName, (uint)nModbusAddress, currentAddress, pdoSize, firstDword);
+                            wrapper.Write(strDeviceName, (uint)nEtherCATAddress, currentAddress, pdoSize, firstDword);
                             currentAddress += 1;
 
                             byte[] secondDword = new byte[] { array[2], array[3] };
-                            wrapper.Write(strDeviceName, (uint)nModbusAddress, currentAddress, pdoSize, secondDword);
+                            wrapper.Write(strDeviceName, (uint)nEtherCATAddress, currentAddress, pdoSize, secondDword);
                             currentAddress += 1;
 
                         }
@@ -281,7 +281,7 @@ namespace App.Connections
 
                             int pdoSize = 2; //2 bytes
                             array = new byte[] { array[0], array[1] };
-                            wrapper.Write(strDeviceName, (uint)nModbusAddress, address + index, pdoSize, array);
+                            wrapper.Write(strDeviceName, (uint)nEtherCATAddress, address + index, pdoSize, array);
                         }
                     }
                 }
@@ -314,12 +314,12 @@ namespace App.Connections
         /// </summary>
         public bool SetEtherCATAddress(uint address)
         {
-            nModbusAddress = address - 1000u;
+            nEtherCATAddress = address - 1000u;
             return true;
         }
         public uint GetEtherCATAddress()
         {
-            return nModbusAddress;
+            return nEtherCATAddress;
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace App.Connections
 
         public void SetEtherCATSlaveState(ushort state)
         {
-            wrapper.SetEtherCATSlaveState(strDeviceName, nModbusAddress, state);
+            wrapper.SetEtherCATSlaveState(strDeviceName, nEtherCATAddress, state);
         }
         /// <summary>
         /// A non-negative wrapper result means the state was written as decimal text into the
@@ -342,7 +342,7 @@ namespace App.Connections
         public int GetEtherCATSlaveState()
         {
             StringBuilder returnString = new StringBuilder(200);
-            int res = wrapper.GetEtherCATSlaveState(strDeviceName, nModbusAddress, returnString);
+            int res = wrapper.GetEtherCATSlaveState(strDeviceName, nEtherCATAddress, returnString);
             if (res >= 0)
                 return int.Parse(returnString.ToString());
             else
