@@ -191,7 +191,7 @@ namespace App.Connections
                         {
                             int pdoSize = 2; //2 bytes
                             byte[] valueAsBytes = new byte[pdoSize];
-                            int value = wrapper.Read(strDeviceName, (uint)nEtherCATAddress, firstAddress + currentRegister, ref pdoSize, valueAsBytes);
+                            int value = wrapper.Read(strDeviceName, nEtherCATAddress, firstAddress + currentRegister, ref pdoSize, valueAsBytes);
                             // A zero result from the wrapper means the read failed. The exception
                             // ends the loop, and nothing read so far is returned.
                             if (value == 0)
@@ -264,11 +264,11 @@ namespace App.Connections
 
                             int pdoSize = 2; //2 bytes
                             byte[] firstDword = new byte[] { array[0], array[1] };
-                            wrapper.Write(strDeviceName, (uint)nEtherCATAddress, currentAddress, pdoSize, firstDword);
+                            wrapper.Write(strDeviceName, nEtherCATAddress, currentAddress, pdoSize, firstDword);
                             currentAddress += 1;
 
                             byte[] secondDword = new byte[] { array[2], array[3] };
-                            wrapper.Write(strDeviceName, (uint)nEtherCATAddress, currentAddress, pdoSize, secondDword);
+                            wrapper.Write(strDeviceName, nEtherCATAddress, currentAddress, pdoSize, secondDword);
                             currentAddress += 1;
 
                         }
@@ -281,7 +281,7 @@ namespace App.Connections
 
                             int pdoSize = 2; //2 bytes
                             array = new byte[] { array[0], array[1] };
-                            wrapper.Write(strDeviceName, (uint)nEtherCATAddress, address + index, pdoSize, array);
+                            wrapper.Write(strDeviceName, nEtherCATAddress, address + index, pdoSize, array);
                         }
                     }
                 }
