@@ -693,20 +693,20 @@ namespace App.Connections
         /// <summary>
         ///Create IEE client 
         /// </summary>
-        /// <param name="COMPort"></param>
+        /// <param name="resource"></param>
         /// <returns></returns>
-        public static string OpenIeee(string COMPort)
+        public static string OpenIeee(string resource)
         {
             try
             {
                 // The session is created inside the registry and then stored; a null return means
                 // only that the add failed.
-                return AddToDictionary(new VisaClient(COMPort));
+                return AddToDictionary(new VisaClient(resource));
             }
             catch (Exception ex)
             {
-                if (!string.IsNullOrEmpty(COMPort))
-                    LogHelper.LogException(ex, Resources.MessageCatalog.GpibOpenFailedFor() + COMPort);
+                if (!string.IsNullOrEmpty(resource))
+                    LogHelper.LogException(ex, Resources.MessageCatalog.GpibOpenFailedFor() + resource);
                 else
                     LogHelper.LogException(ex, Resources.MessageCatalog.GPIBSetFailMsg());
                 // `throw ex` resets the stack trace to this line; the exception is logged first.

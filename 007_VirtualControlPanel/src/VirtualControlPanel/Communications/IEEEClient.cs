@@ -27,12 +27,12 @@ namespace VirtualControlPanel.Communications
         /// create  communications IEEE Client 
         /// client key need to be close at distructor
         /// </summary>
-        public IEEEClient(string COMPort)
+        public IEEEClient(string Resource)
         {
-            this.Resource = COMPort;
+            this.Resource = Resource;
             // A null key means the session could not be stored in the registry; errors while
             // opening are rethrown by the registry and reach the caller as they are.
-            ClientKey = ClientRegistry.OpenIeee(COMPort);
+            ClientKey = ClientRegistry.OpenIeee(Resource);
             if (ClientKey == null)
             {
                 throw new Exception(string.Format(MessageText.ExceptionFormat, Resources.MessageCatalog.IeeeClientName()));
