@@ -19,7 +19,7 @@ namespace App.Connections
         /// <summary>
         /// Second logging output control switch, taken from the log2 variable.
         /// </summary>
-        private static readonly bool ExceptionLoggingOn;
+        private static readonly bool Log2VariableOn;
 
 
 
@@ -31,7 +31,7 @@ namespace App.Connections
         {
             CommLoggingOn = LoggerHelper.IsOptionOn(ELogger.NORM_LOG_COMM);
 
-            ExceptionLoggingOn = LoggerHelper.IsLog2VariableOn();
+            Log2VariableOn = LoggerHelper.IsLog2VariableOn();
         }
 
         #region Public Methods
@@ -43,7 +43,7 @@ namespace App.Connections
         public static void LogInfo(string message)
         {
             // Either switch enables all output, info and exceptions alike.
-            if (CommLoggingOn || ExceptionLoggingOn)
+            if (CommLoggingOn || Log2VariableOn)
             {
                 LoggerHelper.Info(message);
             }
@@ -56,7 +56,7 @@ namespace App.Connections
         /// <param name="bytes">byte[] to be decoded and appended to message, then logged.</param>
         public static void LogBytes(string message, byte[] bytes)
         {
-            if (CommLoggingOn || ExceptionLoggingOn)
+            if (CommLoggingOn || Log2VariableOn)
             {
                 if (!string.IsNullOrEmpty(message) && bytes != null)
                 {
@@ -74,7 +74,7 @@ namespace App.Connections
         /// <param name="text">string to be appended to message.</param>
         public static void LogText(string message, string text)
         {
-            if (CommLoggingOn || ExceptionLoggingOn)
+            if (CommLoggingOn || Log2VariableOn)
             {
                 // Null text is skipped entirely, while empty text still logs the message.
                 if (!string.IsNullOrEmpty(message) && text != null)
@@ -91,7 +91,7 @@ namespace App.Connections
         /// <param name="message">string to be logged with the exception.</param>
         public static void LogException(Exception exception, string message)
         {
-            if (CommLoggingOn || ExceptionLoggingOn)
+            if (CommLoggingOn || Log2VariableOn)
             {
                 // Exceptions go out at Info level, not an error level.
                 LoggerHelper.Info(exception, message);
