@@ -32,13 +32,13 @@ namespace VirtualControlPanel.Communications.EtherCAT
         private delegate void InitializeDelegate();
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate int ReconfigDelegate(string p0);
+        private delegate int ReconfigDelegate(string deviceName);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate int ConnectDelegate(string p0, int p1, int p2);
+        private delegate int ConnectDelegate(string deviceName, int readTimeOut, int writeTimeOut);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate int ReadDelegate(string p0, uint p1, int p2, ref int p3, byte[] p4);
+        private delegate int ReadDelegate(string deviceName, uint deviceNum, int index, ref int size, byte[] buf);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate int GetDeviceInfoDelegate(string s, uint deviceNum, int ParamNum, StringBuilder sTmp);
@@ -49,13 +49,13 @@ namespace VirtualControlPanel.Communications.EtherCAT
         private delegate void ShutdownDelegate();
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate void SetSlaveStateDelegate(string p0, uint p1, ushort p2);
+        private delegate void SetSlaveStateDelegate(string deviceName, uint deviceNum, ushort state);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
-        private delegate void DisconnectDelegate(string p0);
+        private delegate void DisconnectDelegate(string deviceName);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        private delegate int WriteDelegate(string p0, uint p1, int p2, int p3, byte[] p4);
+        private delegate int WriteDelegate(string deviceName, uint deviceNum, int index, int size, byte[] buf);
 
         /// <summary>
         /// Initialize swallows its own failures. If binding failed, _init is null and this call
