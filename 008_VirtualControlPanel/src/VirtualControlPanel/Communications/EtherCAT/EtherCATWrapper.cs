@@ -188,7 +188,7 @@ namespace VirtualControlPanel.Communications.EtherCAT
                 }
                 // Throws if the export is absent or the delegate cannot be built. Any inner
                 // exception is replaced by a plain one.
-                T t = (T)((object)Convert.ChangeType(Marshal.GetDelegateForFunctionPointer(intPtr, typeof(T)), typeof(T)));
+                T t = (T)Convert.ChangeType(Marshal.GetDelegateForFunctionPointer(intPtr, typeof(T)), typeof(T));
                 if (t == null)
                 {
                     throw new Exception();
