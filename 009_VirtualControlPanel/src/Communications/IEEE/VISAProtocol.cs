@@ -13,7 +13,7 @@ namespace VirtualControlPanel.Communications.IEEE
     {
         private const int Timeout = 500;
         private static readonly string Query = EncodedStringTable.GetSecondaryString();
-        private MessageBasedSession match;
+        private MessageBasedSession session;
 
         #region Constructor
 
@@ -26,7 +26,7 @@ namespace VirtualControlPanel.Communications.IEEE
 
         #region Attributes
 
-        public bool IsDisposed => (match?.IsDisposed).Value;
+        public bool IsDisposed => (session?.IsDisposed).Value;
 
         #endregion
 
@@ -38,41 +38,41 @@ namespace VirtualControlPanel.Communications.IEEE
             {
                 // The resource manager is disposed when the using block ends, but the opened
                 // session is kept and used afterwards.
-                match = (MessageBasedSession)defaultRM.Open(Resource);
-                if (match != null)
+                session = (MessageBasedSession)defaultRM.Open(Resource);
+                if (session != null)
                 {
                     // Reads and writes stop waiting after 500 ms instead of blocking on a silent
                     // instrument.
-                    match.TimeoutMilliseconds = Timeout;
+                    session.TimeoutMilliseconds = Timeout;
                 }
             }
         }
 
         public byte[] Read()
         {
-            return match.RawIO.Read();
+            return session.RawIO.Read();
         }
 
         public string ReadString()
         {
-            return match.RawIO.ReadString();
+            return session.RawIO.ReadString();
         }
 
         public void Write(byte[] command)
         {
-            match.RawIO.Write(command, 0, command.Length);
+            session.RawIO.Write(command, 0, command.Length);
         }
 
         public void Close()
         {
             // Calling Close before Open does nothing.
-            match?.Dispose();
+            session?.Dispose();
         }
 
         public int GetByteToRead()
         {
             // Returns 1 when the status byte shows a reply waiting, otherwise 0.
-            var status = match.ReadStatusByte();
+            var status = session.ReadStatusByte();
             if (status.ToString().Contains(EncodedStringTable.GetPrimaryString())) 
                 return 1;
             else if (status == Ivi.Visa.StatusByteFlags.MessageAvailable) 
