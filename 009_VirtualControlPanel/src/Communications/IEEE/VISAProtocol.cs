@@ -88,15 +88,15 @@ namespace VirtualControlPanel.Communications.IEEE
         {
             try
             {
-                IEnumerable<string> empty = new List<string>();
+                IEnumerable<string> resources = new List<string>();
                 using (var resourceManager = new ResourceManager())
                 {
                     // Any failure during the search falls through to the catch, so callers always
                     // get a list, possibly empty.
-                    empty = resourceManager.Find(Query);
+                    resources = resourceManager.Find(Query);
                 }
                 
-                return empty;
+                return resources;
             }
             catch (Exception)
             {
