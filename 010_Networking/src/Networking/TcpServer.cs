@@ -60,7 +60,7 @@ namespace Networking
 
         private IPAddress listenAddress = IPAddress.Any;
 
-        private int timeout;
+        private int clientCount;
 
         public string AllowedRemoteAddress;
 
@@ -68,10 +68,10 @@ namespace Networking
 
         public event ActivityHandler Activity;
 
-        public int Timeout
+        public int ClientCount
         {
-            get { return timeout; }
-            set { timeout = value; }
+            get { return clientCount; }
+            set { clientCount = value; }
         }
 
         public IPAddress ListenAddress
@@ -169,8 +169,7 @@ namespace Networking
             packet = default(ReceivedData);
             ClientSession session = result.AsyncState as ClientSession;
             session.LastActivity = DateTime.Now.Ticks;
-            // Timeout receives the number of tracked sessions, not a duration.
-            Timeout = TrackClient(session);
+            ClientCount = TrackClient(session);
             if (Activity != null)
             {
                 Activity.Invoke();
