@@ -65,8 +65,8 @@ namespace Internal
         /// <summary>
         /// Decides whether a channel is skipped by the alive check.
         /// </summary>
-        /// <param name="p0">Channel</param>
-        public delegate bool SessionPredicate(ChannelSession p0);
+        /// <param name="session">Channel</param>
+        public delegate bool SessionPredicate(ChannelSession session);
 
         /// <summary>
         /// Checks if has any channel
