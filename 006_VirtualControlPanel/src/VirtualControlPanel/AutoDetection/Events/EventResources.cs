@@ -213,9 +213,9 @@ namespace VirtualControlPanel.AutoDetection.Events
     {
         private IEnumerable<string> availableDevicesCOMPort;
 
-        public FoundRSDevicesEvent(IEnumerable<string> AvailableDevicesIP)
+        public FoundRSDevicesEvent(IEnumerable<string> AvailableDevicesCOMPort)
         {
-            this.AvailableDevicesCOMPort = AvailableDevicesIP;
+            this.AvailableDevicesCOMPort = AvailableDevicesCOMPort;
         }
 
         public IEnumerable<string> AvailableDevicesCOMPort

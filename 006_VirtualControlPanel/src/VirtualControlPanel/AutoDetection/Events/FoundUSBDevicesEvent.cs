@@ -11,11 +11,11 @@ namespace VirtualControlPanel.AutoDetection.Events
         private IEnumerable<string> _availableDevicesCOMPort;
 
         /// <summary>
-        /// The parameter name says IP, but the value is stored as the COM port list.
+        /// The list is stored as given as the COM port list.
         /// </summary>
-        public FoundUSBDevicesEvent(IEnumerable<string> AvailableDevicesIP)
+        public FoundUSBDevicesEvent(IEnumerable<string> AvailableDevicesCOMPort)
         {
-            this.AvailableDevicesCOMPort = AvailableDevicesIP;
+            this.AvailableDevicesCOMPort = AvailableDevicesCOMPort;
         }
 
         public IEnumerable<string> AvailableDevicesCOMPort
