@@ -8,9 +8,9 @@ namespace VirtualControlPanel.AutoDetection.Events
     public class ResourceChangedEvent : EventArgs
     {
         string _resource;
-        public ResourceChangedEvent(string Address)
+        public ResourceChangedEvent(string Resource)
         {
-            Resource = Address;
+            this.Resource = Resource;
         }
 
         public string Resource
