@@ -170,7 +170,7 @@ namespace AutoDetection
             AppLogger.LogInfo(EncodedStrings.CachedString5());
 
             _autoDetectOptions = autoDetectOptions;
-            AutoDeleteDevices(_autoDetectOptions);
+            LogOptions(_autoDetectOptions);
 
         }
 
@@ -659,7 +659,7 @@ namespace AutoDetection
             return result;
         }
 
-        private void AutoDeleteDevices(AutoDetectOptions autoDetectOptions)
+        private void LogOptions(AutoDetectOptions autoDetectOptions)
         {
             AppLogger.LogInfo(EncodedStrings.CachedString12());
             if (autoDetectOptions != null)
