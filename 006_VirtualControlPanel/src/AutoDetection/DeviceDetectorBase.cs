@@ -680,50 +680,50 @@ namespace AutoDetection
                     AppLogger.LogInfo(EncodedStrings.CachedString16() + string.Join(EncodedStrings.CachedString14(), _addressesarray));
                 }
 
-                bool _tmpEnableEthernet = IsLanEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString17() + _tmpEnableEthernet.ToString());
+                bool isEnabled = IsLanEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString17() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsUsbEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString18() + _tmpEnableEthernet.ToString());
+                isEnabled = IsUsbEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString18() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsEtherCatEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString19() + _tmpEnableEthernet.ToString());
+                isEnabled = IsEtherCatEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString19() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsModbusEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString20() + _tmpEnableEthernet.ToString());
+                isEnabled = IsModbusEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString20() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsIeeeEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString21() + _tmpEnableEthernet.ToString());
+                isEnabled = IsIeeeEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString21() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsRsEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString22() + _tmpEnableEthernet.ToString());
+                isEnabled = IsRsEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString22() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsGenesysEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString23() + _tmpEnableEthernet.ToString());
+                isEnabled = IsGenesysEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString23() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsGenesysPlusEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString24() + _tmpEnableEthernet.ToString());
+                isEnabled = IsGenesysPlusEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString24() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsZPlusEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString25() + _tmpEnableEthernet.ToString());
+                isEnabled = IsZPlusEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString25() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsVxiEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString26() + _tmpEnableEthernet.ToString());
+                isEnabled = IsVxiEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString26() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsMdnsEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString27() + _tmpEnableEthernet.ToString());
+                isEnabled = IsMdnsEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString27() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsScpiEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString28() + _tmpEnableEthernet.ToString());
+                isEnabled = IsScpiEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString28() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsGenEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString29() + _tmpEnableEthernet.ToString());
+                isEnabled = IsGenEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString29() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsRegistersEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString30() + _tmpEnableEthernet.ToString());
+                isEnabled = IsRegistersEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString30() + isEnabled.ToString());
 
-                _tmpEnableEthernet = IsSdoPdoEnabled();
-                AppLogger.LogInfo(EncodedStrings.CachedString31() + _tmpEnableEthernet.ToString());
+                isEnabled = IsSdoPdoEnabled();
+                AppLogger.LogInfo(EncodedStrings.CachedString31() + isEnabled.ToString());
             }
         }
 
