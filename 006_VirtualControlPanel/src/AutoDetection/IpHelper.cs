@@ -183,36 +183,36 @@ namespace AutoDetection
 
                 for (int index = 0; index < rows; index++)
                 {
-                    MibIpNetRow TryArray = tRows[index];
+                    MibIpNetRow row = tRows[index];
 
                     // The address field is copied out as its raw bytes, in the same order, to
                     // build the IPAddress.
-                    IPAddress ipAddress = new IPAddress(BitConverter.GetBytes(TryArray.IpAddress));
+                    IPAddress ipAddress = new IPAddress(BitConverter.GetBytes(row.IpAddress));
 
                     //check the length of each value in the ip array info and if they are valid
-                    if (!String.IsNullOrEmpty(TryArray.MacByte0.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte0.ToString())
-                        && !String.IsNullOrEmpty(TryArray.MacByte1.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte1.ToString())
-                        && !String.IsNullOrEmpty(TryArray.MacByte2.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte2.ToString())
-                        && !String.IsNullOrEmpty(TryArray.MacByte3.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte3.ToString())
-                        && !String.IsNullOrEmpty(TryArray.MacByte4.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte4.ToString())
-                        && !String.IsNullOrEmpty(TryArray.MacByte5.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte5.ToString())
-                        && !String.IsNullOrEmpty(TryArray.MacByte6.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte6.ToString())
-                        && !String.IsNullOrEmpty(TryArray.MacByte7.ToString())
-                        && !String.IsNullOrWhiteSpace(TryArray.MacByte7.ToString()))
+                    if (!String.IsNullOrEmpty(row.MacByte0.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte0.ToString())
+                        && !String.IsNullOrEmpty(row.MacByte1.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte1.ToString())
+                        && !String.IsNullOrEmpty(row.MacByte2.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte2.ToString())
+                        && !String.IsNullOrEmpty(row.MacByte3.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte3.ToString())
+                        && !String.IsNullOrEmpty(row.MacByte4.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte4.ToString())
+                        && !String.IsNullOrEmpty(row.MacByte5.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte5.ToString())
+                        && !String.IsNullOrEmpty(row.MacByte6.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte6.ToString())
+                        && !String.IsNullOrEmpty(row.MacByte7.ToString())
+                        && !String.IsNullOrWhiteSpace(row.MacByte7.ToString()))
                     {
                         // Only the first three MAC bytes are compared, each as two upper-case hex
                         // digits.
-                        if (TryArray.MacByte0.ToString(ConverterParameters.X2) == ConverterParameters._000
-                            && TryArray.MacByte1.ToString(ConverterParameters.X2) == ConverterParameters._000
+                        if (row.MacByte0.ToString(ConverterParameters.X2) == ConverterParameters._000
+                            && row.MacByte1.ToString(ConverterParameters.X2) == ConverterParameters._000
                             &&
-                            TryArray.MacByte2.ToString(ConverterParameters.X2) == ConverterParameters._000
+                            row.MacByte2.ToString(ConverterParameters.X2) == ConverterParameters._000
                               )
                         {
                             TheIPs.Add(ipAddress.ToString());
