@@ -529,8 +529,7 @@ namespace AutoDetection
 
                 totalData += Encoding.ASCII.GetString(data);
 
-                var result = Encoding.ASCII.GetBytes(totalData.Replace(EncodedStrings.CachedString6(), string.Empty));
-                return result;
+                return Encoding.ASCII.GetBytes(totalData.Replace(EncodedStrings.CachedString6(), string.Empty));
             }
 
             return null;
