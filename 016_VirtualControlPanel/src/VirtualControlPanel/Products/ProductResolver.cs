@@ -500,10 +500,7 @@ namespace VirtualControlPanel.Products
 
             var model = ResolveModel(IDN);
 
-            var series = ResolveSeriesInModel(model);
-
-
-            return series;
+            return ResolveSeriesInModel(model);
         }
 
         /// <summary>
