@@ -78,7 +78,7 @@ namespace AutoDetection
         protected int ProbeDelay;
         protected int SettleDelay;
         protected BackgroundWorker ScanWorker;
-        protected VxiDiscovery CurrentScanState;
+        protected VxiDiscovery CurrentVxiDiscovery;
         private readonly AutoDetectOptions _autoDetectOptions;
         protected int TotalWeight;
         protected int LanWeight;
@@ -200,14 +200,14 @@ namespace AutoDetection
             return DeviceGroups;
         }
 
-        protected VxiDiscovery GetScanState()
+        protected VxiDiscovery GetVxiDiscovery()
         {
-            if (CurrentScanState == null)
+            if (CurrentVxiDiscovery == null)
             {
-                CurrentScanState = new VxiDiscovery();
+                CurrentVxiDiscovery = new VxiDiscovery();
             }
 
-            return CurrentScanState;
+            return CurrentVxiDiscovery;
         }
 
         /// <summary>
