@@ -568,7 +568,7 @@ namespace AutoDetection
             if (IsMdnsEnabled())
             {
                 // mDNS discovery waits up to 1500 ms, per the argument passed to the scan.
-                mdnsAvailableDevices = DiscoveryFacade.ScanByInterface(1500);
+                mdnsAvailableDevices = DiscoveryFacade.ScanFor(1500);
                 var tmpDevices = new Dictionary<string, string>();
                 foreach (var device in mdnsAvailableDevices)
                 {

@@ -14,11 +14,11 @@ namespace AutoDetection
             return mdnsDiscovery.ScanValidDevices();
         }
         /// <summary>
-        /// Restricts the mDNS scan to the network interface with the given index.
+        /// Runs the mDNS scan for the given duration in milliseconds.
         /// </summary>
-        public static Dictionary<string, string> ScanByInterface(int interfaceIndex)
+        public static Dictionary<string, string> ScanFor(int scanDuration)
         {
-            return mdnsDiscovery.ScanValidDevices(interfaceIndex);
+            return mdnsDiscovery.ScanValidDevices(scanDuration);
         }
     }
 }
