@@ -29,14 +29,14 @@ namespace AutoDetection
 
         }
         //it need a verification when browsing each device so it will not write exceptions due to the failed trial of connections to a non genesys device
-        private bool CheckCorrectIDN(string Username)
+        private bool CheckCorrectIDN(string idn)
         {
-            if (Username != null)
+            if (idn != null)
 
             {
                 // The text after the first comma is used. With no comma, IndexOf gives -1, so the
                 // whole string is used.
-                string Name = Username.Substring(Username.IndexOf(',') + 1);
+                string Name = idn.Substring(idn.IndexOf(',') + 1);
                 string theString = "";
                 foreach (char c in Name)
                 {
