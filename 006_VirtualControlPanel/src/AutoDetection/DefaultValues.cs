@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace AutoDetection
 {
     /// <summary>
-    /// Creates a single shared VxiDiscovery when the class is first used. All GetDefaults calls go
+    /// Creates a single shared VxiDiscovery when the class is first used. All GetVxiDevices calls go
     /// through that one instance.
     /// </summary>
     internal static class DefaultValues
@@ -15,7 +15,7 @@ namespace AutoDetection
             _vxiDiscovery = new VxiDiscovery();
         }
 
-        public static Dictionary<string, string> GetDefaults(bool OnlyIdentify = false)
+        public static Dictionary<string, string> GetVxiDevices(bool OnlyIdentify = false)
         {
             return _vxiDiscovery.GetVxiDevices(OnlyIdentify);
         }

@@ -546,7 +546,7 @@ namespace AutoDetection
             // on a duplicate value.
             if (IsVxiEnabled())
             {
-                lanAvailableDevices = DefaultValues.GetDefaults(true);
+                lanAvailableDevices = DefaultValues.GetVxiDevices(true);
                 var tmpDevices = new Dictionary<string, string>();
                 foreach (var device in lanAvailableDevices)
                 {
