@@ -695,16 +695,16 @@ namespace VirtualControlPanel.CrossPlatform.Services.Scripting
         /// </summary>
         private async Task ExecuteScript()
         {
-            bool isSuccessful;
+            bool wasCanceled;
             do
             {
-                isSuccessful = await RunScript();
-                if (AutoRepeat && !isSuccessful)
+                wasCanceled = await RunScript();
+                if (AutoRepeat && !wasCanceled)
                 {
                     Initialize();
                     PublishScriptAutoRepeatEvent();
                 }
-            } while (AutoRepeat && !isSuccessful);
+            } while (AutoRepeat && !wasCanceled);
 
             PublishScriptTerminatedEvent();
         }
