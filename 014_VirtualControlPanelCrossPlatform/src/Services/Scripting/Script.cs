@@ -234,12 +234,12 @@ namespace VirtualControlPanel.CrossPlatform.Services.Scripting
 
         private IInstruction ParseAsDelay(string delay, int index)
         {
-            int seconds;
+            int milliseconds;
             // Any value that int accepts is taken, including zero and negative numbers. Values
             // outside the int range fail and are reported as invalid.
-            if (int.TryParse(delay, out seconds))
+            if (int.TryParse(delay, out milliseconds))
             {
-                return new DelayInstruction(seconds);
+                return new DelayInstruction(milliseconds);
             }
 
             if (!string.IsNullOrEmpty(delay))
