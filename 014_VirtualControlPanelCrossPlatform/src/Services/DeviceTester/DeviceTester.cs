@@ -78,7 +78,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.DeviceTester
             }
             else
             {
-                PublishUnitStatusEvent(new TestCompleteEventArgs(Passed));
+                PublishTestCompleteEvent(new TestCompleteEventArgs(Passed));
             }
         }
 
@@ -96,13 +96,13 @@ namespace VirtualControlPanel.CrossPlatform.Services.DeviceTester
 
             if (receivedMessage != null)
             {
-                var errorMes = receivedMessage as ReceivedQueryMessage;
+                var queryMessage = receivedMessage as ReceivedQueryMessage;
 
-                if (errorMes != null)
+                if (queryMessage != null)
                 {
                     // Compare the retrieved model number with the model number that should be connected
 
-                    var actualIDN = errorMes.GetAnswer();
+                    var actualIDN = queryMessage.GetAnswer();
 
                     // Empty, whitespace or non-query answers count as failed, not as errors.
                     if (!string.IsNullOrEmpty(actualIDN) && !string.IsNullOrWhiteSpace(actualIDN))
@@ -171,7 +171,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.DeviceTester
                 && testedDevice.Address == CurrentConnected.Address;
         }
 
-        private void PublishUnitStatusEvent(TestCompleteEventArgs e)
+        private void PublishTestCompleteEvent(TestCompleteEventArgs e)
         {
             TestCompleteEvent?.Invoke(this, e);
         }
