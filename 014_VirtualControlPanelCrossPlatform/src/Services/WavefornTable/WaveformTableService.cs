@@ -167,9 +167,9 @@ namespace VirtualControlPanel.CrossPlatform.Services.WavefornTable
                     var numbersOnVec = parameter.Split(DecinalPointSpliter);
                     if (numbersOnVec.Length > 1)
                     {
-                        if (int.TryParse(numbersOnVec[1], out var iValueAbsent0))
+                        if (int.TryParse(numbersOnVec[1], out var fractionPart))
                         {
-                            if (iValueAbsent0 > BiggestNumberWith2Digits)
+                            if (fractionPart > BiggestNumberWith2Digits)
                             {
                                 point.Y = Math.Round(tempParameter, NumberOfDigitsAfterPeriod);
                             }
@@ -188,9 +188,9 @@ namespace VirtualControlPanel.CrossPlatform.Services.WavefornTable
                 var numbersOnVec = time.Split(DecinalPointSpliter);
                 if (numbersOnVec.Length > 1)
                 {
-                    if (int.TryParse(numbersOnVec[1], out int iValueAbsent0))
+                    if (int.TryParse(numbersOnVec[1], out int fractionPart))
                     {
-                        if (iValueAbsent0 > BiggestNumberWith2Digits)
+                        if (fractionPart > BiggestNumberWith2Digits)
                         {
                             point.X = Math.Round(tempTime, NumberOfDigitsAfterPeriod);
                         }
