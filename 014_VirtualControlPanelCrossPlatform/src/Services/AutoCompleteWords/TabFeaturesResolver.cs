@@ -149,15 +149,15 @@ namespace VirtualControlPanel.CrossPlatform.Services.AutoCompleteWords
 		private static IDictionary<string, EFeature> CreateWordRepository(IDictionary<EFeature, Feature> modelFeatures)
 		{
 			var wordRepository = new Dictionary<string, EFeature>();
-			foreach (var word in modelFeatures.Values)
+			foreach (var feature in modelFeatures.Values)
 			{
-				foreach (var w in word.FeaturesWords)
+				foreach (var word in feature.FeaturesWords)
 				{
 					// Dictionary.Add throws ArgumentException on a duplicate key, so no word may
 					// appear in two features selected for the same model; otherwise construction
 					// fails. Keys compare with the default ordinal, case-sensitive comparer, so
 					// "ovp" is not found while "OVP" is.
-					wordRepository.Add(w, word.FeatureType);
+					wordRepository.Add(word, feature.FeatureType);
 				}
 			}
 
