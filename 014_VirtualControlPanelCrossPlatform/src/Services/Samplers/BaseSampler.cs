@@ -21,7 +21,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
         /// </summary>
         private const int TimerInterval = 2000;
         private const int TimerDelay = 0;
-        private const int MilliToSeconds = 1000;
+        private const int MillisecondsPerSecond = 1000;
         private Mutex TimerMutex = new Mutex();
         private Timer RoutineInterval;
 
@@ -63,7 +63,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.Samplers
         protected void UpdateInterval(int interval)
         {
             // Converts seconds to milliseconds. For example, 2 becomes 2000.
-            this.Interval = interval * MilliToSeconds;
+            this.Interval = interval * MillisecondsPerSecond;
         }
     }
 }
