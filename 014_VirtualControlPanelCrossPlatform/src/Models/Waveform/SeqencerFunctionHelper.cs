@@ -27,10 +27,10 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
         public static double GetLinearValue(double Start, double End, double Duration, double Time) => GetInternalLinearValue(Start, End, Duration, Time);
 
         /// <summary>
-        /// Despite the name, this turns degrees into a time offset within Interval, not into
-        /// radians. Example: 90 degrees of a 20 ms period gives 5 ms.
+        /// Turns degrees into a time offset within Interval. Example: 90 degrees of a 20 ms period
+        /// gives 5 ms.
         /// </summary>
-        private static double ConverDeg2Rad(double Phase, double Interval)
+        private static double PhaseToTimeOffset(double Phase, double Interval)
         {
             return Phase / FullPhaseDegree * Interval;
         }
@@ -51,7 +51,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
             double divisor = SecondToMilliSecond / Frequency;
             // A NaN phase means no offset, as in the sine path.
             if (double.IsNaN(Phase)) Phase = 0;
-            double periodPhase = ConverDeg2Rad(Phase, divisor);
+            double periodPhase = PhaseToTimeOffset(Phase, divisor);
             return (-2 * Amplitude / Math.PI) * Math.Atan(1 / Math.Tan(Math.PI / divisor * (time + periodPhase)));
         }
 
@@ -83,7 +83,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
             double period = SecondToMilliSecond / Frequency;
             double dutysection = period * Duty;
             if (double.IsNaN(Phase)) Phase = 0;
-            double periodPhase = ConverDeg2Rad(Phase, period);
+            double periodPhase = PhaseToTimeOffset(Phase, period);
             // For very small Frequency the period is huge, and fullQuantity stays at 0.
             ulong fullQuantity = (ulong)(Time / period);
             double fractional = Time - fullQuantity * period;
