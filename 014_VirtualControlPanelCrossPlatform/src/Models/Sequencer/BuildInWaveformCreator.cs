@@ -50,8 +50,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.Sequencer
                 {
                     var time = deltaTime * i;
                     var startValue = SeqencerFunctionHelper.GetLinearValue(Start, End, Duration, (ulong)time);
-                    var sinValue = SeqencerFunctionHelper.GetSawtoothValue(Amplitude, Frequency, (ulong)time, Phase);
-                    var value = startValue + sinValue;
+                    var sawtoothValue = SeqencerFunctionHelper.GetSawtoothValue(Amplitude, Frequency, (ulong)time, Phase);
+                    var value = startValue + sawtoothValue;
                     value = ValidatValue(value);
                     waveformPoints.Add(new WaveformPoint(deltaTime, value));
                 }
@@ -69,8 +69,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.Sequencer
                 {
                     var time = deltaTime * i;
                     var startValue = SeqencerFunctionHelper.GetLinearValue(Start, End, Duration, (ulong)time);
-                    var sinValue = SeqencerFunctionHelper.GetTriangleValue(Amplitude, Frequency, (ulong)time, Phase);
-                    var value = startValue + sinValue;
+                    var triangleValue = SeqencerFunctionHelper.GetTriangleValue(Amplitude, Frequency, (ulong)time, Phase);
+                    var value = startValue + triangleValue;
                     value = ValidatValue(value);
                     waveformPoints.Add(new WaveformPoint(deltaTime, value));
                 }
@@ -105,8 +105,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.Sequencer
                 {
                     var time = deltaTime * i;
                     var startValue = SeqencerFunctionHelper.GetLinearValue(Start, End, Duration, (ulong)time);
-                    var sinValue = SeqencerFunctionHelper.GetSquareValue(level, Frequency, (ulong)time, DutyCycle, Phase);
-                    var value = startValue + sinValue;
+                    var squareValue = SeqencerFunctionHelper.GetSquareValue(level, Frequency, (ulong)time, DutyCycle, Phase);
+                    var value = startValue + squareValue;
                     value = ValidatValue(value);
                     waveformPoints.Add(new WaveformPoint(deltaTime, value));
                 }
