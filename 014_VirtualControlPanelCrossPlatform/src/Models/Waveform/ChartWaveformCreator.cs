@@ -100,7 +100,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
         /// The points are evenly spaced over [0, Duration), and the time at Duration itself is not
         /// included.
         /// </summary>
-        public static IEnumerable<WaveformPoint> CreateSinDrawLine(double Start, double End, double level, ulong Duration, double Frequency, double Phase = double.NaN)
+        public static IEnumerable<WaveformPoint> CreateSinDrawLine(double Start, double End, double Amplitude, ulong Duration, double Frequency, double Phase = double.NaN)
         {
             int totalpoints = MaxPoints;
             List<WaveformPoint> points = new List<WaveformPoint>();
@@ -115,7 +115,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
                     // same fraction of Start-to-End as time / Duration.
                     var linear = SeqencerFunctionHelper.GetLinearValue(Start, End, totalpoints, i);
                     // Sine values are added on top of the ramp, with Amplitude as the peak offset.
-                    var value = SeqencerFunctionHelper.GetSinValue(level, Frequency, (double)time, Phase);
+                    var value = SeqencerFunctionHelper.GetSinValue(Amplitude, Frequency, (double)time, Phase);
 
                     value = linear + value;
 
