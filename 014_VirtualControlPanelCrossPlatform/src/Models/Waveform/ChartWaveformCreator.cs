@@ -115,7 +115,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
                     // same fraction of Start-to-End as time / Duration.
                     var linear = SeqencerFunctionHelper.GetLinearValue(Start, End, totalpoints, i);
                     // Sine values are added on top of the ramp, with Amplitude as the peak offset.
-                    var value = SeqencerFunctionHelper.GetSinValue(Amplitude, Frequency, (double)time, Phase);
+                    var value = SeqencerFunctionHelper.GetSinValue(Amplitude, Frequency, time, Phase);
 
                     value = linear + value;
 

@@ -19,12 +19,12 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
             // cycle.
             double f = Frequency, g; // g = phase offset in x/360 (cycles)
             if (!double.IsNaN(Phase))
-                g = (double)(Phase / FullPhaseDgree);
+                g = Phase / FullPhaseDgree;
             else
                 g = 0;
             // Time is converted from ms to seconds. Example: f 1 Hz at Time 250 ms with no phase
             // gives an angle of pi/2, so the value is linear plus Amplitude.
-            double angle = 2 * Math.PI * (f * ((double)(Time * MilliSecondToSecond)) + g);
+            double angle = 2 * Math.PI * (f * (Time * MilliSecondToSecond) + g);
             var value = linear.Value + Amplitude * Math.Sin(angle);
             if (value < 0) value = 0;
 
