@@ -45,9 +45,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.ActivityLog
             // Milliseconds are padded to four digits, for example 7 gives "0007".
             string ms = now.Millisecond.ToString("0000");
 
-            string TimeStamp = year + "-" + month + "-" + day + " " + hour + ":" + minute + ":" + second + "." + ms;
-
-            return TimeStamp;
+            return year + "-" + month + "-" + day + " " + hour + ":" + minute + ":" + second + "." + ms;
         }
 
         /// <summary>

@@ -54,8 +54,7 @@ namespace VirtualControlPanel.CrossPlatform.Services.ReconnectHelper
         /// <returns>Access interface instance in successful case. Null otherwise</returns>
         private async Task<IDeviceAccess> ConnectAsync(IDevicePropModel devicePropertiesExtended)
         {
-            IDeviceAccess accessLayer = await AccessHelper.GetDeviceAccess(devicePropertiesExtended.Address, devicePropertiesExtended.DeviceProperties, true);
-            return accessLayer;
+            return await AccessHelper.GetDeviceAccess(devicePropertiesExtended.Address, devicePropertiesExtended.DeviceProperties, true);
         }
 
         /// <summary>
