@@ -30,9 +30,9 @@ namespace App.Setup.Packages
         /// <summary>
         /// Keeps the bundle's package of the same type, against which IsNewer compares.
         /// </summary>
-        public void SetInitOBSOLETE_Packageslete(IDictionary<EPackage, IAvailablePackage> keyValuePairs)
+        public void SetBundlePackage(IDictionary<EPackage, IAvailablePackage> availablePackages)
         {
-            keyValuePairs.TryGetValue(Type, out m_BundlePackage);
+            availablePackages.TryGetValue(Type, out m_BundlePackage);
         }
     }
 }

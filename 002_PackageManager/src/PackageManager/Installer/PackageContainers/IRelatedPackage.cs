@@ -15,7 +15,7 @@ namespace PackageManager.Installer.PackageContainers
         /// True when the installed copy is newer than the one in the bundle.
         /// </summary>
         bool IsNewer { get; }
-        void SetInitOBSOLETE_Packageslete(IDictionary<EPackage, IAvailablePackage> keyValuePairs);
+        void SetBundlePackage(IDictionary<EPackage, IAvailablePackage> availablePackages);
         /// <summary>
         /// Version found on the machine, which can differ from Version.
         /// </summary>
