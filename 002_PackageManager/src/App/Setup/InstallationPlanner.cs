@@ -419,7 +419,7 @@ namespace App.Setup
             {
                 if (package is Packages.MsiRelatedPackage)
                 {
-                    return ((Packages.MsiRelatedPackage)package).IsObsolete().Any(x => ((IFeatureInfo)x).Feature() == feature);
+                    return ((Packages.MsiRelatedPackage)package).Features().Any(x => ((IFeatureInfo)x).Feature() == feature);
                 }
                 else if (package is Packages.ExeRelatedPackage)
                 {

@@ -322,7 +322,7 @@ namespace App.Setup
             {
                 MsiRelatedPackage msiPackage = new MsiRelatedPackage(packageId, productCode);
                 RelatedPackagesDict.Add(msiPackage.Type, msiPackage);
-                foreach (IFeatureSelection rFeature in msiPackage.IsObsolete())
+                foreach (IFeatureSelection rFeature in msiPackage.Features())
                 {
                     try
                     {

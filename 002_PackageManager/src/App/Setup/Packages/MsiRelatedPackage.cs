@@ -30,9 +30,9 @@ namespace App.Setup.Packages
         }
 
         /// <summary>
-        /// Hides the base IsObsolete and returns the features read at construction.
+        /// Returns the features read at construction.
         /// </summary>
-        public new IEnumerable<IFeatureSelection> IsObsolete()
+        public IEnumerable<IFeatureSelection> Features()
         {
             return m_Features;
         }
