@@ -14,7 +14,7 @@ namespace App.Setup.Packages
         private bool m_DisplayInternalUI;
         private bool m_IsRepairable;
 
-        private int m_DiscSize;
+        private int m_Index;
         private IRelatedPackage m_ReleatedPackage;
         private bool m_installed;
         private bool m_IsNewerInstalled;
@@ -90,17 +90,14 @@ namespace App.Setup.Packages
             }
         }
 
-        /// <summary>
-        /// Hides the base IsObsolete and returns the stored Index value.
-        /// </summary>
-        public new int IsObsolete()
+        public int Index()
         {
-            return m_DiscSize;
+            return m_Index;
         }
 
         public void Index(int value)
         {
-            m_DiscSize = value;
+            m_Index = value;
         }
 
         public IRelatedPackage ReleatedPackage
