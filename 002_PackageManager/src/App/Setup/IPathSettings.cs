@@ -7,6 +7,6 @@ namespace App.Setup
     {
         string Path();
         string Title();
-        void ProductCode(string value);
+        void Path(string value);
     }
 }

@@ -31,12 +31,10 @@ namespace App.Setup.Packages
             Id = valueAsString1;
             EPackage epackage = ResolvePackage(valueAsString1);
             Type = epackage;
-            // This attribute is required and is stored through Transforms2 into the transforms
-            // field.
             string valueAsString2 = XPathHelper.SelectValue(navigator, StringTable.CachedText67());
             if (valueAsString2 == null)
                 throw new Exception(StringTable.CachedText194());
-            Transforms2(valueAsString2);
+            Transforms(valueAsString2);
             bool? valueAsBoolean1 = XPathHelper.SelectBool(navigator, StringTable.CachedText184());
             if (!valueAsBoolean1.HasValue)
                 throw new Exception(StringTable.CachedText185());
@@ -53,15 +51,12 @@ namespace App.Setup.Packages
             if (!valueAsBoolean4.HasValue)
                 throw new Exception(StringTable.CachedText191());
             DisplayInternalUI = valueAsBoolean4.Value;
-            // Optional attribute stored through Transforms(string), which writes the title field,
-            // not the transforms field.
             string valueAsString3 = XPathHelper.SelectValue(navigator, StringTable.CachedText195());
             if (valueAsString3 != null)
-                Transforms(valueAsString3);
-            // Optional attribute stored through ProductCode(string), which writes the path field.
+                Title(valueAsString3);
             string valueAsString4 = XPathHelper.SelectValue(navigator, StringTable.CachedText196());
             if (valueAsString4 != null)
-                ProductCode(valueAsString4);
+                Path(valueAsString4);
             string valueAsString5 = XPathHelper.SelectValue(navigator, StringTable.CachedText192());
             if (valueAsString5 == null)
                 throw new Exception(StringTable.CachedText193());
@@ -88,7 +83,7 @@ namespace App.Setup.Packages
             return m_Transforms;
         }
 
-        public void Transforms2(string value)
+        public void Transforms(string value)
         {
             m_Transforms = value;
         }
@@ -108,7 +103,7 @@ namespace App.Setup.Packages
             return m_Path;
         }
 
-        public void ProductCode(string value)
+        public void Path(string value)
         {
             m_Path = value;
         }
@@ -118,7 +113,7 @@ namespace App.Setup.Packages
             return m_Title;
         }
 
-        public void Transforms(string value)
+        public void Title(string value)
         {
             m_Title = value;
         }

@@ -24,7 +24,7 @@ namespace App.Setup.Packages
             Type = ResolvePackage(Id);
             // The upgrade code is stored in the title field, and the version and features are then
             // looked up with that value.
-            Transforms(upgradeCode);
+            Title(upgradeCode);
             Version = GetVersion(Title());
             GetFeatures(Title(), Type);
         }
@@ -47,7 +47,7 @@ namespace App.Setup.Packages
             return m_Path;
         }
 
-        public void ProductCode(string value)
+        public void Path(string value)
         {
             m_Path = value;
         }
@@ -57,7 +57,7 @@ namespace App.Setup.Packages
             return m_Title;
         }
 
-        public void Transforms(string value)
+        public void Title(string value)
         {
             m_Title = value;
         }
