@@ -17,14 +17,14 @@ namespace App.Setup.Packages
         private string m_Path;
         private string m_Title;
 
-        public MsiRelatedPackage(string id, string upgradeCode)
+        public MsiRelatedPackage(string id, string productCode)
             : base(EContainerType.MSI)
         {
             Id = id;
             Type = ResolvePackage(Id);
-            // The upgrade code is stored in the title field, and the version and features are then
+            // The product code is stored in the title field, and the version and features are then
             // looked up with that value.
-            Title(upgradeCode);
+            Title(productCode);
             Version = GetVersion(Title());
             GetFeatures(Title(), Type);
         }
