@@ -44,35 +44,35 @@ namespace App.Setup.Packages
         /// </summary>
         private void ReadAttributes(XPathNavigator navigator)
         {
-            string valueAsString1 = XPathHelper.SelectValue(navigator, StringTable.CachedText175());
-            if (valueAsString1 == null)
+            string id = XPathHelper.SelectValue(navigator, StringTable.CachedText175());
+            if (id == null)
                 throw new Exception(StringTable.CachedText183());
-            Id = valueAsString1;
-            EPackage epackage = ResolvePackage(valueAsString1);
+            Id = id;
+            EPackage epackage = ResolvePackage(id);
             Type = epackage;
-            bool? valueAsBoolean1 = XPathHelper.SelectBool(navigator, StringTable.CachedText184());
-            if (!valueAsBoolean1.HasValue)
+            bool? permanent = XPathHelper.SelectBool(navigator, StringTable.CachedText184());
+            if (!permanent.HasValue)
                 throw new Exception(StringTable.CachedText185());
-            Permanent = valueAsBoolean1.Value;
-            bool? valueAsBoolean2 = XPathHelper.SelectBool(navigator, StringTable.CachedText186());
-            if (!valueAsBoolean2.HasValue)
+            Permanent = permanent.Value;
+            bool? cache = XPathHelper.SelectBool(navigator, StringTable.CachedText186());
+            if (!cache.HasValue)
                 throw new Exception(StringTable.CachedText187());
-            Cache = valueAsBoolean2.Value;
-            bool? valueAsBoolean3 = XPathHelper.SelectBool(navigator, StringTable.CachedText188());
-            if (!valueAsBoolean3.HasValue)
+            Cache = cache.Value;
+            bool? vital = XPathHelper.SelectBool(navigator, StringTable.CachedText188());
+            if (!vital.HasValue)
                 throw new Exception(StringTable.CachedText189());
-            Vital = valueAsBoolean3.Value;
-            bool? valueAsBoolean4 = XPathHelper.SelectBool(navigator, StringTable.CachedText190());
-            if (!valueAsBoolean4.HasValue)
+            Vital = vital.Value;
+            bool? displayInternalUI = XPathHelper.SelectBool(navigator, StringTable.CachedText190());
+            if (!displayInternalUI.HasValue)
                 throw new Exception(StringTable.CachedText191());
-            DisplayInternalUI = valueAsBoolean4.Value;
-            string valueAsString2 = XPathHelper.SelectValue(navigator, StringTable.CachedText192());
-            if (valueAsString2 == null)
+            DisplayInternalUI = displayInternalUI.Value;
+            string index = XPathHelper.SelectValue(navigator, StringTable.CachedText192());
+            if (index == null)
                 throw new Exception(StringTable.CachedText193());
             // A non-numeric or overflowing value raises the same message as a missing one.
             try
             {
-                Index(int.Parse(valueAsString2));
+                Index(int.Parse(index));
             }
             catch
             {
