@@ -53,9 +53,7 @@ namespace App.Setup
             get
             {
                 // True if at least one userable sub-item is requested.
-                var userableSubItemsExists = this.SubItems.Where(it => it.Userable).Any(it => it.Requested);
-
-                return userableSubItemsExists;
+                return this.SubItems.Where(it => it.Userable).Any(it => it.Requested);
             }
 
             // The value is not stored, so reading Requested afterwards can differ from what was

@@ -103,9 +103,7 @@ namespace App.Setup
 
         public override bool CanProceed(IEnumerable<ISubItem> subItems)
         {
-            var requests = subItems.Where(s => s.IsSupported && s.Userable && s.Requested).Any();
-
-            return requests;
+            return subItems.Where(s => s.IsSupported && s.Userable && s.Requested).Any();
         }
 
         public override FeatureState ResolveFeatureState(ISubItem feature)

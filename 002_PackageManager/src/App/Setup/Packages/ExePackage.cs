@@ -48,8 +48,7 @@ namespace App.Setup.Packages
             if (id == null)
                 throw new Exception(StringTable.CachedText183());
             Id = id;
-            EPackage epackage = ResolvePackage(id);
-            Type = epackage;
+            Type = ResolvePackage(id);
             bool? permanent = XPathHelper.SelectBool(navigator, StringTable.CachedText184());
             if (!permanent.HasValue)
                 throw new Exception(StringTable.CachedText185());

@@ -29,8 +29,7 @@ namespace App.Setup.Packages
             if (id == null)
                 throw new Exception(StringTable.CachedText183());
             Id = id;
-            EPackage epackage = ResolvePackage(id);
-            Type = epackage;
+            Type = ResolvePackage(id);
             string transforms = XPathHelper.SelectValue(navigator, StringTable.CachedText67());
             if (transforms == null)
                 throw new Exception(StringTable.CachedText194());
