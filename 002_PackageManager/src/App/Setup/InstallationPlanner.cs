@@ -397,7 +397,7 @@ namespace App.Setup
         {
             // A feature counts as having a related feature when the related MSI lists it as
             // obsolete, or when any related EXE exists.
-            return new MsiSubItem(item.Key(), package.Id, RepairSupport.IsApplicationFeature(((IFeatureInfo)item).Feature()), package.IsSupported, item.IsInstalled(), this.HasRelatedFeature(package.ReleatedPackage, ((IFeatureInfo)item).Feature()), package.Type, ((IFeatureInfo)item).Feature());
+            return new MsiSubItem(item.Key(), package.Id, RepairSupport.IsApplicationFeature(item.Feature()), package.IsSupported, item.IsInstalled(), this.HasRelatedFeature(package.ReleatedPackage, item.Feature()), package.Type, item.Feature());
         }
 
         private ExeSubItem CreateExeSubItem(Packages.IExePackage package)
@@ -419,7 +419,7 @@ namespace App.Setup
             {
                 if (package is Packages.MsiRelatedPackage)
                 {
-                    return ((Packages.MsiRelatedPackage)package).Features().Any(x => ((IFeatureInfo)x).Feature() == feature);
+                    return ((Packages.MsiRelatedPackage)package).Features().Any(x => x.Feature() == feature);
                 }
                 else if (package is Packages.ExeRelatedPackage)
                 {
