@@ -65,7 +65,7 @@ namespace App.Setup
             {
                 // Only an exit code of exactly zero counts as success; any other value, negative
                 // or positive, is reported as Failed.
-                return (base.GetModel() as BootstrapperHost).GetExitCode() == 0 ? EResult.Succeeded : EResult.Failed;
+                return (base.GetModel() as BootstrapperHost).GetExitCode() == SuccessCode ? EResult.Succeeded : EResult.Failed;
             }
         }
         /// <exclude />
