@@ -263,7 +263,7 @@ namespace App.Setup
         /// Only MSI packages that expose a feature map get their feature flag set. Other container
         /// types are silently skipped, but a package missing from the bundle throws.
         /// </summary>
-        private void SetAvailablePackageState(EPackage package, EFeature feature, bool installeState)
+        private void SetFeatureState(EPackage package, EFeature feature, bool installeState)
         {
             if (AvailablePackagesDict.ContainsKey(package))
             {
@@ -342,7 +342,7 @@ namespace App.Setup
         }
 
 
-        private void AddFeature(EPackage package, bool installeState)
+        private void SetPackageState(EPackage package, bool installeState)
         {
             AvailablePackagesDict[package].SetPackageState(installeState);
         }
@@ -695,7 +695,7 @@ namespace App.Setup
 
             // A feature counts as installed only in the Local state; any other state clears its
             // flag.
-            SetAvailablePackageState(localPackage, localEFeature, e.State == BootStrapperApplication.FeatureState.Local);
+            SetFeatureState(localPackage, localEFeature, e.State == BootStrapperApplication.FeatureState.Local);
             if (e.FeatureId.Equals(AppInfo.PrimaryLabel, StringComparison.Ordinal))
             {
                 if (!_isInstalliVIIPEngineSharedComponent)
@@ -716,7 +716,7 @@ namespace App.Setup
         private void DetectPackageCompleteHandler(object sender, BootStrapperApplication.DetectPackageCompleteEventArgs e)
         {
             EPackage localPackage = ToPackage(e.PackageId);
-            AddFeature(localPackage, e.State == BootStrapperApplication.PackageState.Present);
+            SetPackageState(localPackage, e.State == BootStrapperApplication.PackageState.Present);
         }
 
         /// <summary>
