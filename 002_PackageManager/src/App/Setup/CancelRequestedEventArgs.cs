@@ -10,7 +10,7 @@ namespace App.Setup
     internal class CancelRequestedEventArgs : EventArgs
     {
         /// <summary>
-        /// Written only through EnableCancel, which is called only by the constructor, so the value
+        /// Written only through SetCanceledBy, which is called only by the constructor, so the value
         /// is fixed after construction.
         /// </summary>
         private ECanceledBy canceledBy;
@@ -24,7 +24,7 @@ namespace App.Setup
         {
             // Routing through a private setter keeps GetCancelledBy the only public access to the
             // value.
-            this.EnableCancel(canceledBy);
+            this.SetCanceledBy(canceledBy);
         }
         #endregion
 
@@ -37,7 +37,7 @@ namespace App.Setup
         /// Private and called only from the constructor, so it cannot be called again to change the
         /// value later.
         /// </summary>
-        private void EnableCancel(ECanceledBy arg){ canceledBy = arg; }
+        private void SetCanceledBy(ECanceledBy arg){ canceledBy = arg; }
         #endregion
     }
 }
