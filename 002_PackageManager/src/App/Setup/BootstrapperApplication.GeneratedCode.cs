@@ -786,7 +786,7 @@ namespace App.Setup
         /// <summary>
         /// Gets whether the feature is marked obsolete.
         /// </summary>
-        public bool IsActive() => IsObsolete(this.Feature());
+        public bool IsObsolete() => IsObsolete(this.Feature());
         public EArchitector Architecture() => this.GetArchitecture(this.Feature());
 
         /// <summary>

@@ -14,9 +14,9 @@ namespace App.Setup
         EPackage PackageType();
         string Key();
         /// <summary>
-        /// Inactive features are skipped during planning.
+        /// True when the feature's EFeature member is marked Obsolete.
         /// </summary>
-        bool IsActive();
+        bool IsObsolete();
         EArchitector Architecture();
     }
 }
