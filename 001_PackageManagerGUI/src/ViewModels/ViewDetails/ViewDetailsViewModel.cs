@@ -135,9 +135,8 @@ namespace PackageManager.GUI.ViewModels.ViewDetails
 
         private ViewDetailModel CreateDetailModel(IAvailablePackage availablePackage)
         {
-            // The available package must also implement IPackage, or this cast throws.
             return new ViewDetailModel(
-                ((IPackage)availablePackage).Type,
+                availablePackage.Type,
                 availablePackage.State,
                 VersionMapper.GetAvailableVersion(availablePackage),
                 VersionMapper.GetInstalledVersion(availablePackage));
