@@ -22,7 +22,7 @@ namespace PackageManager.GUI.Models
             ItemType = itemType;
             // The default selection depends only on the item type and is fixed when the item is
             // constructed.
-            SelectedDefault = SetDefault(itemType);
+            SelectedDefault = GetSelectedDefault(itemType);
             IsOuterSelection = false;
             foreach (var so in subItems)
             {
@@ -78,7 +78,7 @@ namespace PackageManager.GUI.Models
         /// Only PRIROVEXDriver, IVIComponentFactory and NILoVISA start selected; any type not listed
         /// defaults to unselected.
         /// </summary>
-        private bool SetDefault(EItem eItem)
+        private bool GetSelectedDefault(EItem eItem)
         {
             switch (eItem)
             {
