@@ -187,10 +187,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.DeviceTable
             }
         }
 
-        /// <summary>
-        /// Returns the single address despite the plural name.
-        /// </summary>
-        public int GetAdresses()
+        public int GetAddress()
         {
             return Address;
         }

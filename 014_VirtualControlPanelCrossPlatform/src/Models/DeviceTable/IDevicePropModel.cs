@@ -52,7 +52,7 @@ public interface IDevicePropModel
     void SetLanguage(ELanguage language);
     string GetSeriesType();
     int GetNumber();
-    int GetAdresses();
+    int GetAddress();
     string? GetIDN();
     bool GetConnectionState();
 }
