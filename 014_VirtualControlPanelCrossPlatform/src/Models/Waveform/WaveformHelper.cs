@@ -744,9 +744,9 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
                 .ToDictionary(x => x.Key, x => x.Value);
             if (dic.ContainsKey(AutoRepeatPrefix))
             {
-                string tmpCounter = dic[AutoRepeatPrefix];
+                string tmpValue = dic[AutoRepeatPrefix];
                 bool parseResult;
-                if (Boolean.TryParse(tmpCounter, out parseResult))
+                if (Boolean.TryParse(tmpValue, out parseResult))
                 {
                     return parseResult;
                 }
@@ -766,9 +766,9 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
                 .ToDictionary(x => x.Key, x => x.Value);
             if (dic.ContainsKey(StartWithOutputOnPrefix))
             {
-                string tmpCounter = dic[StartWithOutputOnPrefix];
+                string tmpValue = dic[StartWithOutputOnPrefix];
                 bool parseResult;
-                if (Boolean.TryParse(tmpCounter, out parseResult))
+                if (Boolean.TryParse(tmpValue, out parseResult))
                 {
                     return parseResult;
                 }
@@ -788,9 +788,9 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
                 .ToDictionary(x => x.Key, x => x.Value);
             if (dic.ContainsKey(EndWithOutputOffPrefix))
             {
-                string tmpCounter = dic[EndWithOutputOffPrefix];
+                string tmpValue = dic[EndWithOutputOffPrefix];
                 bool parseResult;
-                if (Boolean.TryParse(tmpCounter, out parseResult))
+                if (Boolean.TryParse(tmpValue, out parseResult))
                 {
                     return parseResult;
                 }
