@@ -27,10 +27,6 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
         private bool IsMesauredCurrentVisible;
         private bool IsProgrammedVoltageVisible;
         private bool IsProgrammedCurrentVisible;
-        /// <summary>
-        /// Default minimum span of a zoomed voltage or current axis; ChangedAxes uses the ranges passed to it.
-        /// </summary>
-        private double MinimumRange = 0.1;
 
         /// <summary>
         /// Constructor by default
