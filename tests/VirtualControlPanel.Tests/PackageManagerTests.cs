@@ -156,6 +156,9 @@ namespace VirtualControlPanel.Tests
                 planner.FullItems.Keys);
             Assert.Contains(SubItems(planner), s => s.PackageType == EPackage.WinPcapPackagesExe);
             Assert.Contains(planner.FullItems[EItem.EtherCATFiles].SubItems, s => ((MsiSubItem)s).FeatureType == EFeature.EtherCATESIFile2_018);
+            // The documentation MSI's two older feature commands each resolve to their own feature.
+            Assert.Equal(EFeature.VirtualControlPanelCHM, PackageResolver.FeatureCommandAsEFeature(EPackage.GuidesMSI, "VirtualControlPanelCHMFeature"));
+            Assert.Equal(EFeature.ApplicationGuideManual, PackageResolver.FeatureCommandAsEFeature(EPackage.GuidesMSI, "ApplicationGuideFeature"));
 
             // A fresh machine starts with the standard packages.
             Assert.Equal(EInstallationOption.Standard, planner.Option);

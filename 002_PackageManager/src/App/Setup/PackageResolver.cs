@@ -401,11 +401,11 @@ namespace App.Setup
                     }
                     else if (featureCommand == VirtualControlPanelCHMFeatureCommand)
                     {
-                        return EFeature.ApplicationGuideManual;
+                        return EFeature.VirtualControlPanelCHM;
                     }
                     else if (featureCommand == VirtualControlPanelPDFCHMFeatureCommand)
                     {
-                        return EFeature.VirtualControlPanelCHM;
+                        return EFeature.ApplicationGuideManual;
                     }
                     break;
                 // Each EtherCAT ESI package accepts only its own versioned file feature. For
