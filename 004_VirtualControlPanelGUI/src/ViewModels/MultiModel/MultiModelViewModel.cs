@@ -488,7 +488,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
 
         /// <summary>
         /// On activation, background queries are disabled and the progress bar locked while units
-        /// are created, then unlocked.
+        /// are created, then unlocked, also when creating a unit throws.
         /// </summary>
         public override async Task OnActivatedChanged(object sender, TabStateEvent e)
         {
@@ -500,8 +500,14 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel
                 PublishMultiModelStateEvent(true);
                 ProgressBarState(EBackgroundStatus.InitializeMM);
                 BackgroundQueriesEnable(false);
-                await StartMultiModel();
-                ProgressBarState(EBackgroundStatus.None);
+                try
+                {
+                    await StartMultiModel();
+                }
+                finally
+                {
+                    ProgressBarState(EBackgroundStatus.None);
+                }
             }
             else
             {
