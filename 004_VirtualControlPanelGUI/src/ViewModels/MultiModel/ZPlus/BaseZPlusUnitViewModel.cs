@@ -50,9 +50,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
         private string ICOMMessageRegister = "Internal Comm. Error";
 
         /// <summary>
-        /// These readonly limits are never assigned here, so they stay 0. The validator then
-        /// rejects any delay other than 0. The same-named constants in a subclass hide them but do
-        /// not replace them.
+        /// Each subclass passes its own limits to the constructor.
         /// </summary>
         private readonly double MinFoldbackDelay;
         private readonly double MaxFoldbackDelay;
@@ -75,9 +73,13 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
         #endregion
 
         #region Constructor 
-        public BaseZPlusUnitViewModel(IDevicePropModel DevicePropertiesExtended)
+        public BaseZPlusUnitViewModel(IDevicePropModel DevicePropertiesExtended, double MinFoldbackDelay, double MaxFoldbackDelay, double MinUVLDelay, double MaxUVLDelay)
            : base(DevicePropertiesExtended)
         {
+            this.MinFoldbackDelay = MinFoldbackDelay;
+            this.MaxFoldbackDelay = MaxFoldbackDelay;
+            this.MinUVLDelay = MinUVLDelay;
+            this.MaxUVLDelay = MaxUVLDelay;
             AddValidationDelegate(Validation);
         }
         #endregion

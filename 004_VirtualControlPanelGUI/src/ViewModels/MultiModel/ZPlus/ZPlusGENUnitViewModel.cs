@@ -23,8 +23,8 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
         private const int ConverFromGENToSCPIScale = 10;
 
         /// <summary>
-        /// With the ×10 scale, 25.5 matches a device value of 255. These constants hide the base
-        /// fields, so the base validator does not see them.
+        /// With the ×10 scale, 25.5 matches a device value of 255. They are passed to the base
+        /// validator.
         /// </summary>
         private const int MinFoldbackDelay = 0;
         private const double MaxFoldbackDelay = 25.5;
@@ -49,7 +49,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
 
         #region Constructor 
         public ZPlusGENUnitViewModel(IDevicePropModel DevicePropertiesExtended)
-           : base(DevicePropertiesExtended)
+           : base(DevicePropertiesExtended, MinFoldbackDelay, MaxFoldbackDelay, MinUVLDelay, MaxUVLDelay)
         {
 
         }

@@ -45,7 +45,7 @@ namespace VirtualControlPanel.GUI.ViewModels.MultiModel.ZPlus
 
 		#region Constructor
         public ZPlusSCPIUnitViewModel(IDevicePropModel DevicePropertiesExtended)
-			: base(DevicePropertiesExtended)
+			: base(DevicePropertiesExtended, MinFoldbackDelay, MaxFoldbackDelay, MinUVLDelay, MaxUVLDelay)
 		{
 		}
 		#endregion Constructor
