@@ -83,6 +83,10 @@ namespace VirtualControlPanel.AccessManager
 
             if (this.deviceAccess != null)
             {
+                // Reset before the query is sent, so an answer or fatal error that comes at once
+                // is not cleared.
+                this.resultReceived.Reset();
+
                 // The handler is added on every call and never removed, so repeated tests on one
                 // access stack up handlers.
                 this.deviceAccess.FatalError += this.OnFatalError;
@@ -97,9 +101,6 @@ namespace VirtualControlPanel.AccessManager
                 return new TestResult(null, null, -1, this.ErrorMessage);
             }
 
-            // Reset comes after the query is sent, so a callback that sets the event before this
-            // line is cleared and WaitOne may block with no timeout.
-            this.resultReceived.Reset();
             this.resultReceived.WaitOne();
 
             if (this.result != null)
