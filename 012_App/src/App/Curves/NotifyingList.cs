@@ -55,10 +55,9 @@ namespace App.Curves
         /// <param name="value">The <typeparamref name="T"/></param>
         new public void Add(T value)
         {
-            // With no subscriber the item is not added at all.
+            base.Add(value);
             if (_onChange != null)
             {
-                base.Add(value);
                 // Sender is the list and the event data is null.
                 _onChange(this, null);
             }
