@@ -44,6 +44,8 @@ namespace VirtualControlPanel.Tests
                 Assert.Equal(idn + Terminator, Ask(simulator, Template(model, "ReadSettingName")));
                 simulator.AddMessage(Template(model, "SetSetpoint") + " 5");
                 Assert.Equal("5" + Terminator, Ask(simulator, Template(model, "QueryThreshold")));
+                // Each part of a joined message gets its own argument.
+                Assert.Equal("7" + Terminator, Ask(simulator, Template(model, "SetSetpoint") + " 7;" + Template(model, "QueryThreshold")));
                 Assert.Equal(0, simulator.GetBytesToRead());
             }
             finally

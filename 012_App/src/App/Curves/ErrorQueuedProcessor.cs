@@ -120,8 +120,7 @@ namespace App.Curves
                     // ignored.
                     break;
                 }
-                // The whole trimmed expression is passed, not just the current part.
-                var result = this.ProcessCommand(expression, messageHandler, model);
+                var result = this.ProcessCommand(valueExpression, messageHandler, model);
                 if (result != null)
                 {
                     if (result.Succeded)
