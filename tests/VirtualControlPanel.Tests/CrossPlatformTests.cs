@@ -518,6 +518,12 @@ namespace VirtualControlPanel.Tests
             Assert.Equal(new[] { ErrorQueueResolver.OVPError() }, register.UpdateRegister("4012"));
             Assert.Empty(register.UpdateRegister("0"));
             Assert.DoesNotContain(register.Cells, c => c != null && c.State);
+
+            // A reply that is not hexadecimal leaves the cells as they were.
+            var zplus = new ZPlusGENFaultRegister();
+            zplus.UpdateRegister("80");
+            Assert.Empty(zplus.UpdateRegister("8G"));
+            Assert.Equal(new[] { "INT" }, zplus.Cells.Where(c => c != null && c.State).Select(c => c.Name));
         }
 
         [Fact]

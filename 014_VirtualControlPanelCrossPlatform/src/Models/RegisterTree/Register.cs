@@ -20,7 +20,7 @@ namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree
         private int Size = 0;
         private readonly AddressData[] addresses;
         protected bool IsInitializedOnce = false;
-        private const int InvalidateValue = -1;
+        protected const int InvalidateValue = -1;
         private int Error = InvalidateValue;
         #endregion
         public int Value { get; private set; }

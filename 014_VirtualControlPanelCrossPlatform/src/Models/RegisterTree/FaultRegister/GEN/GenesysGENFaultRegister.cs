@@ -36,8 +36,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GE
         /// </summary>
         protected override int InterpretRegister(string register)
         {
-            // Non-hex text makes int.Parse throw.
-            return int.Parse(register, NumberStyles.HexNumber);
+            // A reply that is not hexadecimal gives the parse-failure marker.
+            return int.TryParse(register, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int value) ? value : InvalidateValue;
 
         }
         #endregion

@@ -42,8 +42,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GE
         /// </summary>
         protected override int InterpretRegister(string register)
         {
-            // Non-hex input throws instead of yielding zero.
-            return int.Parse(register, NumberStyles.HexNumber);
+            // A reply that is not hexadecimal gives the parse-failure marker.
+            return int.TryParse(register, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int value) ? value : InvalidateValue;
 
         }
         #endregion

@@ -35,8 +35,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree.FaultRegister.GE
         /// </summary>
         protected override int InterpretRegister(string register)
         {
-            // Text that is not hexadecimal makes int.Parse throw.
-            return int.Parse(register, NumberStyles.HexNumber);
+            // A reply that is not hexadecimal gives the parse-failure marker.
+            return int.TryParse(register, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int value) ? value : InvalidateValue;
 
         }
         #endregion

@@ -36,9 +36,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree.StatusRegister.G
         /// </summary>
         protected override int InterpretRegister(string register)
         {
-            // int.Parse throws on null or on characters that are not hex digits, so a malformed
-            // reply raises an exception rather than returning a default.
-            return int.Parse(register, NumberStyles.HexNumber);
+            // A reply that is not hexadecimal gives the parse-failure marker.
+            return int.TryParse(register, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int value) ? value : InvalidateValue;
         }
 
         #endregion

@@ -42,9 +42,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree.StatusRegister.G
         /// </summary>
         protected override int InterpretRegister(string register)
         {
-            // Throws on text that is not hexadecimal, such as an empty reply or one with a "0x"
-            // prefix.
-            return int.Parse(register, NumberStyles.HexNumber);
+            // A reply that is not hexadecimal gives the parse-failure marker.
+            return int.TryParse(register, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int value) ? value : InvalidateValue;
         }
 
         #endregion

@@ -42,8 +42,8 @@ namespace VirtualControlPanel.CrossPlatform.Models.RegisterTree.StatusRegister.G
         /// </summary>
         protected override int InterpretRegister(string register)
         {
-            // Non-hex input, including a "0x" prefix, makes int.Parse throw.
-            return int.Parse(register, NumberStyles.HexNumber);
+            // A reply that is not hexadecimal gives the parse-failure marker.
+            return int.TryParse(register, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int value) ? value : InvalidateValue;
         }
 
         #endregion
