@@ -177,6 +177,18 @@ namespace VirtualControlPanel.Tests
         }
 
         [Fact]
+        public void AQueueHandlerThatThrowsStillLetsAnotherThreadInsert()
+        {
+            var queue = new MessageQueue(Guid.NewGuid());
+            int calls = 0;
+            queue.ProcessMessagesEvent += (sender, e) => { if (calls++ == 0) throw new InvalidOperationException(); };
+
+            Assert.Throws<InvalidOperationException>(() => queue.InsertMessage(AnySet()));
+            Assert.True(Task.Run(() => queue.InsertMessage(AnySet())).Wait(5000));
+            Assert.Equal(2, calls);
+        }
+
+        [Fact]
         public void AnEmptyRetestAnswerThrowsCommandExceptionOnTheSendingThread()
         {
             var handler = new AsciiResponseHandler(new FlushFailingAccess());

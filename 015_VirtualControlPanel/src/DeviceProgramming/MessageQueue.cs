@@ -17,7 +17,7 @@ namespace DeviceProgramming
         /// <summary>
         /// Responsible for putting it on hold while the list is being populated.
         /// </summary>
-        private Mutex _Mutex;
+        private Mutex _Mutex = new Mutex();
 
         /// <summary>
         /// Stored messages GUID of respective <c>BaseAccess</c>.
@@ -40,7 +40,7 @@ namespace DeviceProgramming
         }
 
         /// <summary>
-        /// The mutex is created lazily on first use.
+        /// The mutex is created with the queue, so two threads never make one each.
         /// </summary>
         private Mutex MessagesMutex
         {
@@ -76,9 +76,15 @@ namespace DeviceProgramming
             // Mutex is reentrant, so the nested WaitOne in Update succeeds on the same thread;
             // each WaitOne must be matched by a ReleaseMutex on that thread.
             this.MessagesMutex.WaitOne();
-            this.BulkInsert(message);
-            this.Update();
-            this.MessagesMutex.ReleaseMutex();
+            try
+            {
+                this.BulkInsert(message);
+                this.Update();
+            }
+            finally
+            {
+                this.MessagesMutex.ReleaseMutex();
+            }
         }
 
         /// <summary>
@@ -87,18 +93,20 @@ namespace DeviceProgramming
         /// <param name="messages">List of messages to process.</param>
         public void InsertMessage(IEnumerable<ISendMessage> messages)
         {
-            // A null sequence throws while enumerating and leaves the mutex held, because there is
-            // no finally block.
             this.MessagesMutex.WaitOne();
-
-            foreach (ISendMessage message in messages)
+            try
             {
-                this.BulkInsert(message);
+                foreach (ISendMessage message in messages)
+                {
+                    this.BulkInsert(message);
+                }
+                // All messages in the batch go to subscribers in one event call.
+                this.Update();
             }
-            // All messages in the batch go to subscribers in one event call.
-            this.Update();
-
-            this.MessagesMutex.ReleaseMutex();
+            finally
+            {
+                this.MessagesMutex.ReleaseMutex();
+            }
         }
 
         /// <summary>
@@ -107,13 +115,17 @@ namespace DeviceProgramming
         private void Update()
         {
             this.MessagesMutex.WaitOne();
-
-            // Subscribers get the live list, which is cleared right after the event returns; a
-            // handler that keeps the reference later sees it empty and must copy what it needs.
-            this.CallProcessEvent(this._guid, this.Messages);
-            this.Messages.Clear();
-
-            this.MessagesMutex.ReleaseMutex();
+            try
+            {
+                // Subscribers get the live list, which is cleared right after the event returns; a
+                // handler that keeps the reference later sees it empty and must copy what it needs.
+                this.CallProcessEvent(this._guid, this.Messages);
+                this.Messages.Clear();
+            }
+            finally
+            {
+                this.MessagesMutex.ReleaseMutex();
+            }
         }
 
         /// <summary>
