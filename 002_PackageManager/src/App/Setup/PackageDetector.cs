@@ -721,14 +721,20 @@ namespace App.Setup
 
         /// <summary>
         /// Package states are finalized here, before the event is set, so RunDetection returns only
-        /// after they are complete.
+        /// after they are complete, or after finalizing them threw.
         /// </summary>
         private void DetectCompleteHandler(object sender, BootStrapperApplication.DetectCompleteEventArgs e)
         {
             UnregisterEventListeners(GetModel());
-            UpateNotGapPlusPackagesState();
-            Log(StringTable.CachedText136());
-            _manualResetEvent.Set();
+            try
+            {
+                UpateNotGapPlusPackagesState();
+                Log(StringTable.CachedText136());
+            }
+            finally
+            {
+                _manualResetEvent.Set();
+            }
         }
 
 
