@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -430,19 +431,18 @@ namespace VirtualControlPanel.DeviceAccess
 				var modbusProgramming = programming as ModbusDeviceProgrammer;
 				if (modbusProgramming != null)
 				{
-					// double.Parse uses the current culture, so the rated strings must be written
-					// in that culture's number format or this throws.
-					modbusProgramming.CurrentScale = double.Parse(dcProduct.GetRatedCurrent());
-					modbusProgramming.VoltageScale = double.Parse(dcProduct.GetRatedVoltage());
-					modbusProgramming.PowerScale = double.Parse(dcProduct.GetRatedPower());
+					// The rated strings are written with a decimal point, whatever the culture.
+					modbusProgramming.CurrentScale = double.Parse(dcProduct.GetRatedCurrent(), CultureInfo.InvariantCulture);
+					modbusProgramming.VoltageScale = double.Parse(dcProduct.GetRatedVoltage(), CultureInfo.InvariantCulture);
+					modbusProgramming.PowerScale = double.Parse(dcProduct.GetRatedPower(), CultureInfo.InvariantCulture);
 					return;
 				}
 				var etherCatProgramming = programming as EtherCatDeviceProgramming;
 				if (etherCatProgramming != null)
 				{
-					etherCatProgramming.CurrentScaleFactor = double.Parse(dcProduct.GetRatedCurrent());
-					etherCatProgramming.VoltageScaleFactor = double.Parse(dcProduct.GetRatedVoltage());
-					etherCatProgramming.PowerScaleFactor = double.Parse(dcProduct.GetRatedPower());
+					etherCatProgramming.CurrentScaleFactor = double.Parse(dcProduct.GetRatedCurrent(), CultureInfo.InvariantCulture);
+					etherCatProgramming.VoltageScaleFactor = double.Parse(dcProduct.GetRatedVoltage(), CultureInfo.InvariantCulture);
+					etherCatProgramming.PowerScaleFactor = double.Parse(dcProduct.GetRatedPower(), CultureInfo.InvariantCulture);
 					return;
 				}
 			}
