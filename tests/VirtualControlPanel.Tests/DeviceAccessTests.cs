@@ -180,12 +180,13 @@ namespace VirtualControlPanel.Tests
         public void AQueueHandlerThatThrowsStillLetsAnotherThreadInsert()
         {
             var queue = new MessageQueue(Guid.NewGuid());
-            int calls = 0;
-            queue.ProcessMessagesEvent += (sender, e) => { if (calls++ == 0) throw new InvalidOperationException(); };
+            var batches = new List<int>();
+            queue.ProcessMessagesEvent += (sender, e) => { batches.Add(System.Linq.Enumerable.Count(e.Messages)); if (batches.Count == 1) throw new InvalidOperationException(); };
 
             Assert.Throws<InvalidOperationException>(() => queue.InsertMessage(AnySet()));
             Assert.True(Task.Run(() => queue.InsertMessage(AnySet())).Wait(5000));
-            Assert.Equal(2, calls);
+            // The failed batch is not handed on again.
+            Assert.Equal(new[] { 1, 1 }, batches);
         }
 
         [Fact]

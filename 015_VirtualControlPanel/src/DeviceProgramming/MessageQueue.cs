@@ -117,13 +117,13 @@ namespace DeviceProgramming
             this.MessagesMutex.WaitOne();
             try
             {
-                // Subscribers get the live list, which is cleared right after the event returns; a
-                // handler that keeps the reference later sees it empty and must copy what it needs.
+                // Subscribers get the live list, which is cleared once the event returns or throws;
+                // a handler that keeps the reference later sees it empty and must copy what it needs.
                 this.CallProcessEvent(this._guid, this.Messages);
-                this.Messages.Clear();
             }
             finally
             {
+                this.Messages.Clear();
                 this.MessagesMutex.ReleaseMutex();
             }
         }
