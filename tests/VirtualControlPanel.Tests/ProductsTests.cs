@@ -48,6 +48,18 @@ namespace VirtualControlPanel.Tests
             Assert.Equal("220.5", low.GetMaxPower());
             Assert.Equal("72", new ZPlusProduct("60", "5", "m").GetMaxOVP());
 
+            // The rated power is written like the rated voltage and current it comes from.
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                Assert.Equal("31.25", new GenesysPlusDCProduct("12.5", "2.5", "m").GetRatedPower());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+
             IACSeries ac = new GenesysPlusACProduct("300", "10", "m");
             Assert.Equal("315", ac.GetMaxRMSACVoltage());
             Assert.Equal("10.5", ac.GetMaxRMSCurrent());

@@ -194,7 +194,7 @@ namespace Core
 
             if (currentParsed && voltageParsed)
             {
-                ratedPower = System.Math.Round(currentValue * voltageValue, Decimals).ToString();
+                ratedPower = System.Math.Round(currentValue * voltageValue, Decimals).ToString(CultureInfo.InvariantCulture);
 
                 // The 1.05 margin is applied to both factors, so maximum power is about 1.1025
                 // times rated power. Example: 20 V * 10 A = 200 W rated gives 220.5 W maximum.

@@ -1075,13 +1075,13 @@ namespace App.Curves
                 case IDCSeries sps:
                 {
                     MaxVoltage = double.Parse(sps.GetMaxVoltage());
-                    RatedVoltage = double.Parse(sps.GetRatedVoltage());
+                    RatedVoltage = double.Parse(sps.GetRatedVoltage(), System.Globalization.CultureInfo.InvariantCulture);
                     minFloor = 0.0;
                     MaxCurrent = double.Parse(sps.GetMaxCurrent());
-                    RatedCurrent = double.Parse(sps.GetRatedCurrent());
+                    RatedCurrent = double.Parse(sps.GetRatedCurrent(), System.Globalization.CultureInfo.InvariantCulture);
                     baseLevel = 0.0;
                     MaxPower = double.Parse(sps.GetMaxPower());
-                    RatedPower = double.Parse(sps.GetRatedPower());
+                    RatedPower = double.Parse(sps.GetRatedPower(), System.Globalization.CultureInfo.InvariantCulture);
                     minLimit = 0.0;
                     MaxOvp = double.Parse(sps.GetMaxOVP());
                 

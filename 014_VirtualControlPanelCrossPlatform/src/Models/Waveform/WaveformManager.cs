@@ -73,11 +73,11 @@ namespace VirtualControlPanel.CrossPlatform.Models.Waveform
 
             var product = deviceAccess.Product as IDCSeries;
 
-            if (double.TryParse(product.GetRatedVoltage(), out double ratedVoltage))
+            if (double.TryParse(product.GetRatedVoltage(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double ratedVoltage))
             {
                 RatedVoltage = ratedVoltage;
             }
-            if (double.TryParse(product.GetRatedCurrent(), out double ratedCurrent))
+            if (double.TryParse(product.GetRatedCurrent(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double ratedCurrent))
             {
                 RatedCurrent = ratedCurrent;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -1311,13 +1312,13 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Control
                     HighLevelVoltageGraph = HighLevelVoltage * GraphEdgeMargin;
                 }
 
-                if (Double.TryParse(Product?.GetRatedCurrent(), out double HighLevelCurrent))
+                if (Double.TryParse(Product?.GetRatedCurrent(), NumberStyles.Float, CultureInfo.InvariantCulture, out double HighLevelCurrent))
                 {
                     HighLevelCurrentGraph = HighLevelCurrent * GraphEdgeMargin;
                     MinimumCurrentRange = ResolveMinimumRange(HighLevelCurrent, Product?.GetSeries() == ESeries.ZPlus);
                 }
 
-                if (Double.TryParse(Product?.GetRatedVoltage(), out double HighLevelVoltageRange))
+                if (Double.TryParse(Product?.GetRatedVoltage(), NumberStyles.Float, CultureInfo.InvariantCulture, out double HighLevelVoltageRange))
                 {
                     MinimumVoltageRange = ResolveMinimumRange(HighLevelVoltageRange, Product?.GetSeries() == ESeries.ZPlus);
                 }

@@ -1,6 +1,7 @@
 using MahApps.Metro.SimpleChildWindow;
 using Microsoft.Win32;
 using System;
+using System.Globalization;
 using System.Data;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -100,11 +101,11 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.Waveform
             string ratedVoltage = Product.GetRatedVoltage();
             string ratedCurrent = Product.GetRatedCurrent();
             // The rated values are passed to WaveformsLoader. If parsing fails they stay 0.
-            if (Double.TryParse(ratedVoltage, out double productRatedVoltage))
+            if (Double.TryParse(ratedVoltage, NumberStyles.Float, CultureInfo.InvariantCulture, out double productRatedVoltage))
             {
                 RatedVoltage = productRatedVoltage;
             }
-            if (Double.TryParse(ratedCurrent, out double productRatedCurrent))
+            if (Double.TryParse(ratedCurrent, NumberStyles.Float, CultureInfo.InvariantCulture, out double productRatedCurrent))
             {
                 RatedCurrent = productRatedCurrent;
             }

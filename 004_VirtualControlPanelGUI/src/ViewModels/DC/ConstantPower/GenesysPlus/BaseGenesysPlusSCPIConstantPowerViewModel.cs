@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using FenleVik.CoreHelpers.UI;
@@ -525,7 +526,7 @@ namespace VirtualControlPanel.GUI.ViewModels.DC.ConstantPower.GenesysPlus
 
                 // The chart is scaled only when both rated current and max voltage parse.
                 // Otherwise it keeps its previous scale.
-                if (double.TryParse(Product.GetRatedCurrent(), out double RatedCurrent) && double.TryParse(Product.GetMaxVoltage(), out double MaxVoltageVal))
+                if (double.TryParse(Product.GetRatedCurrent(), NumberStyles.Float, CultureInfo.InvariantCulture, out double RatedCurrent) && double.TryParse(Product.GetMaxVoltage(), out double MaxVoltageVal))
                 {
                     ChartViewModel.SetRatedCurrent(RatedCurrent);
                     ChartViewModel.SetMaxVoltage(MaxVoltageVal);
