@@ -431,13 +431,13 @@ namespace VirtualControlPanel.Tests
             try
             {
                 System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-                var manager = new WaveformManager(new IWaveformFunction[] { new LinearWaveformFunction(EWaveformMode.Voltage, 1.5, 1.5, 100) }, access);
+                var manager = new WaveformManager(new IWaveformFunction[] { new LinearWaveformFunction(EWaveformMode.Voltage, 1.5, 1.5, 1000) }, access);
                 var stopped = new TaskCompletionSource<bool>();
                 manager.WaveformStoppedEvent += (s, e) => stopped.TrySetResult(true);
                 manager.StartWaveform();
                 Assert.Same(stopped.Task, await Task.WhenAny(stopped.Task, Task.Delay(20000)));
                 var setPrefix = new StandardListings().Command066("").GetContent().Trim();
-                var line = peer.Lines.First(l => l.StartsWith(setPrefix));
+                var line = peer.WaitFor(l => l.StartsWith(setPrefix));
                 Assert.Equal(1.5, double.Parse(line.Substring(setPrefix.Length), System.Globalization.CultureInfo.InvariantCulture));
             }
             finally
